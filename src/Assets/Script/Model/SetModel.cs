@@ -1,0 +1,22 @@
+using Interface.Base;
+using pb;
+
+public class SetModel : EventDispatcher, IModel
+{
+    public ViewInfo viewInfo = new ViewInfo();
+  
+    public SetModel()
+    {
+    }
+
+    public int Id
+    {
+        get { return 38; }
+    }
+    public void OpenMainPanel()
+    {
+        viewInfo.viewType = "mainPanel";
+        DispatchEvent(new CustomEvent("eventOpenView"));
+    }  
+    
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+namespace Utils
+{
+    class SourceInfo
+    {
+        public Vector3 localScale;
+
+        public SourceInfo(Vector3 scale)
+        {
+            this.localScale = scale;
+        }
+        public SourceInfo()
+        {
+
+        }
+
+    }
+}

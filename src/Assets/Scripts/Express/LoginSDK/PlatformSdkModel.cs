@@ -1,0 +1,14 @@
+using Interface.Base;
+public class PlatformSdkModel : EventDispatcher,IModel{
+    public int Id
+    {
+		get{ return 35;}
+	}
+	
+	public ViewInfo viewInfo = new ViewInfo();
+
+	public void OpenMainPanel(){
+		viewInfo.viewType = "mainPanel";
+		DispatchEvent(new CustomEvent("eventOpenView"));
+	}
+}

@@ -1,0 +1,7 @@
+namespace Battle
+{
+    public class AnimatorParamName
+    {
+        public const string STATE = "state";
+    }
+}

@@ -1,0 +1,13 @@
+namespace Battle
+{
+	public class RiseAttackInfo
+	{
+		public int hitType;
+		public float numbers;
+		public float percent;
+		
+		public RiseAttackInfo ()
+		{
+		}
+	}
+}

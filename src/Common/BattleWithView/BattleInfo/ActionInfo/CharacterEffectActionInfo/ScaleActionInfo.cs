@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+using Analyzer;
+
+namespace Battle
+{
+    public class ScaleActionInfo : CharacterEffectActionInfo
+    {
+        public float speed;
+        public Vector3 scale;
+
+
+        public ScaleActionInfo(List<ActionCallBackInfo> callBackInfos = null) : base(callBackInfos) { }
+        public ScaleActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
+
+
+        public override int detailType { get { return ActionDetailType.SCALE; } }
+
+
+
+        public override void SetRaw(ActionInfoRaw raw)
+        {
+            base.SetRaw(raw);
+            var actionRaw = raw as ScaleActionInfoRaw;
+
+            this.speed = actionRaw.speed;
+            this.scale = new Vector3(actionRaw.scale, actionRaw.scale, actionRaw.scale);
+        }
+    }
+}

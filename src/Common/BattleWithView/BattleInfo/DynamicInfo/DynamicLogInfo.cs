@@ -1,0 +1,7 @@
+namespace Battle
+{
+    public class DynamicLogInfo
+    {
+        public DynamicLogInfo() { }
+    }
+}

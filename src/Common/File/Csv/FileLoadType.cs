@@ -1,0 +1,9 @@
+public enum LoadType
+{
+    NONE,
+    CHARACTER,
+    EFFECT,
+    UI,
+    SOUND,
+    FONT,
+}

@@ -1,0 +1,4 @@
+public interface IEffectItem : ICharacterItem
+{
+    int effectId { get; set; }
+}

@@ -1,0 +1,6 @@
+public enum UILoadType
+{
+    NONE = 0,
+    VIEW = 1,
+    ATLAS = 2,
+}

@@ -1,0 +1,21 @@
+using Guide;
+using Interface.Base;
+using Utils;
+using FullSerializer;
+using UnityEngine;
+using Interface;
+
+public class GiftExchangeView : PopContainer
+{
+    public GiftExchangeMainPanel giftExchangeMainPanel;
+	
+	public GiftExchangeView ()
+	{
+	}
+
+
+    void Awake()
+    {
+        giftExchangeMainPanel = Find("mainPanel").AddComponent<GiftExchangeMainPanel>();
+    }
+}

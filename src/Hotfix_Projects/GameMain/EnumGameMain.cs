@@ -1,0 +1,7 @@
+///<summary>
+///定义游戏模块Id
+///</summary>
+public class EnumGameMain
+{
+	
+}

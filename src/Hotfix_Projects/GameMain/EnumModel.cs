@@ -1,0 +1,55 @@
+///<summary>
+///定义模块Id
+///</summary>
+public class EnumModel
+{
+	public enum Id
+    {
+        none,
+        main,
+        test,
+        login,
+        scene,
+        bag,
+        joys,
+        mainview,
+        battle,
+        team,
+        hero,
+        battleArmy,
+        heroGather,
+        func,
+        energy,
+        system,
+        user,
+        instance,
+        task,
+        pirateBattle,
+        alchemy,
+        mail,
+        mercenary,
+        enchant,
+        shake,
+        the_well_of_etemity,
+        castle,
+		chest,
+        rankMatch,
+        shop,
+		sign,
+        reconnect,
+		chat,
+		guide,
+		rune,
+        platformSdk,
+        sound,
+        guard,
+		set,//游戏设置
+        story,
+        exit,
+        charts,
+        demo,
+        giftExchange,
+		socket,
+        talkview
+	}
+}

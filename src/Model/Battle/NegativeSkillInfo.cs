@@ -1,0 +1,5 @@
+namespace Battle {
+    public class NegativeSkillInfo : SkillInfo, INegativeSkillInfo {
+        public NegativeSkillInfo(SkillDescript descript) : base(descript) { }
+    }
+}

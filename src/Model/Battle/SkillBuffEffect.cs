@@ -1,0 +1,16 @@
+namespace Battle
+{
+    public class SkillBuffEffect : SkillEffect
+    {
+        public BuffTemplate buffTemplate;
+        public float buffPercent;
+
+        public override int type
+        {
+            get
+            {
+                return Constant.SKILL_EFFECT_ADD_BUFF;
+            }
+        }
+    }
+}

@@ -1,0 +1,18 @@
+namespace Battle
+{
+    /// <summary>
+    /// 技能改变属性效果信息
+    /// </summary>
+	public class SkillChangeAttributeEffect : SkillEffect
+	{
+		public string attributeRaw;
+
+		public override int type
+		{
+			get
+			{
+                return Constant.SKILL_EFFECT_CHANGE_ATTRIBUTE;
+			}
+		}
+	}
+}

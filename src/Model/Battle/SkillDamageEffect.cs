@@ -1,0 +1,18 @@
+namespace Battle
+{
+    public class SkillDamageEffect : SkillEffect
+    {
+        public int damageFomula;
+        public float damagePercent;
+        public float damageNumbers;
+        public float attackNumbers;
+
+        public override int type
+        {
+            get
+            {
+                return Constant.SKILL_EFFECT_DAMAGE;
+            }
+        }
+    }
+}

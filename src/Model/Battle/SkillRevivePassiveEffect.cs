@@ -1,0 +1,16 @@
+namespace Battle
+{
+    public class SkillRevivePassiveEffect : SkillEffect
+    {
+        public float revivePercent;
+        public float reviveNumbers;
+
+        public override int type
+        {
+            get
+            {
+                return Constant.SKILL_EFFECT_REVIVE_PASSIVE;
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SetView : PopContainer 
+{
+    public SetMainPanel setMainPanel;
+
+    private void Awake()
+    {
+        setMainPanel = Find("mainPanel").AddComponent<SetMainPanel>();
+    }
+}

@@ -1,0 +1,17 @@
+namespace Battle
+{
+    public class ShapeShiftTickHandler : AIHandler
+    {
+        public ShapeShiftTickHandler()
+        {
+        }
+
+        public override AIHandlerType type
+        {
+            get
+            {
+                return AIHandlerType.SUMMON_TICK;
+            }
+        }
+    }
+}

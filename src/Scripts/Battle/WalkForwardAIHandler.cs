@@ -1,0 +1,25 @@
+namespace Battle
+{
+	public class WalkForwardAIHandler : WalkAIHandler
+	{
+		public WalkForwardAIHandler()
+		{
+		}
+		
+		public override WalkAIHandlerType walkType
+		{
+			get
+			{
+				return WalkAIHandlerType.WALK_FORWARD;
+			}
+		}
+		
+		public override AIHandlerType type
+		{
+			get
+			{
+				return AIHandlerType.WALK;
+			}
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ShaderEffectState
+{
+    Acting,
+    Pause,
+    Stop
+}

@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TaskTaskItem : UIContainer {
+	private TaskModel model;
+	
+	public UIButton btnBg;
+	public UILabel nameLab;
+	public UISprite finish;
+	private TaskTemplate _taskTemplate;
+
+	private void Awake () {
+		btnBg = Find<UIButton>("btnBg");
+		nameLab = Find<UILabel>("Label");
+		finish = Find<UISprite>("finish");
+	}
+	public TaskTemplate taskTemplate {
+		get { return _taskTemplate; }
+		set { _taskTemplate = value; }
+	}
+
+	public override void Start () {
+		base.Start ();
+	}
+	public override int ModelId {
+		get { return ModelName.TASK; }
+	}
+	
+	public override void InjectModel (Interface.Base.IModel modelI) {
+		this.model = modelI as TaskModel;
+	}
+	
+	public override int[] OtherModelId {
+		get { return new int[]{ 16, 15 }; }
+	}
+	
+	public override void InjectOtherModels (List<Interface.Base.IModel> modelsI) {}
+}

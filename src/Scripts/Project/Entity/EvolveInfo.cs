@@ -1,0 +1,6 @@
+public class EvolveInfo
+{
+    public HeroInfo heroInfo;
+    public BattleAttribute prevAttr;
+    public string prevGrowAttr;
+}

@@ -1,0 +1,5 @@
+using Interface;
+using Battle;
+using UnityEngine;
+
+public delegate void SceneWalkCallBack();

@@ -1,0 +1,6 @@
+public enum SoundState
+{
+    Play,
+    Pause,
+    Stop
+}

@@ -1,0 +1,14 @@
+namespace Battle
+{
+	public class ActionString
+	{
+		public int start;
+
+		public int end;
+
+		public ActionString()
+		{
+		}
+	}
+
+}

@@ -1,0 +1,11 @@
+namespace Battle
+{
+    public class ActionState
+    {
+        public const int INIT = 1;
+
+        public const int ACTING = 2;
+
+        public const int OVER = 3;
+    }
+}

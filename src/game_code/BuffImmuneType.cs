@@ -1,0 +1,11 @@
+namespace Battle
+{
+    public class BuffImmuneType
+    {
+        public const int ALL = 0;
+
+        public const int PHSYCAL = 1;
+
+        public const int MAGIC = 2;
+    }
+}

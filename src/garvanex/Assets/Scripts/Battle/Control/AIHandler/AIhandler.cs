@@ -1,0 +1,15 @@
+namespace Battle
+{
+	public class AIHandler
+	{
+		public AIHandler ()
+		{
+		}
+
+		public virtual AIHandlerType type {
+			get {
+				return AIHandlerType.NONE;
+			}
+		}
+	}
+}
