@@ -1,3 +1,4 @@
+using Interface.Base;
 public class PopContainer : UIContainer
 {
     public const string EVENT_CLOSE = "eventClose";

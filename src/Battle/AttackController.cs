@@ -108,8 +108,8 @@ namespace Battle{
 																	depends= new ActionDependInfoRaw[]{new ActionDependInfoRaw(1),new ActionDependInfoRaw(1)}
 																}).ParseToAction() as StaticEffectActionInfo;
 						
-																ActionCallBackInfo call=new ActionCallBackInfo(CallBackType.STOP);
-																call.ConfigCallBack(CallBackType.USE,effect);
+																ActionCallBackInfo call=new ActionCallBackInfo(ActionCallBackConditionType.STATEOVER, null);
+																call.ConfigCallBack(ActionCallBackType.EXTRA,effect);
 														
 																info.callBackInfos.Add(call);
 															}

@@ -52,19 +52,19 @@ namespace Battle
 												break;
 										case BuffEffectType.DAMAGE:
 								case BuffEffectType.HEAL:
-								case BuffEffectType.CHANGE_FURY:
+								case BuffEffectType.FURY:
 												_buff=new HitBuff(_memberInfo,_actionController,buffInfo);
 												break;
-										case BuffEffectType.CHANGE_ATTRIBUTE:
+										case BuffEffectType.CHANGEATTRIBUTE:
 												_buff=new AttributeBuff(_memberInfo,_actionController,buffInfo);
 												break;
 										case BuffEffectType.IMMUNE:
 												_buff=new ImmuneBuff(_memberInfo,_actionController,buffInfo);
 												break;
-										case BuffEffectType.INCREASE_DAMAGE:
+										case BuffEffectType.INCREASE_DAMEGE:
 												_buff=new IncreaseDamageBuff(_memberInfo,_actionController,buffInfo);
 												break;
-										case BuffEffectType.REDUCE_DAMAGE:
+										case BuffEffectType.REDUCE_DAMEGE:
 												_buff=new ReduceDamageBuff(_memberInfo,_actionController,buffInfo);
 												break;
 								case BuffEffectType.BETRAY:

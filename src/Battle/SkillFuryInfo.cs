@@ -42,7 +42,7 @@ namespace Battle
 			{
 				switch (_skillEffect.type)
 				{
-					case (int)SkillEffectType.ADJUST_FURY:
+					case (int)SkillEffectType.FURY:
 						hitValue = _skillEffect.furyNumbers;
 						break;
 				}

@@ -40,12 +40,12 @@ namespace Battle
 			List<SkillEffect> rawEffects = new List<SkillEffect>();
 			if (caster == target)
 			{
-				rawEffects.AddRange(skillInfo.FindSelfEffect((int)SkillEffectType.EXTRA));
+				rawEffects.AddRange(skillInfo.FindSelfEffect((int)SkillEffectType.EXTRA_EFFECT));
 			}
 			else
 			{
 				int relation = caster.GetSideRelation(target.side, true);
-				rawEffects.AddRange(skillInfo.FindEffect((int)SkillEffectType.EXTRA, relation));
+				rawEffects.AddRange(skillInfo.FindEffect(new int[] { SkillEffectType.EXTRA_EFFECT }, relation));
 			}
 			_extraRawEffects = rawEffects.ConvertAll<SkillExtraEffect>(each => each as SkillExtraEffect);
 
@@ -501,7 +501,7 @@ namespace Battle
 			{
 				return isHit && extraEffects.Find(delegate(SkillExtraEffect effect)
 					{
-						return effect.triggerType == (int)SkillTriggerType.KILL;
+						return effect.triggerType == (int)SkillExtraEffectTriggerType.KILL_TARGET;
 					}) != null;
 			}
 		}
@@ -516,7 +516,7 @@ namespace Battle
 				{
 					SkillExtraEffect comboEffect = extraEffects.Find(delegate(SkillExtraEffect effect)
 						{
-							return effect.triggerType == (int)SkillTriggerType.COMBO;
+							return effect.triggerType == (int)SkillExtraEffectTriggerType.COMBO_BUFF;
 						});
 
 					if (comboEffect != null)
@@ -539,7 +539,7 @@ namespace Battle
 
 				List<SkillExtraEffect> rawEffects = extraEffects.FindAll(delegate(SkillExtraEffect effect)
 					{
-						return effect.triggerType == (int)SkillTriggerType.TRIGGER;
+						return effect.triggerType == (int)SkillExtraEffectTriggerType.ACTIVE_SKILL;
 					});
 
 				foreach (SkillExtraEffect effect in rawEffects)
@@ -571,7 +571,7 @@ namespace Battle
 
 				List<SkillExtraEffect> rawEffects = extraEffects.FindAll(delegate(SkillExtraEffect effect)
 					{
-						return effect.triggerType == (int)SkillTriggerType.COMBO_FORWARD;
+						return effect.triggerType == (int)SkillExtraEffectTriggerType.COMBO_VT;
 					});
 
 				if (rawEffects.Count > 0)

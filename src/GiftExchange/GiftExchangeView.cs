@@ -1,4 +1,3 @@
-using Guide;
 using Interface.Base;
 using Utils;
 using FullSerializer;

@@ -51,7 +51,7 @@ namespace Battle
                     break;
 
                 default:
-                    if (CharacterActionType.IS_AT_SK(characterActionType))
+                    if ((characterActionType >= CharacterActionType.AT_SK))
                     {
                         nameHash = CharacterActionStateName.AT_SK + characterActionType;
                     }

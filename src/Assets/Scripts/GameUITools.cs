@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-public class GameUITools2
+public class GameUITools
 {
     protected class UINamePathMap
     {
@@ -333,7 +333,15 @@ public class GameUITools2
         nameMaps[tagFullName] = nameMap;
     }
 
-    public static UITexture CreatRect(int w, int h, Color color, float alpah)
+    /// <summary>
+    /// 飘字提示
+    /// </summary>
+    public static void ShowMsg(string msg)
+    {
+        TextMsg.ShowMsgUp(msg);
+    }
+
+    public static UITexture CreatRect(int w, int h, Color color, float alpah = 1f)
     {
         UITexture rect = Creat<UITexture>();
         rect.name = "rect";

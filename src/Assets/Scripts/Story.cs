@@ -2,20 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Interface.Base;
-using interfaceLib.Base;
 using UnityEngine;
 using pb;
-using Interface.Model;
-using Common.EventCommon;
 using Battle;
-using Fight;
-using ComponentModel;
-using Common;
-using Event;
-using Interface.DataType;
-using Common.Input;
-using interfaceLib.Model;
-using SceneSelect.Model;
 
 public class StoryController : BaseListenController, IStoryStage
 {
@@ -49,7 +38,7 @@ public class StoryController : BaseListenController, IStoryStage
     {
         get
         {
-            return (int)MvcModuleDef.Story;
+            return (int)EnumModel.Id.story;
         }
     }
 
@@ -59,12 +48,12 @@ public class StoryController : BaseListenController, IStoryStage
         {
             return new int[]
             {
-                (int)MvcModuleDef.Instance,
-                (int)MvcModuleDef.Scene,
-                (int)MvcModuleDef.Team,
-                (int)MvcModuleDef.Hero,
-                (int)MvcModuleDef.User,
-                (int)MvcModuleDef.TalkView,
+                (int)EnumModel.Id.instance,
+                (int)EnumModel.Id.scene,
+                (int)EnumModel.Id.team,
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.user,
+                (int)EnumModel.Id.talkview,
             };
         }
     }

@@ -1,15 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Interface.Base;
-using Interface.Model;
 using pb;
 using UnityEngine;
-using Fight;
 using Battle;
-using SceneSelect.Model;
-using Common.Utils;
-using Event;
-using interfaceLib.Base;
 
 public class SystemController : IDisposable,IController,ISocketHandler,IModelInjection,IManagerInjection,IRenderTick,ITick
 {
@@ -49,7 +43,7 @@ public class SystemController : IDisposable,IController,ISocketHandler,IModelInj
 	public int ModelId
 	{
 		get{
-			return (int)MvcModuleDef.System;
+			return (int)EnumModel.Id.system;
 		}
     }
     
@@ -62,9 +56,9 @@ public class SystemController : IDisposable,IController,ISocketHandler,IModelInj
 	{
 		get{
 			return new int[]{
-                (int)MvcModuleDef.Login,
-                (int)MvcModuleDef.Instance,
-                (int)MvcModuleDef.Scene
+                (int)EnumModel.Id.login,
+                (int)EnumModel.Id.instance,
+                (int)EnumModel.Id.scene
             };
 		}
 	}

@@ -16,7 +16,7 @@ public class UpdateLoadingPanel: MonoBehaviour {
             {
                 mFullName = string.Empty;
                 Transform oTransform = gameObject.transform;
-                while (oTransform != GameUITools2.uiRoot)
+                while (oTransform != GameUITools.uiRoot)
                 {
                     mFullName = oTransform.name + "/" + mFullName;
                     oTransform = oTransform.parent;
@@ -34,7 +34,7 @@ public class UpdateLoadingPanel: MonoBehaviour {
 
     public GameObject Find(string name)
     {
-        return GameUITools2.FindByName(gameObject, fullName, name);
+        return GameUITools.FindByName(gameObject, fullName, name);
     }
 
     public T Find<T>(string name) where T : Component
@@ -61,7 +61,7 @@ public class UpdateLoadingPanel: MonoBehaviour {
             {
                 if (gameObject.transform.parent == null)
                 {
-                    _parent = GameUITools2.ui.gameObject;
+                    _parent = GameUITools.ui.gameObject;
                 }
                 else
                 {
@@ -102,8 +102,8 @@ public class UpdateLoadingPanel: MonoBehaviour {
 		gameObject.SetActive(isShowing);
 		if(isShowing)
 		{
-			GameUITools2.ToTop(GameUITools2.ui_battle.gameObject, gameObject, false);
-			GameUITools2.AddChild(parent, gameObject);
+			GameUITools.ToTop(GameUITools.ui_battle.gameObject, gameObject, false);
+			GameUITools.AddChild(parent, gameObject);
 		}
 		
 	}
@@ -118,10 +118,10 @@ public class UpdateLoadingPanel: MonoBehaviour {
         {
             if (_coverPanel == null)
             {
-                _coverPanel = GameUITools2.Creat<UIPanel>();
+                _coverPanel = GameUITools.Creat<UIPanel>();
                 _coverPanel.name = "coverPanel";
-                UITexture uiTexture = GameUITools2.CreatRect((int)GameUITools2.uiWidth + 10, (int)GameUITools2.uiHeight + 10, Color.black, coverAlpha);
-                GameUITools2.AddChild(_coverPanel.gameObject, uiTexture.gameObject);
+                UITexture uiTexture = GameUITools.CreatRect((int)GameUITools.uiWidth + 10, (int)GameUITools.uiHeight + 10, Color.black, coverAlpha);
+                GameUITools.AddChild(_coverPanel.gameObject, uiTexture.gameObject);
                 NGUITools.AddWidgetCollider(_coverPanel.gameObject);
                 UIEventListener.Get(coverPanel.gameObject).onClick = OnCoverPanel;
             }
@@ -133,8 +133,8 @@ public class UpdateLoadingPanel: MonoBehaviour {
         coverPanel.gameObject.SetActive(isShowing);
         if(isShowing)
         {
-            GameUITools2.ToTop(GameUITools2.ui_battle.gameObject, coverPanel.gameObject, false);
-            GameUITools2.AddChild(parent, coverPanel.gameObject);
+            GameUITools.ToTop(GameUITools.ui_battle.gameObject, coverPanel.gameObject, false);
+            GameUITools.AddChild(parent, coverPanel.gameObject);
         }
     }
 

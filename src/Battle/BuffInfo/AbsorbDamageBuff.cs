@@ -10,13 +10,13 @@ namespace Battle
 		protected override void HandleAttach ()
 		{
 			base.HandleAttach ();
-			memberInfo[BattleMemberPropertyType.ABSORB_DAMAGE_ENABLE]++;
+			memberInfo[MemberState.ABSORB_DAMAGE]++;
 		}
 		
 		protected override void HandleOver ()
 		{
 			base.HandleOver ();
-			memberInfo[BattleMemberPropertyType.ABSORB_DAMAGE_ENABLE]--;
+			memberInfo[MemberState.ABSORB_DAMAGE]--;
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Battle{
 				{
 						base.HandleAttach ();
 						
-						if(buffInfo.buffTemplate.buff_time==BuffTimeType.FIXED_TIME){
+						if(buffInfo.buffTemplate.buff_time==BuffEffectTimeType.FIXED){
 								BattleAttribute p=new BattleAttribute(memberInfo.attribute.category);
 								p.AddRawAttribute(effectRaw,false);
 								int id=memberInfo.attribute.AddAttribute(p);
@@ -25,7 +25,7 @@ namespace Battle{
 				protected override void HandleInterval ()
 				{
 						base.HandleInterval ();
-						if(buffInfo.buffTemplate.buff_time==BuffTimeType.GAP_TIME){
+						if(buffInfo.buffTemplate.buff_time==BuffEffectTimeType.GAP){
 								BattleAttribute p=new BattleAttribute(memberInfo.attribute.category);
 								p.AddRawAttribute(effectRaw,true);
 								int id=memberInfo.attribute.AddAttribute(p);

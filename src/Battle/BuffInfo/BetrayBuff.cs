@@ -21,13 +21,13 @@ namespace Battle
 				{
 						base.HandleAttach ();
 						PlayBuffKill();
-						memberInfo[BattleMemberPropertyType.BETRAY]++;
+						memberInfo[MemberState.BETRAY]++;
 				}
 				
 				protected override void HandleOver ()
 				{
 						base.HandleOver ();
-						memberInfo[BattleMemberPropertyType.BETRAY]--;
+						memberInfo[MemberState.BETRAY]--;
 				}
 		}
 }

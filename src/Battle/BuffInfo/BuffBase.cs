@@ -40,11 +40,11 @@ namespace Battle
 						gapCount = 0;
 						gapTime=buffInfo.buffTemplate.buff_effect_time/1000f;
 						switch(buffInfo.buffTemplate.buff_time){
-								case BuffTimeType.FIXED_TIME:
+								case BuffEffectTimeType.FIXED:
 										excuteTimes=1;
 										effectRaw=buffInfo.buffTemplate.buff_effect_value;
 										break;
-								case BuffTimeType.GAP_TIME:
+								case BuffEffectTimeType.GAP:
 										
 										List<System.Object> list=TemplateUtil.ParseFiledToObject(buffInfo.buffTemplate.buff_effect_value,1);
 										excuteTimes=int.Parse(list[0].ToString());
@@ -74,7 +74,7 @@ namespace Battle
 								int effectId=int.Parse(list[0].ToString());
 								bool isScale=int.Parse(list[1].ToString())>0;
 								
-								ActionCallBackInfo callback=new ActionCallBackInfo(CallBackType.STOP,1);
+								ActionCallBackInfo callback=new ActionCallBackInfo(ActionCallBackConditionType.STATEOVER,1);
 								StaticEffectActionInfo info=new StaticEffectActionInfo(callback);
 								info.effectId=effectId;
 								info.follow=true;
@@ -82,13 +82,13 @@ namespace Battle
 						info.target=buffInfo.target;
 								switch(buffInfo.buffTemplate.buff_offset){
 										case 2:
-												info.offset=new MemberOffset(PositionType.OFFSET,new Vector3(0,0,0));
+												info.offset=new MemberOffset(RelMemberType.GLOBAL,new Vector3(0,0,0));
 												break;
 										case 3:
-												info.offset=new MemberOffset(PositionType.OFFSET,new Vector3(0,-0.2f,0));
+												info.offset=new MemberOffset(RelMemberType.GLOBAL,new Vector3(0,-0.2f,0));
 												break;
 										default:
-												info.offset=new MemberOffset(PositionType.OFFSET,new Vector3(0,memberInfo.height+0.5f,0));
+												info.offset=new MemberOffset(RelMemberType.GLOBAL,new Vector3(0,memberInfo.height+0.5f,0));
 												break;
 								}
 								

@@ -31,19 +31,19 @@ namespace Battle
 						switch(buffInfo.buffTemplate.buff_effect_type){
 								case BuffEffectType.DAMAGE:
 										effect=new BuffHitInfo(buffInfo){
-												skillEffectRawType=HitEffectType.DAMAGE,
+												skillEffectRawType=SkillEffectType.DAMAGE,
 												hitType=2,
 												hitRawValue=(long)(effectNumbers+effectPercent*memberInfo.attribute.maxHp)
 										};
 										break;
 								case BuffEffectType.HEAL:
 										effect=new BuffHitInfo(buffInfo){
-												skillEffectRawType=HitEffectType.HEAL,
+												skillEffectRawType=SkillEffectType.HEAL,
 												hitType=0,
 												hitRawValue=(long)((buffInfo.caster.attribute.magical_attack*effectPercent+effectNumbers)*(1f+buffInfo.caster.attribute.heal/100f))
 										};
 										break;
-								case BuffEffectType.CHANGE_FURY:
+								case BuffEffectType.FURY:
 										effect=new BuffFuryInfo(buffInfo){
 												hitValue=(long)(effectNumbers+effectPercent*memberInfo.attribute.maxFury)
 										};

@@ -21,14 +21,14 @@ namespace Battle{
 						base.HandleAttach ();
 						switch(immuneRaw){
 								case 0:
-										memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]++;
-										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]++;
+										memberInfo[MemberState.INVISIBLE]++;
+										memberInfo[MemberState.INVISIBLE]++;
 										break;
 								case 1:
-								 		memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]++;
+								 		memberInfo[MemberState.INVISIBLE]++;
 								 		break;
 								case 2:
-										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]++;
+										memberInfo[MemberState.INVISIBLE]++;
 										break;
 						}
 				}
@@ -38,14 +38,14 @@ namespace Battle{
 						base.HandleOver ();
 						switch(immuneRaw){
 								case 0:
-										memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]--;
-										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]--;
+										memberInfo[MemberState.INVISIBLE]--;
+										memberInfo[MemberState.INVISIBLE]--;
 										break;
 								case 1:
-								 		memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]--;
+								 		memberInfo[MemberState.INVISIBLE]--;
 						 				break;
 								 case 2:
-										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]--;
+										memberInfo[MemberState.INVISIBLE]--;
 										break;
 						}
 				}

@@ -9,13 +9,13 @@ namespace Battle
 		protected override void HandleAttach ()
 		{
 			base.HandleAttach ();
-			memberInfo[BattleMemberPropertyType.UNDEAD]++;
+			memberInfo[MemberState.UNDEAD]++;
 		}
 		
 		protected override void HandleOver ()
 		{
 			base.HandleOver ();
-			memberInfo[BattleMemberPropertyType.UNDEAD]--;
+			memberInfo[MemberState.UNDEAD]--;
 		}
 	}
 }

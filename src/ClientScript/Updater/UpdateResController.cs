@@ -269,7 +269,7 @@ public class UpdateResController : IUpdateInfo
 			}
 		}
 		DebugUtil.Log("local version : " + strVerShow);
-		Driver.VerShow = strVerShow;
+		Driver.VersionShow = strVerShow;
 		Info("正在检查版本号...");
 		string strVerLocal = null;
 		using (WWW wwwVerOut = new WWW(PathFilter.inst.deviceLoadPath + "/ver_out.txt"))

@@ -71,22 +71,22 @@ namespace Battle
                 IEffect effectItem = null;
                 switch (effectInfo.detailType)
                 {
-                    case EffectDetailType.STATIC:
+                    case EffectActionType.STATIC:
                         effectItem = new StaticEffect(effectInfo as StaticEffectActionInfo);
                         break;
-                    case EffectDetailType.STATIC_COLLIDE:
+                    case EffectActionType.STATIC_COLLIDE:
                         effectItem = new StaticCollideEffect(effectInfo as StaticCollideEffectActionInfo);
                         break;
-                    case EffectDetailType.P2P:
+                    case EffectActionType.P2P:
                         effectItem = new P2PEffect(effectInfo as P2PEffectActionInfo);
                         break;
-                    case EffectDetailType.P2C:
+                    case EffectActionType.P2C:
                         effectItem = new P2CEffect(effectInfo as P2CEffectActionInfo);
                         break;
-                    case EffectDetailType.JOINT:
+                    case EffectActionType.JOINT:
                         effectItem = new JointEffect(effectInfo as JointEffectActionInfo);
                         break;
-                    case EffectDetailType.STATIC_BONE:
+                    case EffectActionType.STATIC_BONE:
                         StaticBoneEffect boneEffect = new StaticBoneEffect(effectInfo as StaticBoneEffectActionInfo);
                         boneEffect.Config(_member);
                         effectItem = boneEffect;

@@ -139,7 +139,7 @@ namespace Battle
         private void MemberCastSkillHandler(IEvent e)
         {
             MemberInfo member = e.eventData as MemberInfo;
-            if (_memberInfo.GetSideRelation(member.side) == SIDE_RELATION.FRIENDLY)
+            if (_memberInfo.GetSideRelation(member.side) == BattleSide.TEAM1)
             {
                 Trigger(member);
             }
@@ -147,10 +147,10 @@ namespace Battle
 
         private void Trigger(object param = null)
         {
-            SkillEffect.SkillConditionTriggerType triggerType = _conditionEffect.triggerType;
+            int triggerType = _conditionEffect.triggerType;
             switch (triggerType)
             {
-                case SkillEffect.SkillConditionTriggerType.SKILL://触发技能
+                case ConditionNegativeTrigger.ACTIVE_SKILL://触发技能
                     int typeId = int.Parse(_conditionEffect.triggerRaw[0].ToString());
                     int lv = int.Parse(_conditionEffect.triggerRaw[1].ToString());
 
@@ -284,10 +284,10 @@ namespace Battle
             SkillConditionEffect conditionEffect = negativeInfo.skillEffect as SkillConditionEffect;
             if (conditionEffect.conditionType == 3)
             {
-                SkillConditionEffect.SkillConditionTriggerType triggerType = conditionEffect.triggerType;
+                int triggerType = conditionEffect.triggerType;
                 switch (triggerType)
                 {
-                    case SkillEffect.SkillConditionTriggerType.SKILL://触发技能
+                    case ConditionNegativeTrigger.ACTIVE_SKILL://触发技能
                         int typeId = int.Parse(conditionEffect.triggerRaw[0].ToString());
                         int lv = int.Parse(conditionEffect.triggerRaw[1].ToString());
                         SkillDescript baseSkillDescript = TemplateProxy.GetTemplate<SkillDescript>(typeId.ToString());
@@ -579,16 +579,16 @@ namespace Battle
                         ca.ConfigManager(_memberManager);
                         negative = ca;
                         break;
-                    case SkillEffectType.ADD_BUFF://产生buff
+                    case SkillEffectType.BUFF://产生buff
                         AddBuffNegative ab = new AddBuffNegative(_memberInfo, negativeInfo);
                         ab.ConfigManager(_memberManager);
                         negative = ab;
                         break;
-                    case SkillEffectType.REVIVE_MARK://复活buff
+                    case SkillEffectType.REVIVE_PASSIVE://复活buff
                         MarkReviveNegative revive = new MarkReviveNegative(_memberInfo, negativeInfo);
                         negative = revive;
                         break;
-                    case SkillEffectType.CONDITION_EFFECT://条件触发
+                    case SkillEffectType.CONDITION://条件触发
                         SkillConditionEffect conditionEffect = negativeInfo.skillEffect as SkillConditionEffect;
                         if (conditionEffect.conditionType == 3)
                         {

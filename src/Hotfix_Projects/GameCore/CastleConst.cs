@@ -1,4 +1,3 @@
-using BaseCommonLibrary;
 using pb;
 using UnityEngine;
 public class CastleConst

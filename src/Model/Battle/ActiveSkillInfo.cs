@@ -49,12 +49,12 @@ namespace Battle
                 loadInfos.Add(eff);
             });
             //buff技能效果
-            List<SkillEffect> buffAndSummons = FindAllEffect(new int[] { Constant.SKILL_EFFECT_ADD_BUFF, Constant.SKILL_EFFECT_SUMMON });
+            List<SkillEffect> buffAndSummons = FindAllEffect(new int[] { SkillEffectType.BUFF, SkillEffectType.SUMMON });
             buffAndSummons.ForEach((skillEffect) =>
             {
                 switch (skillEffect.type)
                 {
-                    case Constant.SKILL_EFFECT_ADD_BUFF:
+                    case SkillEffectType.BUFF:
                         string buffEffecId = ((skillEffect as SkillBuffEffect).buffTemplate).buff_effect_id;
                         if (!string.IsNullOrEmpty(buffEffecId))
                         {
@@ -68,17 +68,17 @@ namespace Battle
                             }
                         }
                         break;
-                    case Constant.SKILL_EFFECT_SUMMON:
+                    case SkillEffectType.SUMMON:
                         SkillSummonEffect summonInfo = skillEffect as SkillSummonEffect;
                         int modelId = 0;
                         string skillStr = null;
                         switch (summonInfo.summonType)
                         {
-                            case Constant.SUMMON_MONSTER:
+                            case SkillSummonType.MONSTER:
                                 modelId = int.Parse(summonInfo.monsterTemplate.pic);
                                 skillStr = summonInfo.monsterTemplate.skill_list;
                                 break;
-                            case Constant.SUMMON_TYPE_HERO:
+                            case SkillSummonType.PANDA:
                                 modelId = summonInfo.heroTemplate.model;
                                 skillStr = summonInfo.heroTemplate.skill_list;
                                 break;

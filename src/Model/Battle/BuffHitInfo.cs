@@ -38,17 +38,17 @@ namespace Battle
         private bool CaculateIsImmune()
         {
             bool isImmune = false;
-            if (skillEffectType == Constant.SKILL_EFFECT_DAMAGE)
+            if (skillEffectType == SkillEffectType.DAMAGE)
             {
                 switch (hitType)
                 {
-                    case Constant.HIT_TYPE_PSHYSICAL:
+                    case SkillHitType.PHYSICAL:
                         if (!target.inflictPhsycalDamage)
                         {
                             isImmune = true;
                         }
                         break;
-                    case Constant.HIT_TYPE_MAGIC:
+                    case SkillHitType.MAGIC:
                         if (!target.inflictMagicDamage)
                         {
                             isImmune = true;
@@ -66,7 +66,7 @@ namespace Battle
             {
                 switch (skillEffectType)
                 {
-                    case Constant.SKILL_EFFECT_DAMAGE:
+                    case SkillEffectType.DAMAGE:
                         float damageValue = hitRawValue;
                         float increaseValue = target.attribute.TakeIncrease(hitValue, true);
                         if (increaseValue > 0)
@@ -90,7 +90,7 @@ namespace Battle
                         }
                         value -= damageValue;
                         break;
-                    case Constant.SKILL_EFFECT_HEAL:
+                    case SkillEffectType.HEAL:
                         value += hitRawValue;
                         break;
                 }
@@ -101,12 +101,12 @@ namespace Battle
         private bool CaculateEffectRevert()
         {
             bool effectRevert = false;
-            if (!isImmune && isHit && skillEffectType == Constant.SKILL_EFFECT_DAMAGE)
+            if (!isImmune && isHit && skillEffectType == SkillEffectType.DAMAGE)
             {
                 if (target.absorbDamage)
                 {
                     effectRevert = true;
-                    _skillEffectType = Constant.SKILL_EFFECT_HEAL;
+                    _skillEffectType = SkillEffectType.HEAL;
                     _hitValue = -_hitValue;
                 }
             }
@@ -273,33 +273,33 @@ namespace Battle
                 int mark = 0;
                 if (isImmune)
                 {
-                    mark |= Constant.EXTRA_MARK_IMMUNE;
+                    mark |= TargetEffectExtraType.IMMUNE;
                 }
                 else
                 {
                     if (!isHit)
                     {
-                        mark |= Constant.EXTRA_MARK_MISS;
+                        mark |= TargetEffectExtraType.MISS;
                     }
                     else
                     {
                         if (isCritical)
                         {
-                            mark |= Constant.EXTRA_MARK_CRITICAL;
+                            mark |= TargetEffectExtraType.CRITICLE;
                         }
                         if (increaseDamage)
                         {
-                            mark |= Constant.EXTRA_MARK_INCREASE;
+                            mark |= TargetEffectExtraType.INCREASE_DAMAGE;
                         }
                         if (reduceDamage)
                         {
-                            mark |= Constant.EXTRA_MARK_REDUCE;
+                            mark |= TargetEffectExtraType.REDUCE_DAMAGE;
                         }
                     }
                 }
                 if (causeTargetDead)
                 {
-                    mark |= Constant.EXTRA_MARK_KILL;
+                    mark |= TargetEffectExtraType.DEAD;
                 }
                 return mark;
             }

@@ -48,7 +48,7 @@ namespace Battle {
 
         public int skillEffectType {
             get {
-                return Constant.SKILL_EFFECT_HEAL;
+                return SkillEffectType.HEAL;
             }
         }
 

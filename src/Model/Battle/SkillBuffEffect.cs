@@ -9,7 +9,7 @@ namespace Battle
         {
             get
             {
-                return Constant.SKILL_EFFECT_ADD_BUFF;
+                return SkillEffectType.BUFF;
             }
         }
     }

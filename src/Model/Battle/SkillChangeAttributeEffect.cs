@@ -11,7 +11,7 @@ namespace Battle
 		{
 			get
 			{
-                return Constant.SKILL_EFFECT_CHANGE_ATTRIBUTE;
+                return SkillEffectType.CHANGE_ATTRIBUTE;
 			}
 		}
 	}

@@ -12,7 +12,7 @@ namespace Battle
         {
             get
             {
-                return Constant.SKILL_EFFECT_CONDITION;
+                return SkillEffectType.CONDITION;
             }
         }
     }

@@ -12,7 +12,7 @@ namespace Battle
         {
             get
             {
-                return Constant.SKILL_EFFECT_STEAL_LIFE;
+                return SkillEffectType.DRAINS;
             }
         }
     }

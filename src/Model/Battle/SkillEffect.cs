@@ -29,7 +29,7 @@ namespace Battle
         {
             get
             {
-                return Constant.SKILL_EFFECT_NONE;
+                return SkillEffectType.NONE;
             }
         }
     }

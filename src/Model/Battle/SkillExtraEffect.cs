@@ -17,7 +17,7 @@ namespace Battle
         {
             get
             {
-                return Constant.SKILL_EFFECT_EXTRA;
+                return SkillEffectType.EXTRA_EFFECT;
             }
         }
     }

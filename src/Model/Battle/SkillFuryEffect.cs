@@ -8,7 +8,7 @@ namespace Battle
 		{
 			get
 			{
-				return Constant.SKILL_EFFECT_FURY;
+				return SkillEffectType.FURY;
 			}
 		}
 	}

@@ -210,7 +210,7 @@ namespace Battle
         }
         #endregion
 
-        public List<SkillEffect> FindAllEffect(int[] types)
+        public List<SkillEffect> FindAllEffect(params int[] types)
         {
             return _effects.FindAll(skillEffect => Array.IndexOf(types, skillEffect.type) != -1);
         }
@@ -225,7 +225,7 @@ namespace Battle
                 return false;
             });
         }
-        public List<SkillEffect> FindSelfEffect(int[] types)
+        public List<SkillEffect> FindSelfEffect(params int[] types)
         {
             return _effects.FindAll(delegate (SkillEffect skillEffect)
             {
@@ -236,7 +236,7 @@ namespace Battle
                 return false;
             });
         }
-        public List<SkillEffect> FindNotSelfEffect(int[] types)
+        public List<SkillEffect> FindNotSelfEffect(params int[] types)
         {
             return _effects.FindAll(delegate (SkillEffect skillEffect)
             {
@@ -250,19 +250,19 @@ namespace Battle
         private void ParseEffect(string effect)
         {
             _effects = new List<SkillEffect>();
-            List<object> effectList = TemplateUtil.ParseFiledToObject(effect);
+            List<object> effectList = TemplateUtil.ParseFiledToObject(effect, 1);
             foreach (object effectWithSides in effectList)
             {
-                List<object> effectWithSidesList = TemplateUtil.ParseFiledToObject(effectWithSides.ToString());
+                List<object> effectWithSidesList = TemplateUtil.ParseFiledToObject(effectWithSides.ToString(), 1);
                 int side = int.Parse(effectWithSidesList[0].ToString());
                 string effects = effectWithSidesList[1].ToString();
-                List<object> effectsList = TemplateUtil.ParseFiledToObject(effects);
+                List<object> effectsList = TemplateUtil.ParseFiledToObject(effects, 1);
                 foreach (object e in effectsList)
                 {
                     SkillEffect skillEffect = null;
                     try
                     {
-                        List<string> info = TemplateUtil.ParseFiledToObject(e as string).ConvertAll<string>(o => o as string);
+                        List<string> info = TemplateUtil.ParseFiledToObject(e as string, 1).ConvertAll<string>(o => o as string);
                         switch (info[0])
                         {
                             case "damage":

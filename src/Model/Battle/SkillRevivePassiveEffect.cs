@@ -9,7 +9,7 @@ namespace Battle
         {
             get
             {
-                return Constant.SKILL_EFFECT_REVIVE_PASSIVE;
+                return SkillEffectType.REVIVE_PASSIVE;
             }
         }
     }

@@ -46,7 +46,7 @@ namespace Battle
 		{
 			get
 			{
-                return Constant.SKILL_EFFECT_SUMMON;
+                return SkillEffectType.SUMMON;
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace Battle
 		{
 			switch (summonType)
 			{
-				case Constant.SUMMON_MONSTER:
+				case SkillSummonType.MONSTER:
 					{
 						List<object> list = TemplateUtil.ParseFiledToObject(raw, 2);
 						List<object> info = list[0] as List<object>;
@@ -63,7 +63,7 @@ namespace Battle
 						summonAI = int.Parse(info[2].ToString());
 						break;
 					}
-				case Constant.SUMMON_TYPE_PERSON:
+				case SkillSummonType.SHADOW:
 					{
 						// 人物分身
 						List<object> list = TemplateUtil.ParseFiledToObject(raw, 2);
@@ -73,7 +73,7 @@ namespace Battle
                         summonAI = 0;
 						break;
 					}
-				case Constant.SUMMON_TYPE_HERO:
+				case SkillSummonType.PANDA:
 					{
 						List<object> list = TemplateUtil.ParseFiledToObject(raw, 1);
 						List<object> info = TemplateUtil.ParseFiledToObject(list[0].ToString(), 1);

@@ -1,34 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Interface.Base;
-using Msg.ClientMessage;
-using Msg.CombatMessage;
 using Battle;
-using com.game.manager;
-using com.game.module.fight;
-using com.game.utils;
-using com.game.module.test;
-using Msg.RetrieveMessage;
-using com.game.module.core;
-using com.game.module.guide;
-using com.game.module.hero;
-using com.game.module.hud;
-using com.game.sound;
-using com.game.module.battle;
-using com.game.module.map;
-using com.game.module.role;
-using com.game.module.player;
-using com.game.module.effect;
 using UnityEngine;
-using com.u3d.bases.loader;
-using com.game.manager;
-using com.game.module.display;
 using pb;
-using piapi;
-using gd.net.protobuf;
 using Utils;
-using com.u3d.bases.loader;
-using com.u3d.bases.display.character;
 
 public class BattleMainPanel : PopContainer, IGuideView{
 

@@ -96,8 +96,8 @@ namespace Battle
                     velocity = (to - transform.position).normalized * speed * deltaTime;    
                 }
                 else {
-                    info.InjectCondition(MonsterActionInfo.CONDITION_OVER, true);
-                    info.InjectSingleDepend(new ActionDependInfo(ActionDependInfo.DEPEND_POSITION), transform.position, true);
+                    info.InjectCondition(ActionCallBackConditionType.POSITION, true);
+                    info.InjectSingleDepend(new ActionDependInfo(ActionDependType.FLY_OVER), transform.position, true);
                     return true;
                 }
             }
@@ -130,8 +130,8 @@ namespace Battle
             }
 
             if((to - transform.position).magnitude < velocity.magnitude) {
-                info.InjectCondition(MonsterActionInfo.CONDITION_OVER, true);
-                info.InjectSingleDepend(new ActionDependInfo(ActionDependInfo.DEPEND_POSITION), transform.position, true);
+                info.InjectCondition(ActionCallBackConditionType.POSITION, true);
+                info.InjectSingleDepend(new ActionDependInfo(ActionDependType.FLY_OVER), transform.position, true);
                 return true;
             }
 

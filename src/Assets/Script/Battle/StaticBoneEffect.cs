@@ -36,7 +36,7 @@ namespace Battle
             
             var progress = this.GetNormalizedTime();
 
-            info.InjectCondition(MonsterActionInfo.CONDITION_TIME_UPDATE, progress);
+            info.InjectCondition(ActionCallBackConditionType.ANIMATION_TIME, progress);
 
             return progress >= 1f;
         }

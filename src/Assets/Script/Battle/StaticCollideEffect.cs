@@ -37,7 +37,7 @@ namespace Battle
 
             var progress = this.GetNormalizedTime();
 
-			info.InjectCondition(MonsterActionInfo.CONDITION_TIME_UPDATE, progress);
+			info.InjectCondition(ActionCallBackConditionType.ANIMATION_TIME, progress);
 
 			return progress >= 1f;
 		}

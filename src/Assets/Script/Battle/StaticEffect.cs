@@ -31,7 +31,7 @@ namespace Battle
 
 			var percent = this.GetNormalizedTime();
 			
-			info.InjectCondition(MonsterActionInfo.CONDITION_TIME_UPDATE, percent);
+			info.InjectCondition(ActionCallBackConditionType.ANIMATION_TIME, percent);
 
 			return percent >= 1F;
 		}

@@ -3,7 +3,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Utils;
 using Battle;
-using XMLData.XMLDataSet;
 using Interface;
 using System;
 

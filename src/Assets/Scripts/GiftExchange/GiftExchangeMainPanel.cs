@@ -1,4 +1,3 @@
-using PMVC.Func.BattleReplay;
 using UnityEngine;
 using Battle;
 using Interface.Base;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Interface.Base;
-using Interface.Event;
 using UnityEngine;
 
 namespace Battle
@@ -80,7 +79,7 @@ namespace Battle
         {
             AtskDynamicInfo dInfo = new AtskDynamicInfo();
             dInfo.caster = info;
-            BurstPlayActionInfo acInfo = new BurstPlayActionInfo(null);
+            BurstPlayActionInfo acInfo = new BurstPlayActionInfo();
             ActionPackage package = new ActionPackage(info, acInfo);
             package.SetDynamic(dInfo);
             _actionManager.GetValue(info).AddMaintainAction(package);

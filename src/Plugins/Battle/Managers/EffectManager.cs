@@ -1,3 +1,4 @@
+using Interface.Base;
 namespace Battle
 {
     public class EffectManager: RadioMap<MemberInfo, EffectController>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Interface.Component;
 using Interface.Base;
 
 

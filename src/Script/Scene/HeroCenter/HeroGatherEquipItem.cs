@@ -1,5 +1,4 @@
 using Interface.Base;
-using Interface.Component;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Interface.Component;
 using Interface.Base;
 
 

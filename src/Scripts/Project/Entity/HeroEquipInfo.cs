@@ -1,5 +1,3 @@
-using Interface.Enum;
-using Interface.Table;
 
 public class HeroEquipInfo
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Interface.Component;
 using UnityEngine;
 using Interface.Base;
 

@@ -234,8 +234,8 @@ namespace Battle
             this.yOffset = actionInfo.yOffset;
 
             this.arrival = () => {
-                actionInfo.InjectCondition(MonsterActionInfo.CONDITION_OVER, true);
-                actionInfo.InjectSingleDepend(new ActionDependInfo(ActionDependInfo.DEPEND_POSITION), info.position, true);
+                actionInfo.InjectCondition(ActionCallBackConditionType.POSITION, true);
+                actionInfo.InjectSingleDepend(new ActionDependInfo(ActionDependType.FLY_OVER), info.position, true);
             };
 
             this.interrupt = () => {
@@ -243,20 +243,20 @@ namespace Battle
             };
 
             this.externalIsEnd = () => {
-                return actionInfo.state == ActionState.END;
+                return actionInfo.state == ActionState.OVER;
             };
 
             if(initiative)
             {
-                info.walkState = PathMoveState.PLAY;
+                info.walkState = MoveState.MOVING;
             }
             else {
-                info.moveState = PathMoveState.PLAY;
-                info[MemberInfo.STATE_VIOLENCE]++;
-                info[MemberInfo.STATE_STIRFRY]++;
-                info[MemberInfo.STATE_STEERING]++;
+                info.moveState = MoveState.MOVING;
+                info[MemberState.DIZZY_ATTACK]++;
+                info[MemberState.DIZZY_SKILL]++;
+                info[MemberState.DIZZY_WALK]++;
             }
-            info[MemberInfo.STATE_TOUCHDOWN]++;
+            info[MemberState.DIZZY_BURST]++;
             stateOn = true;
         }
 
@@ -267,8 +267,8 @@ namespace Battle
                 deltaTime = deltaTime * speed;
                 this.tick += deltaTime;
 
-                if((initiative && (!info.walkEnable || info.walkState == PathMoveState.STOP))
-                || (!initiative && (!info.moveEnable || info.moveState == PathMoveState.STOP))
+                if((initiative && (!info.walkEnable || info.walkState == MoveState.STILL))
+                || (!initiative && (!info.moveEnable || info.moveState == MoveState.STILL))
                 || this.externalIsEnd())
                 {
                     this.Stop();
@@ -303,15 +303,15 @@ namespace Battle
                 stateOn = false;
                 if(initiative)
                 {
-                    info.walkState = PathMoveState.STOP;
+                    info.walkState = MoveState.STILL;
                 }
                 else {
-                    info.moveState = PathMoveState.STOP;
-                    info[MemberInfo.STATE_VIOLENCE]--;
-                    info[MemberInfo.STATE_STIRFRY]--;
-                    info[MemberInfo.STATE_STEERING]--;
+                    info.moveState = MoveState.STILL;
+                    info[MemberState.DIZZY_ATTACK]--;
+                    info[MemberState.DIZZY_SKILL]--;
+                    info[MemberState.DIZZY_WALK]--;
                 }
-                info[MemberInfo.STATE_TOUCHDOWN]--;
+                info[MemberState.DIZZY_BURST]--;
             }
 
             if(this.interrupt != null)
@@ -378,7 +378,7 @@ namespace Battle
             this.rotate = actionInfo.rotate;
 
             this.arrival = () => {
-                actionInfo.InjectCondition(MonsterActionInfo.CONDITION_OVER, true);
+                actionInfo.InjectCondition(ActionCallBackConditionType.POSITION, true);
             };
 
             this.interrupt = () => {
@@ -386,14 +386,14 @@ namespace Battle
             };
 
             this.externalIsEnd = () => {
-                return actionInfo.state == ActionState.END;
+                return actionInfo.state == ActionState.OVER;
             };
 
             this.velocity = this.currentSteer = this.toSteer = Vector3.zero;
 
             this.sbcount = PathWalk.SBTIME;
 
-            info.walkState = PathMoveState.PLAY;
+            info.walkState = MoveState.MOVING;
         }
 
         private const float SBTIME = .2f;
@@ -403,7 +403,7 @@ namespace Battle
             {
                 deltaTime = deltaTime * speed;
 
-                if (!info.walkEnable || info.walkState == PathMoveState.STOP || this.externalIsEnd())
+                if (!info.walkEnable || info.walkState == MoveState.STILL || this.externalIsEnd())
                 {
                     this.Stop ();
                 }
@@ -432,7 +432,7 @@ namespace Battle
             {
                 base.Stop();
                 this.velocity = this.currentSteer = this.toSteer = Vector3.zero;
-                info.walkState = PathMoveState.STOP;
+                info.walkState = MoveState.STILL;
                 if(this.interrupt != null)
                 {
                     this.interrupt();

@@ -1,28 +1,8 @@
+using Interface.Base;
 using System.Collections;
 using System.Collections.Generic;
 using Battle;
-using Castle;
-using com.game.data;
-using com.game.sound;
-using com.game.module.effect;
-using com.game.open;
-using com.game.vo;
-using com.netease.atools.push;
-using Instance;
 using UnityEngine;
-using GTimer = GameTimerManager;
-using GTimerInfo = GameTimerManager.GameTimerInfo;
-using Module.Log;
-using Phantom;
-using Mail;
-using Task;
-using com.game.module.Rank;
-using MyCompany.Common.Parser;
-using MyCompany.Common;
-using MyCompany.Common.item;
-using MyCompany.Common.classfied;
-using MyCompany.Common.protocol;
-using Role;
 /**
  * 类描述:基地界面
  */

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Interface.Base;
-using Interface.Event;
 using UnityEngine;
 
 namespace Battle
@@ -251,7 +250,7 @@ namespace Battle
                         ActionInfo aInfo = actionInfo.actionRaw.ParseToAction();
                         ActionCallBackInfo callbackInfo = new ActionCallBackInfo(bounceCInfo.bounceConditionType, bounceCInfo.bounceConditionVal);
                         callbackInfo.ConfigCallBack(1, null);
-                        DelegateActionInfo dInfo = new DelegateActionInfo(null);
+                        DelegateActionInfo dInfo = new DelegateActionInfo();
                         System.Func<ICreateActionInfo, System.Action> funcCreator = 
                             (iinfo) => {
                             return delegate()

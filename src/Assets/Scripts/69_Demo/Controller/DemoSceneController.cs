@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Interface.Base;
 using pb;
-using Guide;
 using Battle;
 
 //新手教学关
@@ -62,7 +61,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
 
     public int ModelId
     {
-        get { return ModelDefine.Scene_Demo; }
+        get { return (int)EnumModel.Id.demo; }
     }
 
     public void InjectOtherModels(List<IModel> modelsI)
@@ -80,14 +79,14 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
     public int[] OtherModelId
     {
         get { return new int[] { 
-			ModelDefine.Scene,   //4
-			ModelDefine.Guide,   //33
-			ModelDefine.Hero,    //10
-            ModelDefine.Team,    //9
-            ModelDefine.Battle,  //8
-			ModelDefine.Instance,//17
-            ModelDefine.MainView,
-            ModelDefine.Login
+			(int)EnumModel.Id.scene,   //4
+			(int)EnumModel.Id.guide,   //33
+			(int)EnumModel.Id.hero,    //10
+            (int)EnumModel.Id.team,    //9
+            (int)EnumModel.Id.battle,  //8
+			(int)EnumModel.Id.instance,//17
+            (int)EnumModel.Id.mainview,
+            (int)EnumModel.Id.login
 		}; }
     }
 
@@ -256,7 +255,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
         {
             return (model != null)
                 && (battleModel != null)
-                && (model.battleState == DemoBattleState.IN)
+                && (model.battleState == (int)BattleState.IN)
                 && (sceneModel.sceneId == DemoConst.DEMO_SCENE_ID);
         }
     }
@@ -264,7 +263,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
     private void AddGlobleListeners()
     {
         sceneModel.AddEventListener(SceneModel.SCENE_READY_CHANGE, OnSceneReady);
-        battleModel.AddEventListener(ModelEvent.EVENT_CLOSE_BATTLE_SUMUP, OnBattleSumupClose);
+        battleModel.AddEventListener(BattleModel.EVENT_CLOSE_BATTLE_SUMUP, OnBattleSumupClose);
         battleModel.AddEventListener(BattleModel.STATE_CHANGE, OnBattleStateChange);
         guideModel.AddEventListener(GuideModel.EVENT_CLICK_ANYWHERE_GROUP_COMPLETE, OnClickAnyWhereGroupComplete);
     }
@@ -272,7 +271,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
     private void RemoveGlobleListeners()
     {
         sceneModel.RemoveEventListener(SceneModel.SCENE_READY_CHANGE, OnSceneReady);
-        battleModel.RemoveEventListener(ModelEvent.EVENT_CLOSE_BATTLE_SUMUP, OnBattleSumupClose);
+        battleModel.RemoveEventListener(BattleModel.EVENT_CLOSE_BATTLE_SUMUP, OnBattleSumupClose);
         battleModel.RemoveEventListener(BattleModel.STATE_CHANGE, OnBattleStateChange);
         guideModel.RemoveEventListener(GuideModel.EVENT_CLICK_ANYWHERE_GROUP_COMPLETE, OnClickAnyWhereGroupComplete);
     }
@@ -335,13 +334,13 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
 
                 if (demoBattleHeroTemplate.template_id == DemoConst.DEMO_FIRST_HERO_TEMPLATE_ID)
                 {
-                    info.AddEventListener(BattleEvent.ATTACK_STATE_CHANGE, OnAttackStateChange);
+                    info.AddEventListener(MemberInfoEvent.ATTACK_STATE_CHANGE, OnAttackStateChange);
                 }
 
                 if (demoBattleHeroTemplate.team == 1)
                 {
                     SetBrustEnabled(info, false);
-                    info.AddEventListener(BattleEvent.BURST_STATE_CHANGE, OnEnemyBrustStateChange);
+                    info.AddEventListener(MemberInfoEvent.BURST_STATE_CHANGE, OnEnemyBrustStateChange);
                 }
             }
         }
@@ -820,7 +819,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
     {
         ClearSceneData();
 
-        model.battleState = DemoBattleState.OUT;
+        model.battleState = (int)BattleState.OUT;
         ClearScene();
 
         loginModel.OnEnterGame();

@@ -58,12 +58,12 @@ namespace Battle
 
         private void AddMemberInfoEvent()
         {
-            _info.AddEventListener(MemberInfo.ANIM_ENABLE_CHANGE_EVENT, AnimEnableChangeHandler);
+            _info.AddEventListener(MemberInfoEvent.ANIM_ENABLE_CHANGE, AnimEnableChangeHandler);
         }
 
         private void DelMemberInfoEvent()
         {
-            _info.RemoveEventListener(MemberInfo.ANIM_ENABLE_CHANGE_EVENT, AnimEnableChangeHandler);
+            _info.RemoveEventListener(MemberInfoEvent.ANIM_ENABLE_CHANGE, AnimEnableChangeHandler);
         }
 
         public void Dispose()
@@ -109,7 +109,7 @@ namespace Battle
 
             int stateHash = Animator.StringToHash("state");
 
-            if (_currentActionInfo != null && _currentActionInfo.state != CharacterActionInfo.OVER_STATE)
+            if (_currentActionInfo != null && _currentActionInfo.state != ActionState.OVER)
             {
                 _currentActionInfo.SetStateOver();
             }
@@ -141,7 +141,7 @@ namespace Battle
                 }
                 else
                 {
-                    info.InjectCondition(CharacterActionInfo.NORMALIZED_TIME_CONDITION, int.MaxValue);
+                    info.InjectCondition(ActionCallBackConditionType.ANIMATION_TIME, int.MaxValue);
                     info.SetStateOver();
                 }
             }
@@ -203,11 +203,11 @@ namespace Battle
                 playSpeed = _currentActionInfo.playSpeed;
                 switch (_currentActionInfo.detailType)
                 {
-                    case CharacterActionType.MOVE:
+                    case CharacterActionType.WALK:
                         playSpeed *= _info.moveSpeed / MemberInfo.MOVE_SPEED_NO_RATIO;
                         break;
                     default:
-                        if (CharacterActionType.IS_AT_SK(_currentActionInfo.detailType))
+                        if ((_currentActionInfo.detailType >= CharacterActionType.AT_SK))
                         {
                             playSpeed *= _info.attackSpeed / MemberInfo.ATTACK_SPEED_NO_RATIO;
                         }
@@ -252,7 +252,7 @@ namespace Battle
 
         private void UpdateAtskRotate(int count, float deltaTime)
         {
-            if (CharacterActionType.IS_AT_SK(_currentActionInfo.detailType))
+            if ((_currentActionInfo.detailType >= CharacterActionType.AT_SK))
             {
                 AtskActionInfo info = _currentActionInfo as AtskActionInfo;
                 if (info.rotateOver == false)
@@ -288,7 +288,7 @@ namespace Battle
                     _currentActionInfo.SetStateOver();
                 }
 
-                if (_currentActionInfo.state == CharacterActionInfo.OVER_STATE)
+                if (_currentActionInfo.state == ActionState.OVER)
                 {
                     _currentActionInfo = null;
                 }

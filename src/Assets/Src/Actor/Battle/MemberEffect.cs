@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Interface.Base;
-using Core;
 using Battle;
-using Resource;
 using System;
 
 namespace Battle
@@ -70,14 +68,14 @@ namespace Battle
 
         private void AddMemberInfoEvent()
         {
-            _info.AddEventListener(MemberInfo.SHADER_CHANGE_EVENT, ShaderChangeHandler);
-            _info.AddEventListener(MemberInfo.BURST_STATE_CHANGE_EVENT, BurstStateChangeHandler);
+            _info.AddEventListener(MemberInfoEvent.SHADER_CHANGE, ShaderChangeHandler);
+            _info.AddEventListener(MemberInfoEvent.BURST_STATE_CHANGE, BurstStateChangeHandler);
         }
 
         private void DelMemberInfoEvent()
         {
-            _info.RemoveEventListener(MemberInfo.SHADER_CHANGE_EVENT, ShaderChangeHandler);
-            _info.RemoveEventListener(MemberInfo.BURST_STATE_CHANGE_EVENT, BurstStateChangeHandler);
+            _info.RemoveEventListener(MemberInfoEvent.SHADER_CHANGE, ShaderChangeHandler);
+            _info.RemoveEventListener(MemberInfoEvent.BURST_STATE_CHANGE, BurstStateChangeHandler);
         }
 
         public void Dispose()
@@ -130,16 +128,16 @@ namespace Battle
                     switch (shaderInfo.type)
                     {
                         case ShaderType.TINT:
-                            shader = ShaderConst.Find(ShaderConst.NAME_TINT);
+                            shader = ShaderConst.Find(ShaderConst.UNLIT_TINT);
                             break;
                         case ShaderType.TINT_GREY:
-                            shader = ShaderConst.Find(ShaderConst.NAME_TINT_GREY);
+                            shader = ShaderConst.Find(ShaderConst.GRAY_SCALE_UNLIT);
                             break;
                         case ShaderType.TINT_ALPHA:
-                            shader = ShaderConst.Find(ShaderConst.NAME_TINT_ALPLHA);
+                            shader = ShaderConst.Find(ShaderConst.UNLIT_TRANSPRENT_TINT);
                             break;
                         case ShaderType.UNLIT_TINT_ALPHA:
-                            shader = ShaderConst.Find(ShaderConst.NAME_UNLIT_TINT);
+                            shader = ShaderConst.Find(ShaderConst.UNLIT_TINT);
                             break;
                     }
 
@@ -161,7 +159,7 @@ namespace Battle
                     case ShaderType.TINT:
                         foreach (Renderer renderer in _renderers)
                         {
-                            renderer.material.SetColor(ShaderConst.PROPERTY_TINT_COLOR, ((shaderInfo as TintShaderInfo).color));
+                            renderer.material.SetColor("_Color", ((shaderInfo as TintShaderInfo).color));
                         }
                         break;
                     case ShaderType.TINT_GREY:
@@ -173,13 +171,13 @@ namespace Battle
                     case ShaderType.TINT_ALPHA:
                         foreach (Renderer renderer in _renderers)
                         {
-                            renderer.material.SetColor(ShaderConst.PROPERTY_TINT_COLOR, ((shaderInfo as TintAlphaShaderInfo).color));
+                            renderer.material.SetColor("_Color", ((shaderInfo as TintAlphaShaderInfo).color));
                         }
                         break;
                     case ShaderType.UNLIT_TINT_ALPHA:
                         foreach (Renderer renderer in _renderers)
                         {
-                            renderer.material.SetColor(ShaderConst.PROPERTY_TINT_COLOR, ((shaderInfo as UnlitTintAlphaShaderInfo).color));
+                            renderer.material.SetColor("_Color", ((shaderInfo as UnlitTintAlphaShaderInfo).color));
                         }
                         break;
                 }
@@ -197,14 +195,14 @@ namespace Battle
         {
             switch (actionInfo.detailType)
             {
-                case CharacterActionType.BLINK:
+                case CharacterEffectActionType.BLINK:
                     PlayBlinkAction(actionInfo as BlinkActionInfo);
                     break;
-                case CharacterActionType.BLINK_BACK:
+                case CharacterEffectActionType.BLINK_BACK:
                     PlayBlinkBackAction(actionInfo as BlinkBackActionInfo);
                     break;
-                case CharacterActionType.SCALE:
-                case CharacterActionType.ROTATE:
+                case CharacterEffectActionType.SCALE:
+                case CharacterEffectActionType.ROTATE:
                     DoConinousActionEffect(actionInfo);
                     break;
             }
@@ -218,8 +216,8 @@ namespace Battle
                 return;
             }
 
-            _info[MemberInfo.ACTION_LOCK]++;
-            _info[MemberInfo.EFFECT_ACTION_LOCK]++;
+            _info[MemberState.DIZZY_ATTACK]++;
+            _info[MemberState.DIZZY_MOVE]++;
             DoConinousActionEffect(actionInfo);
         }
 
@@ -231,8 +229,8 @@ namespace Battle
                 return;
             }
 
-            _info[MemberInfo.ACTION_LOCK]++;
-            _info[MemberInfo.EFFECT_ACTION_LOCK]++;
+            _info[MemberState.DIZZY_ATTACK]++;
+            _info[MemberState.DIZZY_MOVE]++;
             DoConinousActionEffect(actionInfo);
         }
 
@@ -277,21 +275,21 @@ namespace Battle
                 
                 switch (action.detailType)
                 {
-                    case CharacterActionType.ROTATE:
+                    case CharacterEffectActionType.ROTATE:
                         UpdateRotate(action as RotateActionInfo, count, deltaTime);
                         break;
-                    case CharacterActionType.SCALE:
+                    case CharacterEffectActionType.SCALE:
                         UpdateScale(action as ScaleActionInfo, count, deltaTime);
                         break;
-                    case CharacterActionType.BLINK:
+                    case CharacterEffectActionType.BLINK:
                         UpdateBlink(action as BlinkActionInfo, count, deltaTime);
                         break;
-                    case CharacterActionType.BLINK_BACK:
+                    case CharacterEffectActionType.BLINK_BACK:
                         UpdateBlinkBack(action as BlinkBackActionInfo, count, deltaTime);
                         break;
                 }
 
-                if (action.state == CharacterEffectActionInfo.OVER_STATE)
+                if (action.state == ActionState.OVER)
                 {
                     _effectInfos.Remove(keys[i]);
                 }
@@ -300,7 +298,7 @@ namespace Battle
 
         private void UpdateScale(ScaleActionInfo info, int count, float deltaTime)
         {
-            if (info.state == CharacterActionInfo.PLAYING_STATE)
+            if (info.state == ActionState.ACTING)
             {
                 Vector3 current = _info.currentScale;
                 Vector3 speed = new Vector3((current.x < info.scale.x ? 1 : -1) * Math.Abs(info.speed),
@@ -333,7 +331,7 @@ namespace Battle
 
         private void UpdateRotate(RotateActionInfo info, int count, float deltaTime)
         {
-            if (info.state == CharacterActionInfo.PLAYING_STATE)
+            if (info.state == ActionState.ACTING)
             {
                 Quaternion quaternion = _info.rotation;
                 Quaternion toQuaternion = Quaternion.LookRotation(info.to - _info.position, _info.rotation * Vector3.up);
@@ -355,7 +353,7 @@ namespace Battle
 
         private void UpdateBlink(BlinkActionInfo info, int count, float deltaTime)
         {
-            if (info.state == CharacterActionInfo.PLAYING_STATE)
+            if (info.state == ActionState.ACTING)
             {
                 if (info.Update(deltaTime))
                 {
@@ -363,22 +361,22 @@ namespace Battle
                     _info.lastBlinkRotation = _info.rotation;
                     var target = Singleton<SceneStepManager>.inst.GetClosestWalkablePoint(info.to);
                     _view.transform.position = _info.position = target;
-                    info.InjectCondition(BlinkActionInfo.IS_RUSH, true);
+                    info.InjectCondition(ActionCallBackConditionType.POSITION, true);
                     info.SetStateOver();
-                    _info[MemberInfo.ACTION_LOCK]--;
-                    _info[MemberInfo.EFFECT_ACTION_LOCK]--;
+                    _info[MemberState.DIZZY_ATTACK]--;
+                    _info[MemberState.DIZZY_MOVE]--;
                 }
             }
             else
             {
-                _info[MemberInfo.ACTION_LOCK]--;
-                _info[MemberInfo.EFFECT_ACTION_LOCK]--;
+                _info[MemberState.DIZZY_ATTACK]--;
+                _info[MemberState.DIZZY_MOVE]--;
             }
         }
 
         private void UpdateBlinkBack(BlinkBackActionInfo info, int count, float deltaTime)
         {
-            if (info.state == CharacterActionInfo.PLAYING_STATE)
+            if (info.state == ActionState.ACTING)
             {
                 if (info.Update(deltaTime))
                 {
@@ -386,16 +384,16 @@ namespace Battle
                     _view.transform.rotation = _info.rotation = _info.lastBlinkRotation;
                     _info.lastBlinkPoint = _info.position;
                     _info.lastBlinkRotation = _info.rotation;
-                    info.InjectCondition(BlinkBackActionInfo.IS_RUSH, true);
+                    info.InjectCondition(ActionCallBackConditionType.POSITION, true);
                     info.SetStateOver();
-                    _info[MemberInfo.ACTION_LOCK]--;
-                    _info[MemberInfo.EFFECT_ACTION_LOCK]--;
+                    _info[MemberState.DIZZY_ATTACK]--;
+                    _info[MemberState.DIZZY_MOVE]--;
                 }
             }
             else
             {
-                _info[MemberInfo.ACTION_LOCK]--;
-                _info[MemberInfo.EFFECT_ACTION_LOCK]--;
+                _info[MemberState.DIZZY_ATTACK]--;
+                _info[MemberState.DIZZY_MOVE]--;
             }
         }
     }

@@ -30,7 +30,7 @@ public class DamageHUD : UIContainer
     public const string IMMUNE_PHY = "Immune_Phy";
     public const string IMMUNE_MAGIC = "Immune_Magic";
 
-    public override int ModelId { get { return ModelConst.BATTLE; } }
+    public override int ModelId { get { return (int)EnumModel.Id.battle; } }
 
     void Awake()
     {

@@ -53,7 +53,7 @@ namespace Battle
 				BlinkActionInfoRaw blinkActionInfoRaw = new BlinkActionInfoRaw();
 				blinkActionInfoRaw.time = this.time;
 				blinkActionInfoRaw.minDistance = this.minDistance;
-				BlinkActionInfo blinkActionInfo = new BlinkActionInfo(null);
+				BlinkActionInfo blinkActionInfo = new BlinkActionInfo();
 				blinkActionInfo.SetRaw(blinkActionInfoRaw);
 				if (this._toTarget != null)
 				{

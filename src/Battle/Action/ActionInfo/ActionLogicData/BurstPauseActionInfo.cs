@@ -40,7 +40,7 @@ namespace Battle
 					new ActionDependInfo(1),
 					new ActionDependInfo(1)
 				};
-				ScaleActionInfo scaleActionInfo = new ScaleActionInfo(null);
+				ScaleActionInfo scaleActionInfo = new ScaleActionInfo();
 				scaleActionInfo.scale = (this._dynamicInfo.FindDepend(new ActionDependInfo(1)) as MemberInfo).originScale * 1.4f;
 				scaleActionInfo.speed = 2f;
 				pauseActionInfo.next = staticEffectActionInfo;
@@ -61,7 +61,7 @@ namespace Battle
 					new ActionDependInfo(1),
 					new ActionDependInfo(1)
 				};
-				ScaleActionInfo scaleActionInfo2 = new ScaleActionInfo(null);
+				ScaleActionInfo scaleActionInfo2 = new ScaleActionInfo();
 				scaleActionInfo2.scale = (this._dynamicInfo.FindDepend(new ActionDependInfo(1)) as MemberInfo).originScale * 1.4f;
 				scaleActionInfo2.speed = 2f;
 				staticEffectActionInfo2.next = scaleActionInfo2;

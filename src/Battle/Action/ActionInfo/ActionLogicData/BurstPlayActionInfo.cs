@@ -29,7 +29,7 @@ namespace Battle
 				{
 					new ActionDependInfo(1)
 				};
-				ScaleActionInfo scaleActionInfo = new ScaleActionInfo(null);
+				ScaleActionInfo scaleActionInfo = new ScaleActionInfo();
 				scaleActionInfo.scale = memberInfo.originScale;
 				scaleActionInfo.speed = -2f;
 				playActionInfo.next = scaleActionInfo;
@@ -38,7 +38,7 @@ namespace Battle
 			}
 			else
 			{
-				ScaleActionInfo scaleActionInfo2 = new ScaleActionInfo(null);
+				ScaleActionInfo scaleActionInfo2 = new ScaleActionInfo();
 				scaleActionInfo2.scale = memberInfo.originScale;
 				scaleActionInfo2.speed = -2f;
 				scaleActionInfo2.InjectRecursion(this._dynamicInfo);

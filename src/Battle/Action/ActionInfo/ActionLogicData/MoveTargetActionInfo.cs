@@ -56,7 +56,7 @@ namespace Battle
 				moveActionInfoRaw.sCurve = this.sCurve;
 				moveActionInfoRaw.yCurve = this.yCurve;
 				moveActionInfoRaw.yOffset = this.yOffset;
-				MoveActionInfo moveActionInfo = new MoveActionInfo(null);
+				MoveActionInfo moveActionInfo = new MoveActionInfo();
 				moveActionInfo.SetRaw(moveActionInfoRaw);
 				if (this._toTarget != null)
 				{

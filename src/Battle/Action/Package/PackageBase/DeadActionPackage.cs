@@ -15,7 +15,7 @@ namespace Battle
 		}
 		public DeadActionPackage(MemberInfo memberInfo) : base(memberInfo)
 		{
-			DelegateActionInfo delegateActionInfo = new DelegateActionInfo(null);
+			DelegateActionInfo delegateActionInfo = new DelegateActionInfo();
 			delegateActionInfo.func = delegate
 			{
 				this._memberInfo.lifeCycle = false;

@@ -14,7 +14,7 @@ namespace Battle
 		}
 		public WalkActionPackage(MemberInfo memberInfo, MemberInfo target, float stopDistance = 0.2f) : base(memberInfo)
 		{
-			this.walkActionInfo = new WalkActionInfo(null);
+			this.walkActionInfo = new WalkActionInfo();
 			this.walkActionInfo.walkType = WalkActionType.CHARACTER;
 			this.walkActionInfo.target = target;
 			this.walkActionInfo.stopDistance = stopDistance;
@@ -22,7 +22,7 @@ namespace Battle
 		}
 		public WalkActionPackage(MemberInfo memberInfo, Vector3 target, float stopDistance = 0.2f) : base(memberInfo)
 		{
-			this.walkActionInfo = new WalkActionInfo(null);
+			this.walkActionInfo = new WalkActionInfo();
 			this.walkActionInfo.walkType = WalkActionType.POINT;
 			this.walkActionInfo.dest = target;
 			this.walkActionInfo.stopDistance = stopDistance;

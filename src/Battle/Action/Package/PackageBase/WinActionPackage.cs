@@ -11,7 +11,7 @@ namespace Battle
 		}
 		public WinActionPackage(MemberInfo memberInfo) : base(memberInfo)
 		{
-			DelegateActionInfo delegateActionInfo = new DelegateActionInfo(null);
+			DelegateActionInfo delegateActionInfo = new DelegateActionInfo();
 			delegateActionInfo.func = delegate
 			{
 				memberInfo.lifeCycle = false;

@@ -49,11 +49,11 @@ namespace Battle
 		
 		public void Setup ()
 		{
-			_currentSide = SideType.ATTACKER;
+			_currentSide = BattleSide.TEAM1;
 			_currentIndex = 0;
 			
 			//索引0 保留不使用
-			_leaderIds = new long[]{0, _teamInfos[SideType.ATTACKER][0].id, _teamInfos[SideType.DEFENDER][0].id};
+			_leaderIds = new long[]{0, _teamInfos[BattleSide.TEAM1][0].id, _teamInfos[BattleSide.TEAM2][0].id};
 			
 			//索引0 保留不使用
 			foreach (BaseHeroInfo[] teamInfo in _teamInfos)
@@ -116,7 +116,7 @@ namespace Battle
 		{
 			get
 			{
-				return _battleType == BattleType.PVP ? BattleControllType.AI : _battleControllType;
+				return _battleType == BattleType.PVP ? BattleControllType.AUTO : _battleControllType;
 			}
 			set
 			{
@@ -320,7 +320,7 @@ namespace Battle
 				{
 					ISkillInfo skillInfo = skill.skillInfo;
 					
-					if(skillInfo.actionType == ActionType.PASSIVE)
+					if(skillInfo.actionType == SkillActionType.NEGATIVE)
 						memberInfo.skillInfo.AddSkill((INegativeSkillInfo)(skillInfo as NegativeSkillInfo), false);
 					else
 						memberInfo.skillInfo.AddSkill((IActiveSkillInfo)(skillInfo as ActiveSkillInfo), false);
@@ -378,7 +378,7 @@ namespace Battle
 			List<ISkillInfo> skillInfos = monsterInfo.skills;
 			foreach(ISkillInfo skillInfo in skillInfos)
 			{
-				if(skillInfo.actionType == ActionType.PASSIVE)
+				if(skillInfo.actionType == SkillActionType.NEGATIVE)
 					memberInfo.skillInfo.AddSkill(skillInfo as INegativeSkillInfo, false);
 				else
 					memberInfo.skillInfo.AddSkill(skillInfo as IActiveSkillInfo, false);
@@ -623,7 +623,7 @@ namespace Battle
 			//计入info_list
 			List<pb.object_info> infoList = battle.info_list;
 			
-			int side = _battleResult == 1 ? SideType.ATTACKER : SideType.DEFENDER;
+			int side = _battleResult == 1 ? BattleSide.TEAM1 : BattleSide.TEAM2;
 			BaseHeroInfo[] team = _teamInfos[side];
 			foreach(BaseHeroInfo baseInfo in team)
 			{

@@ -38,8 +38,8 @@ namespace Battle
         {
             switch (info.type)
             {
-                case ActionDependType.CHARACTER: return this._caster;
-                case ActionDependType.LIST_CHARACTER:
+                case ActionDependType.CASTER: return this._caster;
+                case ActionDependType.TARGET:
                     {
                         if (info.index == -2) return this._targets;
                         if (info.index == -3) return this._current;
@@ -47,10 +47,10 @@ namespace Battle
                         var realIndex = Math.Min(info.index, this._targets.Count - 1);
                         return this._targets[realIndex];
                     }
-                case ActionDependType.ACTIVE_SKILL_INFO: return this._skillInfo;
-                case ActionDependType.CENTER_CASTER: return this._centerProxy(this._caster.side);
-                case ActionDependType.CENTER_CASTER_OPPO: return this._centerProxy(this._caster.GetRelativeSide(SideRelation.opposite));
-                case ActionDependType.CENTER_CENTER: return this._centerProxy(0);
+                case ActionDependType.SKILL: return this._skillInfo;
+                case ActionDependType.BLUE_CENTER: return this._centerProxy(this._caster.side);
+                case ActionDependType.RED_CENTER: return this._centerProxy(this._caster.GetRelativeSide(BattleSide.TEAM2));
+                case ActionDependType.ALL_CENTER: return this._centerProxy(0);
                 case ActionDependType.FLY_OVER: return this._flyOver;
             }
             return null;
@@ -59,24 +59,24 @@ namespace Battle
         {
             switch (info.type)
             {
-                case ActionDependType.RT_SKILL_HIT_INFO:
+                case ActionDependType.HIT:
                     {
                         var realHitCount = this._parent == null ? 1 : this._parent.childrenCount;
                         var skillEffects = new List<SkillEffect>();
 
 
                         var target = param as MemberInfo;
-                        if (this._caster == target) skillEffects.AddRange(this._skillInfo.FindSelfEffect(SkillEffectType.NUMERIC, SkillEffectType.FATAL));
+                        if (this._caster == target) skillEffects.AddRange(this._skillInfo.FindSelfEffect(SkillEffectType.DAMAGE, SkillEffectType.HEAL));
                         var relation = this._caster.GetSideRelation(target.side);
-                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.NUMERIC, SkillEffectType.FATAL }, relation));
-                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.NUMERIC, SkillEffectType.FATAL }, SkillEffectTeam.ALL));
+                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.DAMAGE, SkillEffectType.HEAL }, relation));
+                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.DAMAGE, SkillEffectType.HEAL }, BattleSide.ALL));
 
 
                         return skillEffects.ConvertAll(skillEffect => {
                             return new SkillHitInfo(this._caster, target, this._skillInfo, skillEffect, realHitCount);
                         });
                     }
-                case ActionDependType.RT_SKILL_FURY:
+                case ActionDependType.FURY:
                     {
                         var skillEffects = new List<SkillEffect>();
 
@@ -85,14 +85,14 @@ namespace Battle
                         if (this._caster == target) skillEffects.AddRange(this._skillInfo.FindSelfEffect(SkillEffectType.FURY));
                         var relation = this._caster.GetSideRelation(target.side);
                         skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.FURY }, relation));
-                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.FURY }, SkillEffectTeam.ALL));
+                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.FURY }, BattleSide.ALL));
 
 
                         return skillEffects.ConvertAll<IEffectInfo>(skillEffect => {
                             return new SkillFuryInfo(this._caster, target, this._skillInfo, skillEffect as SkillFuryEffect);
                         });
                     }
-                case ActionDependType.RT_SKILL_BUFF_INFO:
+                case ActionDependType.BUFF:
                     {
                         var skillEffects = new List<SkillEffect>();
 
@@ -101,17 +101,17 @@ namespace Battle
                         if (this._caster == target) skillEffects.AddRange(this._skillInfo.FindSelfEffect(SkillEffectType.BUFF));
                         var relation = this._caster.GetSideRelation(target.side);
                         skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.BUFF }, relation));
-                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.BUFF }, SkillEffectTeam.ALL));
+                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.BUFF }, BattleSide.ALL));
 
 
                         return skillEffects.ConvertAll<SkillBuffInfo>(skillEffect => {
                             return new SkillBuffInfo(this._caster, target, this._skillInfo, skillEffect as SkillBuffEffect);
                         });
                     }
-                case ActionDependType.RT_SKILL_SUMMON_INFO:
+                case ActionDependType.SUMMON:
                     {
-                        var skillEffects = this._skillInfo.FindEffect(new int[] { SkillEffectType.SUMMON }, SkillEffectTeam.PARTNER);
-                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.SUMMON }, SkillEffectTeam.ALL));
+                        var skillEffects = this._skillInfo.FindEffect(new int[] { SkillEffectType.SUMMON }, BattleSide.TEAM1);
+                        skillEffects.AddRange(this._skillInfo.FindEffect(new int[] { SkillEffectType.SUMMON }, BattleSide.ALL));
                         skillEffects.AddRange(this._skillInfo.FindSelfEffect(SkillEffectType.SUMMON));
                         return skillEffects.ConvertAll<SkillSummonInfo>(skillEffect => {
                             return new SkillSummonInfo(this._caster, this._skillInfo, skillEffect as SkillSummonEffect);

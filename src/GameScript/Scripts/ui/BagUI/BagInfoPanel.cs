@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Battle;
 using Interface.Base;
-using Main;
 using UnityEngine;
 
 public class BagInfoPanel : PopContainer, IGuideView

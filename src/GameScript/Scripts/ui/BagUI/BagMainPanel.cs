@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Battle;
 using Interface.Base;
-using Main;
 using UnityEngine;
 
 public class BagMainPanel : PopContainer, IGuideView

@@ -1,5 +1,4 @@
 using Interface.Base;
-using Main;
 using UnityEngine;
 
 public class BagSellPanel : PopContainer

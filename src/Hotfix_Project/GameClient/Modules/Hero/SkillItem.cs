@@ -85,7 +85,7 @@ public class SkillItem : BaseView
             for (int i = 0; i < array.Length;++i)
             {
                 QualityTemplate q = this.heroModel.GetQualityTemplate(array[i]);
-                if (q.skill_type == this.type)
+                if (q.get_skill_type == this.type)
                 {
                     quality =  array[i];
                     break;

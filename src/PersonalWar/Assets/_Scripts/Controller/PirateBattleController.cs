@@ -4,7 +4,6 @@ using Battle;
 using Interface;
 using Interface.Base;
 using pb;
-using Template;
 using UnityEngine;
 using Utils;
 
@@ -25,7 +24,7 @@ public class PirateBattleController : IDisposable, IController, ISocketHandler, 
     
     public int ModelId
     {
-        get { return PirateBattleModel.MODELID; }
+        get { return (int)EnumModel.Id.pirateBattle; }
     }
 
     public void InjectModel(IModel modelI)
@@ -39,13 +38,13 @@ public class PirateBattleController : IDisposable, IController, ISocketHandler, 
         {
             return new[]
             {
-                InstanceModel.MODELID,
-                SceneModel.MODELID,
-                UserModel.MODELID,
-                LoginModel.MODELID,
-                BattleModel.MODELID,
-                CastleModel.MODELID,
-                MainViewModel.MODELID,
+                (int)EnumModel.Id.instance,
+                (int)EnumModel.Id.scene,
+                (int)EnumModel.Id.user,
+                (int)EnumModel.Id.login,
+                (int)EnumModel.Id.battle,
+                (int)EnumModel.Id.castle,
+                (int)EnumModel.Id.mainview,
             };
         }
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Reflection;
-using Extensions;
 using UnityEngine;
 
 namespace Battle
@@ -76,14 +75,14 @@ namespace Battle
 			if (next != null)
 			{
 				ActionCallBackInfo actionCallBackInfo = new ActionCallBackInfo(next.conditionType, next.conditionVal);
-				actionCallBackInfo.ConfigCallBack(CallBackTimeType.NEXT, null);
+				actionCallBackInfo.ConfigCallBack(ActionCallBackType.NEXT, null);
 				list.Add(actionCallBackInfo);
 			}
 			foreach (ActionInfoRaw current in children)
 			{
 				ActionInfo actionInfo = current.ParseToAction();
 				ActionCallBackInfo actionCallBackInfo2 = new ActionCallBackInfo(current.conditionType, current.conditionVal);
-				actionCallBackInfo2.ConfigCallBack(CallBackTimeType.CHILDREN, actionInfo);
+				actionCallBackInfo2.ConfigCallBack(ActionCallBackType.EXTRA, actionInfo);
 				list.Add(actionCallBackInfo2);
 			}
 			return list;

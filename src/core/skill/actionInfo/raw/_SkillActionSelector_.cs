@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Extensions;
 
 namespace Battle
 {
@@ -15,22 +14,22 @@ namespace Battle
 			Type result;
 			switch (type)
 			{
-			case ActionType.ACTION_CHARACTER:
+			case ActionType.CHARACTER:
 				result = ActionSelector.GetCharacterActionType(detailType);
 				break;
-			case ActionType.ACTION_EFFECT:
+			case ActionType.EFFECT:
 				result = ActionSelector.GetEffectActionType(detailType);
 				break;
-			case ActionType.ACTION_SELECTION:
+			case ActionType.TARGET_SELECTION:
 				result = ActionSelector.GetTargetSelectionType(detailType);
 				break;
-			case ActionType.ACTION_SPECIAL:
+			case ActionType.SPECIAL:
 				result = ActionSelector.GetSpecialActionType(detailType);
 				break;
-			case ActionType.ACTION_TRIGGER:
+			case ActionType.TRIGGER:
 				result = ActionSelector.GetTriggerActionType(detailType);
 				break;
-			case ActionType.ACTION_CHARACTER_EFFECT:
+			case ActionType.CHARACTER_EFFECT:
 				result = ActionSelector.GetCharacterEffectActionType(detailType);
 				break;
 			default:
@@ -42,7 +41,7 @@ namespace Battle
 
 		public static Type GetCharacterActionType(int detailType)
 		{
-			if (CharacterActionType.IS_AT_SK(detailType))
+			if ((detailType >= CharacterActionType.AT_SK))
 			{
 				return typeof(AtskActionInfoRaw);
 			}
@@ -59,11 +58,11 @@ namespace Battle
 				return typeof(StaticCollideEffectActionInfoRaw);
 			case 3:
 				return typeof(P2PEffectActionInfoRaw);
-			case EffectActionType.P2C_EFFECT:
+			case EffectActionType.P2C:
 				return typeof(P2CEffectActionInfoRaw);
-			case EffectActionType.JOINT_EFFECT:
+			case EffectActionType.JOINT:
 				return typeof(JointEffectActionInfoRaw);
-			case EffectActionType.STATIC_BONE_EFFECT:
+			case EffectActionType.STATIC_BONE:
 				return typeof(StaticBoneEffectActionInfoRaw);
 			default:
 				return null;
@@ -74,15 +73,15 @@ namespace Battle
 		{
 			switch (detailType)
 			{
-			case CreateActionType.FOR_EACH:
+			case TargetSelectionType.CREATE_FOR_EACH_TARGET:
 				return typeof(CreateActionForEachTargetInfoRaw);
-			case CreateActionType.CIRCLE_RANGE:
+			case TargetSelectionType.CREATE_CIRCLE:
 				return typeof(CreateCircleRangeActionInfoRaw);
-			case CreateActionType.SECTOR_RANGE:
+			case TargetSelectionType.CREATE_SECTOR:
 				return typeof(CreateSectorRangeActionInfoRaw);
-			case CreateActionType.RECT_RANGE:
+			case TargetSelectionType.CREATE_RECT:
 				return typeof(CreateRectRangeActionInfoRaw);
-			case CreateActionType.BOUNCE:
+			case TargetSelectionType.CREATE_BOUNCE:
 				return typeof(CreateBounceActionInfoRaw);
 			default:
 				return null;
@@ -93,19 +92,19 @@ namespace Battle
 		{
 			switch (detailType)
 			{
-			case TriggerActionType.MOVE_TARGET:
+			case SpecialActionType.MOVE_TARGET:
 				return typeof(MoveTargetActionInfoRaw);
-			case TriggerActionType.BURST_PAUSE:
+			case SpecialActionType.BURST_PAUSE:
 				return typeof(BurstPauseActionInfoRaw);
-			case TriggerActionType.BURST_PLAY:
+			case SpecialActionType.BURST_PLAY:
 				return typeof(BurstPlayActionInfoRaw);
-			case EffectActionType.CONTINOUSE:
+			case SpecialActionType.CONTINOUSE:
 				return typeof(ContinouseActionInfoRaw);
-			case TriggerActionType.CAMERA_SHAKE:
+			case SpecialActionType.CAMERA_SHAKE:
 				return typeof(CameraShakeActionInfoRaw);
-			case TriggerActionType.SWAP:
+			case SpecialActionType.SWAP:
 				return typeof(SwapActionInfoRaw);
-			case SoundActionType.SOUND:
+			case SpecialActionType.SOUND:
 				return typeof(SoundActionInfoRaw);
 			default:
 				return null;
@@ -135,9 +134,9 @@ namespace Battle
 		{
 			switch (detailType)
 			{
-			case TriggerActionType.INSERT_BEHIT:
+			case TriggerActionType.BEHIT:
 				return typeof(InsertBeHitActionInfoRaw);
-			case TriggerActionType.ADD_BUFF:
+			case TriggerActionType.BUFF:
 				return typeof(AddBuffActionInfoRaw);
 			case TriggerActionType.SUMMON:
 				return typeof(SummonActionInfoRaw);

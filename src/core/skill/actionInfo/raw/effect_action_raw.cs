@@ -46,7 +46,7 @@ namespace Battle
 			fromOffset = new MemberOffset();
 			toOffset = new MemberOffset();
 			yCurve = new AnimationCurve();
-			side = SoundSide.DEFENDER;
+			side = BattleSide.TEAM2;
 		}
 	}
 
@@ -121,7 +121,7 @@ namespace Battle
 		{
 			this.offset = new MemberOffset();
 			this.duration = -1f;
-			this.side = SoundSide.DEFENDER;
+			this.side = BattleSide.TEAM2;
 			this.eachTimes = 1;
 		}
 	}

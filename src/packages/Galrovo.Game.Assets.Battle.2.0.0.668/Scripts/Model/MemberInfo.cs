@@ -1,3 +1,4 @@
+using Interface.Base;
 using System.Collections.Generic;
 using UnityEngine;
 using System;
@@ -88,9 +89,9 @@ namespace Battle
 
             if (!_sharedBattleInfo.allReady)
             {
-                this[MEMBER_INFO.MALICIOUS]++;
-                this[MEMBER_INFO.ENCHANT]++;
-                this[MEMBER_INFO.FREEZE]++;
+                this[DIZZY_ATTACK]++;
+                this[DIZZY_SKILL]++;
+                this[DIZZY_BURST]++;
             }
 
             AddMemberInfoEvent();
@@ -121,9 +122,9 @@ namespace Battle
             if (_sharedBattleInfo.allReady)
             {
                 _sharedBattleInfo.RemoveEventListener("all_ready_change", AllReadyChangeHandler);
-                this[MEMBER_INFO.MALICIOUS]--;
-                this[MEMBER_INFO.ENCHANT]--;
-                this[MEMBER_INFO.FREEZE]--;
+                this[DIZZY_ATTACK]--;
+                this[DIZZY_SKILL]--;
+                this[DIZZY_BURST]--;
             }
         }
 
@@ -138,18 +139,18 @@ namespace Battle
                 // handle not self Body countermeasure
                 if (typeInfo.type != BattleMemberType.HERO)
                 {
-                    sesList.AddRange(skillInfo.FindAllEffect(SKILL_EFFECT_TYPE.ENEMY_COUNTERMEASURE));
+                    sesList.AddRange(skillInfo.FindAllEffect(SkillEffectType.CONDITION));
                 }
                 else
                 {
-                    sesList.AddRange(skillInfo.FindNotSelfEffect(SKILL_EFFECT_TYPE.ENEMY_COUNTERMEASURE));
+                    sesList.AddRange(skillInfo.FindNotSelfEffect(SkillEffectType.CONDITION));
                 }
 
                 // handle all target
-                sesList.AddRange(skillInfo.FindAllEffect(SKILL_EFFECT_TYPE.TARGETS_COUNTERMEASURE));
+                sesList.AddRange(skillInfo.FindAllEffect(SkillEffectType.CONDITION));
 
                 // handle self
-                sesList.AddRange(skillInfo.FindSelfEffect(SKILL_EFFECT_TYPE.SELF_COUNTERMEASURE, SKILL_EFFECT_TYPE.ENTER_ENCHANT));
+                sesList.AddRange(skillInfo.FindSelfEffect(SkillEffectType.CONDITION, SkillEffectType.CHANGE_ATTRIBUTE));
 
                 foreach (SkillEffect effect in sesList)
                 {
@@ -162,7 +163,7 @@ namespace Battle
                 List<SkillEffect> sesList = new List<SkillEffect>();
 
                 // handle self
-                sesList.AddRange(skillInfo.FindSelfEffect(SKILL_EFFECT_TYPE.SELF_COUNTERMEASURE));
+                sesList.AddRange(skillInfo.FindSelfEffect(SkillEffectType.CONDITION));
 
                 foreach (SkillEffect effect in sesList)
                 {
@@ -191,18 +192,18 @@ namespace Battle
         public MemberSkillInfo skillInfo { get { return _skillInfo; } }
         public MemberBuffInfo buffInfo { get { return _buffInfo; } }
         public MemberNegativeInfo negativeInfo { get { return _negativeInfo; } }
-        public bool burstEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_INFO.FREEZE] == 0; } }
-        public bool skillEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_INFO.ENCHANT] == 0; } }
-        public bool attackEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_INFO.MALICIOUS] == 0; } }
-        public bool walkEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_STATE.ATTACK_FREEZE] == 0; } }
-        public bool moveEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_STATE.MOVE_FREEZE] == 0; } }
-        public bool inflictPhysical { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.PHYSICAL_MUTE] == 0; } }
-        public bool inflictMagic { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.MAGIC_MUTE] == 0; } }
-        public bool inflictPhsycalDamage { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.PHYSICAL_DAMAGE_MUTE] == 0; } }
-        public bool inflictMagicDamage { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.MAGIC_DAMAGE_MUTE] == 0; } }
-        public bool useGravity { get { return this[MEMBER_STATE.NO_GRAVITY] == 0; } }
-        public bool visible { get { return this[MEMBER_STATE.INVISIBLE] == 0; } }
-        public bool animEnable { get { return this[MEMBER_STATE.NO_ANIM] == 0; } }
+        public bool burstEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_BURST] == 0; } }
+        public bool skillEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_SKILL] == 0; } }
+        public bool attackEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_ATTACK] == 0; } }
+        public bool walkEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_WALK] == 0; } }
+        public bool moveEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_MOVE] == 0; } }
+        public bool inflictPhysical { get { return this[INFLICT_ALL] == 0 && this[INFLICT_PHYSICAL] == 0; } }
+        public bool inflictMagic { get { return this[INFLICT_ALL] == 0 && this[INFLICT_MAGIC] == 0; } }
+        public bool inflictPhsycalDamage { get { return this[INFLICT_ALL] == 0 && this[INFLICT_PHYSICAL_DAMAGE] == 0; } }
+        public bool inflictMagicDamage { get { return this[INFLICT_ALL] == 0 && this[INFLICT_MAGIC_DAMAGE] == 0; } }
+        public bool useGravity { get { return this[ZERO_GRAVITY] == 0; } }
+        public bool visible { get { return this[INVISIBLE] == 0; } }
+        public bool animEnable { get { return this[PAUSE_ANIM] == 0; } }
         public bool betray { get { return this[BETRAY] > 0; } }
         public bool undead { get { return this[UNDEAD] > 0; } }
         public bool absorbDamage { get { return this[ABSORB_DAMAGE] > 0; } }
@@ -224,6 +225,8 @@ namespace Battle
         public float moveSpeed { get { return _attribute.move_speed; } }
         public float attackSpeed { get { return Mathf.Clamp(_attribute.attack_speed, 55f, 180f); } }
         public float attackCD { get { return (100 / attackSpeed) * 3f; } }
+        public const float MOVE_SPEED_NO_RATIO = 5f;
+        public const float ATTACK_SPEED_NO_RATIO = 100f;
 
         public CharacterActionInfo defaultAction { get { return new IdleActionInfo(); } }
         public float burstFury
@@ -647,7 +650,7 @@ namespace Battle
             }
         }
 
-        public int GetRelativeSide(int relativeSide, bool initiative)
+        public int GetRelativeSide(int relativeSide, bool initiative = false)
         {
             int result = 0;
             if (initiative && betray)
@@ -666,7 +669,7 @@ namespace Battle
             return result;
         }
 
-        public int GetSideRelation(int otherSide, bool initiative)
+        public int GetSideRelation(int otherSide, bool initiative = false)
         {
             if (initiative && betray)
             {
@@ -693,7 +696,7 @@ namespace Battle
         {
             switch (info.detailType)
             {
-                case ACTION_DETAIL.BE_HIT:
+                case CharacterActionType.BE_HIT:
                     BeHitActionInfo beHitInfo = info as BeHitActionInfo;
                     List<IHitInfo> hitInfos = beHitInfo.hitInfos;
                     List<IEffectInfo> effectInfos = beHitInfo.effectInfos;
@@ -952,7 +955,7 @@ namespace Battle
         }
 
         /* ICollisionInfo BEGIN */
-        public int collisionType { get { return COLLISION_TYPE.MEMBER; } }
+        public int collisionType { get { return CollisionType.MEMBER; } }
 
         public void CollisionEnter(ICollisionInfo info)
         {
@@ -965,7 +968,7 @@ namespace Battle
         {
             if (_standFloors.Count == 0)
             {
-                moveState = COLLISION_MOVE_STATE.ON_GROUND;
+                moveState = MoveState.STILL;
             }
             if (_standFloors.IndexOf(id) == -1)
             {
@@ -993,8 +996,8 @@ namespace Battle
             List<SkillNegativeInfo> sniList = negativeInfo.GetAll();
             for (int i = sniList.Count - 1; i >= 0; i--)
             {
-                if ((int)sniList[i].skillEffect.type == SKILL_EFFECT_TYPE.ENTER_ENCHANT
-                    || ((int)sniList[i].skillEffect.type == SKILL_EFFECT_TYPE.SELF_COUNTERMEASURE && (sniList[i].skillEffect as SkillConditionEffect).conditionType == SKILL_CONDITION_TYPE.POERTY_VALUE)) continue;
+                if ((int)sniList[i].skillEffect.type == SkillEffectType.CHANGE_ATTRIBUTE
+                    || ((int)sniList[i].skillEffect.type == SkillEffectType.CONDITION && (sniList[i].skillEffect as SkillConditionEffect).conditionType == ConditionNegativeType.LIFE_LOWER)) continue;
                 negativeInfo.Del(sniList[i]);
             }
             switch (typeInfo.type)
@@ -1006,20 +1009,20 @@ namespace Battle
                     }
                     else
                     {
-                        this[MEMBER_INFO.FREEZE]++;
-                        this[MEMBER_INFO.ENCHANT]++;
-                        this[MEMBER_INFO.MALICIOUS]++;
-                        this[MEMBER_STATE.ATTACK_FREEZE]++;
+                        this[DIZZY_BURST]++;
+                        this[DIZZY_SKILL]++;
+                        this[DIZZY_ATTACK]++;
+                        this[DIZZY_WALK]++;
                     }
                     break;
                 default:
-                    this[MEMBER_INFO.FREEZE]++;
-                    this[MEMBER_INFO.ENCHANT]++;
-                    this[MEMBER_INFO.MALICIOUS]++;
-                    this[MEMBER_STATE.ATTACK_FREEZE]++;
+                    this[DIZZY_BURST]++;
+                    this[DIZZY_SKILL]++;
+                    this[DIZZY_ATTACK]++;
+                    this[DIZZY_WALK]++;
                     break;
             }
-            if (sharedBattleInfo.battleResult == 1 || (int)sharedBattleInfo.battleLoseType == BATTLE_LOSE_TYPE.NULL || sharedBattleInfo.battleLoseType == BattleLoseType.NORMAL)
+            if (sharedBattleInfo.battleResult == 1 || sharedBattleInfo.battleLoseType == BattleLoseType.NONE || sharedBattleInfo.battleLoseType == BattleLoseType.NORMAL)
             {
                 if (typeInfo.type == BattleMemberType.HERO && lifeState == LifeState.LIVE)
                 {

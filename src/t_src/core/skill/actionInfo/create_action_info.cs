@@ -44,7 +44,7 @@ namespace Battle
 		{
 			get
 			{
-				return CreateActionType.BOUNCE;
+				return TargetSelectionType.CREATE_BOUNCE;
 			}
 		}
 		

@@ -27,7 +27,7 @@ namespace Battle
 		{
 			get
 			{
-				return CreateActionType.CIRCLE_RANGE;
+				return TargetSelectionType.CREATE_CIRCLE;
 			}
 		}
 

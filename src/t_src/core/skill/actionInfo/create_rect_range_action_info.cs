@@ -37,7 +37,7 @@ namespace Battle
 		{
 			get
 			{
-				return CreateActionType.RECT_RANGE;
+				return TargetSelectionType.CREATE_RECT;
 			}
 		}
 

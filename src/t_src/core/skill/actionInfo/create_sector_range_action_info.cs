@@ -37,7 +37,7 @@ namespace Battle
 		{
 			get
 			{
-				return CreateActionType.SECTOR_RANGE;
+				return TargetSelectionType.CREATE_SECTOR;
 			}
 		}
 

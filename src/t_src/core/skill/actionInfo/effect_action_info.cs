@@ -29,7 +29,7 @@ namespace Battle
 		{
 			get
 			{
-				return ActionType.ACTION_TRIGGER;
+				return ActionType.TRIGGER;
 			}
 		}
 
@@ -37,7 +37,7 @@ namespace Battle
 		{
 			get
 			{
-				return TriggerActionType.ADD_BUFF;
+				return TriggerActionType.BUFF;
 			}
 		}
 

@@ -23,7 +23,7 @@ namespace Battle
 					}
 				});
 				List<IEffectInfo> effectInfos = _dynamicInfo.FindRealTimeDepend(new ActionDependInfo(32), target) as List<IEffectInfo>;
-				BeHitActionInfo beHitActionInfo = new BeHitActionInfo(null);
+				BeHitActionInfo beHitActionInfo = new BeHitActionInfo();
 				beHitActionInfo.hitInfos = hitInfos.ConvertAll<IHitInfo>((SkillHitInfo each) => each);
 				beHitActionInfo.effectInfos = effectInfos;
 				beHitActionInfo.weak = weak;
@@ -37,7 +37,7 @@ namespace Battle
 		{
 			get
 			{
-				return ActionType.ACTION_TRIGGER;
+				return ActionType.TRIGGER;
 			}
 		}
 
@@ -45,7 +45,7 @@ namespace Battle
 		{
 			get
 			{
-				return TriggerActionType.INSERT_BEHIT;
+				return TriggerActionType.BEHIT;
 			}
 		}
 	}

@@ -8,7 +8,7 @@ public class ExitController : IDisposable, IController, IModelInjection, IManage
     private Manager manager;
     public int ModelId
     {
-        get { return (int)IDModel.ExitModel; }
+        get { return (int)EnumModel.Id.exit; }
     }
 
     public void InjectModel(IModel modelI)

@@ -1,5 +1,5 @@
+using Interface.Base;
 using System.Collections.Generic;
-using Module.Log;
 using UnityEngine;
 
 public class HeroItem : BaseView

@@ -1,4 +1,4 @@
-using Module.Log;
+using Interface.Base;
 using UnityEngine;
 public class HeroItemCalled : HeroItem
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Interface.Base;
 using UnityEngine;
 
-public class ShopController : IController, ISocketHandler
+public class ShopController : IController, ISocketHandler, IRenderTick
 {
     private ShopModel model;
     private SystemModel systemModel;

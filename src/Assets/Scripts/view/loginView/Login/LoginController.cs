@@ -2,8 +2,6 @@ using pb;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Ixlarel.Assets.SubAssetMgr;
-using Net.SocketHandle;
 using Utils;
 using Interface.Base;
 
@@ -30,7 +28,7 @@ public class LoginController : IDisposable, IController, ISocketHandler, IModelI
     #region 数据绑定
     public int ModelId
     {
-        get { return (int)(ModelList.LoginModel); }
+        get { return (int)EnumModel.Id.login; }
     }
     public void InjectModel(IModel modelI)
     {
@@ -39,7 +37,7 @@ public class LoginController : IDisposable, IController, ISocketHandler, IModelI
 
     public int[] OtherModelId
     {
-        get { return new int[] { (int)(ModelList.UserModel), (int)(ModelList.SystemModel), (int)(ModelList.SoundModel), (int)(ModelList.DemoModel) }; }
+        get { return new int[] { (int)EnumModel.Id.user, (int)EnumModel.Id.system, (int)EnumModel.Id.sound, (int)EnumModel.Id.demo }; }
     }
     public void InjectOtherModels(List<IModel> modelsI)
     {

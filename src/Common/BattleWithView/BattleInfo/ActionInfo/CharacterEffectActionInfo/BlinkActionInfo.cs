@@ -1,4 +1,3 @@
-using Analyzer;
 using UnityEngine;
 
 using System.Collections.Generic;
@@ -25,7 +24,7 @@ namespace Battle
         public BlinkActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
 
-        public override int detailType { get { return ActionDetailType.BLINK; } }
+        public override int detailType { get { return CharacterEffectActionType.BLINK; } }
         public Vector3 to { get { return _target == null ? offset.OffsetBy(_to) : offset.OffsetBy(_target); } set { this._to = value; } }
         public Vector3 relatedTo { get { return _target == null ? _to : _target.position; } }
 

@@ -1,4 +1,3 @@
-using Analyzer;
 using UnityEngine;
 
 using System.Collections.Generic;
@@ -16,7 +15,7 @@ namespace Battle
         public BlinkBackActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
 
-        public override int detailType { get { return ActionDetailType.BLINK_BACK; } }
+        public override int detailType { get { return CharacterEffectActionType.BLINK_BACK; } }
         public float minDistance { get { return _minDistance; } }
 
 

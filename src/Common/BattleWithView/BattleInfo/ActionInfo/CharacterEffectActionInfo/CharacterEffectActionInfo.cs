@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Analyzer;
 using UnityEngine;
 
 namespace Battle

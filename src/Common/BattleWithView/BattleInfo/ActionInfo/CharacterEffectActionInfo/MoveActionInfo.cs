@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Analyzer;
 
 namespace Battle
 {
@@ -27,7 +26,7 @@ namespace Battle
         public MoveActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
 
-        public override int detailType { get { return ActionDetailType.MOVE; } }
+        public override int detailType { get { return CharacterEffectActionType.MOVE; } }
         public MemberInfo caster { get { return _caster; } }
 
         public Vector3 to
@@ -36,7 +35,7 @@ namespace Battle
             {
                 return _target == null ?
                          offset.OffsetBy(_to) :
-                         (offset.type == MemberOffset.OFFSET_TYPE_CASTER_TARGET ?
+                         (offset.type == RelMemberType.CASTER_TO_TARGET ?
                              offset.OffsetBy(_caster, _target) :
                              offset.OffsetBy(_target));
             }

@@ -1,4 +1,3 @@
-using Analyzer;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -19,7 +18,7 @@ namespace Battle
         public RotateActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
 
-        public override int detailType { get { return ActionDetailType.ROTATE; } }
+        public override int detailType { get { return CharacterEffectActionType.ROTATE; } }
         public Vector3 to { get { return _target == null ? offset.OffsetBy(this._to) : offset.OffsetBy(_target); } set { this._to = value; } }
         public MemberInfo target { set { this._target = value; } }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using UnityEngine;
-using Analyzer;
 
 namespace Battle
 {
@@ -15,7 +14,7 @@ namespace Battle
         public ScaleActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
 
-        public override int detailType { get { return ActionDetailType.SCALE; } }
+        public override int detailType { get { return CharacterEffectActionType.SCALE; } }
 
 
 

@@ -1,4 +1,3 @@
-using Analyzer;
 using UnityEngine;
 
 using System.Collections.Generic;
@@ -23,7 +22,7 @@ namespace Battle
         public SwapActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
 
-        public override int detailType { get { return ActionDetailType.SWAP; } }
+        public override int detailType { get { return SpecialActionType.SWAP; } }
         public override ActionInfo GetExpandAction()
         {
             var expandTarget = null as MemberInfo;
@@ -34,8 +33,8 @@ namespace Battle
 
             if (expandTarget != null)
             {
-                var blinkCallBackInfo = new ActionCallBackInfo(ActionType.CHARACTER_EFFECT);
-                blinkCallBackInfo.ConfigCallBack(ProgressStage.PROGRESS_STAGE_START, null);
+                var blinkCallBackInfo = new ActionCallBackInfo(ActionType.CHARACTER_EFFECT, null);
+                blinkCallBackInfo.ConfigCallBack(ActionCallBackType.NEXT, null);
                 var blinkActionInfo = new BlinkActionInfo(blinkCallBackInfo);
                 blinkActionInfo.SetRaw(new BlinkActionInfoRaw { time = this.time }); blinkActionInfo.to = expandTarget.position;
                 blinkActionInfo.dependInfos = new ActionDependInfo[] { dependInfos[index] };
@@ -43,7 +42,7 @@ namespace Battle
                 var blinkTargetSelfActionInfo = new BlinkTargetActionInfo((List<ActionCallBackInfo>)null);
                 blinkTargetSelfActionInfo.SetRaw(new BlinkTargetActionInfoRaw { time = this.time });
                 blinkTargetSelfActionInfo.to = _caster.position;
-                blinkTargetSelfActionInfo.dependInfos = new ActionDependInfo[] { dependInfos[index], new ActionDependInfo(ActionDependType.CHARACTER) };
+                blinkTargetSelfActionInfo.dependInfos = new ActionDependInfo[] { dependInfos[index], new ActionDependInfo(ActionDependType.CASTER) };
 
                 blinkActionInfo.next = blinkTargetSelfActionInfo;
                 blinkActionInfo.InjectRecursion(this._dynamicInfo);
@@ -51,8 +50,8 @@ namespace Battle
             }
             else
             {
-                var blinkTargetCallBackInfo = new ActionCallBackInfo(ActionType.CHARACTER_EFFECT);
-                blinkTargetCallBackInfo.ConfigCallBack(ProgressStage.PROGRESS_STAGE_START, null);
+                var blinkTargetCallBackInfo = new ActionCallBackInfo(ActionType.CHARACTER_EFFECT, null);
+                blinkTargetCallBackInfo.ConfigCallBack(ActionCallBackType.NEXT, null);
                 var blinkTargetInfo1 = new BlinkTargetActionInfo(blinkTargetCallBackInfo);
                 blinkTargetInfo1.SetRaw(new BlinkTargetActionInfoRaw { time = this.time }); blinkTargetInfo1.to = _target2.position;
                 blinkTargetInfo1.dependInfos = new ActionDependInfo[] { dependInfos[1], dependInfos[2] };

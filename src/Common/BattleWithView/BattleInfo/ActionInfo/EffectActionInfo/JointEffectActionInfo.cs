@@ -23,7 +23,7 @@ namespace Battle
         public JointEffectActionInfo(List<ActionCallBackInfo> callBackInfos = null) : base(callBackInfos) { }
         public JointEffectActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
-        public override int detailType { get { return ActionDetailType.JOINT_EFFECT; } }
+        public override int detailType { get { return EffectActionType.JOINT; } }
         public Vector3 from { get { return _fromInfo == null ? fromOffset.OffsetBy(_from) : fromOffset.OffsetBy(_fromInfo); } set { this._from = value; } }
         public Vector3 to { get { return _toInfo == null ? toOffset.OffsetBy(_to) : toOffset.OffsetBy(_toInfo); } set { this._to = value; } }
 

@@ -47,7 +47,7 @@ namespace Battle
         }
 
 
-        public override int detailType { get { return ActionDetailType.P2C_EFFECT; } }
+        public override int detailType { get { return EffectActionType.P2C; } }
         public List<MemberInfo> currentCollision { get { return this._currentCollision; } }
         public Vector3 from { get { return _fromInfo == null ? fromOffset.OffsetBy(_from) : fromOffset.OffsetBy(_fromInfo); } set { this._from = value; } }
         public Vector3 to { get { return _toInfo == null ? toOffset.OffsetBy(_to) : toOffset.OffsetBy(_toInfo); } set { this._to = value; } }
@@ -68,10 +68,10 @@ namespace Battle
         }
 
 
-        public int collisionType { get { return CollisionType.DYNAMIC; } }
+        public int collisionType { get { return CollisionType.EFFECT; } }
         public void CollisionEnter(ICollisionInfo info)
         {
-            if (info.collisionType == CollisionType.CHARACTER)
+            if (info.collisionType == CollisionType.MEMBER)
             {
                 var character = info as MemberInfo;
                 if (!this._collisions.ContainsKey(character)) this._collisions.Add(character, 0);

@@ -29,7 +29,7 @@ namespace Battle
         public P2PEffectActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { follow = true; }
 
 
-        public override int detailType { get { return ActionDetailType.P2P_EFFECT; } }
+        public override int detailType { get { return EffectActionType.P2P; } }
         public Vector3 from { get { return _fromInfo == null ? fromOffset.OffsetBy(_from) : fromOffset.OffsetBy(_fromInfo); } set { this._from = value; } }
         public Vector3 to { get { return _toInfo == null ? toOffset.OffsetBy(_to) : toOffset.OffsetBy(_toInfo); } set { this._to = value; } }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Analyzer;
 using UnityEngine;
 
 namespace Battle
@@ -23,11 +22,11 @@ namespace Battle
         public StaticBoneEffectActionInfo(ActionCallBackInfo callBackInfo) : base(callBackInfo) { }
 
 
-        public override int detailType { get { return ActionDetailType.STATIC_BONE_EFFECT; } }
+        public override int detailType { get { return EffectActionType.STATIC_BONE; } }
         public MemberInfo target { set { this._target = value; } }
         private void InjectTarget(ActionDependInfo dependInfo, object depend)
         {
-            if (dependInfo.type == ActionDependType.CHARACTER)
+            if (dependInfo.type == ActionDependType.CASTER)
                 this._isDependOnCaster = true;
             this._target = depend as MemberInfo;
         }

@@ -1,6 +1,5 @@
 using Interface.Base;
 using System.Collections.Generic;
-using Analyzer;
 
 using UnityEngine;
 
@@ -47,7 +46,7 @@ namespace Battle
         }
 
 
-        public override int detailType { get { return ActionDetailType.STATIC_COLLIDE_EFFECT; } }
+        public override int detailType { get { return EffectActionType.STATIC_COLLIDE; } }
         public List<MemberInfo> currentCollision { get { return this._currentCollision; } }
         public Vector3 locate
         {
@@ -63,7 +62,7 @@ namespace Battle
         {
             get
             {
-                if (_target != null) return offset.type == MemberOffset.OFFSET_TYPE_LOOK_TARGET ?
+                if (_target != null) return offset.type == RelMemberType.FORWARD ?
                         Quaternion.LookRotation(_target.dir, _target.rotation * Vector3.up) :
                         _target.rotation;
                 else return Quaternion.LookRotation(this.locate - this._caster.position, this._caster.rotation * Vector3.up);
@@ -72,7 +71,7 @@ namespace Battle
         public Vector3 localScale { get { return _target == null ? Vector3.one : new Vector3(Mathf.Min(_target.radius * _target.currentScale.x / .5f, 2), Mathf.Min(_target.radius * _target.currentScale.y / .5f, 2), Mathf.Min(_target.radius * _target.currentScale.z / .5f, 2)); } }
         private void InjectTarget(ActionDependInfo dependInfo, object depend)
         {
-            if (dependInfo.type == ActionDependType.CHARACTER)
+            if (dependInfo.type == ActionDependType.CASTER)
                 this._isDependOnCaster = true;
             this._target = depend as MemberInfo;
         }
@@ -95,10 +94,10 @@ namespace Battle
         public override bool isDependOnCaster { get { return _isDependOnCaster; } }
 
 
-        public int collisionType { get { return CollisionType.DYNAMIC; } }
+        public int collisionType { get { return CollisionType.EFFECT; } }
         public void CollisionEnter(ICollisionInfo info)
         {
-            if (info.collisionType == CollisionType.CHARACTER)
+            if (info.collisionType == CollisionType.MEMBER)
             {
                 var character = info as MemberInfo;
                 if (!this._collisions.ContainsKey(character)) this._collisions.Add(character, 0);

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 using Battle;
 
-using GameFramework;
-using GameFramework.GameResource;
 
 using Interface;
 using Interface.Base;

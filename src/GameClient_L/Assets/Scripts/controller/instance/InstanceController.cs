@@ -1,3 +1,4 @@
+using Interface.Base;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -693,7 +694,7 @@ public class InstanceController : System.IDisposable, Interface.Base.IController
         {
             message.hero_list.Add(hero.heroTemplate.template_id);
         }
-        message.user_id = model.troopExtraData;
+        message.user_id = (long)model.troopExtraData;
         manager.socketManager.Send(11007, message);
     }
 

@@ -294,9 +294,9 @@ namespace Utils
                         Type t = Assembly.GetCallingAssembly().GetType(classname);
                         if (t != null)
                         {
-                            MethodInfo method = typeof(ProtoBuf.Serializer).GetMethod("Deserialize");
+                            MethodInfo method = typeof(ProtoBuf.Serializer).GetMethod("Deserialize", new Type[] { typeof(Stream) });
                             MethodInfo generic = method.MakeGenericMethod(new Type[] { t });
-                            object retObj = generic.Invoke(null, new Object[] { partStream });
+                            object retObj = generic.Invoke(null, new object[] { partStream });
                             if (!NetworkMessageFilter.isFilter(pkgId))
                             {
                                 DebugUtil.Log("receive pkg " + retObj.ToString());

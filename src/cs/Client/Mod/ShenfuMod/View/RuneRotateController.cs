@@ -1,7 +1,5 @@
 using Interface;
 using UnityEngine;
-using NewResourceSolution;
-using Kernel;
 
 /// <summary>
 /// 镶嵌界面根节点的控制器，控制环状布局处理滚轮滚动效果

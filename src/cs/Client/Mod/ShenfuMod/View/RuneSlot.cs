@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using NewResourceSolution;
 using System.Collections.Generic;
 
 public class RuneSlot : PopContainer

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Interface;
 using UnityEngine;
-using NewResourceSolution;
 using System;
 
 public class RuneTypeCell : PopContainer

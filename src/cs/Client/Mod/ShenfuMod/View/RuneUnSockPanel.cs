@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Interface;
-using NewResourceSolution;
 using UnityEngine;
 
 public class RuneUnSockPanel : PopContainer

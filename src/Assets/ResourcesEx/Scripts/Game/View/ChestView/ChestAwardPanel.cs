@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Interface.Base;
 using UnityEngine;
 using Battle;
-using Battle.Data;
 
 public class ChestAwardPanel : PopContainer, IGuideView
 {

@@ -1,5 +1,4 @@
 using System;
-using Battle.Data;
 using UnityEngine;
 using Interface.Base;
 

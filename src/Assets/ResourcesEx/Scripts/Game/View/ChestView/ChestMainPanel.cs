@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using Interface.Base;
-using Battle.Here3rd;
-using Battle.Data;
 using Battle;
 public class ChestMainPanel : PopContainer,IGuideView
 {

@@ -1,6 +1,6 @@
+using Interface.Base;
 using System.Collections;
 using System.Collections.Generic;
-using Module.Log;
 using UnityEngine;
 using Utils;
 using Battle;

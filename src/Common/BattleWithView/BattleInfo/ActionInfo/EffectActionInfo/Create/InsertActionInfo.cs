@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Analyzer;
 using UnityEngine;
 
 namespace Battle
@@ -19,7 +18,7 @@ namespace Battle
         public virtual ActionPackage GetInsertAction() { return _actionPackage; }
         public virtual void TickDown(float deltaTime)
         {
-            if (_actionPackage != null && _actionPackage.state == ActionPackage.ACTION_STATE_OVER)
+            if (_actionPackage != null && _actionPackage.state == ActionPackageState.OVER)
                 this.SetStateOver();
         }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Interface.Base;
-using Main;
 using UnityEngine;
 
 public class BagUseItem : UIContainer

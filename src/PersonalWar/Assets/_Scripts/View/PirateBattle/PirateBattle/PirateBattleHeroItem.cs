@@ -102,7 +102,7 @@ public class PirateBattleHeroItem : UIContainer
 
     public override int ModelId
     {
-        get { return PirateBattleModel.MODELID; }
+        get { return (int)EnumModel.Id.pirateBattle; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -116,7 +116,7 @@ public class PirateBattleHeroItem : UIContainer
         {
             return new[]
             {
-                HeroModel.MODELID,
+                (int)EnumModel.Id.hero,
             };
         }
     }

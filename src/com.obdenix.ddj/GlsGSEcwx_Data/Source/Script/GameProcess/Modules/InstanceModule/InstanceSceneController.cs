@@ -1,14 +1,10 @@
 using System.Collections.Generic;
-using com.obdenix.gameProcess.proxy;
 using Utils;
 using UnityEngine;
 using Battle;
 using System;
 using pb;
 using Interface.Base;
-using com.obdenix.ddj;
-using Instance;
-using InstanceModule.Helper;
 
 namespace InstanceModule {
     class InstanceSceneController : IDisposable, IController, IModelInjection, IManagerInjection, ITick {
@@ -110,12 +106,12 @@ namespace InstanceModule {
         }
         public int ModelId
         {
-            get { return (int)ModuleEnum.INSTANCE_MODEL; }
+            get { return (int)EnumModel.Id.instance; }
         }
 
         public int[] OtherModelId
         {
-            get { return new int[] { (int)ModuleEnum.JOYS_MODEL, (int)ModuleEnum.TEAM_MODEL, (int)ModuleEnum.BATTLE_MODEL, (int)ModuleEnum.HERO_MODEL, (int)ModuleEnum.SCENE_MODEL, (int)ModuleEnum.PIRATEBATTLE_MODEL, (int)ModuleEnum.CASTLE_MODEL, (int)ModuleEnum.GUIDE_MODEL, (int)ModuleEnum.STORY_MODEL, (int)ModuleEnum.THE_WELL_OF_ETEMITY_MODEL }; }
+            get { return new int[] { (int)EnumModel.Id.joys, (int)EnumModel.Id.team, (int)EnumModel.Id.battle, (int)EnumModel.Id.hero, (int)EnumModel.Id.scene, (int)EnumModel.Id.pirateBattle, (int)EnumModel.Id.castle, (int)EnumModel.Id.guide, (int)EnumModel.Id.story, (int)EnumModel.Id.the_well_of_etemity }; }
         }
         #endregion
 

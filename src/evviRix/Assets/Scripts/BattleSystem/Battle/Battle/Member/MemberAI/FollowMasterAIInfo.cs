@@ -18,7 +18,7 @@ namespace Battle
 
 		public override int type
 		{
-			get { return (int)TriggerType.FOLLOMASTER; }
+			get { return (int)AIType.FOLLOW_MASTER; }
 		}
 	}
 }

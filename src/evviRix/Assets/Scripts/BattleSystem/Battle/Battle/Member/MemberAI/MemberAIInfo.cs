@@ -10,7 +10,7 @@ namespace Battle
 		}
 
 		#region Contidition
-		public static IntAICondition editorEnv = new IntAICondition( AIConditionType.ENV, 3, (int)EnvType.SKILL_EDITOR );
+		public static IntAICondition editorEnv = new IntAICondition( AIConditionType.ENV, 3, Env.EDITOR );
 		public static IntAICondition mineSide = new IntAICondition( AIConditionType.SIDE, 3, 1 );
 
 		public static BoolAICondition alive = new BoolAICondition( AIConditionType.ALIVE, 3, true );
@@ -122,7 +122,7 @@ namespace Battle
 
 		public override int type
 		{
-			get { return (int)TriggerType.NOMAL; }
+			get { return (int)AIType.NORMAL; }
 		}
 	}
 
@@ -142,7 +142,7 @@ namespace Battle
 
 		public override int type
 		{
-			get { return (int)TriggerType.STILL; }
+			get { return (int)AIType.STILL; }
 		}
 	}
 }

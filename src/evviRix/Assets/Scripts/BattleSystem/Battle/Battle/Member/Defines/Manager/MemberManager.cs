@@ -1,3 +1,4 @@
+using Interface.Base;
 namespace Battle
 {
 	using System;
@@ -79,7 +80,7 @@ namespace Battle
 
 		#region CenterOfCrowd
 
-		public Func<int,UnityEngine.Vector3> GetCrowdCenterProxy(bool alive)
+		public Func<int,UnityEngine.Vector3> GetCrowdCenterProxy(bool alive = true)
 		{
 			return (side)=>{ return GetCenterOfCrowd(side, alive); };
 		}
@@ -150,7 +151,7 @@ namespace Battle
 			return result;
 		}
 
-		public List<MemberInfo> GetMemberInfoList(int side, LifeState[] lifeStates)
+		public List<MemberInfo> GetMemberInfoList(int side, params LifeState[] lifeStates)
 		{
 			List<MemberInfo> result = new List<MemberInfo>();
 			foreach( MemberInfo memberInfo in Keys )

@@ -1,3 +1,4 @@
+using Interface.Base;
 namespace Battle
 {
 	public class UIManager : RadioMap<MemberInfo, BattleView>
@@ -22,7 +23,7 @@ namespace Battle
 		{
 			base.Play();
 
-			if ( playing && Env.type != (int)EnvType.SKILL_EDITOR )
+			if ( playing && Env.type != Env.EDITOR )
 			{
 				AddBattleView();
 			}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace Battle
+{
+    public class ScreenColorMix : MonoBehaviour
+    {
+        public Shader shader;
+        public Color color = Color.white;
+    }
+}

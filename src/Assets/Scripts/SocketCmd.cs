@@ -1,0 +1,4 @@
+public enum SocketCmd
+{
+    CSTIME = 10004,
+}

@@ -1,0 +1,7 @@
+namespace Net
+{
+    public enum ClientCmdCode
+    {
+        GATE_LOGIN_CMD = 10001,
+    }
+}

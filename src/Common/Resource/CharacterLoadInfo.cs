@@ -1,0 +1,9 @@
+public class CharacterLoadInfo : LoadInfo
+{
+    public int id;
+
+    public CharacterLoadInfo()
+    {
+        type = LoadType.CHARACTER;
+    }
+}

@@ -1,0 +1,9 @@
+public class EffectLoadInfo : LoadInfo
+{
+    public int id;
+
+    public EffectLoadInfo()
+    {
+        type = LoadType.EFFECT;
+    }
+}

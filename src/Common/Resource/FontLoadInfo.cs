@@ -1,0 +1,9 @@
+public class FontLoadInfo : LoadInfo
+{
+    public string name;
+
+    public FontLoadInfo()
+    {
+        type = LoadType.FONT;
+    }
+}

@@ -1,0 +1,9 @@
+public class SoundLoadInfo : LoadInfo
+{
+    public int id;
+
+    public SoundLoadInfo()
+    {
+        type = LoadType.SOUND;
+    }
+}

@@ -1,0 +1,10 @@
+public class UILoadInfo : LoadInfo
+{
+    public string name;
+    public UILoadType uiLoadType;
+
+    public UILoadInfo()
+    {
+        type = LoadType.UI;
+    }
+}

@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Interface.Base;
+
+/// <summary>
+/// 界面基类：加到GameObject上时按ModelId/OtherModelId取得模块数据，自带事件派发
+/// </summary>
+public class BaseView : MonoBehaviour, IModelInjection, IDisposable
+{
+    public EventDispatcher dispatcher;
+
+    public BaseView()
+    {
+        if (Injector.ins != null)
+        {
+            Injector.ins.Inject(this);
+        }
+    }
+
+    public virtual int ModelId
+    {
+        get { return 0; }
+    }
+
+    public virtual void InjectModel(IModel modelI)
+    {
+    }
+
+    public virtual int[] OtherModelId
+    {
+        get { return null; }
+    }
+
+    public virtual void InjectOtherModels(List<IModel> modelsI)
+    {
+    }
+
+    public virtual void Start()
+    {
+    }
+
+    public void AddEventListener(string type, Action<IEvent> listener)
+    {
+        if (dispatcher == null)
+        {
+            dispatcher = new EventDispatcher(this);
+        }
+        dispatcher.AddEventListener(type, listener);
+    }
+
+    public void RemoveEventListener(string type, Action<IEvent> listener)
+    {
+        if (dispatcher != null)
+        {
+            dispatcher.RemoveEventListener(type, listener);
+        }
+    }
+
+    public void DispatchEvent(IEvent e)
+    {
+        if (dispatcher != null)
+        {
+            dispatcher.DispatchEvent(e);
+        }
+    }
+
+    public virtual void Dispose()
+    {
+        dispatcher = null;
+    }
+}

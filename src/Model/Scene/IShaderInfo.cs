@@ -1,0 +1,4 @@
+public interface IShaderInfo
+{
+    int type { get; }
+}

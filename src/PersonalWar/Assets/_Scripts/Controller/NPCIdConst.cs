@@ -1,0 +1,4 @@
+public class NPCIdConst
+{
+    public const int PIRATE_BATTLE = MainOpenConstants.PIRATE_BATTLE;
+}

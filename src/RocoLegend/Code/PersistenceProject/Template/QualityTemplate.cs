@@ -1,0 +1,29 @@
+public class QualityTemplate
+{
+    private string _attribute;
+    private int _get_skill_type;
+
+    public string attribute
+    {
+        get
+        {
+            return _attribute;
+        }
+        set
+        {
+            _attribute = value;
+        }
+    }
+
+    public int get_skill_type
+    {
+        get
+        {
+            return _get_skill_type;
+        }
+        set
+        {
+            _get_skill_type = value;
+        }
+    }
+}

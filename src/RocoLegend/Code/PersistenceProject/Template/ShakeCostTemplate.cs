@@ -1,0 +1,29 @@
+public class ShakeCostTemplate
+{
+    private int _coin_ele;
+    private int _crsytal;
+
+    public int coin_ele
+    {
+        get
+        {
+            return _coin_ele;
+        }
+        set
+        {
+            _coin_ele = value;
+        }
+    }
+
+    public int crsytal
+    {
+        get
+        {
+            return _crsytal;
+        }
+        set
+        {
+            _crsytal = value;
+        }
+    }
+}

@@ -1,0 +1,42 @@
+public class ShopItemTemplate
+{
+    private int _cost_num;
+    private int _cost_type;
+    private string _item_list;
+
+    public int cost_num
+    {
+        get
+        {
+            return _cost_num;
+        }
+        set
+        {
+            _cost_num = value;
+        }
+    }
+
+    public int cost_type
+    {
+        get
+        {
+            return _cost_type;
+        }
+        set
+        {
+            _cost_type = value;
+        }
+    }
+
+    public string item_list
+    {
+        get
+        {
+            return _item_list;
+        }
+        set
+        {
+            _item_list = value;
+        }
+    }
+}

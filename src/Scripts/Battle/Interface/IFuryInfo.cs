@@ -1,0 +1,7 @@
+namespace Battle
+{
+    public interface IFuryInfo : IEffectInfo
+    {
+        long hitValue { get; }
+    }
+}

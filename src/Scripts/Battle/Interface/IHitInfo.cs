@@ -1,0 +1,9 @@
+namespace Battle
+{
+    public interface IHitInfo : IEffectInfo
+    {
+        long hitValue { get; }
+        float casterFury { get; }
+        float targetFury { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Battle
+{
+    public interface ILogInfo
+    {
+        float timeStamp { get; }
+    }
+}

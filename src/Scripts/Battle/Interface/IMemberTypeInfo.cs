@@ -1,0 +1,8 @@
+namespace Battle
+{
+    public interface IMemberTypeInfo
+    {
+        BaseHeroInfo baseInfo { get; }
+        BattleMemberType type { get; }
+    }
+}

@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Battle
+{
+    public interface ISkillInfo
+    {
+        int templateId { get; }
+        int type { get; }
+        int actionType { get; }
+        int hitType { get; }
+        int level { get; }
+        List<SkillEffect> FindEffect(int[] types, int side);
+        List<SkillEffect> FindSelfEffect(params int[] types);
+    }
+}

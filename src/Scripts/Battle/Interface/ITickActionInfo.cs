@@ -1,0 +1,7 @@
+namespace Battle
+{
+    public interface ITickActionInfo
+    {
+        void TickDown(float dt);
+    }
+}

@@ -1,0 +1,8 @@
+namespace Interface.Base
+{
+    public interface IContext
+    {
+        IInjector Injector { set; }
+        void Setup();
+    }
+}

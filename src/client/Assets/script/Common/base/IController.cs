@@ -1,0 +1,8 @@
+using System;
+
+namespace Interface.Base
+{
+    public interface IController : IModelInjection, IManagerInjection, IDisposable
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Interface.Base
+{
+    public interface IInjector
+    {
+        void RegisterController(IController controller);
+    }
+}

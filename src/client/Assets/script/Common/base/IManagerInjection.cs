@@ -1,0 +1,7 @@
+namespace Interface.Base
+{
+    public interface IManagerInjection
+    {
+        void InjectManager(IManager managerI);
+    }
+}

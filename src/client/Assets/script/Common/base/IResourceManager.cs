@@ -1,0 +1,6 @@
+namespace Interface.Base
+{
+    public interface IResourceManager
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Interface.Base
+{
+    public interface ISocketHandler
+    {
+        void handleSocketMsg(int cmdCode, object proto);
+    }
+}

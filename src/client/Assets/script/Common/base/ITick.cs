@@ -1,0 +1,7 @@
+namespace Interface.Base
+{
+    public interface ITick
+    {
+        void Update(int count, float deltaTime);
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Interface.Base;
+using Utils;
+
+/// <summary>
+/// 启动组件（启动场景上）：建立各管理器和注入器，由RuntimeContext注册控制器，再把manager交给它们
+/// </summary>
+public class Driver : MonoBehaviour
+{
+    public static string VersionShow = string.Empty;
+
+    /// <summary>
+    /// 资源路径：设置里的资源目录（Application.streamingAssetsPath）下的key
+    /// </summary>
+    public static string GetPath(string key)
+    {
+        return Path.Combine(Application.streamingAssetsPath, key);
+    }
+
+    public static string GetConfigPath(string key)
+    {
+        return GetPath(key);
+    }
+
+    private void Start()
+    {
+        TickManager tickManager = gameObject.AddComponent<TickManager>();
+        tickManager.Init();
+
+        Manager manager = new Manager();
+        manager.tickManager = tickManager;
+        manager.socketManager = new SocketManager();
+        manager.resourceManager = new ResourceManager();
+        manager.resourceManager.Setup(tickManager);
+        manager.templateManager = new TemplateManager();
+        tickManager.AddTick(manager.socketManager);
+        tickManager.AddTick(manager.resourceManager);
+        ViewUtils.resourceManager = manager.resourceManager;
+
+        Injector injector = new Injector();
+        IContext context = (IContext)Activator.CreateInstance(Type.GetType("RuntimeContext"));
+        context.Injector = injector;
+        context.Setup();
+        injector.InjectManager(manager);
+    }
+}

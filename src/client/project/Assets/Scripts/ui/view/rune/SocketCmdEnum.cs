@@ -1,0 +1,8 @@
+public enum SocketCmdEnum
+{
+    RUNE_LIST = 15401,
+    RUNE_INSET_LIST = 15402,
+    INSET_RUNE = 15403,
+    COMBINE_RUNE = 15404,
+    DEL_INSET_RUNE = 15405,
+}

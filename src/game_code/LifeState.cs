@@ -1,0 +1,9 @@
+namespace Battle
+{
+    public enum LifeState
+    {
+        LIVE,
+        CORPSE,
+        DEAD,
+    }
+}

@@ -1,0 +1,10 @@
+namespace Battle
+{
+    public enum NegativeType
+    {
+        NONE,
+        CONDITION,
+        BUFF,
+        CHANGE_ATTRIBUTE,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Battle
+{
+    public enum SkillState
+    {
+        CD = 1,
+        OK = 2,
+        CASTING = 3,
+    }
+}

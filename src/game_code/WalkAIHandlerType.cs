@@ -1,0 +1,9 @@
+namespace Battle
+{
+    public enum WalkAIHandlerType
+    {
+        NONE,
+        WALK_FORWARD,
+        FOLLOW_TARGET,
+    }
+}

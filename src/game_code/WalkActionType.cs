@@ -1,0 +1,8 @@
+namespace Battle
+{
+    public enum WalkActionType
+    {
+        POINT,
+        CHARACTER,
+    }
+}

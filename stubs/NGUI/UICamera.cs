@@ -1,0 +1,23 @@
+// Stand-in for NGUI UICamera (plain: Notify sends an NGUI event such as OnClick to a GameObject's scripts).
+using UnityEngine;
+
+public class UICamera : MonoBehaviour
+{
+    public enum EventType { World_3D, UI_3D, World_2D, UI_2D }
+
+    public static int currentTouchID = -1;
+    public static RaycastHit lastHit;
+
+    public EventType eventType = EventType.UI_3D;
+    public LayerMask eventReceiverMask = -1;
+
+    public static void Notify(GameObject go, string funcName, object obj)
+    {
+        if (go == null || !go.activeInHierarchy) return;
+        var b = go.GetComponent<UIButton>();
+        if (b != null && !b.isEnabled) return;
+        var col = go.GetComponent<Collider>();
+        if (col != null && !col.enabled) return;
+        go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+    }
+}

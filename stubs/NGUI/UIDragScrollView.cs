@@ -1,0 +1,7 @@
+// Stand-in for NGUI UIDragScrollView (plain holder of the scroll view it drags).
+using UnityEngine;
+
+public class UIDragScrollView : MonoBehaviour
+{
+    public UIScrollView scrollView;
+}

@@ -1,0 +1,22 @@
+// Stand-in for NGUI UIScrollView (plain: moves its content and the panel's clip offset; nothing is drawn).
+using UnityEngine;
+
+public class UIScrollView : MonoBehaviour
+{
+    public UIProgressBar verticalScrollBar;
+
+    Vector3 mMoved;
+
+    public UIPanel panel => GetComponent<UIPanel>();
+    public Bounds bounds => NGUIMath.CalculateRelativeWidgetBounds(transform, transform);
+
+    public void MoveRelative(Vector3 relative)
+    {
+        mMoved += relative;
+        transform.localPosition += relative;
+        var p = panel;
+        if (p != null) p.clipOffset -= new Vector2(relative.x, relative.y);
+    }
+
+    public void ResetPosition() { MoveRelative(-mMoved); }
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI UISpriteAnimation (nothing is animated; only enabled is kept).
+using UnityEngine;
+
+public class UISpriteAnimation : MonoBehaviour
+{
+}

@@ -1,0 +1,91 @@
+// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component ... [tag=Tag]` (a quoted "name" may hold spaces).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public sealed class AssetBundle : Object
+    {
+        internal static readonly List<AssetBundle> loaded = new();
+        static readonly Dictionary<string, Type> types = new();
+        internal readonly List<GameObject> roots = new();
+        public Object mainAsset => roots.FirstOrDefault();
+
+        public Object[] LoadAll() => roots.ToArray();
+        public void Unload(bool unloadAllLoadedObjects)
+        {
+            loaded.Remove(this);
+            if (unloadAllLoadedObjects) foreach (var r in roots) DestroyImmediate(r);
+        }
+
+        internal static AssetBundle Read(string path, string text)
+        {
+            var b = new AssetBundle { name = System.IO.Path.GetFileNameWithoutExtension(path) };
+            var stack = new List<Transform>();
+            foreach (var raw in text.Split('\n'))
+            {
+                string line = raw.TrimEnd('\r');
+                string body = line.TrimStart(' ');
+                if (body.Length == 0 || body.StartsWith("#")) continue;
+                int depth = Math.Min((line.Length - body.Length) / 2, stack.Count);
+                var g = Parse(body);
+                if (depth == 0) { g.building = true; b.roots.Add(g); }
+                else g.transform.Attach(stack[depth - 1]);
+                stack.RemoveRange(depth, stack.Count - depth);
+                stack.Add(g.transform);
+            }
+            loaded.Add(b);
+            return b;
+        }
+
+        static GameObject Parse(string body)
+        {
+            string name;
+            var tokens = new List<string>();
+            if (body.StartsWith("\""))
+            {
+                int end = body.IndexOf('"', 1);
+                name = body.Substring(1, end - 1);
+                tokens.AddRange(body.Substring(end + 1).Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            }
+            else
+            {
+                var all = body.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                int i = 1;
+                while (i < all.Length && Resolve(all[i]) == null) i++;
+                if (i == all.Length) i = 1;
+                name = string.Join(" ", all.Take(i));
+                tokens.AddRange(all.Skip(i));
+            }
+            var g = new GameObject(name) { building = true };
+            foreach (var t in tokens)
+            {
+                if (t.StartsWith("tag=")) { g.tag = t.Substring(4); continue; }
+                var type = Resolve(t);
+                if (type == null) Debug.LogWarning($"AssetBundle: no component type '{t}' for '{name}'");
+                else if (type != typeof(Transform)) g.AddComponent(type);
+            }
+            g.building = false;
+            return g;
+        }
+
+        static Type Resolve(string name)
+        {
+            if (types.TryGetValue(name, out var t)) return t;
+            if (!AppDomain.CurrentDomain.GetAssemblies().Any(a => a.GetName().Name == "Assembly-CSharp"))
+                try { Assembly.Load("Assembly-CSharp"); } catch (Exception) { }
+            var asms = AppDomain.CurrentDomain.GetAssemblies().OrderBy(a => a != typeof(Object).Assembly);
+            foreach (var a in asms)
+            {
+                Type[] ts;
+                try { ts = a.GetTypes(); } catch (ReflectionTypeLoadException e) { ts = e.Types.Where(x => x != null).ToArray(); }
+                t = ts.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x) && !x.IsAbstract);
+                if (t != null) break;
+            }
+            return types[name] = t;
+        }
+    }
+}
