@@ -1,6 +1,5 @@
 using Interface.Base;
 using Utils;
-using FullSerializer;
 using UnityEngine;
 using Interface;
 

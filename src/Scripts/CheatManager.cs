@@ -1,5 +1,4 @@
 using UnityEngine;
-using Proto;
 using Utils;
 
 public struct AccountInfo

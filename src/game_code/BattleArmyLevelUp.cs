@@ -21,7 +21,7 @@ public class BattleArmyLevelUp : PopContainer {
 
 	private void Awake()
 	{
-		items = this.Find<BattleArmyLevelUpItem>("item", UIMode.InactiveContainsChild, 4);
+		items = this.Find<BattleArmyLevelUpItem>("item", 1, 4);
 		winRing = this.Find<UIEffectDisplay>("winRing");
 		UIEventListener.Get(gameObject).onClick = this.OnClose;
 	}

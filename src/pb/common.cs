@@ -901,6 +901,29 @@ namespace pb
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
+	[Serializable, ProtoContract(Name=@"user_attr")]
+	public class user_attr : IExtensible
+	{
+		private int _type;
+		[ProtoMember(1, IsRequired = true, Name=@"type", DataFormat = DataFormat.TwosComplement)]
+		public int type
+		{
+			get { return _type; }
+			set { _type = value; }
+		}
+		private long _value;
+		[ProtoMember(2, IsRequired = true, Name=@"value", DataFormat = DataFormat.TwosComplement)]
+		public long value
+		{
+			get { return _value; }
+			set { _value = value; }
+		}
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
 	[Serializable, ProtoContract(Name=@"warlord_info")]
 	public class warlord_info : IExtensible
 	{

@@ -83,6 +83,54 @@ namespace pb
         { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
 	}
 
+	[Serializable, ProtoContract(Name=@"cs_10002")]
+	public class cs_10002 : IExtensible
+	{
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"sc_10002")]
+	public class sc_10002 : IExtensible
+	{
+		private readonly List<pb.user_attr> _attrs = new List<pb.user_attr>();
+		[ProtoMember(1, Name=@"attrs", DataFormat = DataFormat.Default)]
+		public List<pb.user_attr> attrs
+		{
+			get { return _attrs; }
+		}
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"cs_10003")]
+	public class cs_10003 : IExtensible
+	{
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"sc_10003")]
+	public class sc_10003 : IExtensible
+	{
+		private readonly List<pb.notice_info> _notice_list = new List<pb.notice_info>();
+		[ProtoMember(1, Name=@"notice_list", DataFormat = DataFormat.Default)]
+		public List<pb.notice_info> notice_list
+		{
+			get { return _notice_list; }
+		}
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
 	[Serializable, ProtoContract(Name=@"cs_10004")]
 	public class cs_10004 : IExtensible
 	{

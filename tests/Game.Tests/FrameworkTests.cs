@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using Interface.Base;
+using Utils;
 using Xunit;
 
 public class FrameworkTests
 {
-    class ProbeManager : IManager { }
-
     class ProbeController : IController
     {
         public int modelId;
@@ -21,6 +25,12 @@ public class FrameworkTests
         public void InjectOtherModels(List<IModel> modelsI) { others = modelsI; }
         public void InjectManager(IManager managerI) { manager = managerI; }
         public void Dispose() { }
+    }
+
+    class ProbeHandler : ISocketHandler
+    {
+        public readonly List<KeyValuePair<int, object>> received = new List<KeyValuePair<int, object>>();
+        public void handleSocketMsg(int cmdCode, object proto) { received.Add(new KeyValuePair<int, object>(cmdCode, proto)); }
     }
 
     [Fact]
@@ -42,18 +52,65 @@ public class FrameworkTests
     public void InjectorSharesOneModelPerIdAndHandsTheManagerOn()
     {
         var injector = new Injector();
-        var first = new ProbeController { modelId = (int)EnumModel.Id.main, otherIds = new[] { (int)EnumModel.Id.chest, (int)EnumModel.Id.mainview } };
-        var second = new ProbeController { modelId = (int)EnumModel.Id.chest, otherIds = new int[0] };
+        var first = new ProbeController { modelId = (int)EnumModel.Id.login, otherIds = new[] { (int)EnumModel.Id.mail, (int)EnumModel.Id.user } };
+        var second = new ProbeController { modelId = (int)EnumModel.Id.mail, otherIds = new int[0] };
         injector.RegisterController(first);
         injector.RegisterController(second);
-        Assert.IsType<MainModel>(first.model);
-        Assert.IsType<ChestModel>(first.others[0]);
-        Assert.IsType<MainViewModel>(first.others[1]);
+        Assert.IsType<LoginModel>(first.model);
+        Assert.IsType<MailModel>(first.others[0]);
+        Assert.IsType<UserModel>(first.others[1]);
         Assert.Same(first.others[0], second.model);
         Assert.Null(second.others);
-        IManager manager = new ProbeManager();
+        var manager = new Manager();
         injector.InjectManager(manager);
         Assert.Same(manager, first.manager);
         Assert.Same(manager, second.manager);
+    }
+
+    static byte[] Frame(int cmd, byte[] body, bool compress)
+    {
+        if (compress)
+        {
+            var z = new MemoryStream();
+            using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) zs.Write(body, 0, body.Length);
+            body = z.ToArray();
+        }
+        int len = body.Length + 3;
+        var frame = new List<byte> { (byte)(len >> 8), (byte)len, (byte)(compress ? 1 : 0), (byte)(cmd >> 8), (byte)cmd };
+        frame.AddRange(body);
+        return frame.ToArray();
+    }
+
+    [Fact]
+    public void SocketManagerHandsEachFrameToTheHandlerOfItsId()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        var socketManager = new SocketManager();
+        var handler = new ProbeHandler();
+        socketManager.RegisterListener(16207, handler);
+        socketManager.Connect("127.0.0.1", port);
+        using (var client = listener.AcceptTcpClient())
+        {
+            var body = new MemoryStream();
+            ProtoBuf.Serializer.Serialize(body, new pb.sc_16207 { @return = 7 });
+            var stream = client.GetStream();
+            stream.Write(Frame(16207, body.ToArray(), false));
+            stream.Write(Frame(16207, body.ToArray(), true));
+            stream.Write(Frame(16208, new byte[0], false));
+            for (int i = 0; i < 200 && handler.received.Count < 2; i++)
+            {
+                Thread.Sleep(10);
+                socketManager.Update(1, 0.01f);
+            }
+        }
+        listener.Stop();
+        Assert.Equal(2, handler.received.Count);
+        foreach (var pair in handler.received)
+        {
+            Assert.Equal(16207, pair.Key);
+            Assert.Equal(7, ((pb.sc_16207)pair.Value).@return);
+        }
     }
 }

@@ -189,7 +189,7 @@ public class GameUITools
         get { return _top; }
     }
 
-    public static void ToTop(GameObject tag, GameObject go, bool isSetWidget)
+    public static void ToTop(GameObject tag, GameObject go, bool isSetWidget = false)
     {
         if (_top == go)
         {

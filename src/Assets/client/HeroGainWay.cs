@@ -1,3 +1,4 @@
+using Interface.Base;
 using Battle;
 using System;
 using System.Collections;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Utils;
 
+//角色身上的挂件(光圈等特效), 特效从resourceManager取, 移除时归还
 public class CharacterContainer : MonoBehaviour
 {
     private ResourceManager _resourceManager;
@@ -30,6 +31,15 @@ public class CharacterContainer : MonoBehaviour
         });
     }
 
+    public void DelAll()
+    {
+        foreach (KeyValuePair<IEffectItem, GameObject> kv in _effects)
+        {
+            if (kv.Value != null) _resourceManager.ReturnEffect(kv.Key.effectId, kv.Value);
+        }
+        _effects.Clear();
+    }
+
     void LateUpdate()
     {
         foreach (KeyValuePair<IEffectItem, GameObject> kv in _effects)
@@ -40,11 +50,7 @@ public class CharacterContainer : MonoBehaviour
 
     void OnDestroy()
     {
-        foreach (KeyValuePair<IEffectItem, GameObject> kv in _effects)
-        {
-            if (kv.Value != null) _resourceManager.ReturnEffect(kv.Key.effectId, kv.Value);
-        }
-        _effects.Clear();
+        DelAll();
     }
 
     private void Place(ICharacterItem item, GameObject effect)

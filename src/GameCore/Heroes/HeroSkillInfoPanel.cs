@@ -150,11 +150,11 @@ public class HeroSkillInfoPanel:PopContainer
 
                     if (buffEffect.buffPercent == 0)
                     {
-                        if (skillInfo.type == Battle.SkillType.NormalSkill)
+                        if (skillInfo.type == Battle.SkillType.NORMAL)
                         {
                             uselevel = uselevel + 20;
                         }
-                        else if (skillInfo.type == Battle.SkillType.UltraSkill)
+                        else if (skillInfo.type == Battle.SkillType.ACTIVE)
                         {
                             uselevel = uselevel + 40;
                         }

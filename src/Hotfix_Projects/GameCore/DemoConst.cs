@@ -10,6 +10,11 @@ public class DemoConst
 
     public const int DEMO_SCENE_ID = 45003;
 
+    //战斗时长(秒)、第一个英雄、角色影子特效
+    public const float BATTLE_FIGHTING_TIME = 90f;
+    public const int DEMO_FIRST_HERO_TEMPLATE_ID = 31020;
+    public const int DEMO_SHADOW_EFFECT_ID = 11018;
+
     public static bool SHOW_LOG_INFO = false;
 
     //ignore DEMO battle

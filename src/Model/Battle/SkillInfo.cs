@@ -225,6 +225,10 @@ namespace Battle
                 return false;
             });
         }
+        public List<SkillEffect> FindEffect(int type, int side)
+        {
+            return FindEffect(new int[] { type }, side);
+        }
         public List<SkillEffect> FindSelfEffect(params int[] types)
         {
             return _effects.FindAll(delegate (SkillEffect skillEffect)

@@ -5,6 +5,6 @@ public class TintAlphaShaderInfo : IShaderInfo
     public Color color;
     public int type
     {
-        get { return (int)ShaderType.Tint_Alpha; }
+        get { return Battle.ShaderType.TINT_ALPHA; }
     }
 }

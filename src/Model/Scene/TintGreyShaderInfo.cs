@@ -5,6 +5,6 @@ public class TintGreyShaderInfo : IShaderInfo
     public Color color;
     public int type
     {
-        get { return (int)ShaderType.Tint_Grey; }
+        get { return Battle.ShaderType.TINT_GREY; }
     }
 }

@@ -5,6 +5,6 @@ public class TintShaderInfo : IShaderInfo
     public Color color;
     public int type
     {
-        get { return (int)ShaderType.Tint; }
+        get { return Battle.ShaderType.TINT; }
     }
 }

@@ -5,7 +5,7 @@ public class UnlitTintAlphaShaderInfo : IShaderInfo
     public Color color;
     public int type
     {
-        get { return (int)ShaderType.Unlit_Tint_Alpha; }
+        get { return Battle.ShaderType.UNLIT_TINT_ALPHA; }
     }
 
 }

@@ -953,7 +953,7 @@ public class GuideController : System.IDisposable, IController, ISocketHandler, 
 			int heroEquipId = this.heroModel.GetHeroEquipId((int)heroId, heroInfoByTemplateId.qualityLv, HeroConst.EQUIP_PLACE[i]);
 			if ((long)heroEquipId == equipId && this.bagModel.GetGoodsNum(heroEquipId) > 0)
 			{
-				EquipInfo equipInfo = heroInfoByTemplateId.GetEquipInfo(HeroConst.EQUIP_PLACE[i]);
+				HeroEquipInfo equipInfo = heroInfoByTemplateId.GetEquipInfo(HeroConst.EQUIP_PLACE[i]);
 				if (equipInfo == null)
 				{
 					return true;

@@ -197,7 +197,7 @@ public class BattleMainPanel : PopContainer, IGuideView{
 
     private void Update() {
         labTime.text = TimeUtils.Time2String(0);
-        if (UIManager.isInBattle){
+        if (Battle.UIManager.isInBattle){
             if (!time.activeInHierarchy){
                 time.SetActive(true);
             }

@@ -2,6 +2,7 @@ using UnityEngine;
 namespace Battle {
     public class CollisionDetecter : MonoBehaviour {
         ICollisionInfo _collisionInfo;
+        public bool collisionWithNpc;
 
         public ICollisionInfo collisionInfo {
             get {
@@ -37,6 +38,7 @@ namespace Battle {
                     collisionInfo.CollisionEnterFloor(gameObject.GetInstanceID());
                     break;
                 default:
+                    if (gameObject.name.StartsWith("Npc_")) collisionWithNpc = true;
                     CollisionDetecter other = gameObject.GetComponent<CollisionDetecter>();
                     if (other != null) {
                         collisionInfo.CollisionEnter(other.collisionInfo);

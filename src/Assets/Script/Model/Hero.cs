@@ -340,7 +340,7 @@ public class HeroModel : EventDispatcher, IModel {
         openNewPanel1(onClose);
 	}
 
-    public void openNewPanel1(System.Action onClose)
+    public void openNewPanel1(System.Action onClose = null)
     {
         _openPanel = HeroView.Panel.newPanel;
         DispatchEvent(new CustomEvent(EVENT_OPEN_VIEW, onClose));
@@ -496,7 +496,7 @@ public class HeroModel : EventDispatcher, IModel {
 		BattleAttribute attribute = new BattleAttribute(heroInfo.category);
 		foreach(HeroSkillInfo info in heroInfo.skillMap.Values) {
 			if(info != null) {
-				if(info.isOpen && info.skillInfo.actionType == HeroConst.SKILL_3_NEGATIVE) {
+				if(info.isOpen && info.skillInfo.actionType == SkillActionType.NEGATIVE) {
 					List<SkillEffect> list = info.skillInfo.FindSelfEffect(new int[]{7});
 					list.ForEach(delegate(SkillEffect each) {
 							attribute.AddRawAttribute((each as SkillChangeAttributeEffect).attributeRaw, true);
@@ -772,7 +772,7 @@ public class HeroSkillInfo : EventDispatcher {
 	private ISkillInfo _skillInfo;
 	
 	public HeroSkillInfo(SkillDescript skillDescript, SkillTemplate skillTemplate = null) {
-		if(skillDescript.action_type == HeroConst.SKILL_3_NEGATIVE ) {
+		if(skillDescript.action_type == SkillActionType.NEGATIVE ) {
 			_skillInfo = new NegativeSkillInfo(skillDescript);
 		} else {
 			_skillInfo = new ActiveSkillInfo(skillDescript, skillTemplate);

@@ -51,7 +51,7 @@ public class ShakeModel : EventDispatcher, IModel
 		DispatchEvent(new CustomEvent("eventOpenView"));
 	}  
 
-	public void OpenAwardPanel(bool isShow)
+	public void OpenAwardPanel(bool isShow = true)
 	{
 		isStopShake = true;
 		viewInfo.isShow = isShow;

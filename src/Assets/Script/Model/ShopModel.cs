@@ -15,6 +15,11 @@ public class ShopModel : EventDispatcher, IModel
 	public static string UPDATE_TRADER_SHOW = "UPDATE_TRADER_SHOW";
 	public static string UPDATE_TRADER_TIP_SHOW = "UPDATE_TRADER_TIP_SHOW";
 
+	//商店类型: 1黑市 2地精商人 3公会商店 4海盗秘宝 5符文商店
+	public const int TYPE_LEAGUE = 3;
+	public const int TYPE_MYSTERY = 4;
+	public const int TYPE_RUNE_SHOP = 5;
+
 	public Dictionary<string, object> shopTemplateDic;
 	public Dictionary<string, object> shopItemTemplateDic;
 	public Dictionary<string, object> shopRefreshTemplateDic;

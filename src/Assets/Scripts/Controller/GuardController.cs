@@ -164,7 +164,7 @@ public class GuardController : IDisposable, IController, ISocketHandler, IModelI
 	{
 		get
 		{
-			return model != null && model.battleState == BattleState.INBATTLE;
+			return model != null && model.battleState == GuardConst.BATTLE_STATE_START;
 		}
 	}
 
@@ -280,7 +280,7 @@ public class GuardController : IDisposable, IController, ISocketHandler, IModelI
 			sceneId = ct.map_id;
 			
 			instanceModel.ClearSceneCastle();
-			model.battleState = BattleState.INBATTLE;
+			model.battleState = GuardConst.BATTLE_STATE_START;
 			//进入场景
 			List<LoadInfo> loadInf = new List<LoadInfo>();
 			

@@ -69,6 +69,6 @@ public class SetController : IController, ISocketHandler
     public void InjectManager(IManager managerI)
     {
         this.manager = managerI as Manager;
-        model.AddEventListener(SetModel.eventOpenView, OpenView);
+        model.AddEventListener("eventOpenView", OpenView);
     }
 }

@@ -98,7 +98,7 @@ public class ShakeController : IController, ISocketHandler
         this.manager = managerI as Manager;
         model.shakeCostTemplateDic = this.manager.templateManager.GetTemplateMap<ShakeCostTemplate>();
         model.vipTemplateDic = this.manager.templateManager.GetTemplateMap<VipTemplate>();
-        model.AddEventListener(ShakeModel.eventOpenView, OpenView);
+        model.AddEventListener("eventOpenView", OpenView);
         model.AddEventListener(ShakeModel.REQUIRED_SHAKE_INFO, OnRequiredShakeInfo);
         model.AddEventListener(ShakeModel.REQUIRED_SHAKE, OnRequiredShake);
         manager.socketManager.RegisterListener(SocketResponseIdConstant.cs_15200, this);

@@ -203,7 +203,7 @@ public class ShakeMainPanel : PopContainer
         this.model.AddEventListener(ShakeModel.UPDATE_SHAKE_INFO, UpdateShow);
         this.model.AddEventListener(ShakeModel.EVENT_CLOSE_AWARD_PANEL, OnCloseAwardPanel);
         this.model.AddEventListener(ShakeModel.EVENT_SHAKE_STATE, OnShakeState);
-        userModel.myUserInfo.AddEventListener(UserInfo.eventUserInfoUpdate, UpdateShow);
+        userModel.myUserInfo.AddEventListener(MyUserInfo.EVENT_USER_INFO_UPDATE, UpdateShow);
         this.model.AddEventListener(ShakeModel.UPDATE_SHAKE_AWARD, OnUpdateShakeAward);
     }
 
@@ -270,7 +270,7 @@ public class ShakeMainPanel : PopContainer
         }
         if (this.userModel != null)
         {
-            userModel.myUserInfo.RemoveEventListener(UserInfo.eventUserInfoUpdate, UpdateShow);
+            userModel.myUserInfo.RemoveEventListener(MyUserInfo.EVENT_USER_INFO_UPDATE, UpdateShow);
             userModel = null;
         }
         base.Dispose();

@@ -82,11 +82,11 @@ public class ResBar : BaseView {
     }
 
     public void AddListeners() {
-        myUserInfo.AddEventListener(MyUserInfo.EVENT_UPDATE, OnMyUserInfoUpdate);
+        myUserInfo.AddEventListener(MyUserInfo.EVENT_USER_INFO_UPDATE, OnMyUserInfoUpdate);
     }
 
     public void RemoveListeners() {
-        myUserInfo.RemoveEventListener(MyUserInfo.EVENT_UPDATE, OnMyUserInfoUpdate);
+        myUserInfo.RemoveEventListener(MyUserInfo.EVENT_USER_INFO_UPDATE, OnMyUserInfoUpdate);
     }
 
     private void OnClick(GameObject obj) { 
@@ -113,8 +113,8 @@ public class ResBar : BaseView {
     #region MVC
     public override int[] OtherModelId {
         get { return new int[] {
-            UserModel.MODELID,
-            EnergyModel.MODELID, ShakeModel.MODELID , FuncModel.MODELID ,PlatformSdkModel.MODELID
+            (int)EnumModel.Id.user,
+            (int)EnumModel.Id.energy, (int)EnumModel.Id.shake , (int)EnumModel.Id.func ,(int)EnumModel.Id.platformSdk
         }; }
     }
 

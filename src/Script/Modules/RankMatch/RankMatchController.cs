@@ -5,6 +5,7 @@ using UnityEngine;
 using Battle;
 using Interface.Base;
 using pb;
+using Utils;
 
 public class RankMatchController : IDisposable, IController, ISocketHandler, IModelInjection, IManagerInjection, ITick
 {
@@ -933,7 +934,7 @@ public class RankMatchController : IDisposable, IController, ISocketHandler, IMo
 	/// <param name="e"></param>
 	private void OnBattleStateChange(Interface.Base.IEvent e)
 	{
-		if (battleModel.battleState == BattleState.STATE_END)
+		if (battleModel.battleState == BattleState.OUT)
 		{
 			if (battleModel.lastBattleLoseType == BattleLoseType.FORCE_QUIT)
 			{

@@ -5,5 +5,8 @@ namespace Battle
         long hitValue { get; }
         float casterFury { get; }
         float targetFury { get; }
+        bool isCritical { get; }
+        int hitType { get; }
+        int skillEffectType { get; }
     }
 }

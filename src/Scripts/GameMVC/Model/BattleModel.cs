@@ -9,6 +9,7 @@ using JsonFx.Serialization;
 public class BattleModel : EventDispatcher, Interface.Base.IModel 
 {
     public static string UPDATE_MEMBER_INFO = "UPDATE_MEMBER_INFO";
+    public const int TYPE_PIRATE = 2;
     public static string UPDATE_CURR_TROOP_HERO_INFOS = "UPDATE_CURR_TROOP_HERO_INFOS";
 
     public const string EVENT_CLOSE_BATTLE_SUMUP = "EVENT_CLOSE_BATTLE_SUMUP";

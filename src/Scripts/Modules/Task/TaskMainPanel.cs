@@ -389,7 +389,7 @@ public class TaskMainPanel : PopContainer, IGuideView {
 	}
 
 	public override int ModelId {
-		get { return ModelName.TASK; }
+		get { return (int)EnumModel.Id.task; }
 	}
 
 	public override void InjectModel (Interface.Base.IModel modelI) {
@@ -401,14 +401,14 @@ public class TaskMainPanel : PopContainer, IGuideView {
 	public override int[] OtherModelId {
 		get{
 			return new int[] {
-				ModelName.INSTANCE,
-				ModelName.GUIDE,
-				ModelName.CASTLE,
-				ModelName.SHAKE,
-				ModelName.ENCHANT,
-				ModelName.HERO,
-				ModelName.SCENE,
-				ModelName.BAG,
+				(int)EnumModel.Id.instance,
+				(int)EnumModel.Id.guide,
+				(int)EnumModel.Id.castle,
+				(int)EnumModel.Id.shake,
+				(int)EnumModel.Id.enchant,
+				(int)EnumModel.Id.hero,
+				(int)EnumModel.Id.scene,
+				(int)EnumModel.Id.bag,
 			};
 		}
 	}

@@ -23,7 +23,7 @@ public class TaskTaskItem : UIContainer {
 		base.Start ();
 	}
 	public override int ModelId {
-		get { return ModelName.TASK; }
+		get { return (int)EnumModel.Id.task; }
 	}
 	
 	public override void InjectModel (Interface.Base.IModel modelI) {

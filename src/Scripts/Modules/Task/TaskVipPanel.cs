@@ -1,3 +1,4 @@
+using Interface.Base;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -13,7 +14,7 @@ public class TaskVipPanel : PopContainer {
 	public override int[] OtherModelId {
 		get {
 			return new int[] {
-				ModelName.GUIDE,
+				(int)EnumModel.Id.guide,
 			};
 		}
 	}

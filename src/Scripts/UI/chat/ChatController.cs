@@ -32,14 +32,14 @@ public class ChatController : IController, ISocketHandler
 
     public int ModelId
     {
-        get { return ModelConst.Chat; }
+        get { return (int)EnumModel.Id.chat; }
     }
 
     public int[] OtherModelId
     {
         get
         {
-            return new int[] { ModelConst.User, ModelConst.Login };
+            return new int[] { (int)EnumModel.Id.user, (int)EnumModel.Id.login };
         }
     }
 

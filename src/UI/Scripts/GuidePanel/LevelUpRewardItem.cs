@@ -1,4 +1,3 @@
-using Interface.Component;
 using UnityEngine;
 using Interface.Base;
 

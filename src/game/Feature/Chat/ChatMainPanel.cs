@@ -46,7 +46,7 @@ public class ChatMainPanel : PopContainer
 		itemCache = new BetterList<GameObject>();
 		itemsCur = new Queue<GameObject>();
 		scrollView = this.FindChild<UIScrollView>("Scroll View");
-		itemContainer = scrollView.gameObject.FindChild<UIWidget>("Container");
+		itemContainer = GameUITools.FindChild<UIWidget>(scrollView.gameObject, "Container");
 		ItemPrefab = FindChild("ChatItem");
 
 		input = this.FindChild<UIInput>("input");
@@ -166,7 +166,7 @@ public class ChatMainPanel : PopContainer
 		}
 		if (obj == null)
 		{
-			item = itemContainer.gameObject.AddNewChild<ChatItem>(ItemPrefab);
+			item = GameUITools.AddNewChild<ChatItem>(itemContainer.gameObject, ItemPrefab);
 			item.onClick = OnItemClick;
 			obj = item.gameObject;
 		}
@@ -372,7 +372,7 @@ public class ChatMainPanel : PopContainer
 	{
 		if (itemContainer != null)
 		{
-			itemContainer.gameObject.ClearChild();
+			GameUITools.ClearChild(itemContainer.gameObject);
 		}
 		base.Dispose();
 	}

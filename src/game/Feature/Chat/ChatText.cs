@@ -47,8 +47,8 @@ public class ChatText : MonoBehaviour
 
         mInitDone = true;
 
-        Label = gameObject.FindChild("Label");
-        Face = gameObject.FindChild("Face");
+        Label = GameUITools.FindChild(gameObject, "Label");
+        Face = GameUITools.FindChild(gameObject, "Face");
 
         labelCaches = new BetterList<GameObject>();
         faceCaches = new BetterList<GameObject>();

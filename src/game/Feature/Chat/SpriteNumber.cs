@@ -13,7 +13,7 @@ public class SpriteNumber : MonoBehaviour
     {
         if (!mInitDone)
         {
-            NumberPrefab = gameObject.FindChild("NumberPrefab");
+            NumberPrefab = GameUITools.FindChild(gameObject, "NumberPrefab");
             prefabCache = new BetterList<GameObject>();
             list = new BetterList<GameObject>();
             mInitDone = true;

@@ -24,7 +24,7 @@ public class DemoController : Interface.Base.IController
 
     public System.Int32 ModelId 
     {
-        get { return (int)EModelId.DemoModel; } 
+        get { return (int)EnumModel.Id.demo; } 
     }
 
     public void InjectModel(Interface.Base.IModel modelI)
@@ -36,16 +36,16 @@ public class DemoController : Interface.Base.IController
     {
         get
 		{
-			return new int[]{ (int)EModelId.UserModel, 
-				(int)EModelId.SceneModel, 
-				(int)EModelId.BagModel, 
-				(int)EModelId.HeroModel, 
-				(int)EModelId.InstanceModel, 
-				(int)EModelId.SystemModel,
-				(int)EModelId.BattleModel,
-                (int)EModelId.RankMatchModel,
-                (int)EModelId.CastleModel,
-                (int)EModelId.GuideModel };
+			return new int[]{ (int)EnumModel.Id.user, 
+				(int)EnumModel.Id.scene, 
+				(int)EnumModel.Id.bag, 
+				(int)EnumModel.Id.hero, 
+				(int)EnumModel.Id.instance, 
+				(int)EnumModel.Id.system,
+				(int)EnumModel.Id.battle,
+                (int)EnumModel.Id.rankMatch,
+                (int)EnumModel.Id.castle,
+                (int)EnumModel.Id.guide };
         } 
     }
 

@@ -1,21 +1,23 @@
+using System;
 using UnityEngine;
 
 public class HelpInfoPanel : PopContainer
 {
     private static HelpInfoPanel inst;
     private UILabel txtInfo;
+    private Action onClose;
 
-    public static void ShowHelpInfo(string info)
+    public static void ShowHelpInfo(string info, Action onClose = null)
     {
         if (inst)
         {
-            inst.Open(info);
+            inst.Open(info, onClose);
             return;
         }
         ViewUtils.LoadView("HelpInfoPanel", "HelpInfoPanelAtlas", go =>
         {
             inst = go.AddComponent<HelpInfoPanel>();
-            inst.Open(info);
+            inst.Open(info, onClose);
         });
     }
 
@@ -25,9 +27,19 @@ public class HelpInfoPanel : PopContainer
         UIEventListener.Get(Find("btnClose")).onClick = OnClose;
     }
 
-    private void Open(string info)
+    private void Open(string info, Action onClose)
     {
+        this.onClose = onClose;
         txtInfo.text = info;
         Show(true);
+    }
+
+    protected override void OnClose(GameObject go = null)
+    {
+        base.OnClose(go);
+        if (onClose != null)
+        {
+            onClose();
+        }
     }
 }

@@ -188,8 +188,8 @@ class MainView : PopContainer, IGuideView
         this.stateTxt = this.Find<UILabel>("stateTxt");
        
         myUserInfo.AddEventListener(MyUserInfo.EVENT_USER_INFO_UPDATE, OnUserInfoUpdate);
-        myUserInfo.AddEventListener(MyUserInfo.EVENT_HEAD_UPDATE, SetHead);
-        myUserInfo.AddEventListener(MyUserInfo.EVENT_NAME_UPDATE, SetName);
+        myUserInfo.AddEventListener(MyUserInfo.TEAM_HEAD_UPDATE, SetHead);
+        myUserInfo.AddEventListener(MyUserInfo.TEAM_NAME_UPDATE, SetName);
         chatModel.AddEventListener(ChatModel.EVENT_CHAT_INFO_ADD, OnChatChange);
         SetVip();
         if (myUserInfo.teamLevel < 9)
@@ -222,7 +222,7 @@ class MainView : PopContainer, IGuideView
         CheckShowFirestHero();
         OnRedPointFlagChange();
         guideModel.CheckGuide();
-        mercenaryModel.DispatchEvent(new CustomEvent(MercenaryModel.EVENT_UP_STATE));
+        mercenaryModel.DispatchEvent(new CustomEvent(MercenaryModel.EVENT_UPDATE_STATE));
         
     }
 
@@ -254,7 +254,7 @@ class MainView : PopContainer, IGuideView
                     }
                     btnRune.gameObject.SetActive(myUserInfo.teamLevel >= 30);
                     btnEnchant.gameObject.SetActive(myUserInfo.teamLevel >= EnchantConst.OPEN_LEVEL);
-                    mercenaryModel.DispatchEvent(new CustomEvent(MercenaryModel.EVENT_UP_STATE));
+                    mercenaryModel.DispatchEvent(new CustomEvent(MercenaryModel.EVENT_UPDATE_STATE));
                     break;
                 }
             case 8:
@@ -537,7 +537,7 @@ class MainView : PopContainer, IGuideView
     public override void InjectModel(IModel modelI)
     {
         this.model = modelI as MainViewModel;
-        this.model.AddEventListener(MainViewModel.EVENT_RP_CHANGE, OnRedPointFlagChange);
+        this.model.AddEventListener(MainViewModel.EVENT_RED_POINT_FLAG_CHANGE, OnRedPointFlagChange);
     }
 
     public override int[] OtherModelId
@@ -588,7 +588,7 @@ class MainView : PopContainer, IGuideView
 
     void onRuneRedPointStateChage(IEvent obj)
     {
-        model.ShowRedPoint(MainViewModel.RED_POINT_RUNE, runeModel.showRedPoint);
+        model.ShowRedPoint(BTN_RUNE, runeModel.showRedPoint);
     }
 
     #endregion

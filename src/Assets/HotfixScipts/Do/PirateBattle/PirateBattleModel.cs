@@ -16,6 +16,7 @@ public class PirateBattleModel : EventDispatcher,IModel {
 	public static string UPDATE_ELEMENT_INFO = "UPDATE_ELEMENT_INFO";
 	public static string UPDATE_BATTLE_INFO = "UPDATE_BATTLE_INFO";
 	public static string UPDATE_CAN_BATTLE_STATE = "UPDATE_CAN_BATTLE_STATE";
+	public static string OPEN_VIEW = "eventOpenView";
 	
 	public ViewInfo viewInfo = new ViewInfo ();
 	public Dictionary<string,object> boatTreasureTemplateDic;

@@ -48,7 +48,7 @@ public class LoginModel : EventDispatcher, IModel
         viewInfo.viewType = "bgPanel";
         DispatchEvent(new CustomEvent("eventOpenView"));
     }
-    public void OpenLoginPanel(bool isShow)
+    public void OpenLoginPanel(bool isShow = true)
     {
         viewInfo.isShow = isShow;
         viewInfo.viewType = "loginPanel";
@@ -56,7 +56,7 @@ public class LoginModel : EventDispatcher, IModel
     }
 
     //进入游戏入口面板
-    public void OpenEnterPanel(bool isShow)
+    public void OpenEnterPanel(bool isShow = true)
     {
         viewInfo.isShow = isShow;
         viewInfo.viewType = "enterPanel";
@@ -64,7 +64,7 @@ public class LoginModel : EventDispatcher, IModel
     }
 
     //进入游戏选服面板
-    public void OpenServerPanel(bool isShow)
+    public void OpenServerPanel(bool isShow = true)
     {
         viewInfo.isShow = isShow;
         viewInfo.viewType = "serverPanel";

@@ -262,17 +262,17 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
 
     private void AddGlobleListeners()
     {
-        sceneModel.AddEventListener(SceneModel.SCENE_READY_CHANGE, OnSceneReady);
+        sceneModel.AddEventListener(SceneModel.EVENT_SCENE_READY_CHANGE, OnSceneReady);
         battleModel.AddEventListener(BattleModel.EVENT_CLOSE_BATTLE_SUMUP, OnBattleSumupClose);
-        battleModel.AddEventListener(BattleModel.STATE_CHANGE, OnBattleStateChange);
+        battleModel.AddEventListener(BattleModelEvent.STATE_CHANGE, OnBattleStateChange);
         guideModel.AddEventListener(GuideModel.EVENT_CLICK_ANYWHERE_GROUP_COMPLETE, OnClickAnyWhereGroupComplete);
     }
 
     private void RemoveGlobleListeners()
     {
-        sceneModel.RemoveEventListener(SceneModel.SCENE_READY_CHANGE, OnSceneReady);
+        sceneModel.RemoveEventListener(SceneModel.EVENT_SCENE_READY_CHANGE, OnSceneReady);
         battleModel.RemoveEventListener(BattleModel.EVENT_CLOSE_BATTLE_SUMUP, OnBattleSumupClose);
-        battleModel.RemoveEventListener(BattleModel.STATE_CHANGE, OnBattleStateChange);
+        battleModel.RemoveEventListener(BattleModelEvent.STATE_CHANGE, OnBattleStateChange);
         guideModel.RemoveEventListener(GuideModel.EVENT_CLICK_ANYWHERE_GROUP_COMPLETE, OnClickAnyWhereGroupComplete);
     }
 
@@ -308,7 +308,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
                 QuitScene();
                 break;
             case BattleState.IN:
-                battleModel.battleInfo.AddEventListener(BattleInfo.ALL_READY_CHANGE, AllReadyHandler);
+                battleModel.battleInfo.AddEventListener(BattleInfoEvent.ALL_READY_CHANGE, AllReadyHandler);
                 break;
         }
     }
@@ -357,7 +357,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
 
     private void SetBrustEnabled(MemberInfo info, bool enabled)
     {
-        info[BattleAttribute.burstForbiddenTimes] = enabled ? 0 : info[BattleAttribute.burstForbiddenTimes] + 1;
+        info[MemberInfo.DIZZY_BURST] = enabled ? 0 : info[MemberInfo.DIZZY_BURST] + 1;
     }
 
     private void OnAttackStateChange(IEvent obj)
@@ -772,7 +772,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
             return;
         }
 
-        BaseHeroInfo infoT = (isMonster ? sceneModel.GetMonsterInfo(Convert.ToInt64(go.name)) :
+        BaseHeroInfo infoT = (isMonster ? (BaseHeroInfo)sceneModel.GetMonsterInfo(Convert.ToInt64(go.name)) :
             sceneModel.GetHeroInfo(Convert.ToInt64(go.name)));
         BaseHeroInfo info = infoT;
 
@@ -829,7 +829,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
     {
         battleModel.OpenStopPanel(false);
         battleModel.OpenMainPanel(false);
-        if (battleModel.modelType == BattleModelType.INSTANCE_TYPE)
+        if (battleModel.modelType == 1)
         {
             instanceModel.sceneReadyCallBacks.Add(() =>
             {

@@ -22,7 +22,7 @@ public class EnchantController : IController, ISocketHandler, IModelInjection, I
     {
         get
         {
-            return ModelDefine.Enchant;
+            return (int)EnumModel.Id.enchant;
         }
     }
 
@@ -36,8 +36,8 @@ public class EnchantController : IController, ISocketHandler, IModelInjection, I
         get
         {
             return new int[] {
-                ModelDefine.Login,
-                ModelDefine.User
+                (int)EnumModel.Id.login,
+                (int)EnumModel.Id.user
                 };
         }
     }
@@ -53,8 +53,8 @@ public class EnchantController : IController, ISocketHandler, IModelInjection, I
     {
         manager = managerI as Manager;
         model.AddEventListener("EVENT_OPEN_ENCHANT_VIEW", OpenView);
-        model.AddEventListener(ModelEvent.EVENT_ENCHANT_ITEM_BY_MONEY, EnchantItemByMoney);
-        model.AddEventListener(ModelEvent.EVENT_ENCHANT_ITEM_BY_DIAMOND, EnchantItemByDiamond);
+        model.AddEventListener(EnchantModel.EVENT_ENCHANT_ITEM_BY_MONEY, EnchantItemByMoney);
+        model.AddEventListener(EnchantModel.EVENT_ENCHANT_ITEM_BY_DIAMOND, EnchantItemByDiamond);
         manager.socketManager.RegisterListener((int)(PBSCodes.SC_13015), this);
         manager.socketManager.RegisterListener((int)(PBSCodes.SC_13016), this);
         model.enchantTemplateDict = manager.templateManager.GetTemplateMap<EnchantTemplate>();
@@ -79,15 +79,15 @@ public class EnchantController : IController, ISocketHandler, IModelInjection, I
         {
             enchantView = obj.AddComponent<EnchantView>();
             enchantView.Show(true);
-            enchantView.enchantHeroPanel.AddEventListener(ModelEvent.CLOSE, OnPanelClose);
-            enchantView.enchantMainPanel.AddEventListener(ModelEvent.CLOSE, OnPanelClose);
+            enchantView.enchantHeroPanel.AddEventListener(PopContainer.EVENT_CLOSE, OnPanelClose);
+            enchantView.enchantMainPanel.AddEventListener(PopContainer.EVENT_CLOSE, OnPanelClose);
         }
 
-        if (viewInfo.viewType == ViewType.EnchantHeroViewType)
+        if (viewInfo.viewType == "enchantHeroPanel")
         {
             enchantView.enchantHeroPanel.Show();
         }
-        else if (viewInfo.viewType == ViewType.EnchantMainViewType)
+        else if (viewInfo.viewType == "enchantMainPanel")
         {
             enchantView.enchantMainPanel.heroInfo = viewInfo.data as HeroInfo;
             enchantView.enchantMainPanel.Show();
@@ -97,8 +97,8 @@ public class EnchantController : IController, ISocketHandler, IModelInjection, I
     // Panel关闭时释放asset
     private void OnPanelClose(IEvent e)
     {
-        enchantView.enchantHeroPanel.RemoveEventListener(ModelEvent.CLOSE, OnPanelClose);
-        enchantView.enchantMainPanel.RemoveEventListener(ModelEvent.CLOSE, OnPanelClose);
+        enchantView.enchantHeroPanel.RemoveEventListener(PopContainer.EVENT_CLOSE, OnPanelClose);
+        enchantView.enchantMainPanel.RemoveEventListener(PopContainer.EVENT_CLOSE, OnPanelClose);
         enchantView = null;
         manager.resourceManager.DestroyUIView("EnchantView", "EnchantViewAtlas");
     }

@@ -145,7 +145,7 @@ public class BagUsePanel : PopContainer, IGuideView
     }
     public override int ModelId
     {
-        get { return (int)ModelType.MBag; }
+        get { return (int)EnumModel.Id.bag; }
     }
     public override void InjectModel(IModel modelI)
     {
@@ -156,8 +156,8 @@ public class BagUsePanel : PopContainer, IGuideView
         get
         {
             return new int[] {
-                (int)ModelType.MHero,
-                (int)ModelType.MGuide,
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.guide,
             };
         }
     }

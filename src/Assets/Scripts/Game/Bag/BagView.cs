@@ -48,7 +48,7 @@ public class BagView : PopContainer
     }
     public override int ModelId
     {
-        get { return (int)ModelType.MBag; }
+        get { return (int)EnumModel.Id.bag; }
     }
     public override void InjectModel(IModel modelI)
     {
@@ -59,7 +59,7 @@ public class BagView : PopContainer
         get
         {
             return new int[] {
-                (int)ModelType.MInstance
+                (int)EnumModel.Id.instance
             };
         }
     }

@@ -35,7 +35,7 @@ public class BattleArmyChangeHead : PopContainer
     }
     public override int ModelId
     {
-        get { return (int)ModelType.MBattleArmy; }
+        get { return (int)EnumModel.Id.battleArmy; }
     }
     public override void InjectModel(IModel modelI)
     {
@@ -46,8 +46,8 @@ public class BattleArmyChangeHead : PopContainer
         get
         {
             return new int[] {
-                (int)ModelType.MHero,
-                (int)ModelType.MUser
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.user
         };
         }
     }

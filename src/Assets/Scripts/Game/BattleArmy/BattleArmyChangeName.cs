@@ -132,7 +132,7 @@ public class BattleArmyChangeName : PopContainer, IGuideView
 
     public override int ModelId
     {
-        get { return (int)ModelType.MBattleArmy; }
+        get { return (int)EnumModel.Id.battleArmy; }
     }
     public override void InjectModel(IModel modelI)
     {
@@ -141,11 +141,11 @@ public class BattleArmyChangeName : PopContainer, IGuideView
     public override int[] OtherModelId
     {
         get { return new int[]{
-            (int) ModelType.MUser,
+            (int)EnumModel.Id.user,
 
-            (int)ModelType.MGuide,
+            (int)EnumModel.Id.guide,
 
-            (int)ModelType.MCastle,
+            (int)EnumModel.Id.castle,
         }; }
     }
     public override void InjectOtherModels(System.Collections.Generic.List<IModel> modelsI)

@@ -20,7 +20,7 @@ public class BattleArmyController : IDisposable, IController, ISocketHandler, IM
 
     public int ModelId
     {
-        get { return (int)ModelType.MBattleArmy; }
+        get { return (int)EnumModel.Id.battleArmy; }
     }
     public void InjectModel(IModel modelI)
     {
@@ -31,8 +31,8 @@ public class BattleArmyController : IDisposable, IController, ISocketHandler, IM
         get
         {
             return new int[] {
-                (int)ModelType.MUser,
-                (int)ModelType.MGuide
+                (int)EnumModel.Id.user,
+                (int)EnumModel.Id.guide
             };
         }
     }
@@ -47,7 +47,7 @@ public class BattleArmyController : IDisposable, IController, ISocketHandler, IM
     void OnUpdateArmyInfo(IEvent obj)
     {
         int type = (int)obj.eventData;
-        if (type != (int)EnumAttr.LEVEL)
+        if (type != UserConst.TEAM_LEVEL)
         {
             return;
         }

@@ -44,7 +44,7 @@ public class SignInfoPanel : PopContainer
     {
         get
         {
-            return (int)ModuleEnum.SignModel;
+            return (int)EnumModel.Id.sign;
         }
     }
 
@@ -57,8 +57,8 @@ public class SignInfoPanel : PopContainer
         get
         {
             return new int[] {
-				(int)ModuleEnum.HeroModel,
-				(int)ModuleEnum.BagModel
+				(int)EnumModel.Id.hero,
+				(int)EnumModel.Id.bag
 			};
         }
     }

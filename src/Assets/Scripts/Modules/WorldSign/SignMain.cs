@@ -314,7 +314,7 @@ public class SignMain : PopContainer, IGuideView
     {
         get
         {
-            return (int)ModuleEnum.SignModel;
+            return (int)EnumModel.Id.sign;
         }
     }
 
@@ -323,8 +323,8 @@ public class SignMain : PopContainer, IGuideView
         get
         {
             return new int[] {
-				(int)ModuleEnum.UserModel,
-                (int)ModuleEnum.GuideModel
+				(int)EnumModel.Id.user,
+                (int)EnumModel.Id.guide
 			};
         }
     }

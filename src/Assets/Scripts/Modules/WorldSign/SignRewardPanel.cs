@@ -92,7 +92,7 @@ public class SignRewardPanel : PopContainer
     {
         get
         {
-            return (int)ModuleEnum.SignModel;
+            return (int)EnumModel.Id.sign;
         }
     }
 
@@ -101,8 +101,8 @@ public class SignRewardPanel : PopContainer
         get
         {
             return new int[] {
-				(int)ModuleEnum.BagModel,
-				 (int)ModuleEnum.UserModel 
+				(int)EnumModel.Id.bag,
+				 (int)EnumModel.Id.user 
 			};
         }
     }

@@ -56,7 +56,7 @@ public class SignTipPanel : PopContainer
     {
         get
         {
-            return (int)ModuleEnum.SignModel;
+            return (int)EnumModel.Id.sign;
         }
     }
 }

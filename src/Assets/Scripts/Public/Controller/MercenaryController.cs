@@ -8,11 +8,8 @@ using UnityEngine;
 using pbm = pb.MessageDef;
 
 using Interface.Base;
-using Interface.Model;
 using Interface;
 using Battle;
-using Listener;
-using Invocation;
 
 public class MercenaryController : IDisposable, IController, ISocketHandler, IModelInjection, IManagerInjection, ITick
 {

@@ -9,10 +9,10 @@ public class PlayerComparePanel : PopContainer {
 	private UIButton btnClose;
 
 	//对方界面画板
-	private OtherCompareCanvas otherCompareCanvas;
+	private PlayerCompareCanvas otherCompareCanvas;
 
 	//自己画板
-	private MyCompareCanvas myCompareCanvas;
+	private PlayerCompareCanvas myCompareCanvas;
 
 	private bool initFlag = false;
 	
@@ -34,9 +34,9 @@ public class PlayerComparePanel : PopContainer {
 
 		btnClose = this.Find<UIButton>("btnClose");
 
-		otherCompareCanvas = this.Find<OtherCompareCanvas>("OtherCanvas");
+		otherCompareCanvas = this.Find<PlayerCompareCanvas>("OtherCanvas");
 		
-		myCompareCanvas = this.Find<MyCompareCanvas>("MyCanvas");
+		myCompareCanvas = this.Find<PlayerCompareCanvas>("MyCanvas");
 
 		vsEffectPlay = this.Find<UIEffectDisplay>("vsEffect");
 

@@ -137,7 +137,7 @@ public class PlayerInfoPanel : PopContainer {
 	//额外模块
 	public override int[] OtherModelId{
 		get{
-			return new int[]{COMPARE_PLAYER_MIN_LEVEL,ModelConst.User,ModelConst.Chat};
+			return new int[]{COMPARE_PLAYER_MIN_LEVEL,(int)EnumModel.Id.user,(int)EnumModel.Id.chat};
 		}
 	}
 	

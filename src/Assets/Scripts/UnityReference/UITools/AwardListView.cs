@@ -15,7 +15,7 @@ public class AwardListView : PopContainer {
 		goodsIconPref.SetActive(false);
 	}
 
-	void ShowAwards( int[] items , int[] itemNums = null) 
+	protected void ShowAwards( int[] items , int[] itemNums = null) 
 	{
 		if( items == null) 
 		{

@@ -2,8 +2,6 @@ using UnityEngine;
 using Interface.Base;
 using System.Collections.Generic;
 using Battle;
-using UI;
-using Core;
 
 public class DamageHUD : UIContainer
 {

@@ -141,7 +141,7 @@ public class MainNpcGuidePanel : PopContainer
     }
     public override int ModelId
     {
-        get { return (int)ModuleEnum.MainViewModel; }
+        get { return (int)EnumModel.Id.mainview; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -154,16 +154,16 @@ public class MainNpcGuidePanel : PopContainer
         get
         {
             return new int[] {
-               (int)ModuleEnum.HeroModel,
-               (int)ModuleEnum.GuardModel,
-               (int)ModuleEnum.UserModel,
-               (int)ModuleEnum.CastleModel,
-               (int)ModuleEnum.AlchemyModel,
-               (int)ModuleEnum.TheWellOfEtemityModel,
-               (int)ModuleEnum.PirateBattleModel,
-               (int)ModuleEnum.RankMatchModel,
-               (int)ModuleEnum.MercenaryModel,
-               (int)ModuleEnum.LoginModel,
+               (int)EnumModel.Id.hero,
+               (int)EnumModel.Id.guard,
+               (int)EnumModel.Id.user,
+               (int)EnumModel.Id.castle,
+               (int)EnumModel.Id.alchemy,
+               (int)EnumModel.Id.the_well_of_etemity,
+               (int)EnumModel.Id.pirateBattle,
+               (int)EnumModel.Id.rankMatch,
+               (int)EnumModel.Id.mercenary,
+               (int)EnumModel.Id.login,
             };
         }
     }
@@ -264,7 +264,7 @@ public class MainNpcGuidePanel : PopContainer
 
         foreach (NpcTemplate npcTem in list)
         {
-            if(npcTem.option_id == (int)ModuleEnum.CampaignView)
+            if(npcTem.option_id == NpcOptionConst.NPC_OPTION_YUAN_ZHENG)
             {
                 currNpcTemplate = npcTem;
             }

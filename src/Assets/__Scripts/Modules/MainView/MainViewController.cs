@@ -29,7 +29,7 @@ public class MainViewController : IDisposable, IController, ISocketHandler, IMod
 
     public int ModelId
     {
-        get { return (int)ModuleEnum.MainViewModel; }
+        get { return (int)EnumModel.Id.mainview; }
     }
 
     public int[] OtherModelId
@@ -37,19 +37,19 @@ public class MainViewController : IDisposable, IController, ISocketHandler, IMod
         get
         {
             return new int[] {
-				(int)ModuleEnum.UserModel,
-				(int)ModuleEnum.LoginModel, 
-				(int)ModuleEnum.SceneModel, 
-				(int)ModuleEnum.InstanceModel,
-				(int)ModuleEnum.CastleModel,
-				(int)ModuleEnum.SignModel,
-				(int)ModuleEnum.MailModel,
-                (int)ModuleEnum.AlchemyModel,
-                (int)ModuleEnum.ChatModel,
-                (int)ModuleEnum.MercenaryModel,
-                (int)ModuleEnum.ChestModel,
-                (int)ModuleEnum.GuideModel,
-                (int)ModuleEnum.DemoModel
+				(int)EnumModel.Id.user,
+				(int)EnumModel.Id.login, 
+				(int)EnumModel.Id.scene, 
+				(int)EnumModel.Id.instance,
+				(int)EnumModel.Id.castle,
+				(int)EnumModel.Id.sign,
+				(int)EnumModel.Id.mail,
+                (int)EnumModel.Id.alchemy,
+                (int)EnumModel.Id.chat,
+                (int)EnumModel.Id.mercenary,
+                (int)EnumModel.Id.chest,
+                (int)EnumModel.Id.guide,
+                (int)EnumModel.Id.demo
             };
         }
     }
@@ -57,7 +57,7 @@ public class MainViewController : IDisposable, IController, ISocketHandler, IMod
     public void InjectModel(IModel modelI)
     {
         model = modelI as MainViewModel;
-        model.AddEventListener(MainViewModel.OPEN_MAIN_FEATURE, OpenMainFeature);
+        model.AddEventListener(MainViewModel.EVENT_OPEN_MAIN_FEATURE, OpenMainFeature);
         model.AddEventListener(MainViewModel.EVENT_BTN_PANEL_STATE_CHANGE, OnBtnPanelStateChange);
     }
 
@@ -77,7 +77,7 @@ public class MainViewController : IDisposable, IController, ISocketHandler, IMod
         guideModel = modelsI[11] as GuideModel;
         demoModel = modelsI[12] as DemoModel;
         loginModel.AddEventListener(LoginModel.EVENT_ROLELOGIN_STATE, OnRoleLogin);
-        chatModel.AddEventListener(ChatModel.NEWMSGEVENT, NewMsgHandler);
+        chatModel.AddEventListener(ChatModel.EVENT_NEW_MSG, NewMsgHandler);
         guideModel.AddEventListener(GuideModel.EVENT_LOCK_MAIN_VIEW, OnLockStateChange);
         guideModel.AddEventListener(GuideModel.EVENT_SHOW_AUTO_FIND_PATH, OnShowAutoFindPath);
     }

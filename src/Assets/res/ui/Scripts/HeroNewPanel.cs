@@ -1,3 +1,4 @@
+using Interface.Base;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
@@ -94,7 +95,7 @@ public class HeroNewPanel : PopContainer
 		for (int i = 0, count = HeroConst.SKILL_TYPE.Length; i < count; ++i)
 		{
 			int type = HeroConst.SKILL_TYPE[i];
-			if (type == (int)HeroConst.SkillType.Ultimate)
+			if (type == HeroConst.SKILL_TYPE_0)
 				continue;
 			GameObject g = GameUITools.FindChild(gameObject, "skill_" + type);
 			HeroHelper.ShowSkillIcon(g, icon[i], type);

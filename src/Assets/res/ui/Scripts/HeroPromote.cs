@@ -15,7 +15,7 @@ public class HeroPromote : MonoBehaviour
 	
 	private float nextUpdate;
 	
-	public void ShowAttrChange(BattleAttribute currAttr, BattleAttribute prevAttr)
+	public void ShowAttrChange(BattleAttribute currAttr, BattleAttribute prevAttr = null)
 	{
 		CheckValue(AttributeUtil.Attribute.strength, currAttr.strength, prevAttr == null ? 0 : prevAttr.strength);
 		CheckValue(AttributeUtil.Attribute.agility, currAttr.agility, prevAttr == null ? 0 : prevAttr.agility);

@@ -1,4 +1,3 @@
-using GameLogic.Game.Element;
 using System;
 using Battle;
 using UnityEngine;

@@ -18,31 +18,36 @@ public class AlertContainer : PopContainer
 
 	public static void ShowAlert(string msg, AlertDelegate onYes = null, AlertDelegate onNo = null, bool isShowTween = false)
 	{
-		if(alert == null)
+		if(alert == null && SystemController.commonView != null)
 		{
 			alert = SystemController.commonView.Find<AlertContainer>("alert");
 		}
-		alert.Open(msg, onYes, onNo, isShowTween);
+		if(alert != null)
+		{
+			alert.Open(msg, onYes, onNo, isShowTween);
+		}
 	}
 
 	public static void ShowVip(string msg, AlertDelegate onYes = null, AlertDelegate onNo = null, bool isShowTween = false)
 	{
-		if(vipAlert == null)
+		if(vipAlert == null && SystemController.commonView != null)
 		{
 			vipAlert = SystemController.commonView.Find<AlertContainer>("vipAlert");
 		}
-		vipAlert.Open(msg, onYes, onNo, isShowTween);
-	}
-
-	void Awake()
-	{
-		labMsg = GameUITools.FindChild<UILabel>(gameObject, "labMsg");
-		UIEventListener.Get(GameUITools.FindChild(gameObject, "btnYes")).onClick = OnYes;
-		UIEventListener.Get(GameUITools.FindChild(gameObject, "btnNo")).onClick = OnNo;
+		if(vipAlert != null)
+		{
+			vipAlert.Open(msg, onYes, onNo, isShowTween);
+		}
 	}
 
 	private void Open(string msg, AlertDelegate onYes, AlertDelegate onNo, bool isShowTween)
 	{
+		if(labMsg == null)
+		{
+			labMsg = GameUITools.FindChild<UILabel>(gameObject, "labMsg");
+			UIEventListener.Get(GameUITools.FindChild(gameObject, "btnYes")).onClick = OnYes;
+			UIEventListener.Get(GameUITools.FindChild(gameObject, "btnNo")).onClick = OnNo;
+		}
 		this.onYes = onYes;
 		this.onNo = onNo;
 		isShowTweenDown = isShowTween;

@@ -60,7 +60,7 @@ public class PirateBattleController : IDisposable, IController, ISocketHandler, 
         this.mainViewModel = modelsI[6] as MainViewModel;
 
         this.loginModel.AddEventListener(LoginModel.EVENT_ROLELOGIN_STATE, OnRoleLogin);
-        this.sceneModel.AddEventListener(SceneModel.EVENT_READY_CHANGE, OnSceneReady);
+        this.sceneModel.AddEventListener(SceneModel.EVENT_SCENE_READY_CHANGE, OnSceneReady);
     }
 
     void OnRoleLogin(IEvent obj)

@@ -1,4 +1,5 @@
 using Interface.Base;
+using Battle;
 
 using UnityEngine;
 

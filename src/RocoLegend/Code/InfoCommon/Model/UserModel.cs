@@ -6,6 +6,11 @@ public class MyUserInfo : UserInfo
 {
     public const string EVENT_USER_INFO_UPDATE = "eventUserInfoUpdate";
     public static string EVENT_USER_INFO_UPDATE_TEAM_LEVEL = "EVENT_USER_INFO_UPDATE_TEAM_LEVEL";
+    //EVENT_USER_INFO_UPDATE带的属性号
+    public const int ATTR_GOLD = 1;
+    public const int ATTR_CRYSTAL = 2;
+    public const int ATTR_ENERGY = 5;
+    public const int ATTR_TALISMAN_COIN = 20;
 
     private long _gold;
     private long _crystal;

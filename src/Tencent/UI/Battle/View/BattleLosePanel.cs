@@ -1,6 +1,4 @@
 using Interface.Base;
-using PCustomDataType;
-using Package;
 using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;

@@ -32,7 +32,7 @@ public class ChestSurePanel : PopContainer, IGuideView
     {
         get
         {
-            return (int) EModelId.ChestModel;
+            return (int)EnumModel.Id.chest;
         }
     }
     public override void InjectModel(IModel modelI)
@@ -44,7 +44,7 @@ public class ChestSurePanel : PopContainer, IGuideView
     {
         get
         {
-            return new int[] {(int) EModelId.SystemModel, (int) EModelId.UserModel, (int)EModelId.GuideModel };
+            return new int[] {(int)EnumModel.Id.system, (int)EnumModel.Id.user, (int)EnumModel.Id.guide };
         }
     }
 

@@ -21,7 +21,7 @@ public class ChestView : PopContainer
     #region 数据获取
     public override int ModelId
     {
-        get { return (int)EModelId.ChestModel; }
+        get { return (int)EnumModel.Id.chest; }
     }
 
     public override void InjectModel(IModel modelI)

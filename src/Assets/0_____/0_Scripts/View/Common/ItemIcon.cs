@@ -74,7 +74,7 @@ public class ItemIcon : UIContainer
 
     public override int ModelId
     {
-        get { return (int) EModelId.BagModel; }
+        get { return (int)EnumModel.Id.bag; }
     }
     public override void InjectModel(IModel modelI)
     {

@@ -37,7 +37,7 @@ public class BattleStopPanel : PopContainer {
         {
             guideModel.DispatchEvent(new CustomEvent(GuideModel.EVENT_CHECK_CLOSE_GUIDE));
         }
-        if (UIManager.isInBattle)
+        if (Battle.UIManager.isInBattle)
         {
             model.ForceEndBattle();
         }
@@ -107,7 +107,7 @@ public class BattleStopPanel : PopContainer {
 
     private void OnStateChange(IEvent obj)
     {
-        if (model!=null && (int)model.battleState == (int)BattleState.End && (int)model.lastBattleLoseType == (int)BattleLoseType.FORCE_QUIT)
+        if (model!=null && (int)model.battleState == (int)BattleState.OUT && (int)model.lastBattleLoseType == (int)BattleLoseType.FORCE_QUIT)
         {
             ExitBattle();
         }

@@ -1,11 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using com.game.vo;
 using Interface.Base;
-using com.game.module.userTeam;
 using pb;
-using com.game.Public.Message;
 
 
 /// <summary>

@@ -70,7 +70,7 @@ public class GoodsIcon : UIContainer
 
     public override int ModelId
     {
-        get { return (int)ModelType.MBag; }
+        get { return (int)EnumModel.Id.bag; }
     }
     public override void InjectModel(IModel modelI)
     {

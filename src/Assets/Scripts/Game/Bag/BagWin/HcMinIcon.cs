@@ -63,7 +63,7 @@ public class HcMinIcon : UIContainer
 
     public override int ModelId
     {
-        get { return (int)ModelType.MBag; }
+        get { return (int)EnumModel.Id.bag; }
     }
 
     public override void InjectModel(IModel modelI)

@@ -14,7 +14,7 @@ public class EnergyController : System.IDisposable, IController, ISocketHandler,
 
     public int ModelId
     {
-        get { return (int)IDModel.EnergyModel; }
+        get { return (int)EnumModel.Id.energy; }
     }
 
     public void InjectModel(IModel modelI)
@@ -24,7 +24,7 @@ public class EnergyController : System.IDisposable, IController, ISocketHandler,
 
     public int[] OtherModelId
     {
-        get { return new int[] { (int)IDModel.LoginModel,(int)IDModel.UserModel }; }
+        get { return new int[] { (int)EnumModel.Id.login,(int)EnumModel.Id.user }; }
     }
 
     public void InjectOtherModels(System.Collections.Generic.List<IModel> modelsI)

@@ -57,7 +57,7 @@ public class EnergyInfoPanel : PopContainer
     }
     public override int ModelId
     {
-        get { return (int)IDModel.EnergyModel; }
+        get { return (int)EnumModel.Id.energy; }
 
     }
 
@@ -68,7 +68,7 @@ public class EnergyInfoPanel : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { (int)IDModel.UserModel, (int)IDModel.SystemModel }; }
+        get { return new int[] { (int)EnumModel.Id.user, (int)EnumModel.Id.system }; }
     }
 
     public override void InjectOtherModels(System.Collections.Generic.List<IModel> modelsI)

@@ -16,7 +16,7 @@ public class FuncController : IDisposable, IController, ISocketHandler, IModelIn
 
     public int ModelId
     {
-        get { return (int)IDModel.FUNC_MODEL; }
+        get { return (int)EnumModel.Id.func; }
     }
 
     public void InjectModel(IModel modelI)
@@ -26,7 +26,7 @@ public class FuncController : IDisposable, IController, ISocketHandler, IModelIn
     }
     public int[] OtherModelId
     {
-        get { return new int[] { (int)IDModel.INSTANCE_MODEL, (int)IDModel.BATTLE_MODEL }; }
+        get { return new int[] { (int)EnumModel.Id.instance, (int)EnumModel.Id.battle }; }
     }
 
     public void InjectOtherModels(List<IModel> modelsI)

@@ -119,7 +119,7 @@ public class LoginEnterPanel : PopContainer
     }
     public override int ModelId
     {
-        get { return (int)ModelList.LoginModel; }
+        get { return (int)EnumModel.Id.login; }
     }
     public override void InjectModel(IModel modelI)
     {
@@ -128,7 +128,7 @@ public class LoginEnterPanel : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { (int)ModelList.SystemModel }; }
+        get { return new int[] { (int)EnumModel.Id.system }; }
     }
     public override void InjectOtherModels(List<IModel> modelsI)
     {

@@ -171,7 +171,7 @@ public class LoginLoginPanel : PopContainer
 	}
     public override int ModelId
     {
-        get { return (int)ModelList.LoginModel; }
+        get { return (int)EnumModel.Id.login; }
     }
 	public override void InjectModel(IModel modelI)
 	{

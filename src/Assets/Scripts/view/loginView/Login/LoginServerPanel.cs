@@ -167,7 +167,7 @@ public class LoginServerPanel : PopContainer
 	}
     public override int ModelId
     {
-        get { return (int)ModelList.LoginModel; }
+        get { return (int)EnumModel.Id.login; }
     }
 	public override void InjectModel(IModel modelI)
 	{

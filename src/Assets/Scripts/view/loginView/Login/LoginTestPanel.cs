@@ -127,7 +127,7 @@ public class LoginTestPanel : UIContainer
 	#region 数据
     public override int ModelId
     {
-        get { return (int)ModelList.LoginModel; }
+        get { return (int)EnumModel.Id.login; }
     }
 	public override void InjectModel(IModel modelI)
 	{

@@ -61,7 +61,7 @@ public class LoginUpdatePanel : PopContainer
 	}
     public override int ModelId
     {
-        get { return (int)ModelList.LoginModel; }
+        get { return (int)EnumModel.Id.login; }
     }
 	public override void InjectModel(IModel modelI)
 	{

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Interface.Base;
 using pb;
-using Interface.Model;
 
 public class TalkView : PopContainer
 {
@@ -166,7 +165,7 @@ public class TalkView : PopContainer
         get
         {
             return new int[]{
-				(int)MvcModuleDef.Sound
+				(int)EnumModel.Id.sound
 			};
         }
     }

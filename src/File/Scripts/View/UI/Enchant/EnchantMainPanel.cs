@@ -294,7 +294,7 @@ public class EnchantMainPanel : PopContainer, IGuideView {
 
 	protected override bool fullScreen { get { return true; } }
 
-	public override int ModelId { get { return (int)ModelList.EnchantModel; } }
+	public override int ModelId { get { return (int)EnumModel.Id.enchant; } }
 
 	#endregion
 
@@ -322,7 +322,7 @@ public class EnchantMainPanel : PopContainer, IGuideView {
 	}
 
 	public override int[] OtherModelId {
-		get { return new int[] { (int)ModelList.HeroModel, (int)ModelList.BagModel, (int)ModelList.UserModel, (int)ModelList.GuideModel, (int)ModelList.PirateBattleModel }; }
+		get { return new int[] { (int)EnumModel.Id.hero, (int)EnumModel.Id.bag, (int)EnumModel.Id.user, (int)EnumModel.Id.guide, (int)EnumModel.Id.pirateBattle }; }
 	}
 
 	public override void InjectOtherModels(List<IModel> modelsI) {

@@ -28,6 +28,11 @@ namespace Interface.Base
 
         public abstract void OnInjectManager();
 
+        protected void Send(short cmdCode, object proto)
+        {
+            manager.socketManager.Send(cmdCode, proto);
+        }
+
         public virtual void Dispose()
         {
         }

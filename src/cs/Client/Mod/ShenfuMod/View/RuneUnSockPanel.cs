@@ -1,3 +1,4 @@
+using Interface.Base;
 using System.Collections.Generic;
 using Interface;
 using UnityEngine;

@@ -153,7 +153,7 @@ public class ShopMainPanel : PopContainer {
     }
 
     public override int ModelId {
-        get { return ModelConst.SHOP; }
+        get { return (int)EnumModel.Id.shop; }
     }
 
     public override void InjectModel(IModel modelI) {
@@ -161,7 +161,7 @@ public class ShopMainPanel : PopContainer {
     }
 
     public override int[] OtherModelId {
-        get { return new int[] { ModelConst.SYSTEM, ModelConst.HERO, ModelConst.USER, ModelConst.SHAKE, ModelConst.RUNE }; }
+        get { return new int[] { (int)EnumModel.Id.system, (int)EnumModel.Id.hero, (int)EnumModel.Id.user, (int)EnumModel.Id.shake, (int)EnumModel.Id.rune }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI) {
@@ -188,22 +188,22 @@ public class ShopMainPanel : PopContainer {
             topPanel2.gameObject.SetActive(true);
             int costType = 0;
             if (model.shopType == ShopModel.TYPE_LEAGUE) {
-                costType = ResConst.COST_TYPE_DRAGONGOLD;
+                costType = UserConst.DRAGON_GOLD;
             }
             if (model.shopType == ShopModel.TYPE_MYSTERY) {
-                costType = ResConst.COST_TYPE_PIRATEGOLD;
+                costType = UserConst.PIRATE_GOLD;
             }
             if (model.shopType == ShopModel.TYPE_RUNE_SHOP) {
-                costType = ResConst.COST_TYPE_HONOUR_MEDAL;
+                costType = UserConst.HONOUR_MEDAL;
             }
             long costValue = 0L;
-            if (costType == ResConst.COST_TYPE_DRAGONGOLD) {
+            if (costType == UserConst.DRAGON_GOLD) {
                 costValue = userModel.myUserInfo.dragonGold;
             }
-            if (costType == ResConst.COST_TYPE_PIRATEGOLD) {
+            if (costType == UserConst.PIRATE_GOLD) {
                 costValue = userModel.myUserInfo.pirateGold;
             }
-            if (costType == ResConst.COST_TYPE_HONOUR_MEDAL) {
+            if (costType == UserConst.HONOUR_MEDAL) {
                 costValue = userModel.myUserInfo.honourMedal;
             }
             UISprite spCostType = topPanel2.Find<UISprite>("costType");

@@ -22,7 +22,7 @@ public class SignController : System.IDisposable, IController, ISocketHandler, I
     }
 
     public int ModelId {
-        get { return ModelConst.SIGN; }
+        get { return (int)EnumModel.Id.sign; }
     }
 
     public void InjectModel(IModel modelI) {
@@ -67,7 +67,7 @@ public class SignController : System.IDisposable, IController, ISocketHandler, I
         manager.socketManager.RegisterListener(SocketConst.SIGN_UPDATE, this);
     }
     public int[] OtherModelId {
-        get { return new int[] { ModelConst.MAIN, ModelConst.BAG, ModelConst.SYSTEM, ModelConst.HERO }; }
+        get { return new int[] { (int)EnumModel.Id.main, (int)EnumModel.Id.bag, (int)EnumModel.Id.system, (int)EnumModel.Id.hero }; }
     }
 
     public void OpenSignMain(IEvent obj) {

@@ -56,7 +56,7 @@ public class SignGoodsIcon : UIContainer {
     }
 
     public override int ModelId {
-        get { return ModelConst.SIGN; }
+        get { return (int)EnumModel.Id.sign; }
     }
 
     public override void InjectModel(IModel modelI) {
@@ -64,7 +64,7 @@ public class SignGoodsIcon : UIContainer {
     }
 
     public override int[] OtherModelId {
-        get { return new int[] {ModelConst.BAG,ModelConst.HERO }; }
+        get { return new int[] {(int)EnumModel.Id.bag,(int)EnumModel.Id.hero }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI) {

@@ -3,13 +3,9 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Interface.Base;
-using Loading;
-using Core.Flow;
 using Utils;
 using pb;
 using Battle;
-using Battle.Scripts;
-using Battle.Actions;
 
 public class TWOESceneController : IDisposable, IController, IModelInjection, IManagerInjection, ITick
 {

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System;
-using LuaInterface;
-using LuaFramework;
 using UnityEngine;
 using Interface.Base;
 using Utils;

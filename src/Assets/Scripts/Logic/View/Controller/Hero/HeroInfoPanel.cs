@@ -341,7 +341,7 @@ public class HeroInfoPanel : PopContainer, IGuideView
 		{
 			stone.SetActive(true);
 			btnStone.SetActive(true);
-			HeroStarUpTemp templet = heroModel.GetHeroStarUpTemplate(heroInfo.heroTemplate.template_id,heroInfo.starLv);
+			HeroStarUpTemplate templet = heroModel.GetHeroStarUpTemplate(heroInfo.heroTemplate.template_id,heroInfo.starLv);
 			int stoneLimit = templet.stone_amount;
 			int stoneTemp = bagModel.GetGoodsNum(heroInfo.heroTemplate.soul_stone);
 			if(stoneLimit > 0)

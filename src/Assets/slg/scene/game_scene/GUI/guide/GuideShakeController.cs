@@ -1,4 +1,3 @@
-using GameLogic.Game.Element;
 using UnityEngine;
 
 public class GuideShakeController : MonoBehaviour

@@ -1,8 +1,5 @@
-using Interface.Model;
 using pb;
 using UnityEngine;
-using Common.ExtendComponent;
-using Interface.DataType;
 using Interface.Base;
 
 public class LoadingPanel:PopContainer 

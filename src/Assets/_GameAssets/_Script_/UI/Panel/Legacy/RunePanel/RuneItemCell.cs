@@ -43,7 +43,7 @@ public class RuneItemCell : PopContainer
     {
         get
         {
-            return  (int)ModelList.RuneModel;
+            return  (int)EnumModel.Id.rune;
         }
     }
 
@@ -56,7 +56,7 @@ public class RuneItemCell : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] {(int)ModelList.UserModel}; }
+        get { return new int[] {(int)EnumModel.Id.user}; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

@@ -215,7 +215,7 @@ public class RunePanel : PopContainer, IGuideView
     {
         get
         {
-            return  (int)ModelList.RuneModel;
+            return  (int)EnumModel.Id.rune;
         }
     }
 
@@ -227,7 +227,7 @@ public class RunePanel : PopContainer, IGuideView
 
     public override int[] OtherModelId
     {
-        get { return new int[] {(int)ModelList.BagModel,(int)ModelList.ShopModel,(int)ModelList.UserModel,(int)ModelList.GuideModel}; }
+        get { return new int[] {(int)EnumModel.Id.bag,(int)EnumModel.Id.shop,(int)EnumModel.Id.user,(int)EnumModel.Id.guide}; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)
@@ -370,16 +370,16 @@ public class RunePanel : PopContainer, IGuideView
 
     void UpdateCarveCellList()
     {
-        runeTypeCellAttack.UpdateData(this, GetRuneItemInfoList((int)RuneConst.RUNE_TYPE.ATTACK));
-        runeTypeCellCrit.UpdateData(this, GetRuneItemInfoList((int)RuneConst.RUNE_TYPE.HIT));
-        runeTypeCellDefense.UpdateData(this, GetRuneItemInfoList((int)RuneConst.RUNE_TYPE.DEFENSE));
+        runeTypeCellAttack.UpdateData(this, GetRuneItemInfoList(RuneConst.RUNE_TYPE_ATTACK));
+        runeTypeCellCrit.UpdateData(this, GetRuneItemInfoList(RuneConst.RUNE_TYPE_CRIT));
+        runeTypeCellDefense.UpdateData(this, GetRuneItemInfoList(RuneConst.RUNE_TYPE_DEFENSE));
     }
 
     void UpdateEliteCellList()
     {
-        runeTypeCellHp.UpdateData(this, GetRuneItemInfoList((int)RuneConst.RUNE_TYPE.HP));
-        runeTypeCellMp.UpdateData(this, GetRuneItemInfoList((int)RuneConst.RUNE_TYPE.MP));
-        runeTypeCellHeal.UpdateData(this, GetRuneItemInfoList((int)RuneConst.RUNE_TYPE.HEAL));
+        runeTypeCellHp.UpdateData(this, GetRuneItemInfoList(RuneConst.RUNE_TYPE_HP));
+        runeTypeCellMp.UpdateData(this, GetRuneItemInfoList(RuneConst.RUNE_TYPE_MP));
+        runeTypeCellHeal.UpdateData(this, GetRuneItemInfoList(RuneConst.RUNE_TYPE_HEAL));
     }
 
     void UpdateBtnRedPoint()

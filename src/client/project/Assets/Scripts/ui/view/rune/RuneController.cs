@@ -221,34 +221,34 @@ public class RuneController : Interface.Base.IController, ISocketHandler, IModel
     public void QueryRuneList()
     {
         cs_15401 cs = new cs_15401();
-        manager.socketManager.Send((ushort)SocketCmdEnum.RUNE_LIST, cs);
+        manager.socketManager.Send((short)SocketCmdEnum.RUNE_LIST, cs);
     }
 
     public void QueryRuneSockList()
     {
         cs_15402 cs = new cs_15402();
-        manager.socketManager.Send((ushort)SocketCmdEnum.RUNE_INSET_LIST, cs);
+        manager.socketManager.Send((short)SocketCmdEnum.RUNE_INSET_LIST, cs);
     }
 
     public void SendSockRune(int runeId)
     {
         cs_15403 cs = new cs_15403();
         cs.rune_id = runeId;
-        manager.socketManager.Send((ushort)SocketCmdEnum.INSET_RUNE, cs);
+        manager.socketManager.Send((short)SocketCmdEnum.INSET_RUNE, cs);
     }
 
     public void SendCompoundRune(int runeId)
     {
         cs_15404 cs = new cs_15404();
         cs.rune_id = runeId;
-        manager.socketManager.Send((ushort)SocketCmdEnum.COMBINE_RUNE, cs);
+        manager.socketManager.Send((short)SocketCmdEnum.COMBINE_RUNE, cs);
     }
 
     public void SendUnSockRune(int slot)
     {
         cs_15405 cs = new cs_15405();
         cs.helo_id = slot;
-        manager.socketManager.Send((ushort)SocketCmdEnum.DEL_INSET_RUNE, cs);
+        manager.socketManager.Send((short)SocketCmdEnum.DEL_INSET_RUNE, cs);
     }
 
     public void handleSocketMsg(int cmdCode, object proto)

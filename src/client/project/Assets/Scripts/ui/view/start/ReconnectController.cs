@@ -3,6 +3,7 @@ using pb;
 using System.Collections.Generic;
 using UnityEngine;
 using Utils;
+using Battle;
 
 public class ReconnectController : IController, ISocketHandler, IModelInjection, IManagerInjection, ITick
 {

@@ -5,6 +5,7 @@ using Battle;
 using System;
 using pb;
 using Interface.Base;
+using InstanceModule.Helper;
 
 namespace InstanceModule {
     class InstanceSceneController : IDisposable, IController, IModelInjection, IManagerInjection, ITick {

@@ -5,6 +5,127 @@ using ProtoBuf;
 
 namespace pb
 {
+	[Serializable, ProtoContract(Name=@"cs_16001")]
+	public class cs_16001 : IExtensible
+	{
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"sc_16001")]
+	public class sc_16001 : IExtensible
+	{
+		private long _award_time;
+		[ProtoMember(1, IsRequired = true, Name=@"award_time", DataFormat = DataFormat.TwosComplement)]
+		public long award_time
+		{
+			get { return _award_time; }
+			set { _award_time = value; }
+		}
+		private readonly List<pb.item_get> _item_list = new List<pb.item_get>();
+		[ProtoMember(2, Name=@"item_list", DataFormat = DataFormat.Default)]
+		public List<pb.item_get> item_list
+		{
+			get { return _item_list; }
+		}
+		private int _state;
+		[ProtoMember(3, IsRequired = true, Name=@"state", DataFormat = DataFormat.TwosComplement)]
+		public int state
+		{
+			get { return _state; }
+			set { _state = value; }
+		}
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"cs_16002")]
+	public class cs_16002 : IExtensible
+	{
+		private int _hermetist_id;
+		[ProtoMember(1, IsRequired = true, Name=@"hermetist_id", DataFormat = DataFormat.TwosComplement)]
+		public int hermetist_id
+		{
+			get { return _hermetist_id; }
+			set { _hermetist_id = value; }
+		}
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"sc_16002")]
+	public class sc_16002 : IExtensible
+	{
+		private long _award_time;
+		[ProtoMember(1, IsRequired = true, Name=@"award_time", DataFormat = DataFormat.TwosComplement)]
+		public long award_time
+		{
+			get { return _award_time; }
+			set { _award_time = value; }
+		}
+		private readonly List<pb.item_get> _item_list = new List<pb.item_get>();
+		[ProtoMember(2, Name=@"item_list", DataFormat = DataFormat.Default)]
+		public List<pb.item_get> item_list
+		{
+			get { return _item_list; }
+		}
+		private int _state;
+		[ProtoMember(3, IsRequired = true, Name=@"state", DataFormat = DataFormat.TwosComplement)]
+		public int state
+		{
+			get { return _state; }
+			set { _state = value; }
+		}
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"cs_16003")]
+	public class cs_16003 : IExtensible
+	{
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
+	[Serializable, ProtoContract(Name=@"sc_16003")]
+	public class sc_16003 : IExtensible
+	{
+		private long _award_time;
+		[ProtoMember(1, IsRequired = true, Name=@"award_time", DataFormat = DataFormat.TwosComplement)]
+		public long award_time
+		{
+			get { return _award_time; }
+			set { _award_time = value; }
+		}
+		private readonly List<pb.item_get> _item_list = new List<pb.item_get>();
+		[ProtoMember(2, Name=@"item_list", DataFormat = DataFormat.Default)]
+		public List<pb.item_get> item_list
+		{
+			get { return _item_list; }
+		}
+		private int _state;
+		[ProtoMember(3, IsRequired = true, Name=@"state", DataFormat = DataFormat.TwosComplement)]
+		public int state
+		{
+			get { return _state; }
+			set { _state = value; }
+		}
+		private IExtension extensionObject;
+		
+        IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+        { return Extensible.GetExtensionObject(ref extensionObject, createIfMissing); }
+	}
+
 	[Serializable, ProtoContract(Name=@"cs_16100")]
 	public class cs_16100 : IExtensible
 	{

@@ -1,0 +1,4 @@
+public enum Sound_Template_ID
+{
+    BattleWinPanel_Open = 73017,
+}

@@ -1,0 +1,4 @@
+public class HUDSpriteHolder
+{
+    public string sprite;
+}

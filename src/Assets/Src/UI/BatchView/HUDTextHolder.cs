@@ -1,0 +1,4 @@
+public class HUDTextHolder
+{
+    public string font;
+}

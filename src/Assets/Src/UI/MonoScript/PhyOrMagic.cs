@@ -1,0 +1,4 @@
+public class PhyOrMagic
+{
+    public const int MAGIC = 2;
+}

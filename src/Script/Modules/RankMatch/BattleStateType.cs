@@ -1,0 +1,4 @@
+public enum BattleStateType
+{
+    BATTLE_STATE_WIN = 1,
+}

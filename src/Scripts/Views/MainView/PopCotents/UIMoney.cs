@@ -1,0 +1,15 @@
+using UnityEngine;
+
+//货币图标和数量
+public class UIMoney : MonoBehaviour
+{
+    public MoneyType.Type Money
+    {
+        set { GetComponentInChildren<UISprite>().spriteName = ResConst.COMMON_NAME_DIC["cost_" + (int)value]; }
+    }
+
+    public int Number
+    {
+        set { GetComponentInChildren<UILabel>().text = value.ToString(); }
+    }
+}

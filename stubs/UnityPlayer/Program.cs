@@ -1,0 +1,110 @@
+// Stand-in for the Unity player: loads the boot scene (a text tree, as asset bundles are here), runs frames at a fixed step and reads typed commands from standard input:
+// click PATH | input PATH TEXT | frames N | dump [PATH] | quit. Logs go to standard error, dumps to standard output.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+    const float Step = 0.02f;
+
+    static int Main(string[] args)
+    {
+        string assets = Path.GetFullPath(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("UNITY_ASSETS") ?? "assets");
+        Environment.SetEnvironmentVariable("UNITY_ASSETS", assets);
+        Console.OutputEncoding = Encoding.UTF8;
+        typeof(Driver).ToString(); // the game assembly is loaded before the scene names its components
+        Application.LoadLevel(Path.Combine(assets, "boot.scene"));
+        Frames(10);
+        string line;
+        while ((line = Console.ReadLine()) != null && !PlayerLoop.quitting)
+        {
+            string[] parts = line.Trim().Split(' ', 2);
+            string arg = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "": break;
+                case "quit": return 0;
+                case "frames": Frames(int.Parse(arg)); break;
+                case "click": Click(arg); break;
+                case "input": Input(arg); break;
+                case "dump": Dump(arg); break;
+                default: Console.WriteLine("unknown command: " + parts[0]); break;
+            }
+            Console.Out.Flush();
+        }
+        return 0;
+    }
+
+    static void Frames(int n)
+    {
+        for (int i = 0; i < n && !PlayerLoop.quitting; i++)
+        {
+            PlayerLoop.Step(Step);
+            Thread.Sleep(5); // lets socket replies arrive between frames
+        }
+    }
+
+    static GameObject Find(string path)
+    {
+        foreach (GameObject root in PlayerLoop.Roots())
+        {
+            if (root.name == path) return root;
+            if (path.StartsWith(root.name + "/"))
+            {
+                Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
+                if (t != null) return t.gameObject;
+            }
+        }
+        Console.WriteLine("not found: " + path);
+        return null;
+    }
+
+    static void Click(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) return;
+        UICamera.Notify(go, "OnClick", null);
+        Frames(1);
+    }
+
+    static void Input(string arg)
+    {
+        string[] parts = arg.Split(' ', 2);
+        GameObject go = Find(parts[0]);
+        UIInput input = go == null ? null : go.GetComponent<UIInput>();
+        if (input == null) { Console.WriteLine("no input at: " + parts[0]); return; }
+        input.value = parts.Length > 1 ? parts[1] : "";
+        Frames(1);
+    }
+
+    static void Dump(string path)
+    {
+        if (path.Length > 0)
+        {
+            GameObject go = Find(path);
+            if (go != null) Dump(go.transform, 0);
+            return;
+        }
+        foreach (GameObject root in PlayerLoop.Roots()) Dump(root.transform, 0);
+    }
+
+    static void Dump(Transform t, int depth)
+    {
+        if (!t.gameObject.activeSelf) return;
+        var sb = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
+        UILabel label = t.GetComponent<UILabel>();
+        if (label != null) sb.Append(" \"").Append(label.text).Append('"');
+        UIToggle toggle = t.GetComponent<UIToggle>();
+        if (toggle != null) sb.Append(" [").Append(toggle.value ? "x" : " ").Append(']');
+        UIProgressBar bar = t.GetComponent<UIProgressBar>();
+        if (bar != null) sb.Append(" (").Append(bar.value.ToString("0.##")).Append(')');
+        UIInput input = t.GetComponent<UIInput>();
+        if (input != null) sb.Append(" <").Append(input.value).Append('>');
+        Console.WriteLine(sb.ToString());
+        for (int i = 0; i < t.childCount; i++) Dump(t.GetChild(i), depth + 1);
+    }
+}
