@@ -38,11 +38,7 @@ public class UIGrid : MonoBehaviour
             case Sorting.Horizontal: return list.OrderBy(t => t.localPosition.x).ToList();
             case Sorting.Vertical: return list.OrderBy(t => -t.localPosition.y).ToList();
             case Sorting.Custom when onCustomSort != null:
-                return list.Select((t, i) => (t, i)).OrderBy(p => p, Comparer<(Transform t, int i)>.Create((a, b) =>
-                {
-                    int c = onCustomSort(a.t, b.t);
-                    return c != 0 ? c : a.i.CompareTo(b.i);
-                })).Select(p => p.t).ToList();
+                return list.OrderBy(t => t, Comparer<Transform>.Create(onCustomSort)).ToList();
         }
         return list;
     }

@@ -1,4 +1,4 @@
-// Stand-in for NGUI UIInput (plain: keeps its text, shows it on its label, runs onChange / onSubmit).
+// Stand-in for NGUI UIInput (plain: keeps its text, shows it on its label, runs onChange).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -26,17 +26,10 @@ public class UIInput : MonoBehaviour
             mValue = value;
             if (label == null) label = GetComponentInChildren<UILabel>();
             if (label != null) label.text = value;
-            Notify(onChange);
+            if (current != null) return;
+            current = this;
+            try { EventDelegate.Execute(onChange); }
+            finally { current = null; }
         }
-    }
-
-    public void Submit() { Notify(onSubmit); }
-
-    void Notify(List<EventDelegate> list)
-    {
-        if (current != null) return;
-        current = this;
-        try { EventDelegate.Execute(list); }
-        finally { current = null; }
     }
 }

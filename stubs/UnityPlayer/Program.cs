@@ -16,7 +16,8 @@ static class Program
         string assets = Path.GetFullPath(args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("UNITY_ASSETS") ?? "assets");
         Environment.SetEnvironmentVariable("UNITY_ASSETS", assets);
         Console.OutputEncoding = Encoding.UTF8;
-        typeof(Driver).ToString(); // the game assembly is loaded before the scene names its components
+        typeof(Driver).ToString(); // the game and NGUI assemblies are loaded before the scene names their components
+        typeof(UIRoot).ToString();
         Application.LoadLevel(Path.Combine(assets, "boot.scene"));
         Frames(10);
         string line;

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Interface.Base;
@@ -40,7 +39,7 @@ public class Driver : MonoBehaviour
         ViewUtils.resourceManager = manager.resourceManager;
 
         Injector injector = new Injector();
-        IContext context = (IContext)Activator.CreateInstance(Type.GetType("RuntimeContext"));
+        IContext context = new RuntimeContext();
         context.Injector = injector;
         context.Setup();
         injector.InjectManager(manager);

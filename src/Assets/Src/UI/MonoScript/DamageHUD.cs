@@ -56,19 +56,19 @@ public class DamageHUD : UIContainer
     {
         hud.Setup(dictionary);
         this.memberInfo = memberInfo;
-        memberInfo.AddEventListener(MemberInfo.DROP_GOLD, OnDropGold);
-        memberInfo.AddEventListener(MemberInfo.BE_HIT, OnBeHit);
-        memberInfo.AddEventListener(MemberInfo.KILLING, OnKilling);
-        memberInfo.buffInfo.AddEventListener(BuffManager.AddBuff, OnAddBuff);
+        memberInfo.AddEventListener(MemberInfoEvent.DROP_GOLD, OnDropGold);
+        memberInfo.AddEventListener(MemberInfoEvent.BE_HIT, OnBeHit);
+        memberInfo.AddEventListener(MemberInfoEvent.KILLING, OnKilling);
+        memberInfo.buffInfo.AddEventListener(MemberBuffEvent.ADD_BUFF, OnAddBuff);
     }
     public void UnInstall()
     {
         if (memberInfo != null)
         {
-            memberInfo.buffInfo.RemoveEventListener(BuffManager.AddBuff, OnAddBuff);
-            memberInfo.RemoveEventListener(MemberInfo.KILLING, OnKilling);
-            memberInfo.RemoveEventListener(MemberInfo.BE_HIT, OnBeHit);
-            memberInfo.RemoveEventListener(MemberInfo.DROP_GOLD, OnDropGold);
+            memberInfo.buffInfo.RemoveEventListener(MemberBuffEvent.ADD_BUFF, OnAddBuff);
+            memberInfo.RemoveEventListener(MemberInfoEvent.KILLING, OnKilling);
+            memberInfo.RemoveEventListener(MemberInfoEvent.BE_HIT, OnBeHit);
+            memberInfo.RemoveEventListener(MemberInfoEvent.DROP_GOLD, OnDropGold);
             memberInfo = null;
         }
         if (hud != null)
@@ -119,7 +119,7 @@ public class DamageHUD : UIContainer
             {
                 if (skillInfo.causeTargetDead)
                 {
-                    skillInfo.caster.DispatchEvent(new CustomEvent(MemberInfo.KILLING, memberInfo));
+                    skillInfo.caster.DispatchEvent(new CustomEvent(MemberInfoEvent.KILLING, memberInfo));
                 }
                 isSkillHit = skillInfo.skillInfo.type != SkillType.ACTIVE;
             }

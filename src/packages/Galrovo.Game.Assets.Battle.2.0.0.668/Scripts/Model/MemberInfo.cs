@@ -147,7 +147,7 @@ namespace Battle
                 }
 
                 // handle all target
-                sesList.AddRange(skillInfo.FindAllEffect(SkillEffectType.CONDITION));
+                sesList.AddRange(skillInfo.FindAllEffect(SkillEffectType.BUFF));
 
                 // handle self
                 sesList.AddRange(skillInfo.FindSelfEffect(SkillEffectType.CONDITION, SkillEffectType.CHANGE_ATTRIBUTE));
@@ -192,8 +192,8 @@ namespace Battle
         public MemberSkillInfo skillInfo { get { return _skillInfo; } }
         public MemberBuffInfo buffInfo { get { return _buffInfo; } }
         public MemberNegativeInfo negativeInfo { get { return _negativeInfo; } }
-        public bool burstEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_BURST] == 0; } }
-        public bool skillEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_SKILL] == 0; } }
+        public bool burstEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_SKILL] == 0; } }
+        public bool skillEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_BURST] == 0; } }
         public bool attackEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_ATTACK] == 0; } }
         public bool walkEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_WALK] == 0; } }
         public bool moveEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_MOVE] == 0; } }
