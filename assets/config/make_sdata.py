@@ -1,6 +1,6 @@
 #!/usr/bin/env python3
-"""Writes SDATA.dat (TemplateManager's binary layout) from templates.json, the readable source of the template rows.
-templates.json: { "ClassName": { "key": "col[,col]", "rows": [ { "col": value, ... }, ... ] }, ... }
+"""Writes SDATA.dat (TemplateManager's binary layout) from templates/*.json, the readable source of the template rows
+(one file a module): { "ClassName": { "key": "col[,col]", "rows": [ { "col": value, ... }, ... ] }, ... }
 Every template class under the template folders of src/ gets an entry (no rows unless templates.json has some), each row
 every int/string property of its class (missing ones 0 or ""), as TemplateManager.Parse reads them: name, then value."""
 import json, os, re, struct
@@ -25,7 +25,11 @@ for folder in FOLDERS:
         m = re.search(r'public class (\w+)', text)
         classes[m.group(1)] = [(t, n) for t, n in PROP.findall(text) if not t.startswith('List')]
 
-source = json.load(open(os.path.join(ROOT, 'assets/config/templates.json'), encoding='utf-8'))
+source = {}
+folder = os.path.join(ROOT, 'assets/config/templates')
+for name in sorted(os.listdir(folder)):
+    for cls, entry in json.load(open(os.path.join(folder, name), encoding='utf-8')).items():
+        source.setdefault(cls, {'key': entry['key'], 'rows': []})['rows'] += entry['rows']
 out = bytearray(struct.pack('<i', len(classes)))
 for cls, props in classes.items():
     entry = source.get(cls, {'key': props[0][1], 'rows': []})

@@ -13,7 +13,7 @@ using System.Text.Json.Nodes;
 using System.Text.Json.Serialization;
 using System.Threading;
 
-static class Program
+public static class Program
 {
     static readonly JsonSerializerOptions Options = new JsonSerializerOptions
     {
@@ -25,15 +25,31 @@ static class Program
     {
         if (args.Length < 1) { Console.Error.WriteLine("usage: GameServer SCENARIO.json [PORT]"); return 2; }
         JsonObject scenario = JsonNode.Parse(File.ReadAllText(args[0])).AsObject();
-        int port = args.Length > 1 ? int.Parse(args[1]) : (int?)scenario["port"] ?? 9100;
+        Listen(scenario, args.Length > 1 ? int.Parse(args[1]) : (int?)scenario["port"] ?? 9100);
+        Thread.Sleep(Timeout.Infinite);
+        return 0;
+    }
+
+    // Starts answering on 127.0.0.1:port (0 = any free port) in the background; stop it with the listener.
+    public static TcpListener Listen(JsonObject scenario, int port)
+    {
         var listener = new TcpListener(IPAddress.Loopback, port);
         listener.Start();
         Console.Error.WriteLine("GameServer listening on 127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-        while (true)
+        new Thread(() =>
         {
-            TcpClient client = listener.AcceptTcpClient();
-            new Thread(() => Serve(client, scenario)) { IsBackground = true }.Start();
-        }
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = listener.AcceptTcpClient();
+                    new Thread(() => Serve(client, scenario)) { IsBackground = true }.Start();
+                }
+            }
+            catch (SocketException) { }
+            catch (ObjectDisposedException) { }
+        }) { IsBackground = true }.Start();
+        return listener;
     }
 
     static void Serve(TcpClient client, JsonObject scenario)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component ... [tag=Tag]` (a quoted "name" may hold spaces).
+// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component ... [tag=Tag] [inactive]` (a quoted "name" may hold spaces).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,7 +55,7 @@ namespace UnityEngine
             {
                 var all = body.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 int i = 1;
-                while (i < all.Length && Resolve(all[i]) == null) i++;
+                while (i < all.Length && Resolve(all[i]) == null && all[i] != "inactive" && !all[i].StartsWith("tag=")) i++;
                 if (i == all.Length) i = 1;
                 name = string.Join(" ", all.Take(i));
                 tokens.AddRange(all.Skip(i));
@@ -64,6 +64,7 @@ namespace UnityEngine
             foreach (var t in tokens)
             {
                 if (t.StartsWith("tag=")) { g.tag = t.Substring(4); continue; }
+                if (t == "inactive") { g.SetActive(false); continue; }
                 var type = Resolve(t);
                 if (type == null) Debug.LogWarning($"AssetBundle: no component type '{t}' for '{name}'");
                 else if (type != typeof(Transform)) g.AddComponent(type);

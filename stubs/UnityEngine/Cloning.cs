@@ -20,7 +20,7 @@ namespace UnityEngine
                 if (t == typeof(MonoBehaviour)) continue;
                 bool stub = !t.Assembly.GetName().Name.StartsWith("Assembly-CSharp");
                 foreach (var f in t.GetFields(Flags))
-                    if (!f.IsInitOnly && Kept(f.FieldType) && (f.Attributes & FieldAttributes.NotSerialized) == 0
+                    if (!f.IsInitOnly && Kept(f.FieldType) && !f.IsDefined(typeof(NonSerializedAttribute))
                         && (stub || f.IsPublic || f.IsDefined(typeof(SerializeField))))
                         list.Add(f);
             }
@@ -29,7 +29,7 @@ namespace UnityEngine
 
         static bool Kept(Type t) => t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || t.IsArray
             || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)
-            || t.IsSerializable && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t) && t.Namespace?.StartsWith("System") != true;
+            || t.IsDefined(typeof(SerializableAttribute), false) && !t.IsGenericType && !typeof(Delegate).IsAssignableFrom(t) && t.Namespace?.StartsWith("System") != true;
 
         internal static void CopyFields(Component src, Component dst, Dictionary<Object, Object> map)
         {

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.WWW: reads a local file (path or file:// url) at once; other urls fail with an error.
+// Stand-in for UnityEngine.WWW: reads a local file at once (path or file:// url; http(s)://host/path reads <UNITY_CDN, default <assets>/cdn>/host/path).
 using System;
 using System.IO;
 using System.Text;
@@ -27,8 +27,14 @@ namespace UnityEngine
 
         static string Path(string url)
         {
-            if (url.StartsWith("file://")) return Uri.UnescapeDataString(url.Substring(7));
-            return url.Contains("://") ? null : url;
+            if (url.StartsWith("file://")) url = Uri.UnescapeDataString(url.Substring(7));
+            else if (url.StartsWith("http://") || url.StartsWith("https://"))
+            {
+                var u = new Uri(url);
+                url = System.IO.Path.Combine(Environment.GetEnvironmentVariable("UNITY_CDN") ?? System.IO.Path.Combine(Application.dataPath, "cdn"), u.Host + Uri.UnescapeDataString(u.AbsolutePath));
+            }
+            else if (url.Contains("://")) return null;
+            return System.IO.Path.GetFullPath(url);
         }
 
         public static string EscapeURL(string s) => Uri.EscapeDataString(s).Replace("%20", "+");

@@ -49,7 +49,7 @@ static class Program
         }
     }
 
-    static GameObject Find(string path)
+    static GameObject Find(string path, bool report = true)
     {
         foreach (GameObject root in PlayerLoop.Roots())
         {
@@ -60,7 +60,7 @@ static class Program
                 if (t != null) return t.gameObject;
             }
         }
-        Console.WriteLine("not found: " + path);
+        if (report) Console.WriteLine("not found: " + path);
         return null;
     }
 
@@ -74,12 +74,19 @@ static class Program
 
     static void Input(string arg)
     {
-        string[] parts = arg.Split(' ', 2);
-        GameObject go = Find(parts[0]);
-        UIInput input = go == null ? null : go.GetComponent<UIInput>();
-        if (input == null) { Console.WriteLine("no input at: " + parts[0]); return; }
-        input.value = parts.Length > 1 ? parts[1] : "";
-        Frames(1);
+        // PATH may hold spaces ("UI Root/..."): the longest leading part that names an object is the path, the rest the text
+        string[] words = arg.Split(' ');
+        for (int n = words.Length; n > 0; n--)
+        {
+            GameObject go = Find(string.Join(" ", words, 0, n), false);
+            if (go == null) continue;
+            UIInput input = go.GetComponent<UIInput>();
+            if (input == null) break;
+            input.value = string.Join(" ", words, n, words.Length - n);
+            Frames(1);
+            return;
+        }
+        Console.WriteLine("no input at: " + arg);
     }
 
     static void Dump(string path)

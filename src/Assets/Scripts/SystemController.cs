@@ -91,6 +91,7 @@ public class SystemController : IDisposable,IController,ISocketHandler,IModelInj
         model.AddEventListener(SystemModel.EVENT_REQUEST_SERVER_TIME, RequestServerTime);
 
         sceneModel.AddEventListener("eventSceneReadyChange", OnSceneReady);
+        sceneModel.AddEventListener(SceneModel.EVENT_SCENE_ID_CHANGE, OnSceneIdChange);
 
         manager.socketManager.RegisterListener((int)SocketCmd.CSTIME, this);
         manager.tickManager.AddTick(Singleton<CameraHelper>.inst);
@@ -144,6 +145,19 @@ public class SystemController : IDisposable,IController,ISocketHandler,IModelInj
         loadingView.Show();
         LoadingView.ins = loadingView;
     }
+    //场景id改变：加载场景和预加载资源，完成后场景就绪
+    private void OnSceneIdChange(IEvent obj)
+    {
+        int sceneId = sceneModel.sceneId;
+        manager.resourceManager.GetScene(sceneId, sceneModel.preLoadInfos, delegate(UnityEngine.Object scene)
+        {
+            if (sceneModel.sceneId == sceneId)
+            {
+                sceneModel.sceneReady = true;
+            }
+        });
+    }
+
     private void OnSceneReady(IEvent obj)
     {
         if (!sceneModel.sceneReady)

@@ -4,19 +4,12 @@ using UnityEngine;
 using Interface.Base;
 
 /// <summary>
-/// 界面基类：加到GameObject上时按ModelId/OtherModelId取得模块数据，自带事件派发
+/// 界面基类：Start时（Awake之后）按ModelId/OtherModelId取得模块数据，自带事件派发
 /// </summary>
 public class BaseView : MonoBehaviour, IModelInjection, IDisposable
 {
     public EventDispatcher dispatcher;
-
-    public BaseView()
-    {
-        if (Injector.ins != null)
-        {
-            Injector.ins.Inject(this);
-        }
-    }
+    private bool isInjected;
 
     public virtual int ModelId
     {
@@ -38,6 +31,11 @@ public class BaseView : MonoBehaviour, IModelInjection, IDisposable
 
     public virtual void Start()
     {
+        if (!isInjected && Injector.ins != null)
+        {
+            isInjected = true;
+            Injector.ins.Inject(this);
+        }
     }
 
     public void AddEventListener(string type, Action<IEvent> listener)

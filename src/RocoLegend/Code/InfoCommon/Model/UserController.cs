@@ -74,9 +74,7 @@ public class UserController : IDisposable, IController, ISocketHandler, IModelIn
         }
     }
 
-    /// <summary>
-    /// type与MyUserInfo.EVENT_USER_INFO_UPDATE的事件数据相同；21技能点上限，22今日购买技能点次数，23技能点上次恢复时间
-    /// </summary>
+    // type与MyUserInfo.EVENT_USER_INFO_UPDATE的事件数据相同；21技能点上限，22今日购买技能点次数，23技能点上次恢复时间
     private void SetAttr(int type, long value)
     {
         MyUserInfo info = model.myUserInfo;

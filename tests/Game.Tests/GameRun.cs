@@ -1,0 +1,61 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Text.Json.Nodes;
+
+/// <summary>
+/// Runs the game as ./play does: the stand-in server (in this process, on a free port) with a scenario,
+/// and the game under the Unity player stand-in (a child process) reading the given commands; returns what the player printed.
+/// </summary>
+public static class GameRun
+{
+    public static readonly string Root = FindRoot();
+
+    static string FindRoot([CallerFilePath] string file = "")
+    {
+        return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "../.."));
+    }
+
+    public static string Play(string scenarioFile, string commands)
+    {
+        JsonObject scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(Root, scenarioFile))).AsObject();
+        TcpListener server = Program.Listen(scenario, 0);
+        int port = ((IPEndPoint)server.LocalEndpoint).Port;
+        string temp = Directory.CreateTempSubdirectory("game-run").FullName;
+        try
+        {
+            // the CDN's server list, naming this run's server
+            string list = Path.Combine(Root, "assets/cdn/cdn-res.example/serverList/android_cn_sl");
+            string cdn = Path.Combine(temp, "cdn");
+            Directory.CreateDirectory(Path.Combine(cdn, "cdn-res.example/serverList"));
+            File.WriteAllText(Path.Combine(cdn, "cdn-res.example/serverList/android_cn_sl"), File.ReadAllText(list).Replace("|127.0.0.1|9100|", "|127.0.0.1|" + port + "|"));
+
+            var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "UnityPlayer.dll") + "\" \"" + Path.Combine(Root, "assets") + "\"")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.Environment["UNITY_CDN"] = cdn;
+            start.Environment["UNITY_PREFS"] = temp;
+            using (Process player = Process.Start(start))
+            {
+                player.ErrorDataReceived += (s, e) => { };
+                player.BeginErrorReadLine();
+                player.StandardInput.Write(commands + "\nquit\n");
+                player.StandardInput.Close();
+                string output = player.StandardOutput.ReadToEnd();
+                player.WaitForExit(60000);
+                return output;
+            }
+        }
+        finally
+        {
+            server.Stop();
+            Directory.Delete(temp, true);
+        }
+    }
+}
