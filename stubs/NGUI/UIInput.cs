@@ -1,4 +1,4 @@
-// Stand-in for NGUI UIInput (plain: keeps its text, shows it on its label, runs onChange).
+// Stand-in for NGUI UIInput (plain: keeps its text, shows it on its label, by default its child label, runs onChange).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -6,12 +6,14 @@ public class UIInput : MonoBehaviour
 {
     public static UIInput current;
 
-    public UILabel label;
     public Color activeTextColor = Color.white;
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
 
     string mValue = "";
+    UILabel mLabel;
+
+    public UILabel label => mLabel != null ? mLabel : mLabel = GetComponentInChildren<UILabel>(true);
 
     public int cursorPosition { get; set; }
     public int selectionStart { get; set; }
@@ -24,7 +26,6 @@ public class UIInput : MonoBehaviour
             value ??= "";
             if (mValue == value) return;
             mValue = value;
-            if (label == null) label = GetComponentInChildren<UILabel>();
             if (label != null) label.text = value;
             if (current != null) return;
             current = this;

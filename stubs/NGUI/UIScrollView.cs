@@ -1,11 +1,12 @@
-// Stand-in for NGUI UIScrollView (plain: moves its content and the panel's clip offset; nothing is drawn).
+// Stand-in for NGUI UIScrollView (plain: moves its content and the panel's clip offset; its scroll bar is by default a child one; nothing is drawn).
 using UnityEngine;
 
 public class UIScrollView : MonoBehaviour
 {
-    public UIProgressBar verticalScrollBar;
-
     Vector3 mMoved;
+    UIProgressBar mBar;
+
+    public UIProgressBar verticalScrollBar => mBar != null ? mBar : mBar = GetComponentInChildren<UIProgressBar>(true);
 
     public UIPanel panel => GetComponent<UIPanel>();
     public Bounds bounds => NGUIMath.CalculateRelativeWidgetBounds(transform, transform);

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component ... [tag=Tag] [inactive]` (a quoted "name" may hold spaces).
+// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component [field=value] ... [tag=Tag] [inactive]` (field=value sets the component before it; a quoted "name" may hold spaces).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -55,22 +55,35 @@ namespace UnityEngine
             {
                 var all = body.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                 int i = 1;
-                while (i < all.Length && Resolve(all[i]) == null && all[i] != "inactive" && !all[i].StartsWith("tag=")) i++;
+                while (i < all.Length && Resolve(all[i]) == null && all[i] != "inactive" && !all[i].Contains('=')) i++;
                 if (i == all.Length) i = 1;
                 name = string.Join(" ", all.Take(i));
                 tokens.AddRange(all.Skip(i));
             }
             var g = new GameObject(name) { building = true };
+            Component last = null;
             foreach (var t in tokens)
             {
-                if (t.StartsWith("tag=")) { g.tag = t.Substring(4); continue; }
-                if (t == "inactive") { g.SetActive(false); continue; }
-                var type = Resolve(t);
-                if (type == null) Debug.LogWarning($"AssetBundle: no component type '{t}' for '{name}'");
-                else if (type != typeof(Transform)) g.AddComponent(type);
+                int eq = t.IndexOf('=');
+                if (t.StartsWith("tag=")) g.tag = t.Substring(4);
+                else if (t == "inactive") g.SetActive(false);
+                else if (eq > 0 && last != null) Set(last, t.Substring(0, eq), t.Substring(eq + 1));
+                else if (Resolve(t) is Type type) last = type == typeof(Transform) ? g.transform : g.AddComponent(type);
+                else Debug.LogWarning($"AssetBundle: no component type '{t}' for '{name}'");
             }
             g.building = false;
             return g;
+        }
+
+        static void Set(Component c, string key, string value)
+        {
+            const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+            var f = c.GetType().GetField(key, all);
+            var p = f == null ? c.GetType().GetProperty(key, all) : null;
+            var type = f?.FieldType ?? p?.PropertyType;
+            if (type == null) { Debug.LogWarning($"AssetBundle: {c.GetType().Name} has no '{key}'"); return; }
+            object v = type == typeof(string[]) ? value.Split(',') : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
         }
 
         static Type Resolve(string name)

@@ -49,19 +49,22 @@ static class Program
         }
     }
 
+    // PATH: names from a root, '/' between; 'name#k' is the k-th (from 0) of same-named siblings, as dump shows them
     static GameObject Find(string path, bool report = true)
     {
-        foreach (GameObject root in PlayerLoop.Roots())
+        Transform[] level = PlayerLoop.Roots().Select(g => g.transform).ToArray();
+        Transform found = null;
+        foreach (string part in path.Split('/'))
         {
-            if (root.name == path) return root;
-            if (path.StartsWith(root.name + "/"))
-            {
-                Transform t = root.transform.Find(path.Substring(root.name.Length + 1));
-                if (t != null) return t.gameObject;
-            }
+            int hash = part.LastIndexOf('#');
+            string name = hash > 0 ? part.Substring(0, hash) : part;
+            int k = hash > 0 && int.TryParse(part.Substring(hash + 1), out int n) ? n : 0;
+            found = level.Where(t => t.name == name).Skip(k).FirstOrDefault();
+            if (found == null) break;
+            level = Enumerable.Range(0, found.childCount).Select(found.GetChild).ToArray();
         }
-        if (report) Console.WriteLine("not found: " + path);
-        return null;
+        if (found == null && report) Console.WriteLine("not found: " + path);
+        return found == null ? null : found.gameObject;
     }
 
     static void Click(string path)
@@ -94,16 +97,16 @@ static class Program
         if (path.Length > 0)
         {
             GameObject go = Find(path);
-            if (go != null) Dump(go.transform, 0);
+            if (go != null) Dump(go.transform, 0, "");
             return;
         }
-        foreach (GameObject root in PlayerLoop.Roots()) Dump(root.transform, 0);
+        foreach (GameObject root in PlayerLoop.Roots()) Dump(root.transform, 0, "");
     }
 
-    static void Dump(Transform t, int depth)
+    static void Dump(Transform t, int depth, string suffix)
     {
         if (!t.gameObject.activeSelf) return;
-        var sb = new StringBuilder(new string(' ', depth * 2)).Append(t.name);
+        var sb = new StringBuilder(new string(' ', depth * 2)).Append(t.name).Append(suffix);
         UILabel label = t.GetComponent<UILabel>();
         if (label != null) sb.Append(" \"").Append(label.text).Append('"');
         UIToggle toggle = t.GetComponent<UIToggle>();
@@ -113,6 +116,11 @@ static class Program
         UIInput input = t.GetComponent<UIInput>();
         if (input != null) sb.Append(" <").Append(input.value).Append('>');
         Console.WriteLine(sb.ToString());
-        for (int i = 0; i < t.childCount; i++) Dump(t.GetChild(i), depth + 1);
+        for (int i = 0; i < t.childCount; i++)
+        {
+            Transform child = t.GetChild(i);
+            int k = Enumerable.Range(0, i).Count(j => t.GetChild(j).name == child.name);
+            Dump(child, depth + 1, k > 0 ? "#" + k : "");
+        }
     }
 }

@@ -25,6 +25,10 @@ public class Driver : MonoBehaviour
 
     private void Start()
     {
+        //启动场景的界面根和本对象跨场景保留
+        DontDestroyOnLoad(GameObject.Find("UI Root"));
+        DontDestroyOnLoad(gameObject);
+
         TickManager tickManager = gameObject.AddComponent<TickManager>();
         tickManager.Init();
 
@@ -37,6 +41,9 @@ public class Driver : MonoBehaviour
         tickManager.AddTick(manager.socketManager);
         tickManager.AddTick(manager.resourceManager);
         ViewUtils.resourceManager = manager.resourceManager;
+        SoundUtil.resourceManager = manager.resourceManager;
+        UIEffectDisplay.resourceManager = manager.resourceManager;
+        Battle.Singleton<UIModelDisplay>.inst.Setup(manager);
 
         Injector injector = new Injector();
         IContext context = new RuntimeContext();
