@@ -30,8 +30,8 @@ public class HelpInfoPanel : PopContainer
     private void Open(string info, Action onClose)
     {
         this.onClose = onClose;
-        txtInfo.text = info;
         Show(true);
+        txtInfo.text = info;
     }
 
     protected override void OnClose(GameObject go = null)

@@ -35,6 +35,7 @@ public class AwardPanel : PopContainer
     private void Open(string title, List<item_get> items, AwardDelegate callBack)
     {
         this.callBack = callBack;
+        Show(true);
         txtTitle.text = title;
         string str = string.Empty;
         foreach (item_get item in items)
@@ -42,7 +43,6 @@ public class AwardPanel : PopContainer
             str += item.template_id + " x" + item.amount + "\n";
         }
         txtItems.text = str;
-        Show(true);
     }
 
     protected override void OnClose(GameObject go = null)

@@ -23,7 +23,7 @@ public class HeroItem : BaseView
         if (isInit)
            return;
         isInit = true;
-		Start();
+		base.Start();
 
 		txtName = GameUITools.FindChild<UILabel>(gameObject,"txt_name");
 		icon = GameUITools.FindChild(gameObject,"icon");
