@@ -8,7 +8,7 @@ namespace UnityEngine
     public class Object
     {
         static int lastId;
-        readonly int id = ++lastId;
+        int id = ++lastId;
         string _name = "";
         internal bool destroyed;
         public virtual string name { get => _name; set => _name = value; }
@@ -51,7 +51,7 @@ namespace UnityEngine
         {
             if (Dead(o)) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject src = o as GameObject ?? (o as Component)?.gameObject;
-            if (src is null) { var c = (Object)o.MemberwiseClone(); c.name = o.name + "(Clone)"; return c; }
+            if (src is null) { var c = (Object)o.MemberwiseClone(); c.id = ++lastId; c.name = o.name + "(Clone)"; return c; }
             var map = new Dictionary<Object, Object>();
             GameObject g = CloneTree(src, null, map);
             g.name = src.name + "(Clone)";

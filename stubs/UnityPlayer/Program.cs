@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: loads the boot scene (a text tree, as asset bundles are here), runs frames at a fixed step and reads typed commands from standard input:
-// click PATH | input PATH TEXT | frames N | dump [PATH] | quit. Logs go to standard error, dumps to standard output.
+// click PATH | input PATH TEXT | frames N | wait PATH [N] | dump [PATH] | quit. Logs go to standard error, dumps to standard output.
 using System;
 using System.IO;
 using System.Linq;
@@ -30,6 +30,7 @@ static class Program
                 case "": break;
                 case "quit": return 0;
                 case "frames": Frames(int.Parse(arg)); break;
+                case "wait": Wait(arg); break;
                 case "click": Click(arg); break;
                 case "input": Input(arg); break;
                 case "dump": Dump(arg); break;
@@ -47,6 +48,21 @@ static class Program
             PlayerLoop.Step(Step);
             Thread.Sleep(5); // lets socket replies arrive between frames
         }
+    }
+
+    // runs frames until PATH stands active, at most N (default 500)
+    static void Wait(string arg)
+    {
+        int space = arg.LastIndexOf(' '), max = 500;
+        string path = arg;
+        if (space > 0 && int.TryParse(arg.Substring(space + 1), out int n)) { max = n; path = arg.Substring(0, space); }
+        for (int i = 0; i < max; i++)
+        {
+            GameObject go = Find(path, false);
+            if (go != null && go.activeInHierarchy) return;
+            Frames(1);
+        }
+        Console.WriteLine("not there after " + max + " frames: " + path);
     }
 
     // PATH: names from a root, '/' between; 'name#k' is the k-th (from 0) of same-named siblings, as dump shows them

@@ -82,7 +82,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void SocketManagerHandsEachFrameToTheHandlerOfItsId()
+    public void SocketManagerHandsEachFrameToTheHandlerOfItsIdUntilTheServerCloses()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
@@ -105,7 +105,10 @@ public class FrameworkTests
                 socketManager.Update(1, 0.01f);
             }
         }
+        // the server closed the connection: the client sees it dropped
+        for (int i = 0; i < 200 && socketManager.Connected(); i++) Thread.Sleep(10);
         listener.Stop();
+        Assert.False(socketManager.Connected());
         Assert.Equal(2, handler.received.Count);
         foreach (var pair in handler.received)
         {

@@ -9,7 +9,8 @@ public class StartTests
     public void LoginReachesTheMainViewWithTheUserFromTheServer()
     {
         string output = GameRun.Play("assets/scenario.json", string.Join("\n",
-            "frames 50",
+            "wait " + Login + "/btnRegister",
+            "frames 20",
             "dump UI Root/ui_battle/ui/LoginView",
             "click " + Login + "/btnRegister",
             "click " + Login + "/testPanel/btn0",
@@ -18,7 +19,8 @@ public class StartTests
             "click " + Login + "/testPanel/btn0",
             "frames 50",
             "click UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter",
-            "frames 100",
+            "wait UI Root/ui_battle/ui/MainView/MainPanel/TopLeft",
+            "frames 10",
             "dump UI Root/ui_battle/ui/MainView/MainPanel/TopLeft"));
         Assert.Contains("labAccounts \"点击输入帐号\"", output);
         Assert.Contains("\"请手动输入帐号\"", output);

@@ -106,6 +106,7 @@ public class ResBar : BaseView {
 	        energyModel.OpenInfoPanel(energyPos);
 	        break;
 	      case "txt_gold":
+	        funModel.OpenView();
 	        break;
       }
     }

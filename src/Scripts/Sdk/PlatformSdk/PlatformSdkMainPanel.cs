@@ -17,6 +17,7 @@ public class PlatformSdkMainPanel : PopContainer
             UIEventListener.Get(btn.gameObject).onClick = this.OnBtn;
         }
         labLog = this.Find<UILabel>("labLog");
+        PlatformSdkManager.ins.callBackList.Add(type => labLog.text = type);
     }
 
     protected override void ToShow()

@@ -7,6 +7,7 @@ public class AlchemyAward : AwardListView
 
     public override void Start()
     {
+        base.Start();
         UIEventListener.Get(Find("btn_get")).onClick = OnClickGet;
     }
 
@@ -28,7 +29,7 @@ public class AlchemyAward : AwardListView
 
     private void OnAwardChange(IEvent obj = null)
     {
-        if (!isShowing)
+        if (!isShowing || model == null)
             return;
         var list = model.AwardListCache;
         int[] items = new int[list.Count];

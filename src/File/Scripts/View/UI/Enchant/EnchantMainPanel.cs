@@ -331,7 +331,7 @@ public class EnchantMainPanel : PopContainer, IGuideView {
 		userModel = modelsI[2] as UserModel;
 		guideModel = modelsI[3] as GuideModel;
 		pirateBattleModel = modelsI[4] as PirateBattleModel;
-		model.AddEventListener("bagGoodsUpdateList", OnMaterialUpdate);
+		bagModel.AddEventListener("bagGoodsUpdateList", OnMaterialUpdate);
 		if (isShowing) {
 			UpdateData();
 		}

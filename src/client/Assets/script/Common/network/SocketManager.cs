@@ -211,8 +211,8 @@ namespace Utils
                 }
                 else
                 {
-                    // recevie next message.
-                    t_socket.BeginReceive(state.Buffer, 0, StateObject.BufferSize, 0, new AsyncCallback(ReceiveCallback), state);
+                    // the server closed the connection.
+                    state.Manager.Close();
                 }
             }
             catch (Exception e)

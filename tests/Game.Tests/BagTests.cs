@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using pb;
+using Xunit;
+
+public class BagTests
+{
+    const string Bag = "UI Root/ui_battle/ui/BagView/";
+    const string Item = Bag + "mainPanel/main/Scroll View/Grid/goodsItem";
+
+    // Logs in as a player does, opens the main view's button (under BottomRight/expand) and runs the commands.
+    internal static string Play(string scenario, string button, params string[] commands)
+    {
+        const string login = "UI Root/ui_battle/ui/LoginView/", buttons = "UI Root/ui_battle/ui/MainView/BtnPanel/BottomRight/";
+        return GameRun.Play(scenario, string.Join("\n", "frames 50", "click " + login + "loginPanel/btnRegister",
+            "input " + login + "loginPanel/testPanel/name player1", "click " + login + "loginPanel/testPanel/btn0", "frames 50",
+            "click " + login + "enterPanel/btnEnter", "frames 100", "click " + buttons + "btn_expand", "click " + buttons + "expand/" + button,
+            "frames 60", string.Join("\n", commands)));
+    }
+
+    [Fact]
+    public void BagListsTheServersItemsAndUsesSellsAndCompoundsThem()
+    {
+        string output = Play("assets/scenarios/bag.json", "btn_bag",
+            "dump " + Bag + "mainPanel",
+            "click " + Bag + "mainPanel/tabs/btnTab4", "frames 20", "click " + Item, "frames 20", "dump " + Bag + "infoPanel",
+            "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 30", "dump " + Bag + "infoPanel/goodsNum",
+            "click " + Bag + "mainPanel/tabs/btnTab1", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/btnSell", "frames 20",
+            "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01",
+            "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSell", "frames 30", "dump UI Root/message",
+            "click " + Bag + "mainPanel/tabs/btnTab5", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/gridBtn/btnUse",
+            "frames 20", "dump " + Bag + "hcPanel/downIconGrid", "click " + Bag + "hcPanel/btnHc", "frames 30", "dump UI Root/message",
+            "dump " + Bag + "hcPanel/downIconGrid");
+        Assert.Matches("num \"4\"[^#]*#1[^#]*num \"3\"[^#]*#2[^#]*num \"2\"[^#]*#3[^#]*num \"3\"[^#]*#4[^#]*num \"5\"", output);
+        Assert.Contains("goodsName \"金币袋\"", output);
+        Assert.Contains("infoLab \"打开获得500金币\"", output);
+        Assert.Contains("goodsNum \"拥有 [FF5200]2[-] 件\"", output);
+        // three clicks on + stop at the two swords owned
+        Assert.Contains("allPrice \"100\"", output);
+        Assert.Contains("sellNum <2>", output);
+        Assert.Contains("\"[ffd619]获得100金币[-]\"", output);
+        Assert.Contains("Label \"3/3\"", output);
+        Assert.Contains("\"合成结果:成功\"", output);
+        Assert.Contains("Label \"0/3\"", output);
+    }
+
+    static BagModel Model(params item_info[] items)
+    {
+        var model = new BagModel();
+        BagModel.itemTemplateDic = new Dictionary<string, object>();
+        foreach (int id in new[] { 1, 2, 3 })
+        {
+            BagModel.itemTemplateDic[id + ""] = new ItemTemplate { template_id = id, name = "i" + id, attribute = "[{hp,1,20}]", enchant_attribute = "[{hp,1,5}]" };
+        }
+        model.itemCompoundTemplateDic = new Dictionary<string, object>
+        {
+            { "3", new ItemCompoundTemplate { template_id = 3, required_items = "[{2,2}]" } },
+            { "2", new ItemCompoundTemplate { template_id = 2, required_items = "[{1,3}]" } },
+        };
+        model.UpdateGoods(new List<item_info>(items));
+        return model;
+    }
+
+    [Fact]
+    public void CompoundCountsMaterialsThatCanThemselvesBeCompounded()
+    {
+        Assert.True(Model(new item_info { item_id = 1, template_id = 2, amount = 2 }).IsCanCompose(3));
+        Assert.True(Model(new item_info { item_id = 1, template_id = 2, amount = 1 }, new item_info { item_id = 2, template_id = 1, amount = 3 }).IsCanCompose(3));
+        Assert.False(Model(new item_info { item_id = 1, template_id = 2, amount = 1 }, new item_info { item_id = 2, template_id = 1, amount = 2 }).IsCanCompose(3));
+        Assert.False(Model().IsCanCompose(1));
+    }
+
+    [Fact]
+    public void GoodsGrowingPastNineHundredNinetyNineAreFlaggedAndDescribedWithEnchantBonus()
+    {
+        BagModel model = Model(new item_info { item_id = 1, template_id = 1, amount = 999 });
+        Assert.Null(model.surpassGoods);
+        model.UpdateGoods(new List<item_info> { new item_info { item_id = 1, template_id = 1, amount = 1000 } });
+        Assert.Equal("i1", Assert.Single(model.surpassGoods).itemTemplate.name);
+        Assert.Equal("最大血量:  [ffffff]20[-]  [00ff00]+10[-]\n", BagModel.GetItemDescribe(1, 2));
+    }
+}

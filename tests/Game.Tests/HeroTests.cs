@@ -1,0 +1,47 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class HeroTests
+{
+    const string View = "UI Root/ui_battle/ui/HeroView/";
+    const string Items = View + "HeroMain/panel/ScrollView/itemContainer/";
+    const string Info = View + "HeroInfoPanel/";
+    const string Bag = "UI Root/ui_battle/ui/BagView/";
+
+    // The list item (HeroItem, HeroItem#1 ...) that shows the named hero; the list also holds other modules' hero rows.
+    static string ItemOf(string dump, string name)
+    {
+        return Items + Regex.Match(dump, @"(HeroItem(#\d+)?)\n\s*txt_name """ + name + "\"").Groups[1].Value;
+    }
+
+    [Fact]
+    public void HeroesListLevelUpWithExpItemsWearEquipmentAndStarUp()
+    {
+        string list = BagTests.Play("assets/scenarios/hero.json", "btn_hero", "dump " + View + "HeroMain");
+        Assert.Matches("txt_name \"狂战士\"\\s*icon\\s*txt_lv \"10\"", list);
+        Assert.Matches("txt_name \"火法师\"\\s*icon\\s*txt_lv \"8\"", list);
+        Assert.Matches("txt_name \"游侠\"[^#]*stone\\s*txt \"12/10\"", list);
+
+        string output = BagTests.Play("assets/scenarios/hero.json", "btn_hero",
+            "click " + ItemOf(list, "火法师"), "frames 20", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message",
+            "click " + Info + "btn_close", "frames 20", "click " + ItemOf(list, "狂战士"), "frames 20", "dump " + View + "HeroInfoPanel",
+            "click " + Info + "btn_exp", "frames 30", "click " + Bag + "mainPanel/main/Scroll View/Grid/goodsItem", "frames 20",
+            "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 20", "click " + Bag + "usePanel/Scroll View/Grid/item", "frames 30",
+            "dump " + Bag + "usePanel/Scroll View/Grid/item", "dump " + Info + "txt_lv",
+            "click " + Info + "equip/equip_3", "frames 20", "dump " + Bag + "hcInfoPanel", "click " + Bag + "hcInfoPanel/btnEquip", "frames 30",
+            "dump " + Info + "equip", "click " + Info + "tab_2", "click " + Info + "panel_skill/items/skill_1/btn_add1", "dump UI Root/message",
+            "click " + Info + "tab_0", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message/alert", "click UI Root/message/alert/btnYes", "frames 40",
+            "dump " + View + "HeroEvolve");
+        Assert.Contains("\"灵魂石不足\"", output);
+        Assert.Contains("txt_power \"77\"", output);
+        Assert.Contains("txt \"50/1000\"", output);
+        Assert.Matches("name \"狂战士\"\\s*expFull \"\"\\s*lv \"11\"", output);
+        Assert.Contains("txt_lv \"11\"", output);
+        Assert.Contains("goodsName \"布帽\"", output);
+        Assert.Contains("tipLab \"[00ff00]装备后与该英雄绑定[-]\"", output);
+        Assert.Matches("equip_3\\s*icon\\s*icon_quality\\s*star", output);
+        Assert.Contains("\"技能点不足\"", output);
+        Assert.Contains("labMsg \"确定消耗[ff5400]10灵魂石[-]、[ff5400]1000金币[-]，将[25fb06]狂战士[-]升至[25fb06]2星[-]？\"", output);
+        Assert.Contains("txt_strength_new \"3 [25fb06](力量+5.50)[-]\"", output);
+    }
+}
