@@ -1,11 +1,14 @@
 // Plain stand-in for the game's server: listens on 127.0.0.1, reads the frames SocketManager writes
 // ([length 2 bytes big-endian = body + 3][compress flag][cmd 2 bytes big-endian][protobuf body]) and answers each cs_N with the
 // sc_ messages that a scenario file lists for N, built by name from the game assembly's pb types; it can push messages on connect.
-// Scenario (JSON): { "port": 9100, "onConnect": [ { "id": 10002, "msg": { … } } ], "replies": { "10001": [ { "id": 10001, "msg": { "result": 1 } } ] } }
+// Scenario (JSON): { "port": 9100, "onConnect": [ { "id": 10002, "msg": { … } } ], "replies": { "10001": [ { "id": 10001, "msg": { "result": 1 } } ] },
+//   "closeAfter": [ 10004 ], "refuseAfterClose": true }  — closeAfter: the connection is closed after answering those cs_N;
+//   refuseAfterClose: after such a close the server stops listening (every later connect is refused).
 // No game rules: the same request always gets the listed replies.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.Json;
@@ -43,7 +46,7 @@ public static class Program
                 while (true)
                 {
                     TcpClient client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client, scenario)) { IsBackground = true }.Start();
+                    new Thread(() => Serve(client, scenario, listener)) { IsBackground = true }.Start();
                 }
             }
             catch (SocketException) { }
@@ -52,7 +55,7 @@ public static class Program
         return listener;
     }
 
-    static void Serve(TcpClient client, JsonObject scenario)
+    static void Serve(TcpClient client, JsonObject scenario, TcpListener listener)
     {
         using (client)
         using (NetworkStream stream = client.GetStream())
@@ -69,6 +72,12 @@ public static class Program
                     if (!ReadFully(stream, body, body.Length)) break;
                     Console.Error.WriteLine("received cs_" + cmd + " (" + body.Length + " bytes)");
                     Send(stream, scenario["replies"]?[cmd.ToString()] as JsonArray);
+                    if ((scenario["closeAfter"] as JsonArray)?.Any(n => (int)n == cmd) == true)
+                    {
+                        Console.Error.WriteLine("closing after cs_" + cmd);
+                        if ((bool?)scenario["refuseAfterClose"] == true) listener.Stop();
+                        break;
+                    }
                 }
             }
             catch (IOException) { }
@@ -81,7 +90,8 @@ public static class Program
         foreach (JsonNode item in messages)
         {
             int id = (int)item["id"];
-            Type type = typeof(Driver).Assembly.GetType("pb.sc_" + id, true);
+            Type type = typeof(Driver).Assembly.GetType("pb.sc_" + id);
+            if (type == null) { Console.Error.WriteLine("no message pb.sc_" + id + ": skipped"); continue; }
             object msg = (item["msg"] ?? new JsonObject()).Deserialize(type, Options);
             var body = new MemoryStream();
             ProtoBuf.Serializer.NonGeneric.Serialize(body, msg);

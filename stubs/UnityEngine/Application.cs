@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Application (paths from the UNITY_ASSETS environment variable, default the current folder; LoadLevel swaps in the last loaded asset bundle named (or ending with) the level, or the bundle file at that path).
+// Stand-in for UnityEngine.Application (paths from the UNITY_ASSETS environment variable, default the current folder; persistentDataPath from UNITY_PERSISTENT, default <temp>/unity-persistent; LoadLevel swaps in the last loaded asset bundle named (or ending with) the level, or the bundle file at that path).
 using System;
 using System.IO;
 using System.Linq;
@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         static string Root => Environment.GetEnvironmentVariable("UNITY_ASSETS") ?? Environment.CurrentDirectory;
         public static string dataPath => Root;
-        public static string persistentDataPath => Root;
+        public static string persistentDataPath => Environment.GetEnvironmentVariable("UNITY_PERSISTENT") ?? Path.Combine(Path.GetTempPath(), "unity-persistent");
         public static string streamingAssetsPath => Root;
         public static bool isPlaying => true;
         public static bool isLoadingLevel => PlayerLoop.pendingLevel != null;

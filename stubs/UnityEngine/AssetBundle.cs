@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component [field=value] ... [tag=Tag] [inactive]` (field=value sets the component before it; a quoted "name" may hold spaces).
+// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component [member=value] ... [tag=Tag] [inactive]` (member=value sets the component before it: text, numbers, enums, a,b lists; an Object-typed member gets a new one named value; member.sub=value goes deeper; a quoted "name" may hold spaces).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -67,7 +67,9 @@ namespace UnityEngine
                 int eq = t.IndexOf('=');
                 if (t.StartsWith("tag=")) g.tag = t.Substring(4);
                 else if (t == "inactive") g.SetActive(false);
-                else if (eq > 0 && last != null) Set(last, t.Substring(0, eq), t.Substring(eq + 1));
+                else if (eq > 0 && last != null)
+                    try { Set(last, t.Substring(0, eq), t.Substring(eq + 1)); }
+                    catch (Exception e) { Debug.LogWarning($"AssetBundle: '{t}' on '{name}': {e.Message}"); }
                 else if (Resolve(t) is Type type) last = type == typeof(Transform) ? g.transform : g.AddComponent(type);
                 else Debug.LogWarning($"AssetBundle: no component type '{t}' for '{name}'");
             }
@@ -75,15 +77,29 @@ namespace UnityEngine
             return g;
         }
 
-        static void Set(Component c, string key, string value)
+        static void Set(object target, string key, string value)
         {
             const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-            var f = c.GetType().GetField(key, all);
-            var p = f == null ? c.GetType().GetProperty(key, all) : null;
+            int dot = key.IndexOf('.');
+            string head = dot < 0 ? key : key.Substring(0, dot);
+            var f = target.GetType().GetField(head, all);
+            var p = f == null ? target.GetType().GetProperty(head, all) : null;
             var type = f?.FieldType ?? p?.PropertyType;
-            if (type == null) { Debug.LogWarning($"AssetBundle: {c.GetType().Name} has no '{key}'"); return; }
-            object v = type == typeof(string[]) ? value.Split(',') : Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
-            if (f != null) f.SetValue(c, v); else p.SetValue(c, v);
+            if (type == null) { Debug.LogWarning($"AssetBundle: {target.GetType().Name} has no '{head}'"); return; }
+            object v = dot < 0 ? Parse(type, value) : (f != null ? f.GetValue(target) : p.GetValue(target)) ?? Parse(type, head);
+            if (dot >= 0) Set(v, key.Substring(dot + 1), value);
+            if (f != null) f.SetValue(target, v); else p.SetValue(target, v);
+        }
+
+        static object Parse(Type type, string value)
+        {
+            if (type == typeof(string[])) return value.Split(',');
+            if (typeof(Component).IsAssignableFrom(type)) return new GameObject(value) { building = true }.AddComponent(type);
+            if (type.IsEnum) return Enum.Parse(type, value);
+            if (!typeof(Object).IsAssignableFrom(type)) return Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
+            var o = (Object)Activator.CreateInstance(type, true);
+            o.name = value;
+            return o;
         }
 
         static Type Resolve(string name)

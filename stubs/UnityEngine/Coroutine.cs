@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Coroutine (steps an IEnumerator stack; waits on yield instructions).
+// Stand-in for UnityEngine.Coroutine (steps an IEnumerator stack; waits on yield instructions; a WWW on an http url, read at once, is waited on for 10 frames as network time).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -24,7 +24,7 @@ namespace UnityEngine
         {
             WaitForSeconds => Time.time >= until,
             Coroutine c => c.done,
-            WWW w => w.isDone,
+            WWW w => w.isDone && (!w.url.StartsWith("http") || Time.frameCount > frame + 10),
             AsyncOperation a => a.isDone,
             _ => true
         };

@@ -1,14 +1,15 @@
-// Stand-in for UnityEngine.Input (no device: nothing is pressed; the driver may set mousePosition).
+// Stand-in for UnityEngine.Input (no device: the driver may set mousePosition, acceleration, and keyUp, a key released for one frame).
 namespace UnityEngine
 {
     public static class Input
     {
         public static Vector3 mousePosition { get; set; }
-        public static Vector3 acceleration => Vector3.zero;
+        public static Vector3 acceleration { get; set; }
+        public static KeyCode keyUp { get; set; }
         public static float GetAxis(string axisName) => 0;
         public static bool GetMouseButtonDown(int button) => false;
         public static bool GetMouseButtonUp(int button) => false;
-        public static bool GetKeyUp(KeyCode key) => false;
+        public static bool GetKeyUp(KeyCode key) => key == keyUp && key != KeyCode.None;
     }
     public enum KeyCode { None = 0, Escape = 27 }
 }

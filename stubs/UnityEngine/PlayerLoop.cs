@@ -30,6 +30,7 @@ namespace UnityEngine
             foreach (var b in bs) if (!b.destroyed && b.invokes.Count > 0) b.RunInvokes();
             foreach (var b in bs) foreach (var c in b.routines.ToArray()) { c.Step(); if (c.done) b.routines.Remove(c); }
             Run(bs, "LateUpdate");
+            Input.keyUp = KeyCode.None;
             foreach (var d in destroyQueue.ToArray())
                 if (d.time <= Time.time) { destroyQueue.Remove(d); Object.DestroyImmediate(d.obj); }
         }

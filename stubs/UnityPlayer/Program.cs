@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: loads the boot scene (a text tree, as asset bundles are here), runs frames at a fixed step and reads typed commands from standard input:
-// click PATH | input PATH TEXT | frames N | wait PATH [N] | dump [PATH] | quit. Logs go to standard error, dumps to standard output.
+// click PATH | input PATH TEXT | key NAME | accel X Y Z | frames N | wait PATH [N] | dump [PATH] | quit. Logs go to standard error, dumps to standard output.
 using System;
 using System.IO;
 using System.Linq;
@@ -31,6 +31,8 @@ static class Program
                 case "quit": return 0;
                 case "frames": Frames(int.Parse(arg)); break;
                 case "wait": Wait(arg); break;
+                case "key": UnityEngine.Input.keyUp = Enum.Parse<KeyCode>(arg); Frames(1); break;
+                case "accel": Accel(arg); break;
                 case "click": Click(arg); break;
                 case "input": Input(arg); break;
                 case "dump": Dump(arg); break;
@@ -48,6 +50,16 @@ static class Program
             PlayerLoop.Step(Step);
             Thread.Sleep(5); // lets socket replies arrive between frames
         }
+    }
+
+    // the device moves for one frame (as a shake), then rests
+    static void Accel(string arg)
+    {
+        float[] v = arg.Split(' ').Select(float.Parse).ToArray();
+        UnityEngine.Input.acceleration = new Vector3(v[0], v[1], v[2]);
+        Frames(1);
+        UnityEngine.Input.acceleration = Vector3.zero;
+        Frames(1);
     }
 
     // runs frames until PATH stands active, at most N (default 500)

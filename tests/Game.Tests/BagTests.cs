@@ -7,28 +7,26 @@ public class BagTests
     const string Bag = "UI Root/ui_battle/ui/BagView/";
     const string Item = Bag + "mainPanel/main/Scroll View/Grid/goodsItem";
 
-    // Logs in as a player does, opens the main view's button (under BottomRight/expand) and runs the commands.
+    // Logs in (MainViewTests.Play), clicks the main view's button (a name under BottomRight/expand, or a path) and runs the commands.
     internal static string Play(string scenario, string button, params string[] commands)
     {
-        const string login = "UI Root/ui_battle/ui/LoginView/", buttons = "UI Root/ui_battle/ui/MainView/BtnPanel/BottomRight/";
-        return GameRun.Play(scenario, string.Join("\n", "frames 50", "click " + login + "loginPanel/btnRegister",
-            "input " + login + "loginPanel/testPanel/name player1", "click " + login + "loginPanel/testPanel/btn0", "frames 50",
-            "click " + login + "enterPanel/btnEnter", "frames 100", "click " + buttons + "btn_expand", "click " + buttons + "expand/" + button,
-            "frames 60", string.Join("\n", commands)));
+        const string buttons = MainViewTests.Main + "BtnPanel/BottomRight/";
+        return MainViewTests.Play(scenario, "click " + buttons + "btn_expand", "click " + (button.Contains("/") ? button : buttons + "expand/" + button),
+            "frames 60", string.Join("\n", commands));
     }
 
     [Fact]
     public void BagListsTheServersItemsAndUsesSellsAndCompoundsThem()
     {
         string output = Play("assets/scenarios/bag.json", "btn_bag",
-            "dump " + Bag + "mainPanel",
+            "wait " + Item + "#4", "dump " + Bag + "mainPanel",
             "click " + Bag + "mainPanel/tabs/btnTab4", "frames 20", "click " + Item, "frames 20", "dump " + Bag + "infoPanel",
-            "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 30", "dump " + Bag + "infoPanel/goodsNum",
+            "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 50", "dump " + Bag + "infoPanel/goodsNum",
             "click " + Bag + "mainPanel/tabs/btnTab1", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/btnSell", "frames 20",
             "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01",
-            "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSell", "frames 30", "dump UI Root/message",
+            "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSell", "frames 50", "dump UI Root/message",
             "click " + Bag + "mainPanel/tabs/btnTab5", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/gridBtn/btnUse",
-            "frames 20", "dump " + Bag + "hcPanel/downIconGrid", "click " + Bag + "hcPanel/btnHc", "frames 30", "dump UI Root/message",
+            "frames 20", "dump " + Bag + "hcPanel/downIconGrid", "click " + Bag + "hcPanel/btnHc", "frames 50", "dump UI Root/message",
             "dump " + Bag + "hcPanel/downIconGrid");
         Assert.Matches("num \"4\"[^#]*#1[^#]*num \"3\"[^#]*#2[^#]*num \"2\"[^#]*#3[^#]*num \"3\"[^#]*#4[^#]*num \"5\"", output);
         Assert.Contains("goodsName \"金币袋\"", output);

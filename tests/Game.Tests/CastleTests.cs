@@ -14,28 +14,38 @@ public class CastleTests
             "click " + Login + "/testPanel/btn0", "frames 50", "click UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter", "frames 200" }.Concat(then));
     }
 
-    // The NPC guide button the castle lists for an NPC: shown rows (open_lv <= level) ordered by sort_num, same-named siblings picked by index.
+    // The troop panel the battles are handed to: picks the first two heroes and fights.
+    internal const string TroopFight = "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem\n"
+        + "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem#1\nframes 5\nclick UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/btn_fight";
+
+    // A command whose result is a floating message (it lives 100 frames): waits for it, dumps it and lets it go.
+    internal static string Msg(string command)
+    {
+        return command + "\nwait UI Root/message/textMsg\ndump UI Root/message\nframes 110";
+    }
+
+    // Waits for the player in the castle, then clicks the NPC guide button the castle lists for an NPC: shown rows (open_lv <= level) ordered by sort_num, same-named siblings picked by index.
     internal static string NpcButton(string btnName, int level)
     {
         var rows = Directory.GetFiles(Path.Combine(GameRun.Root, "assets/config/templates"), "*.json")
             .Select(f => JsonNode.Parse(File.ReadAllText(f))["NpcTemplate"]).Where(t => t != null)
-            .SelectMany(t => t["rows"].AsArray()).Where(r => (string)r["btn_name"] != "" && int.Parse((string)r["open_lv"]) <= level).ToList();
+            .SelectMany(t => t["rows"].AsArray()).Where(r => ((string)r["btn_name"] ?? "") != "" && int.Parse((string)r["open_lv"] ?? "0") <= level).ToList();
         int mine = (int)rows.First(r => (string)r["btn_name"] == btnName)["sort_num"];
-        int k = rows.Count(r => (int)r["sort_num"] < mine);
-        return "click UI Root/ui_battle/ui/MainView/npcGuidePanel/npcBtnPanel/Scroll View/Grid/btnNpc" + (k == 0 ? "" : "#" + k);
+        int k = rows.Count(r => ((int?)r["sort_num"] ?? 0) < mine);
+        string button = "UI Root/ui_battle/ui/MainView/npcGuidePanel/npcBtnPanel/Scroll View/Grid/btnNpc" + (k == 0 ? "" : "#" + k);
+        return "wait " + button + "\nwait 1001\nframes 20\nclick " + button;
     }
 
-    // The castle scene takes the player list from the server, walks the player to the NPC chosen in the guide panel and opens its feature,
+    // The castle scene spawns the NPCs and the server's player list (the user and one other), walks the player to the NPC chosen in the guide panel and opens its feature,
     // which checks the team level (12 here; the pirate battle opens at 20).
     [Fact]
     public void NpcGuideWalksToTheNpcAndOpensItsFeature()
     {
         string output = GameRun.Play("assets/scenarios/castle.json", Start(
             "dump UI Root/ui_battle/ui/MainView/npcGuidePanel",
-            NpcButton("血帆海盗战", 12), "frames 100",
-            "dump UI Root/message", "dump Npc_141"));
+            Msg(NpcButton("血帆海盗战", 12)), "dump Npc_141", "dump player_1002"));
         Assert.Contains("Label \"血帆海盗战\"", output);
         Assert.Contains("\"战队等级达到20级开启\"", output);
-        Assert.DoesNotContain("not found: Npc_141", output);
+        Assert.DoesNotContain("not found", output);
     }
 }

@@ -19,7 +19,7 @@ public static class GameRun
         return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "../.."));
     }
 
-    public static string Play(string scenarioFile, string commands)
+    public static string Play(string scenarioFile, string commands, Action<string> setup = null)
     {
         JsonObject scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(Root, scenarioFile))).AsObject();
         TcpListener server = Program.Listen(scenario, 0);
@@ -27,11 +27,17 @@ public static class GameRun
         string temp = Directory.CreateTempSubdirectory("game-run").FullName;
         try
         {
-            // the CDN's server list, naming this run's server
-            string list = Path.Combine(Root, "assets/cdn/cdn-res.example/serverList/android_cn_sl");
+            // the CDN (a copy of assets/cdn) whose server list names this run's server; setup may change it
             string cdn = Path.Combine(temp, "cdn");
-            Directory.CreateDirectory(Path.Combine(cdn, "cdn-res.example/serverList"));
-            File.WriteAllText(Path.Combine(cdn, "cdn-res.example/serverList/android_cn_sl"), File.ReadAllText(list).Replace("|127.0.0.1|9100|", "|127.0.0.1|" + port + "|"));
+            foreach (string file in Directory.GetFiles(Path.Combine(Root, "assets/cdn"), "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(cdn, Path.GetRelativePath(Path.Combine(Root, "assets/cdn"), file));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            string list = Path.Combine(cdn, "cdn-res.example/serverList/android_cn_sl");
+            File.WriteAllText(list, File.ReadAllText(list).Replace("|127.0.0.1|9100|", "|127.0.0.1|" + port + "|"));
+            setup?.Invoke(cdn);
 
             var start = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "UnityPlayer.dll") + "\" \"" + Path.Combine(Root, "assets") + "\"")
             {
@@ -41,6 +47,7 @@ public static class GameRun
             };
             start.Environment["UNITY_CDN"] = cdn;
             start.Environment["UNITY_PREFS"] = temp;
+            start.Environment["UNITY_PERSISTENT"] = Path.Combine(temp, "persistent");
             using (Process player = Process.Start(start))
             {
                 player.ErrorDataReceived += (s, e) => { };

@@ -17,18 +17,18 @@ public class HeroTests
     [Fact]
     public void HeroesListLevelUpWithExpItemsWearEquipmentAndStarUp()
     {
-        string list = BagTests.Play("assets/scenarios/hero.json", "btn_hero", "dump " + View + "HeroMain");
+        string list = BagTests.Play("assets/scenarios/hero.json", "btn_hero", "wait " + Items + "HeroItem", "dump " + View + "HeroMain");
         Assert.Matches("txt_name \"狂战士\"\\s*icon\\s*txt_lv \"10\"", list);
         Assert.Matches("txt_name \"火法师\"\\s*icon\\s*txt_lv \"8\"", list);
         Assert.Matches("txt_name \"游侠\"[^#]*stone\\s*txt \"12/10\"", list);
 
-        string output = BagTests.Play("assets/scenarios/hero.json", "btn_hero",
+        string output = BagTests.Play("assets/scenarios/hero.json", "btn_hero", "wait " + Items + "HeroItem",
             "click " + ItemOf(list, "火法师"), "frames 20", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message",
             "click " + Info + "btn_close", "frames 20", "click " + ItemOf(list, "狂战士"), "frames 20", "dump " + View + "HeroInfoPanel",
-            "click " + Info + "btn_exp", "frames 30", "click " + Bag + "mainPanel/main/Scroll View/Grid/goodsItem", "frames 20",
-            "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 20", "click " + Bag + "usePanel/Scroll View/Grid/item", "frames 30",
+            "click " + Info + "btn_exp", "frames 50", "click " + Bag + "mainPanel/main/Scroll View/Grid/goodsItem", "frames 20",
+            "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 20", "click " + Bag + "usePanel/Scroll View/Grid/item", "frames 50",
             "dump " + Bag + "usePanel/Scroll View/Grid/item", "dump " + Info + "txt_lv",
-            "click " + Info + "equip/equip_3", "frames 20", "dump " + Bag + "hcInfoPanel", "click " + Bag + "hcInfoPanel/btnEquip", "frames 30",
+            "click " + Info + "equip/equip_3", "frames 20", "dump " + Bag + "hcInfoPanel", "click " + Bag + "hcInfoPanel/btnEquip", "frames 50",
             "dump " + Info + "equip", "click " + Info + "tab_2", "click " + Info + "panel_skill/items/skill_1/btn_add1", "dump UI Root/message",
             "click " + Info + "tab_0", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message/alert", "click UI Root/message/alert/btnYes", "frames 40",
             "dump " + View + "HeroEvolve");

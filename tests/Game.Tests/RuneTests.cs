@@ -9,13 +9,13 @@ public class RuneTests
     [Fact]
     public void RunesListByTypeAndSocketIntoOpenSlotsOnly()
     {
-        string output = BagTests.Play("assets/scenarios/rune.json", "btn_rune",
+        string output = BagTests.Play("assets/scenarios/rune.json", "btn_rune", "wait " + Panel + "tableCarve/RuneTypeCellAttack/Tween/scrollView/gridSub/RuneItemCell",
             "dump " + Panel + "tableCarve", "click " + Panel + "btnElite", "frames 5", "dump " + Panel + "tableElite",
             "click " + Slots + "slotGroup3/carve1/RuneCarveSlot", "dump UI Root/message",
             "click " + Slots + "slotGroup1/carve1/RuneCarveSlot", "frames 5", "dump UI Root/message/alert",
-            "click UI Root/message/alert/btnYes", "frames 30", "dump UI Root/message",
+            "click UI Root/message/alert/btnYes", "frames 50", "dump UI Root/message",
             "click " + Slots + "slotGroup1/elite/RuneEliteSlot", "frames 5", "dump UI Root/ui_battle/ui/RuneView/RuneUnSockPanel",
-            "click UI Root/ui_battle/ui/RuneView/RuneUnSockPanel/btnConfirm", "frames 30", "dump UI Root/message",
+            "click UI Root/ui_battle/ui/RuneView/RuneUnSockPanel/btnConfirm", "frames 50", "dump UI Root/message",
             "dump UI Root/ui_battle/ui/RuneView/RunePanel");
         Assert.Contains("txtName \"[ffd619]攻击雕纹II[-]\"", output);
         Assert.Contains("txtCount \"x2\"", output);

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class TaskTests
@@ -5,15 +6,24 @@ public class TaskTests
     const string Buttons = "UI Root/ui_battle/ui/MainView/BtnPanel/BottomRight/";
     const string Task = "UI Root/ui_battle/ui/TaskView/";
 
+    // Logs in as a player does, waiting for each screen, then runs the commands on the main view.
+    internal static string Start(params string[] then)
+    {
+        const string login = "UI Root/ui_battle/ui/LoginView/";
+        return string.Join("\n", new[] { "wait " + login + "loginPanel/btnRegister", "click " + login + "loginPanel/btnRegister",
+            "input " + login + "loginPanel/testPanel/name player1", "click " + login + "loginPanel/testPanel/btn0", "wait " + login + "enterPanel/btnEnter", "frames 50",
+            "click " + login + "enterPanel/btnEnter", "wait UI Root/ui_battle/ui/MainView/MainPanel", "frames 50" }.Concat(then));
+    }
+
     // The list from sc_14001 (a row without a template left out), the finish panel's rewards, the claim and the progress the server pushes back.
     [Fact]
     public void TasksAreListedClaimedAndUpdatedByThePush()
     {
-        string output = GameRun.Play("assets/scenarios/task.json", CastleTests.Start(
-            "click " + Buttons + "btn_expand", "click " + Buttons + "expand/btn_task", "frames 20",
+        string output = GameRun.Play("assets/scenarios/task.json", Start(
+            "click " + Buttons + "btn_expand", "click " + Buttons + "expand/btn_task", "wait " + Task + "mainPanel/Scroll View/Grid/taskItem#1", "frames 10",
             "dump " + Task + "mainPanel",
-            "click " + Task + "mainPanel/btnGet", "frames 20", "dump " + Task + "finishPanel",
-            "click " + Task + "finishPanel/btnConfirm", "frames 30", "dump " + Task + "mainPanel",
+            "click " + Task + "mainPanel/btnGet", "wait " + Task + "finishPanel/btnConfirm", "frames 10", "dump " + Task + "finishPanel",
+            "click " + Task + "finishPanel/btnConfirm", "frames 60", "dump " + Task + "mainPanel",
             "dump UI Root/ui_battle/ui/MainView/MainPanel/TopLeft/resBar/gold"));
         int claimed = output.LastIndexOf("mainPanel");
         Assert.Contains("Label \"招兵买马 [E5C37B]1/3[-]\"", output.Substring(0, claimed));

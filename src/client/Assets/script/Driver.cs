@@ -11,11 +11,12 @@ public class Driver : MonoBehaviour
     public static string VersionShow = string.Empty;
 
     /// <summary>
-    /// 资源路径：设置里的资源目录（Application.streamingAssetsPath）下的key
+    /// 资源路径：更新下来的（persistentDataPath/prefabs/下，见PathFilter）优先，否则设置里的资源目录（Application.streamingAssetsPath）下的key
     /// </summary>
     public static string GetPath(string key)
     {
-        return Path.Combine(Application.streamingAssetsPath, key);
+        string updated = Path.Combine(Application.persistentDataPath, "prefabs", key);
+        return File.Exists(updated) ? updated : Path.Combine(Application.streamingAssetsPath, key);
     }
 
     public static string GetConfigPath(string key)
@@ -25,10 +26,16 @@ public class Driver : MonoBehaviour
 
     private void Start()
     {
-        //启动场景的界面根和本对象跨场景保留
+        //启动场景的界面根、主相机和本对象跨场景保留
         DontDestroyOnLoad(GameObject.Find("UI Root"));
+        DontDestroyOnLoad(Camera.main.gameObject);
         DontDestroyOnLoad(gameObject);
+        //先更新资源，更新完成再启动框架
+        new UpdateResController(this).TryUpdate(delegate(int version, string failedMsg) { if (version > 0) Boot(); });
+    }
 
+    private void Boot()
+    {
         TickManager tickManager = gameObject.AddComponent<TickManager>();
         tickManager.Init();
 

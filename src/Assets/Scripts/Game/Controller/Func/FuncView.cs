@@ -119,6 +119,8 @@ public class FuncView : PopContainer
             allModelList.Add(item);
             item = new List<object> { "序列号兑换", (int)EnumModel.Id.giftExchange, "OpenMainPanel" };
             allModelList.Add(item);
+            item = new List<object> { "发包工具", (int)EnumModel.Id.func, "OpenPacketView" };
+            allModelList.Add(item);
             var modelList = new List<int>();
             foreach (var list in allModelList)
             {

@@ -1,0 +1,46 @@
+using System;
+using System.IO;
+using Xunit;
+
+public class ChatTests
+{
+    const string Chat = "UI Root/ui_battle/ui/ChatView/";
+    const string Main = Chat + "MainPanel/";
+
+    // Pushed messages sort into their channels; a world message goes out and comes back; speaking again at once,
+    // or sending a private message without text, gets the code's warnings.
+    [Fact]
+    public void ChannelsShowTheirMessagesAndSendingFollowsTheRules()
+    {
+        string output = GameRun.Play("assets/scenarios/chat.json", TaskTests.Start(
+            "click UI Root/ui_battle/ui/MainView/MainPanel/chat/btn_chat", "wait " + Main + "Scroll View/Container/ChatItem#2", "frames 10", "dump " + Main + "Scroll View",
+            "click " + Main + "tab_2", "dump " + Main + "Scroll View",
+            "click " + Main + "Scroll View/Container/ChatItem#2", "dump " + Chat + "AlertPanel", "click " + Chat + "AlertPanel/btn_chat",
+            "click " + Main + "btn_send", "dump " + Main + "input", "dump UI Root/message/textMsg",
+            "click " + Main + "tab_1", "input " + Main + "input 大家好，我是笨蛋", "click " + Main + "btn_send", "frames 60",
+            "click " + Main + "btn_send", "dump " + Main + "Scroll View"));
+        string[] dumps = output.Split("Scroll View\n");
+        Assert.Contains("服务器将于24点维护", dumps[1]);
+        Assert.Contains("世界频道有人吗", dumps[1]);
+        Assert.Contains("今晚八点公会战", dumps[2]);
+        Assert.DoesNotContain("世界频道有人吗", dumps[2]);
+        Assert.Contains("[ff5400]大家好，我是**", dumps[3]);
+        Assert.Contains("您说话太快了，喝杯茶休息一下吧！", dumps[3]);
+        Assert.DoesNotContain("今晚八点公会战", dumps[3]);
+        Assert.Contains("txt_name \"公会长\"", output);
+        Assert.Contains("<@公会长：>", output);
+        Assert.Contains("textMsg \"请您不要说空话哦！\"", output);
+    }
+
+    // The words of config/FilterWords.txt are starred out, one star a letter up to three.
+    [Fact]
+    public void WordsFilterStarsTheWordsOfItsFile()
+    {
+        Environment.SetEnvironmentVariable("UNITY_ASSETS", Path.Combine(GameRun.Root, "assets"));
+        var filter = new WordsFilter();
+        filter.Setup();
+        Assert.Equal("你这个**，别用**", filter.Filter("你这个笨蛋，别用外挂"));
+        Assert.Equal("***!", filter.Filter("TMD!"));
+        Assert.Equal("大家好", filter.Filter("大家好"));
+    }
+}

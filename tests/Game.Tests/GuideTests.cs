@@ -1,0 +1,27 @@
+using Xunit;
+
+public class GuideTests
+{
+    const string Desc = "UI Root/message/GuideView/GuideDescPanel";
+
+    // The guide rows of group 1 run on the main view and the task panel, each step lifting its target into the guide;
+    // a click on the mask does not advance; group 2, done by the server's state, never shows.
+    [Fact]
+    public void GuideStepsAdvanceByClicksOnTheirTargets()
+    {
+        string output = GameRun.Play("assets/scenarios/guide.json", TaskTests.Start("wait " + Desc + "/btn_expand", "frames 10", "dump " + Desc,
+            "click UI Root/message/GuideView/coverPanel", "frames 5", "dump " + Desc,
+            "click " + Desc + "/btn_expand", "wait " + Desc + "/btn_task", "frames 10", "dump " + Desc,
+            "click " + Desc + "/btn_task", "wait " + Desc + "/btnGet", "frames 10", "dump " + Desc,
+            "click " + Desc + "/btnGet", "frames 30", "dump UI Root/message", "dump UI Root/ui_battle/ui/TaskView/finishPanel/taskName"));
+        string[] steps = output.Split("GuideDescPanel\n");
+        Assert.Contains("dialogTxt \"指挥官，点这里展开功能菜单\"", steps[1]);
+        Assert.Contains("\n  btn_expand", steps[2]);
+        Assert.Contains("dialogTxt \"看看有什么任务可以做\"", steps[3]);
+        Assert.Contains("\n  btn_task", steps[3]);
+        Assert.Contains("\n  btnGet", steps[4]);
+        Assert.DoesNotContain("每天记得签到", output);
+        Assert.Contains("taskName \"初战告捷\"", output);
+        Assert.DoesNotContain("GuideDescPanel", steps[4].Substring(steps[4].IndexOf("message")));
+    }
+}

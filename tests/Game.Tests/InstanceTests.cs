@@ -1,0 +1,79 @@
+using System.Linq;
+using System.IO;
+using System.Text.Json.Nodes;
+using Xunit;
+
+public class InstanceTests
+{
+    const string V = "UI Root/ui_battle/ui/InstanceView";
+
+    // From the castle's 远征 NPC: chapter 1's island, its blocks (10101 passed with the server's 2 stars, 10102 open, 10103 locked),
+    // block 10102 entered, the troop picked (all heroes: fewer asks to confirm), the instance scene loaded and its battle played; the end shows the win or lose panel.
+    static string Run(JsonNode scenario, params string[] then)
+    {
+        string file = Path.Combine(Path.GetTempPath(), "instance-" + System.Guid.NewGuid() + ".json");
+        File.WriteAllText(file, scenario.ToJsonString());
+        try
+        {
+            return GameRun.Play(file, CastleTests.Start(new[] {
+                CastleTests.NpcButton("远征", 12), "wait " + V + "/ChapterPanel",
+                "click 45001(Clone)/45002/land_1", "click 45001(Clone)/45002/land_1", "frames 10",
+                "dump " + V + "/BlockPanel/dragContainer",
+                "click " + V + "/BlockPanel/dragContainer/itemContainer/BlockItem#1/house", "frames 10",
+                "dump " + V + "/InstancePanel/txt_name",
+                "click " + V + "/InstancePanel/btn_fight", "frames 10",
+                "click " + V + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem",
+                "click " + V + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem#1", "frames 5",
+                "click " + V + "/HeroTroopPanel/btn_fight" }.Concat(then).ToArray()));
+        }
+        finally { File.Delete(file); }
+    }
+
+    static JsonNode Scenario()
+    {
+        return JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/instance.json")));
+    }
+
+    [Fact]
+    public void BlockEnteredPlaysItsBattleToTheWinPanel()
+    {
+        string output = Run(Scenario(), "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 100",
+            "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/heroPanel",
+            "click UI Root/ui_battle/ui/BattleMainView/mainPanel/btnStop", "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time",
+            "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time", "dump UI Root/ui_battle/ui/BattleView/stopPanel",
+            "click UI Root/ui_battle/ui/BattleView/stopPanel/btnPlay",
+            "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 100", "dump UI Root/ui_battle/ui/BattleView/winPanel");
+        Assert.Contains("star1", output);
+        Assert.Contains("10103", output);
+        Assert.Contains("txt_name \"第一章·鬼王洞\"", output);
+        Assert.Matches("hp \\(0\\.\\d+\\)", output);
+        // paused from the stop button: the battle clock holds while the stop panel shows
+        var times = System.Text.RegularExpressions.Regex.Matches(output, "labTime \"([^\"]*)\"");
+        Assert.Equal(times[0].Groups[1].Value, times[1].Groups[1].Value);
+        Assert.Contains("btnPlay", output);
+        Assert.Contains("gold \"+120\"", output);
+        Assert.Contains("exp \"+80\"", output);
+        Assert.Contains("exp \"+150\"", output);
+    }
+
+    [Fact]
+    public void AWeakerTroopLosesAndTheLosePanelGivesItsAdvice()
+    {
+        JsonNode scenario = Scenario();
+        scenario["replies"]["13001"][0]["msg"]["hero_list"].AsArray().RemoveAt(0);
+        scenario["replies"]["11004"][0]["msg"]["result"] = 0;
+        string output = Run(scenario, "wait UI Root/ui_battle/ui/BattleView/losePanel 4000", "dump UI Root/ui_battle/ui/BattleView/losePanel");
+        Assert.Contains("losePanel", output);
+        Assert.Contains("item7", output);
+        Assert.DoesNotContain("winPanel", output);
+    }
+
+    [Fact]
+    public void EnteringWithoutEnergyIsRefusedWithTheServersReason()
+    {
+        JsonNode scenario = Scenario();
+        scenario["replies"]["11003"][0]["msg"]["return"] = 5;
+        string output = Run(scenario, "frames 20", "dump UI Root/message");
+        Assert.Contains("\"体力不足\"", output);
+    }
+}

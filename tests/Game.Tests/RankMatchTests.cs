@@ -1,0 +1,35 @@
+using Xunit;
+
+public class RankMatchTests
+{
+    const string R = "UI Root/ui_battle/RankMatchView";
+
+    // From the castle NPC: the stage, score, times and my defence from the server; fighting with no times left asks to buy one,
+    // which the server grants; the rank list and a player's details; the defence set through the troop panel; a re-match rolls the names the server sent.
+    [Fact]
+    public void MatchBuyTimesAndRankList()
+    {
+        string output = GameRun.Play("assets/scenarios/rankmatch.json", CastleTests.Start(
+            CastleTests.NpcButton("天梯", 25), "wait " + R + "/RankMatchMainPanel", "frames 100", "dump " + R + "/RankMatchMainPanel",
+            "click " + R + "/RankMatchMainPanel/btn_fight", "wait UI Root/message/alert", "dump UI Root/message/alert",
+            CastleTests.Msg("click UI Root/message/alert/btnYes"), "dump " + R + "/RankMatchMainPanel/txt_times",
+            "click " + R + "/RankMatchMainPanel/btn_rank", "wait " + R + "/RankListPanel",
+            "click " + R + "/RankListPanel/Scroll View/itemContainer/RankItem", "wait " + R + "/RankListPanel/Scroll View/itemContainer/RankItem/detail", "dump " + R + "/RankListPanel",
+            "click " + R + "/RankListPanel/btn_close", "click " + R + "/RankMatchMainPanel/btn_adjust", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel",
+            CastleTests.Msg(CastleTests.TroopFight),
+            "click " + R + "/RankMatchMainPanel/btn_roll", "frames 100",
+            "dump " + R + "/RankMatchMainPanel/scroll_name"));
+        Assert.Contains("txt_score \"(1200)\"", output);
+        Assert.Contains("txt_nextScore \"(1400～1699)\"", output);
+        Assert.Contains("txt_times \"今日剩余次数：0/5\"", output);
+        Assert.Contains("i0 \"rival1\"", output);
+        Assert.Contains("txt_power \"当前战力:137\"", output);
+        Assert.Contains("labMsg \"是否花费[ff5400]10水晶[-]购买一次挑战次数？\"", output);
+        Assert.Contains("\"购买成功\"", output);
+        Assert.Contains("txt_times \"今日剩余次数：1/6\"", output);
+        Assert.Contains("txt_name \"king\"", output);
+        Assert.Contains("txt_power \"总战力：99999\"", output);
+        Assert.Contains("\"上阵成功\"", output);
+        Assert.Contains("i1 \"a\"", output);
+    }
+}

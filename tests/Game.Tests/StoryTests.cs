@@ -1,0 +1,26 @@
+using Xunit;
+
+public class StoryTests
+{
+    // Entering an instance not yet passed plays its scene-begin story: each talk step opens the talk view; a click while the text
+    // is still typing only finishes it, the next click goes on; after the last step the view closes and the battle goes on.
+    [Fact]
+    public void AStorysTalksAdvanceByClickToItsEnd()
+    {
+        const string v = "UI Root/ui_battle/ui/InstanceView", talk = "UI Root/ui_battle/ui/TalkView", cover = "UI Root/ui_battle/ui/coverPanel#1";
+        string output = GameRun.Play("assets/scenarios/story.json", CastleTests.Start(
+            CastleTests.NpcButton("远征", 12), "wait " + v + "/ChapterPanel", "click 45001(Clone)/45002/land_1", "click 45001(Clone)/45002/land_1", "frames 10",
+            "click " + v + "/BlockPanel/dragContainer/itemContainer/BlockItem/house", "frames 10", "click " + v + "/InstancePanel/btn_fight", "frames 10",
+            "click " + v + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem", "click " + v + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem#1", "frames 5",
+            "click " + v + "/HeroTroopPanel/btn_fight", "wait " + talk + " 400",
+            "click " + cover, "dump " + talk, "click " + cover, "frames 5", "dump " + talk,
+            "frames 40", "click " + cover, "frames 5", "dump " + talk, "frames 40", "click " + cover, "frames 5", "dump UI Root/ui_battle/ui"));
+        string[] steps = output.Split("TalkView\n");
+        Assert.Contains("talkLabel \"鬼村闹鬼好些天了\"\n  talkName \"村长\"\n  blink", steps[1]);
+        Assert.Contains("model_r\n  labelBg\n  talkLabel \"交给我们吧\"", steps[2]);
+        Assert.Contains("talkLabel \"多加小心\"", steps[3]);
+        string end = output.Substring(output.LastIndexOf("\nui\n"));
+        Assert.DoesNotContain("talkLabel", end);
+        Assert.Contains("labTime", end);
+    }
+}
