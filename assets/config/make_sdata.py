@@ -22,8 +22,10 @@ classes = {}
 for folder in FOLDERS:
     for name in sorted(os.listdir(os.path.join(ROOT, folder))):
         text = open(os.path.join(ROOT, folder, name), encoding='utf-8-sig').read()
-        m = re.search(r'public class (\w+)', text)
-        classes[m.group(1)] = [(t, n) for t, n in PROP.findall(text) if not t.startswith('List')]
+        decls = list(re.finditer(r'public class (\w+)', text))
+        for i, m in enumerate(decls):
+            body = text[m.end():decls[i + 1].start() if i + 1 < len(decls) else len(text)]
+            classes[m.group(1)] = [(t, n) for t, n in PROP.findall(body) if not t.startswith('List')]
 
 source = {}
 folder = os.path.join(ROOT, 'assets/config/templates')

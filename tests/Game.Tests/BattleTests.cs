@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Battle;
+using Interface.Base;
+using UnityEngine;
+using Utils;
+using Xunit;
+
+// The battle's rules, driven through BattleMain as BattleController sets it up (template rows of assets/config/templates/battle.json).
+public class BattleTests
+{
+    class Fight
+    {
+        public BattleModel model = new BattleModel();
+        public BattleInfo info;
+        public int frames;
+        public List<string> hits = new List<string>();
+        public int Attacks(long id) { return hits.Count(h => h.StartsWith(id + ">")); }
+    }
+
+    static readonly string[] States = { "CommonState.idle", "CommonState.walk", "CommonState.atsk100", "CommonState.beHit", "CommonState.dead", "CommonState.win" };
+
+    static Fight Play(int[] heroTemplates, int monsterGroup, float distance = 6f, Action<Fight> perFrame = null)
+    {
+        Environment.SetEnvironmentVariable("UNITY_ASSETS", Path.Combine(GameRun.Root, "assets"));
+        var roots = new List<GameObject>();
+        if (Camera.main == null)
+        {
+            var camera = new GameObject("Main Camera"); // kept: the battle camera hangs under it for good
+            camera.AddComponent<Camera>();
+            camera.tag = "MainCamera";
+        }
+        var driver = new GameObject("Driver");
+        roots.Add(driver);
+        var manager = new Manager();
+        TickManager ticks = driver.AddComponent<TickManager>();
+        ticks.Init();
+        manager.tickManager = ticks;
+        manager.templateManager = new TemplateManager();
+        manager.resourceManager = new ResourceManager();
+        manager.resourceManager.Setup(ticks);
+        var fight = new Fight();
+        BattlePool.inst.SetUp();
+        TemplateProxy.Config(manager.templateManager);
+        fight.model.templateManager = manager.templateManager;
+        fight.model.ConfigDamageTemplates(manager.templateManager.GetTemplateList<BattleDamageTemplate>());
+        var main = new BattleMain();
+        main.ConfigManager(manager);
+        main.ConfigModel(fight.model, new SoundModel());
+
+        var heroes = new List<BaseHeroInfo>();
+        foreach (int templateId in heroTemplates)
+        {
+            HeroTemplate template = manager.templateManager.GetTemplate<HeroTemplate>(templateId + "_1");
+            var hero = new HeroInfo(heroes.Count + 1, template, 0L);
+            string[,] skills = TemplateUtil.ParseFieldTo2DArray(template.skill_list);
+            string skillId = skills[0, 1];
+            hero.AddSkillInfo(manager.templateManager.GetTemplate<SkillDescript>(skillId), manager.templateManager.GetTemplate<SkillData>(skillId + "_1"), manager.templateManager.GetTemplate<SkillTemplate>(skillId));
+            var attribute = new BattleAttribute(template.category);
+            attribute.AddRawAttribute(template.attribute, true);
+            hero.baseAttribute = attribute;
+            heroes.Add(hero);
+        }
+        var sceneModel = new SceneModel();
+        sceneModel.templateManager = manager.templateManager;
+        var members = heroes.Concat(sceneModel.GetMonsterInfoGroup(monsterGroup)).ToList();
+        foreach (BaseHeroInfo member in members)
+        {
+            member.SetupDynamicAttribute();
+            var body = new GameObject(member.id.ToString());
+            body.AddComponent<Animator>().states = States;
+            body.AddComponent<Rigidbody>();
+            body.AddComponent<CapsuleCollider>();
+            body.AddComponent<CharacterContainer>().ConfigManager(manager.resourceManager);
+            body.transform.position = new Vector3(roots.Count, 0, member is MonsterInfo ? distance : 0);
+            roots.Add(body);
+        }
+        fight.info = new BattleInfo(BattleType.PVE, heroes.ToArray(), members.OfType<MonsterInfo>().ToArray());
+        fight.model.EnterBattle(fight.info);
+        main.Setup();
+        manager.tickManager.AddTick(main);
+        fight.model.AddEventListener("radio_state_change", e => { if (fight.model.battleRadioState == BattleRadioState.PLAY) main.Play(); else main.Pause(); });
+        fight.model.AddEventListener("speed_change", e => main.speed = fight.model.battleSpeed);
+        fight.model.battleRadioState = BattleRadioState.PLAY;
+        for (; fight.frames < 6000 && fight.model.battleState == BattleState.IN; fight.frames++)
+        {
+            if (perFrame != null) perFrame(fight);
+            PlayerLoop.Step(0.02f);
+        }
+        fight.hits = fight.info.logs.OfType<SkillHitInfo>().Select(h => h.caster.id + ">" + h.target.id + ":" + h.hitValue).ToList();
+        manager.tickManager.RemoveTick(main);
+        foreach (GameObject go in roots) UnityEngine.Object.DestroyImmediate(go);
+        return fight;
+    }
+
+    [Fact]
+    public void TheResultComesFromTheMembersAndTheirSkills()
+    {
+        Fight strong = Play(new[] { 31001, 31002 }, 801);
+        Fight weak = Play(new[] { 31002 }, 802);
+
+        Assert.Equal(1, strong.model.lastBattleResult);
+        Assert.Equal(0, weak.model.lastBattleResult);
+        Assert.Equal(BattleLoseType.NORMAL, weak.model.lastBattleLoseType);
+        Assert.NotEqual(strong.hits, weak.hits);
+        // both monsters of group 801 (ids 8011, 8012) took the heroes' hits until their hp ran out
+        Assert.Contains(strong.hits, h => h.StartsWith("1>801"));
+        Assert.Contains(strong.hits, h => h.StartsWith("2>801"));
+    }
+
+    [Fact]
+    public void AStunBuffOnItsSkillTurnsTheFight()
+    {
+        Fight plain = Play(new[] { 31002 }, 802);
+        Fight stunning = Play(new[] { 31003 }, 802);
+
+        Assert.Equal(0, plain.model.lastBattleResult);
+        Assert.Equal(1, stunning.model.lastBattleResult);
+        Assert.True(stunning.Attacks(8021) < plain.Attacks(8021));
+    }
+
+    [Fact]
+    public void TheSkillsTargetRuleChoosesWhomToHit()
+    {
+        // group 803: the boss (8031, hp 1500) and an imp (8032, hp 600); the skills pick by hp, lowest or highest first
+        Fight lowest = Play(new[] { 31004 }, 803);
+        Fight highest = Play(new[] { 31005 }, 803);
+
+        Assert.StartsWith("1>8032", lowest.hits.First(h => h.StartsWith("1>")));
+        Assert.StartsWith("1>8031", highest.hits.First(h => h.StartsWith("1>")));
+    }
+
+    [Fact]
+    public void PauseHoldsThePlayAndAutoFightHastensIt()
+    {
+        int logsAtPause = 0;
+        float restAtPause = 0;
+        Fight paused = Play(new[] { 31001, 31002 }, 801, 6f, f =>
+        {
+            if (f.frames == 100) { f.model.battleRadioState = BattleRadioState.PAUSE; logsAtPause = f.info.logs.Count; restAtPause = f.info.battleRestTime; }
+            if (f.frames == 300)
+            {
+                Assert.Equal(logsAtPause, f.info.logs.Count);
+                Assert.Equal(restAtPause, f.info.battleRestTime);
+                f.model.battleRadioState = BattleRadioState.PLAY;
+            }
+        });
+        Fight auto = Play(new[] { 31001, 31002 }, 801, 6f, f => { if (f.frames == 0) f.model.battleControllType = BattleControllType.AUTO; });
+
+        Assert.Equal(1, paused.model.lastBattleResult);
+        Assert.Equal(1, auto.model.lastBattleResult);
+        float normalRate = (90 - paused.info.battleRestTime) / (paused.frames - 200);
+        float autoRate = (90 - auto.info.battleRestTime) / auto.frames;
+        Assert.True(autoRate > normalRate * 1.3f, autoRate + " vs " + normalRate);
+    }
+
+    [Fact]
+    public void EnemiesOutOfReachEndTheBattleLostByTimeOut()
+    {
+        Fight fight = Play(new[] { 31001 }, 802, 2000f);
+
+        Assert.Equal(0, fight.model.lastBattleResult);
+        Assert.Equal(BattleLoseType.TIMEOUT, fight.model.lastBattleLoseType);
+        Assert.Empty(fight.hits);
+    }
+
+    // The first login (login_count 1) plays the demo battle from DemoBattleHeroTemplate rows, then goes on to the castle.
+    [Fact]
+    public void FirstLoginPlaysTheDemoBattleThenEntersTheCastle()
+    {
+        string output = GameRun.Play("assets/scenarios/demo.json", CastleTests.Start(
+            "frames 100", "dump UI Root/ui_battle/ui/BattleMainView",
+            "wait UI Root/ui_battle/ui/MainView/MainPanel/TopLeft 3000", "dump UI Root/ui_battle/ui/MainView/MainPanel/TopLeft"));
+        string battle = output.Substring(0, output.IndexOf("TopLeft"));
+        Assert.Equal(2, battle.Split("lv \"10\"").Length - 1);
+        Assert.Matches(@"hp \(0\.\d+\)", battle);
+        Assert.Contains("txt_name \"player1\"", output);
+    }
+}

@@ -1,0 +1,60 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using Xunit;
+
+public class MailTests
+{
+    const string Mail = "UI Root/ui_battle/ui/MailView/";
+    const string List = Mail + "MailBoxPanel/Scroll View/Grid/";
+
+    // Walks to the mail NPC from the main view's NPC guide (its sync opens the box listing sc_15100's mails), then runs the commands.
+    static string Play(string scenario, params string[] then)
+    {
+        return GameRun.Play(scenario, TaskTests.Start(new[] { "frames 20", CastleTests.NpcButton("邮件", 12), "wait " + List + "mail_info#1", "frames 10" }.Concat(then).ToArray()));
+    }
+
+    [Fact]
+    public void MailsAreListedReadTakenAndDeleted()
+    {
+        string output = Play("assets/scenarios/mail.json", "dump " + Mail + "MailBoxPanel",
+            "click " + List + "mail_info", "frames 10", "dump " + Mail + "MailDetailPanel",
+            "click " + Mail + "MailDetailPanel/btn_receive", "frames 60", "dump " + Mail + "MailDetailPanel/btn_receive",
+            "click " + Mail + "MailDetailPanel/btn_return", "click " + List + "mail_info#1/btn_delete",
+            "dump UI Root/message/alert", "click UI Root/message/alert/btnYes", "frames 60", "dump " + Mail + "MailBoxPanel");
+        Assert.Contains("l_from \"发件人:GM\"", output);
+        Assert.Contains("l_leftTime \"剩余时间:[ff0000]4小时[-]\"", output);
+        Assert.Contains("l_content \"恭喜你在竞技场中获得第3名\"", output);
+        Assert.Contains("Label \"领取附件\"", output);
+        Assert.Contains("num \"500\"", output);
+        Assert.Contains("Label \"关闭\"", output);
+        Assert.Contains("labMsg \"是否确定[ff5400]删除邮件[-]？\"", output);
+        string after = output.Substring(output.LastIndexOf("MailBoxPanel"));
+        Assert.Contains("主题:竞技场奖励", after);
+        Assert.DoesNotContain("主题:欢迎", after);
+    }
+
+    // The server answers the delete with ret 2 (mail doesn't exist): the code's message shows and the mail stays.
+    [Fact]
+    public void ADeleteTheServerDoesNotKnowShowsTheMessage()
+    {
+        JsonNode scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/mail.json")));
+        scenario["replies"]["15102"][0]["msg"]["ret"] = 2;
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, scenario.ToJsonString());
+        string output = Play(file, "click " + List + "mail_info#1/btn_delete", "click UI Root/message/alert/btnYes", "wait UI Root/message/textMsg",
+            "dump UI Root/message/textMsg", "dump " + List + "mail_info#1/l_title");
+        File.Delete(file);
+        Assert.Contains("textMsg \"邮件不存在\"", output);
+        Assert.Contains("l_title \"主题:欢迎\"", output);
+    }
+
+    // A mail text whose format the parameters don't fill is shown as the code's error text.
+    [Fact]
+    public void AMailTextThatDoesNotFormatReadsAsAnError()
+    {
+        var mail = new pb.mail { mail_uid = 7, mail_id = 1 };
+        mail.content.Add("竞技场");
+        Assert.Equal("内容出错", new MailData(mail, "{0}", "恭喜你在{0}中获得第{1}名", "系统").Content);
+    }
+}
