@@ -1,5 +1,19 @@
 public class PVPRankTemplate
 {
+    private int _phase;
+
+    public int phase
+    {
+        get
+        {
+            return _phase;
+        }
+        set
+        {
+            _phase = value;
+        }
+    }
+
     private int _bonus;
     private int _point;
 

@@ -1,5 +1,19 @@
 public class QualityTemplate
 {
+    private int _quality;
+
+    public int quality
+    {
+        get
+        {
+            return _quality;
+        }
+        set
+        {
+            _quality = value;
+        }
+    }
+
     private string _attribute;
     private int _get_skill_type;
 

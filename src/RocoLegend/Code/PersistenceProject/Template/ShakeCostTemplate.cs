@@ -1,5 +1,19 @@
 public class ShakeCostTemplate
 {
+    private int _times;
+
+    public int times
+    {
+        get
+        {
+            return _times;
+        }
+        set
+        {
+            _times = value;
+        }
+    }
+
     private int _coin_ele;
     private int _crsytal;
 

@@ -1,5 +1,32 @@
 public class ShopRefreshTemplate
 {
+    private int _id;
+    private int _times;
+
+    public int id
+    {
+        get
+        {
+            return _id;
+        }
+        set
+        {
+            _id = value;
+        }
+    }
+
+    public int times
+    {
+        get
+        {
+            return _times;
+        }
+        set
+        {
+            _times = value;
+        }
+    }
+
     private int _cost_num;
     private int _cost_type;
 

@@ -1,5 +1,19 @@
 public class ShopTemplate
 {
+    private int _id;
+
+    public int id
+    {
+        get
+        {
+            return _id;
+        }
+        set
+        {
+            _id = value;
+        }
+    }
+
     private int _model;
     private int _open_lv;
     private string _talking;

@@ -1,5 +1,19 @@
 public class SignItemTemplate
 {
+    private int _id;
+
+    public int id
+    {
+        get
+        {
+            return _id;
+        }
+        set
+        {
+            _id = value;
+        }
+    }
+
     private string _award_item;
     private int _double_lv;
     private int _is_double;

@@ -1,5 +1,19 @@
 public class VipTemplate
 {
+    private int _vip_lv;
+
+    public int vip_lv
+    {
+        get
+        {
+            return _vip_lv;
+        }
+        set
+        {
+            _vip_lv = value;
+        }
+    }
+
     private int _car_rob_cnt;
     private int _midas_hand_times;
     private int _open_skill_point_shop;
