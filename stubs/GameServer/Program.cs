@@ -3,8 +3,9 @@
 // sc_ messages that a scenario file lists for N, built by name from the game assembly's pb types; it can push messages on connect.
 // Scenario (JSON): { "port": 9100, "onConnect": [ { "id": 10002, "msg": { … } } ], "replies": { "10001": [ { "id": 10001, "msg": { "result": 1 } } ] },
 //   "closeAfter": [ 10004 ], "refuseAfterClose": true }  — closeAfter: the connection is closed after answering those cs_N;
-//   refuseAfterClose: after such a close the server stops listening (every later connect is refused).
-// No game rules: the same request always gets the listed replies.
+//   refuseAfterClose: after such a close the server stops listening (every later connect is refused);
+//   "later": { "10012": [ … ] } — the replies to the second and each further cs_N of a connection (else the same as the first).
+// No game rules: each request gets just the replies listed for it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,6 +64,7 @@ public static class Program
             try
             {
                 Send(stream, scenario["onConnect"] as JsonArray);
+                var seen = new HashSet<int>();
                 var header = new byte[5];
                 while (ReadFully(stream, header, 5))
                 {
@@ -71,7 +73,7 @@ public static class Program
                     var body = new byte[length - 3];
                     if (!ReadFully(stream, body, body.Length)) break;
                     Console.Error.WriteLine("received cs_" + cmd + " (" + body.Length + " bytes)");
-                    Send(stream, scenario["replies"]?[cmd.ToString()] as JsonArray);
+                    Send(stream, (!seen.Add(cmd) ? scenario["later"]?[cmd.ToString()] : null) as JsonArray ?? scenario["replies"]?[cmd.ToString()] as JsonArray);
                     if ((scenario["closeAfter"] as JsonArray)?.Any(n => (int)n == cmd) == true)
                     {
                         Console.Error.WriteLine("closing after cs_" + cmd);

@@ -34,18 +34,23 @@ public class MailTests
         Assert.DoesNotContain("主题:欢迎", after);
     }
 
-    // The server answers the delete with ret 2 (mail doesn't exist): the code's message shows and the mail stays.
+    // The server answers the read and the delete with ret 2 (mail doesn't exist) and the take with ret 3 (no attachment):
+    // each shows the code's message, and the mail stays.
     [Fact]
-    public void ADeleteTheServerDoesNotKnowShowsTheMessage()
+    public void ReadTakeAndDeleteTheServerRefusesShowTheMessages()
     {
         JsonNode scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/mail.json")));
+        scenario["replies"]["15103"][0]["msg"]["ret"] = 2;
+        scenario["replies"]["15101"][0]["msg"]["ret"] = 3;
         scenario["replies"]["15102"][0]["msg"]["ret"] = 2;
         string file = Path.GetTempFileName();
         File.WriteAllText(file, scenario.ToJsonString());
-        string output = Play(file, "click " + List + "mail_info#1/btn_delete", "click UI Root/message/alert/btnYes", "wait UI Root/message/textMsg",
-            "dump UI Root/message/textMsg", "dump " + List + "mail_info#1/l_title");
+        string output = Play(file, "click " + List + "mail_info", "wait UI Root/message/textMsg",
+            "click " + Mail + "MailDetailPanel/btn_receive", "frames 30", "click " + Mail + "MailDetailPanel/btn_return",
+            "click " + List + "mail_info#1/btn_delete", "click UI Root/message/alert/btnYes", "frames 30",
+            "dump UI Root/message", "dump " + List + "mail_info#1/l_title");
         File.Delete(file);
-        Assert.Contains("textMsg \"邮件不存在\"", output);
+        Assert.Contains("textMsg \"邮件不存在\"\n  textMsg#1 \"没有附件\"\n  textMsg#2 \"邮件不存在\"", output);
         Assert.Contains("l_title \"主题:欢迎\"", output);
     }
 

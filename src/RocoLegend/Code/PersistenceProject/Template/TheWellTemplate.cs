@@ -1,5 +1,32 @@
 public class TheWellTemplate
 {
+    private int _type;
+    private int _level;
+
+    public int type
+    {
+        get
+        {
+            return _type;
+        }
+        set
+        {
+            _type = value;
+        }
+    }
+
+    public int level
+    {
+        get
+        {
+            return _level;
+        }
+        set
+        {
+            _level = value;
+        }
+    }
+
     private string _desc;
     private int _map_id;
     private string _monster_group_list;
