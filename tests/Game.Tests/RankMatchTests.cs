@@ -3,9 +3,11 @@ using Xunit;
 public class RankMatchTests
 {
     const string R = "UI Root/ui_battle/RankMatchView";
+    const string W = "UI Root/ui_battle/ui/BattleView/winPanel";
 
     // From the castle NPC: the stage, score, times and my defence from the server; fighting with no times left asks to buy one,
-    // which the server grants; the rank list and a player's details; the defence set through the troop panel; a re-match rolls the names the server sent.
+    // which the server grants; the rank list and a player's details; the defence set through the troop panel; a re-match rolls the names the server sent;
+    // the fight against the server's defenders is played in the rank match scene up to the win panel with the server's points.
     [Fact]
     public void MatchBuyTimesAndRankList()
     {
@@ -18,12 +20,14 @@ public class RankMatchTests
             "click " + R + "/RankListPanel/btn_close", "click " + R + "/RankMatchMainPanel/btn_adjust", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel",
             CastleTests.Msg(CastleTests.TroopFight),
             "click " + R + "/RankMatchMainPanel/btn_roll", "frames 100",
-            "dump " + R + "/RankMatchMainPanel/scroll_name"));
+            "dump " + R + "/RankMatchMainPanel/scroll_name",
+            "click " + R + "/RankMatchMainPanel/btn_fight", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel", "frames 10",
+            "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/btn_fight", "wait " + W + " 4000", "frames 100", "dump " + W));
         Assert.Contains("txt_score \"(1200)\"", output);
         Assert.Contains("txt_nextScore \"(1400～1699)\"", output);
         Assert.Contains("txt_times \"今日剩余次数：0/5\"", output);
         Assert.Contains("i0 \"rival1\"", output);
-        Assert.Contains("txt_power \"当前战力:137\"", output);
+        Assert.Contains("txt_power \"当前战力:256\"", output);
         Assert.Contains("labMsg \"是否花费[ff5400]10水晶[-]购买一次挑战次数？\"", output);
         Assert.Contains("\"购买成功\"", output);
         Assert.Contains("txt_times \"今日剩余次数：1/6\"", output);
@@ -31,5 +35,7 @@ public class RankMatchTests
         Assert.Contains("txt_power \"总战力：99999\"", output);
         Assert.Contains("\"上阵成功\"", output);
         Assert.Contains("i1 \"a\"", output);
+        Assert.Contains("point \"积分：1200\"", output);
+        Assert.Contains("addPoint \"+30\"", output);
     }
 }
