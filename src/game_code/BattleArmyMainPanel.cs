@@ -13,6 +13,7 @@ public class BattleArmyMainPanel : PopContainer {
 	private HeroGatherModel heroGatherModel;
 
 	private GiftExchangeModel giftExchangeModel;
+	private SetModel setModel;
 
 	private MyUserInfo myUserInfo;
 
@@ -230,7 +231,7 @@ public class BattleArmyMainPanel : PopContainer {
 
     private void OnBtnSetting(GameObject go)
 	{
-
+		setModel.OpenMainPanel();
 	}
 
     private void OnBtnLookPicture(GameObject go)
@@ -259,7 +260,7 @@ public class BattleArmyMainPanel : PopContainer {
 		this.model = modelI as BattleArmyModel;
     }
 
-	public override int[] OtherModelId {get { return new int[]{16, 10, 12, 43};}}
+	public override int[] OtherModelId {get { return new int[]{16, 10, 12, 43, 38};}}
 	/*
 	 * 战队模块，用户模型
 	 * */
@@ -269,6 +270,7 @@ public class BattleArmyMainPanel : PopContainer {
 		heroModel = modelsI[1] as HeroModel;
 		heroGatherModel = modelsI[2] as HeroGatherModel;
 		giftExchangeModel = modelsI[3] as GiftExchangeModel;
+		setModel = modelsI[4] as SetModel;
 
 		this.myUserInfo = userModel.myUserInfo;
 		UpdateArmyInfo();

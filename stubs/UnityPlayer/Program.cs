@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: loads the boot scene (a text tree, as asset bundles are here), runs frames at a fixed step and reads typed commands from standard input:
-// click PATH | input PATH TEXT | key NAME | accel X Y Z | frames N | wait PATH [N] | dump [PATH] | quit. Logs go to standard error, dumps to standard output.
+// click PATH | input PATH TEXT | key NAME | accel X Y Z | drag PATH X Y DX DY | release PATH | frames N | wait PATH [N] | dump [PATH] | where PATH | quit. Logs go to standard error, dumps to standard output.
 using System;
 using System.IO;
 using System.Linq;
@@ -36,6 +36,9 @@ static class Program
                 case "click": Click(arg); break;
                 case "input": Input(arg); break;
                 case "dump": Dump(arg); break;
+                case "drag": Drag(arg); break;
+                case "release": UICamera.Notify(Find(arg), "OnPress", false); Frames(1); break;
+                case "where": Where(arg); break;
                 default: Console.WriteLine("unknown command: " + parts[0]); break;
             }
             Console.Out.Flush();
@@ -103,6 +106,28 @@ static class Program
         Frames(1);
     }
 
+    // presses PATH (the words before the last four) with the pointer at X Y, then moves the pointer by DX DY; the press is held until release
+    static void Drag(string arg)
+    {
+        int cut = arg.Length;
+        for (int i = 0; i < 4; i++) cut = arg.LastIndexOf(' ', cut - 1);
+        float[] v = arg.Substring(cut + 1).Split(' ').Select(float.Parse).ToArray();
+        UnityEngine.Input.mousePosition = new Vector3(v[0], v[1], 0);
+        UICamera.Notify(Find(arg.Substring(0, cut)), "OnPress", true);
+        Frames(1);
+        UnityEngine.Input.mousePosition = new Vector3(v[0] + v[2], v[1] + v[3], 0);
+        Frames(1);
+    }
+
+    // prints PATH's world position
+    static void Where(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) return;
+        Vector3 p = go.transform.position;
+        Console.WriteLine(path + " " + string.Join(" ", new[] { p.x, p.y, p.z }.Select(f => f.ToString("0.##"))));
+    }
+
     static void Input(string arg)
     {
         // PATH may hold spaces ("UI Root/..."): the longest leading part that names an object is the path, the rest the text
@@ -143,6 +168,8 @@ static class Program
         if (bar != null) sb.Append(" (").Append(bar.value.ToString("0.##")).Append(')');
         UIInput input = t.GetComponent<UIInput>();
         if (input != null) sb.Append(" <").Append(input.value).Append('>');
+        AudioSource audio = t.GetComponent<AudioSource>();
+        if (audio != null && audio.mute) sb.Append(" muted");
         Console.WriteLine(sb.ToString());
         for (int i = 0; i < t.childCount; i++)
         {

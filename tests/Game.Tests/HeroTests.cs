@@ -6,6 +6,7 @@ public class HeroTests
     const string View = "UI Root/ui_battle/ui/HeroView/";
     const string Items = View + "HeroMain/panel/ScrollView/itemContainer/";
     const string Info = View + "HeroInfoPanel/";
+    const string Skill = Info + "panel_skill";
     const string Bag = "UI Root/ui_battle/ui/BagView/";
 
     // The list item (HeroItem, HeroItem#1 ...) that shows the named hero; the list also holds other modules' hero rows.
@@ -15,7 +16,7 @@ public class HeroTests
     }
 
     [Fact]
-    public void HeroesListLevelUpWithExpItemsWearEquipmentAndStarUp()
+    public void HeroesListLevelUpWithExpItemsWearEquipmentUpgradeSkillsAndStarUp()
     {
         string list = BagTests.Play("assets/scenarios/hero.json", "btn_hero", "wait " + Items + "HeroItem", "dump " + View + "HeroMain");
         Assert.Matches("txt_name \"狂战士\"\\s*icon\\s*txt_lv \"10\"", list);
@@ -29,17 +30,24 @@ public class HeroTests
             "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 20", "click " + Bag + "usePanel/Scroll View/Grid/item", "frames 50",
             "dump " + Bag + "usePanel/Scroll View/Grid/item", "dump " + Info + "txt_lv",
             "click " + Info + "equip/equip_3", "frames 20", "dump " + Bag + "hcInfoPanel", "click " + Bag + "hcInfoPanel/btnEquip", "frames 50",
-            "dump " + Info + "equip", "click " + Info + "tab_2", "click " + Info + "panel_skill/items/skill_1/btn_add1", "dump UI Root/message",
+            "dump " + Info + "equip", "click " + Info + "tab_2", "dump " + Skill, "click " + Skill + "/items/skill_1/btn_add1", "frames 30", "dump " + Skill,
+            "drag " + Skill + "/items/skill_1/GameObject 0 0 0 0", "dump " + View + "SkillInfoPanel", "release " + Skill + "/items/skill_1/GameObject",
+            "click " + Skill + "/items/skill_1/btn_add1", "dump UI Root/message",
             "click " + Info + "tab_0", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message/alert", "click UI Root/message/alert/btnYes", "frames 40",
             "dump " + View + "HeroEvolve");
         Assert.Contains("\"灵魂石不足\"", output);
-        Assert.Contains("txt_power \"77\"", output);
+        Assert.Contains("txt_power \"73\"", output);
         Assert.Contains("txt \"50/1000\"", output);
         Assert.Matches("name \"狂战士\"\\s*expFull \"\"\\s*lv \"11\"", output);
         Assert.Contains("txt_lv \"11\"", output);
         Assert.Contains("goodsName \"布帽\"", output);
         Assert.Contains("tipLab \"[00ff00]装备后与该英雄绑定[-]\"", output);
         Assert.Matches("equip_3\\s*icon\\s*icon_quality\\s*star", output);
+        Assert.Contains("txt_lock \"进阶到蓝色后解锁\"", output);
+        Assert.Contains("txt_time \"技能点数：[25fb06]1[-](技能点已满)\"", output);
+        Assert.Matches("狂战士技能一\"\\s*txt_skill_lv \"LV.1\"\\s*cost\\s*txt_cost \"100\"", output);
+        Assert.Matches("狂战士技能一\"\\s*txt_skill_lv \"lv.2\"\\s*cost\\s*txt_cost \"200\"", output);
+        Assert.Matches("txt_desc \"技能111\"\\s*txt_attribute \"造成60点伤害\"", output);
         Assert.Contains("\"技能点不足\"", output);
         Assert.Contains("labMsg \"确定消耗[ff5400]10灵魂石[-]、[ff5400]1000金币[-]，将[25fb06]狂战士[-]升至[25fb06]2星[-]？\"", output);
         Assert.Contains("txt_strength_new \"3 [25fb06](力量+5.50)[-]\"", output);

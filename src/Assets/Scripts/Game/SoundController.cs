@@ -65,7 +65,9 @@ public class SoundController : IDisposable, IController, IModelInjection, IManag
     public void InjectManager(IManager managerI)
     {
         manager = managerI as Manager;
-        PlayBgMusic(new SoundInfo(72003, true, SoundState.Play));
+        SoundInfo sound = new SoundInfo(72003, true, SoundState.Play);
+        sound.mute = model.bgMute;
+        PlayBgMusic(sound);
         manager.tickManager.AddTick(this);
     }
     private void SceneReadyChangeHandler(IEvent e)

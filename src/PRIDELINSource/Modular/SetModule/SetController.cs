@@ -27,10 +27,11 @@ public class SetController : IController, ISocketHandler
         this.model = modelI as SetModel;
     }
 
-    public int[] OtherModelId { get { return new int[] { }; } }
+    public int[] OtherModelId { get { return new int[] { 36 }; } }
 
     public void InjectOtherModels(List<IModel> modelsI)
     {
+        (modelsI[0] as SoundModel).bgMute = PlayerPrefs.GetString(SetModel.PREFS_BG_MUTE) == "True";
     }
 
     public void Dispose()

@@ -629,6 +629,13 @@ namespace InstanceModule {
             } 
 
             walkController.enabled = true;
+            if (!joyModel.stopMove) {
+                if (lastAngle != joyModel.angle) {
+                    lastAngle = joyModel.angle;
+                    character.transform.eulerAngles = new Vector3(0f, lastAngle, 0f);
+                }
+                StepForward(character.transform);
+            }
 
             if (model.monsterWave < model.maxMonsterWave) {
                 CheckAutoFindEnemy();
@@ -1067,6 +1074,7 @@ namespace InstanceModule {
 
         private void OnSceneReady(IEvent obj) {
             if (sceneModel.sceneReady && model.inInstanceScene) {
+                joyModel.isOpen = true;
                 RemoveInstanceListeners();
                 AddInstanceListeners();
 
