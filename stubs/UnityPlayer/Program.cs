@@ -1,5 +1,5 @@
 // Stand-in for the Unity player: loads the boot scene (a text tree, as asset bundles are here), runs frames at a fixed step and reads typed commands from standard input:
-// click PATH | input PATH TEXT | key NAME | accel X Y Z | drag PATH X Y DX DY | release PATH | frames N | wait PATH [N] | dump [PATH] | where PATH | quit. Logs go to standard error, dumps to standard output.
+// click PATH | input PATH TEXT | key NAME | accel X Y Z | drag PATH X Y DX DY | release PATH | touch PATH | frames N | wait PATH [N] | dump [PATH] | where PATH | quit. Logs go to standard error, dumps to standard output.
 using System;
 using System.IO;
 using System.Linq;
@@ -39,6 +39,7 @@ static class Program
                 case "drag": Drag(arg); break;
                 case "release": UICamera.Notify(Find(arg), "OnPress", false); Frames(1); break;
                 case "where": Where(arg); break;
+                case "touch": Touch(arg); break;
                 default: Console.WriteLine("unknown command: " + parts[0]); break;
             }
             Console.Out.Flush();
@@ -117,6 +118,20 @@ static class Program
         Frames(1);
         UnityEngine.Input.mousePosition = new Vector3(v[0] + v[2], v[1] + v[3], 0);
         Frames(1);
+    }
+
+    // touches the scene where PATH stands: the pointer goes to its screen point (the main camera's), the left button is pressed for one frame, then released for one
+    static void Touch(string path)
+    {
+        GameObject go = Find(path);
+        if (go == null) return;
+        UnityEngine.Input.mousePosition = Camera.main.WorldToScreenPoint(go.transform.position);
+        UnityEngine.Input.mouseDown = true;
+        Frames(1);
+        UnityEngine.Input.mouseDown = false;
+        UnityEngine.Input.mouseUp = true;
+        Frames(1);
+        UnityEngine.Input.mouseUp = false;
     }
 
     // prints PATH's world position

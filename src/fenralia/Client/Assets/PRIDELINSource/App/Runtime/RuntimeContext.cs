@@ -36,6 +36,7 @@ public class RuntimeContext : IContext {
         injector.RegisterController(new TWOESceneController());
         injector.RegisterController(new RankMatchController());
         injector.RegisterController(new CastleController());
+        injector.RegisterController(new CastleTouchController());
         injector.RegisterController(new ShopController());
         injector.RegisterController(new SignController());
         injector.RegisterController(new ReconnectController());
