@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component [member=value] ... [tag=Tag] [inactive]` (member=value sets the component before it: text, numbers, enums, a,b lists; an Object-typed member gets a new one named value; member.sub=value goes deeper; a quoted "name" may hold spaces).
+// Stand-in for UnityEngine.AssetBundle: a text file, one line per GameObject indented two spaces a level, `name Component [member=value] ... [tag=Tag] [inactive]` (member=value sets the component before it: text, numbers, enums, a,b lists; an Object-typed member gets a new one named value, a Component-typed one the component of the child at that path when there is one; member.sub=value goes deeper; a quoted "name" may hold spaces).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,6 +11,7 @@ namespace UnityEngine
     {
         internal static readonly List<AssetBundle> loaded = new();
         static readonly Dictionary<string, Type> types = new();
+        static readonly List<Action> links = new();
         internal readonly List<GameObject> roots = new();
         public Object mainAsset => roots.FirstOrDefault();
 
@@ -37,6 +38,8 @@ namespace UnityEngine
                 stack.RemoveRange(depth, stack.Count - depth);
                 stack.Add(g.transform);
             }
+            foreach (var link in links) link();
+            links.Clear();
             loaded.Add(b);
             return b;
         }
@@ -88,6 +91,8 @@ namespace UnityEngine
             if (type == null) { Debug.LogWarning($"AssetBundle: {target.GetType().Name} has no '{head}'"); return; }
             object v = dot < 0 ? Parse(type, value) : (f != null ? f.GetValue(target) : p.GetValue(target)) ?? Parse(type, head);
             if (dot >= 0) Set(v, key.Substring(dot + 1), value);
+            else if (v is Component stand && target is Component owner)
+                links.Add(() => { if (owner.transform.Find(value)?.GetComponent(type) is Component c) { if (f != null) f.SetValue(target, c); else p.SetValue(target, c); DestroyImmediate(stand.gameObject); } });
             if (f != null) f.SetValue(target, v); else p.SetValue(target, v);
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Physics (rays against the active colliders' world bounds, as axis-aligned boxes; no simulation).
+// Stand-in for UnityEngine.Physics (rays against the active colliders' world bounds, as axis-aligned boxes; pairs kept apart from contacts; no simulation).
 using System;
 
 namespace UnityEngine
@@ -28,6 +28,10 @@ namespace UnityEngine
             }
             return hit.collider != null;
         }
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true)
+        {
+            if (ignore) { Contacts.ignored.Add((a, b)); Contacts.ignored.Add((b, a)); }
+            else { Contacts.ignored.Remove((a, b)); Contacts.ignored.Remove((b, a)); }
+        }
     }
 }

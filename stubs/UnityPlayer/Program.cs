@@ -37,7 +37,7 @@ static class Program
                 case "input": Input(arg); break;
                 case "dump": Dump(arg); break;
                 case "drag": Drag(arg); break;
-                case "release": UICamera.Notify(Find(arg), "OnPress", false); Frames(1); break;
+                case "release": Release(arg); break;
                 case "where": Where(arg); break;
                 case "touch": Touch(arg); break;
                 default: Console.WriteLine("unknown command: " + parts[0]); break;
@@ -107,17 +107,30 @@ static class Program
         Frames(1);
     }
 
-    // presses PATH (the words before the last four) with the pointer at X Y, then moves the pointer by DX DY; the press is held until release
+    // presses PATH (the words before the last four) with the pointer at X Y and the left button down for that frame, then moves the pointer by DX DY (OnDrag, if it moved); the press is held until release
     static void Drag(string arg)
     {
         int cut = arg.Length;
         for (int i = 0; i < 4; i++) cut = arg.LastIndexOf(' ', cut - 1);
         float[] v = arg.Substring(cut + 1).Split(' ').Select(float.Parse).ToArray();
+        GameObject go = Find(arg.Substring(0, cut));
         UnityEngine.Input.mousePosition = new Vector3(v[0], v[1], 0);
-        UICamera.Notify(Find(arg.Substring(0, cut)), "OnPress", true);
+        UnityEngine.Input.mouseDown = true;
+        UICamera.Notify(go, "OnPress", true);
         Frames(1);
+        UnityEngine.Input.mouseDown = false;
         UnityEngine.Input.mousePosition = new Vector3(v[0] + v[2], v[1] + v[3], 0);
+        if (v[2] != 0 || v[3] != 0) UICamera.Notify(go, "OnDrag", new Vector2(v[2], v[3]));
         Frames(1);
+    }
+
+    // ends PATH's press, the left button up for that frame
+    static void Release(string path)
+    {
+        UnityEngine.Input.mouseUp = true;
+        UICamera.Notify(Find(path), "OnPress", false);
+        Frames(1);
+        UnityEngine.Input.mouseUp = false;
     }
 
     // touches the scene where PATH stands: the pointer goes to its screen point (the main camera's), the left button is pressed for one frame, then released for one

@@ -64,4 +64,48 @@ public class ComponentTests
         Assert.Contains("txt_physical_attack \"31\"", output);
         Assert.DoesNotContain("tp_dodge", output);
     }
+
+    // The rune ring (RuneRotateController on RunePanel's rotateCenter, slotGroup1 100 above it): dragged up it turns with the pointer, and released short of the next group it runs on to that group's 134° (+5 of its tween).
+    [Fact]
+    public void TheRuneRingTurnsByTheDragToTheNextGroup()
+    {
+        const string Ring = "UI Root/ui_battle/ui/RuneView/RunePanel/rotateCenter", Group = "where " + Ring + "/slotGroup1";
+        string output = BagTests.Play("assets/scenarios/rune.json", "btn_rune", "wait " + Ring, Group,
+            "drag " + Ring + " 100 100 0 40", "frames 10", Group, "release " + Ring, "frames 200", Group);
+        Assert.Equal(new[] { "0 100 0", "-99.94 3.49 0", "-65.61 -75.47 0" }, System.Text.RegularExpressions.Regex.Matches(output, "slotGroup1 (.*)").Select(m => m.Groups[1].Value));
+    }
+
+    // The enchant panel's PanelDragController: a drag up on the panel, once released, switches to the next hero.
+    [Fact]
+    public void DraggingTheEnchantPanelSwitchesTheHero()
+    {
+        const string View = "UI Root/ui_battle/ui/EnchantView/", Main = View + "EnchantMainPanel";
+        string output = BagTests.Play("assets/scenarios/enchant.json", "btn_enchant", "wait " + View + "EnchantHeroPanel/scrollViewAll/grid_all/HeroTroopItem#1",
+            "click " + View + "EnchantHeroPanel/scrollViewAll/grid_all/HeroTroopItem", "frames 30", "dump " + Main + "/heroInfoName",
+            "drag " + Main + " 100 100 0 40", "release " + Main, "frames 10", "dump " + Main + "/heroInfoName");
+        Assert.Equal(new[] { "狂战士", "火法师" }, System.Text.RegularExpressions.Regex.Matches(output, "heroInfoName \"(.*)\"").Select(m => m.Groups[1].Value));
+    }
+
+    // The castle's NPC guide (row 3001, style 2, at level 13) walks to the pirate captain and masks it; GuideMaskPanel's GuideClickController casts the touch
+    // on the guide layer, closes the guide and opens the NPC (the pirate battle opens at 20). Without its cast the castle's touch misses the masked NPC.
+    [Fact]
+    public void ATouchOnTheMaskedNpcOpensItThroughTheGuide()
+    {
+        string output = GameRun.Play("assets/scenarios/guideNpc.json", CastleTests.Start("wait UI Root/message/GuideView/GuideMaskPanel", "frames 100",
+            "dump UI Root/message", CastleTests.Msg("touch Npc_141")));
+        Assert.Contains("GuideMaskPanel\n      GuideFingerEffect", output);
+        Assert.Contains("\"战队等级达到20级开启\"", output);
+    }
+
+    // Hero 31006's skill throws an axe (a P2CEffect; its effect 11040 carries a trigger collider): the hit lands only when CollisionDetecter reports the axe entering the enemy's collider, and the enemy's damage numbers show.
+    [Fact]
+    public void AThrownAxeHitsTheEnemyItsColliderMeets()
+    {
+        var scenario = InstanceTests.Scenario();
+        var heroes = scenario["replies"]["13001"][0]["msg"]["hero_list"].AsArray();
+        heroes.RemoveAt(1);
+        heroes[0]["template_id"] = 31006;
+        string output = InstanceTests.Run(scenario, "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 600", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel");
+        Assert.Matches("BattleHUD#\\d+\n *yellow_num \"-\\d+\"", output);
+    }
 }

@@ -9,7 +9,7 @@ public class InstanceTests
 
     // From the castle's 远征 NPC: chapter 1's island, its blocks (10101 passed with the server's 2 stars, 10102 open, 10103 locked),
     // block 10102 entered, the troop picked (all heroes: fewer asks to confirm), the instance scene loaded and its battle played; the end shows the win or lose panel.
-    static string Run(JsonNode scenario, params string[] then)
+    internal static string Run(JsonNode scenario, params string[] then)
     {
         string file = Path.Combine(Path.GetTempPath(), "instance-" + System.Guid.NewGuid() + ".json");
         File.WriteAllText(file, scenario.ToJsonString());
@@ -29,7 +29,7 @@ public class InstanceTests
         finally { File.Delete(file); }
     }
 
-    static JsonNode Scenario()
+    internal static JsonNode Scenario()
     {
         return JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/instance.json")));
     }
