@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-    public enum EventType { World_3D, UI_3D, World_2D, UI_2D }
+    public enum EventType { World_3D, UI_3D }
 
     public static int currentTouchID = -1;
     public static RaycastHit lastHit;

@@ -1,5 +1,5 @@
 // Stand-in for NGUI UIDrawCall (only its Clipping enum; nothing is drawn).
 public class UIDrawCall
 {
-    public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
+    public enum Clipping { None, SoftClip }
 }

@@ -18,7 +18,6 @@ public class UIEventListener : MonoBehaviour
     public KeyCodeDelegate onKey;
 
     void OnClick() { onClick?.Invoke(gameObject); }
-    void OnDoubleClick() { onDoubleClick?.Invoke(gameObject); }
     void OnPress(bool isPressed) { onPress?.Invoke(gameObject, isPressed); }
     void OnDrag(Vector2 delta) { onDrag?.Invoke(gameObject, delta); }
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIWidget : UIRect
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum Pivot { TopLeft, TopRight, Left, Center, Right }
 
     public Color color { get; set; } = Color.white;
     public float alpha { get => color.a; set { var c = color; c.a = value; color = c; } }

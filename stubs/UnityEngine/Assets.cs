@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine asset types (Material, Shader, Texture, Texture2D, RenderTexture, Sprite, Font, AudioClip): plain holders, nothing is drawn or played.
+// Stand-in for UnityEngine asset types (Material, Shader, Texture, Texture2D, RenderTexture, Font, AudioClip): plain holders, nothing is drawn or played.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,7 +10,6 @@ namespace UnityEngine
         public Color color = Color.white;
         public Material(Shader shader) { this.shader = shader; }
         readonly Dictionary<string, Color> colors = new();
-        public Material(Material source) { name = source.name; CopyPropertiesFromMaterial(source); }
         public void CopyPropertiesFromMaterial(Material m) { shader = m.shader; mainTexture = m.mainTexture; color = m.color; foreach (var kv in m.colors) colors[kv.Key] = kv.Value; }
         public void SetColor(string property, Color c) => colors[property] = c;
     }
@@ -28,8 +27,7 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
     }
-    public enum TextureFormat { RGB24 = 3, ARGB32 = 5 }
-    public class Sprite : Object { }
+    public enum TextureFormat { RGB24 = 3 }
     public class Font : Object { }
     public class AudioClip : Object
     {

@@ -11,8 +11,5 @@ namespace UnityEngine
         public void Stop() => isPlaying = false;
         public void Pause() => isPlaying = false;
     }
-    public class AudioListener : Behaviour
-    {
-        public static float volume = 1;
-    }
+    public class AudioListener : Behaviour { }
 }

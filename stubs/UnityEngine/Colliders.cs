@@ -31,7 +31,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool useGravity = true;
-        public Vector3 velocity;
         public RigidbodyConstraints constraints;
     }
     [System.Flags] public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotation = 112 }
@@ -39,6 +38,5 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider?.gameObject;
-        public Transform transform => collider?.transform;
     }
 }

@@ -6,17 +6,14 @@ namespace UnityEngine
 {
     public sealed class Coroutine : YieldInstruction
     {
-        internal readonly IEnumerator root;
-        internal readonly string method;
         readonly Stack<IEnumerator> stack = new();
         internal bool done;
         object wait;
         int frame = -1;
         float until;
 
-        internal Coroutine(IEnumerator routine, string method)
+        internal Coroutine(IEnumerator routine)
         {
-            root = routine; this.method = method;
             if (routine != null) stack.Push(routine); else done = true;
         }
 

@@ -7,11 +7,8 @@ namespace UnityEngine
     {
         static void Write(string type, object message) => Console.Error.WriteLine(type + (message?.ToString() ?? "Null"));
         public static void Log(object message) => Write("", message);
-        public static void Log(object message, Object context) => Write("", message);
         public static void LogWarning(object message) => Write("Warning: ", message);
-        public static void LogWarning(object message, Object context) => Write("Warning: ", message);
         public static void LogError(object message) => Write("Error: ", message);
-        public static void LogError(object message, Object context) => Write("Error: ", message);
         public static void LogException(Exception e) => Write("Exception: ", e);
     }
 }

@@ -69,10 +69,6 @@ namespace UnityEngine
         {
             foreach (var c in components.ToArray()) if (c is MonoBehaviour m) Messages.Send(m, method, value);
         }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Tree(false)) g.SendMessage(method, value, options);
-        }
 
         internal override void Kill()
         {

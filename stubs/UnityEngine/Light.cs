@@ -3,8 +3,6 @@ namespace UnityEngine
 {
     public class Light : Behaviour
     {
-        public Color color = Color.white;
-        public float intensity = 1;
         public int cullingMask = -1;
     }
 }

@@ -1,10 +1,7 @@
 // Stand-in for UnityEngine navigation (NavMeshAgent, NavMeshPath, NavMesh): straight-line paths on an open plane.
 namespace UnityEngine
 {
-    public class NavMeshAgent : Behaviour
-    {
-        public float speed = 3.5f;
-    }
+    public class NavMeshAgent : Behaviour { }
     public sealed class NavMeshPath
     {
         public Vector3[] corners = new Vector3[0];

@@ -32,20 +32,7 @@ namespace UnityEngine
         }
 
         public static Object Instantiate(Object o) => Clone(o, null, false);
-        public static Object Instantiate(Object o, Transform parent) => Clone(o, parent, false);
-        public static Object Instantiate(Object o, Transform parent, bool worldPositionStays) => Clone(o, parent, worldPositionStays);
-        public static Object Instantiate(Object o, Vector3 position, Quaternion rotation) => Instantiate(o, position, rotation, null);
-        public static Object Instantiate(Object o, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            var c = Clone(o, parent, false);
-            Transform t = (c as GameObject)?.transform ?? (c as Component)?.transform;
-            if (t) { t.position = position; t.rotation = rotation; }
-            return c;
-        }
         public static T Instantiate<T>(T o) where T : Object => (T)Clone(o, null, false);
-        public static T Instantiate<T>(T o, Transform parent) where T : Object => (T)Clone(o, parent, false);
-        public static T Instantiate<T>(T o, Transform parent, bool worldPositionStays) where T : Object => (T)Clone(o, parent, worldPositionStays);
-        public static T Instantiate<T>(T o, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)o, position, rotation, null);
 
         static Object Clone(Object o, Transform parent, bool worldStays)
         {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: the driver calls Step(dt) once a frame (Start, FixedUpdate, Update, contacts, Invoke, coroutines, LateUpdate, deferred Destroy), lists Roots(), and stops once quitting (Application.Quit).
+// Stand-in for Unity's player loop: the driver calls Step(dt) once a frame (Start, FixedUpdate, Update, contacts, coroutines, LateUpdate, deferred Destroy), lists Roots(), and stops once quitting (Application.Quit).
 using System.Collections.Generic;
 using System.Linq;
 
@@ -28,7 +28,6 @@ namespace UnityEngine
             Run(bs, "FixedUpdate");
             Run(bs, "Update");
             Contacts.Step();
-            foreach (var b in bs) if (!b.destroyed && b.invokes.Count > 0) b.RunInvokes();
             foreach (var b in bs) foreach (var c in b.routines.ToArray()) { c.Step(); if (c.done) b.routines.Remove(c); }
             Run(bs, "LateUpdate");
             Input.keyUp = KeyCode.None;

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material material;
-        public Bounds bounds => new Bounds(transform.position, Vector3.zero);
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
