@@ -5,9 +5,11 @@ using Xunit;
 public class PirateBattleTests
 {
     const string P = "UI Root/ui_battle/ui/PirateBattleView/mainPanel";
+    const string W = "UI Root/ui_battle/ui/BattleView/winPanel";
 
     // From the castle NPC: the islands and target from the server, the top panel from the user, a refresh with none left refused
-    // with the server's answer, the target island's guards, the log panel, and robbing the target hands over to the troop panel.
+    // with the server's answer, the target island's guards, the log panel, and robbing the target hands over to the troop panel;
+    // the living hero fights the island's defenders in the pirate scene to the win panel, and back on the islands the next target shows.
     [Fact]
     public void IslandsRefreshGuardsAndLog()
     {
@@ -17,7 +19,10 @@ public class PirateBattleTests
             "click " + P + "/btnLog", "wait UI Root/ui_battle/ui/PirateBattleView/logPanel", "dump UI Root/ui_battle/ui/PirateBattleView/logPanel",
             "click UI Root/ui_battle/ui/PirateBattleView/logPanel/btnConfirm",
             "click " + P + "/panel1/landItem/land", "wait " + P + "/panel2", "frames 100",
-            "dump " + P, "click " + P + "/panel2/boxStateEffect", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel", "dump UI Root/ui_battle/ui/InstanceView"));
+            "dump " + P, "click " + P + "/panel2/boxStateEffect", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel", "dump UI Root/ui_battle/ui/InstanceView", "frames 10",
+            "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem", "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/btn_fight",
+            "wait UI Root/message/alert", "dump UI Root/message/alert", "click UI Root/message/alert/btnYes", "wait " + W + " 4000", "frames 100", "dump " + W,
+            "click " + W + "/btnBack", "wait " + P + "/panel2", "frames 100", "dump " + P + "/labTagId"));
         Assert.Contains("Label \"刷新([ff5400]0[-])\"", output);
         Assert.Contains("labTagId \"目标：占领 [ff5400]2[-]/15\"", output);
         Assert.Contains("name \"骷髅岛\"", output);
@@ -30,6 +35,9 @@ public class PirateBattleTests
         Assert.Contains("heroName \"[ffffff]lv.12 狂战士[-]\"", output);
         Assert.Contains("hp (0.6)", output);
         Assert.Contains("InstanceView\n  HeroTroopPanel", output);
+        Assert.Contains("labMsg \"上阵英雄不满[ff0000]2[-]个，是否依然[ff5400]继续[-]？\"", output);
+        Assert.Contains("  pirateValue\n", output);
+        Assert.Contains("labTagId \"目标：占领 [ff5400]3[-]/15\"", output);
     }
 
     // A treasure island (not the target) opens its box: the box's answer brings the award panel.
