@@ -4,7 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Text;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 
 /// <summary>
 /// Runs the game as ./play does: the stand-in server (in this process, on a free port) with a scenario,
@@ -50,12 +52,22 @@ public static class GameRun
             start.Environment["UNITY_PERSISTENT"] = Path.Combine(temp, "persistent");
             using (Process player = Process.Start(start))
             {
-                player.ErrorDataReceived += (s, e) => { };
+                var errors = new StringBuilder();
+                player.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
                 player.BeginErrorReadLine();
                 player.StandardInput.Write(commands + "\nquit\n");
                 player.StandardInput.Close();
                 string output = player.StandardOutput.ReadToEnd();
-                player.WaitForExit(60000);
+                if (player.WaitForExit(60000))
+                {
+                    player.WaitForExit(); // the error output read to its end
+                }
+                // a run that prints an exception trace or misses a file has failed, whatever the screen shows
+                string error = errors.ToString();
+                if (Regex.IsMatch(error, @"^\s+at |Couldn't open file", RegexOptions.Multiline))
+                {
+                    throw new Xunit.Sdk.XunitException("the player's error output:\n" + error);
+                }
                 return output;
             }
         }
