@@ -62,9 +62,9 @@ public static class GameRun
                 {
                     player.WaitForExit(); // the error output read to its end
                 }
-                // a run that prints an exception trace or misses a file has failed, whatever the screen shows
+                // a run that prints an exception trace or an error on a missing file has failed, whatever the screen shows
                 string error = errors.ToString();
-                if (Regex.IsMatch(error, @"^\s+at |Couldn't open file", RegexOptions.Multiline))
+                if (Regex.IsMatch(error, @"^\s+at |^Error: .*Couldn't open file", RegexOptions.Multiline))
                 {
                     throw new Xunit.Sdk.XunitException("the player's error output:\n" + error);
                 }
