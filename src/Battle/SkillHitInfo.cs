@@ -45,7 +45,7 @@ namespace Battle
 			else
 			{
 				int relation = caster.GetSideRelation(target.side, true);
-				rawEffects.AddRange(skillInfo.FindEffect(new int[] { SkillEffectType.EXTRA_EFFECT }, relation));
+				rawEffects.AddRange(skillInfo.FindEffect((int)SkillEffectType.EXTRA_EFFECT, relation));
 			}
 			_extraRawEffects = rawEffects.ConvertAll<SkillExtraEffect>(each => each as SkillExtraEffect);
 

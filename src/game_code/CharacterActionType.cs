@@ -51,7 +51,7 @@ namespace Battle
                     break;
 
                 default:
-                    if ((characterActionType >= CharacterActionType.AT_SK))
+                    if (CharacterActionType.IS_AT_SK(characterActionType))
                     {
                         nameHash = CharacterActionStateName.AT_SK + characterActionType;
                     }

@@ -28,4 +28,16 @@ namespace Battle
 
         public const int DRAINS = 12;//吸取魔力
     }
+
+    // 被动技能登记到MemberNegativeInfo的效果(MemberInfo.SkillChangeHandler), 各指向NegativeController处理的一种效果
+    public class SKILL_EFFECT_TYPE
+    {
+        public const int ENEMY_COUNTERMEASURE = SkillEffectType.CHANGE_ATTRIBUTE; //对其他方(英雄)/全部(非英雄)的属性改变
+
+        public const int TARGETS_COUNTERMEASURE = SkillEffectType.BUFF; //对所有目标施加Buff
+
+        public const int SELF_COUNTERMEASURE = SkillEffectType.CONDITION; //自身条件触发(SkillConditionEffect)
+
+        public const int ENTER_ENCHANT = SkillEffectType.REVIVE_PASSIVE; //被动复活标记, 死亡时保留
+    }
 }

@@ -10,13 +10,13 @@ namespace Battle
 		protected override void HandleAttach ()
 		{
 			base.HandleAttach ();
-			memberInfo[MemberState.ABSORB_DAMAGE]++;
+			memberInfo[BattleMemberPropertyType.ABSORB_DAMAGE_ENABLE]++;
 		}
 		
 		protected override void HandleOver ()
 		{
 			base.HandleOver ();
-			memberInfo[MemberState.ABSORB_DAMAGE]--;
+			memberInfo[BattleMemberPropertyType.ABSORB_DAMAGE_ENABLE]--;
 		}
 	}
 }

@@ -21,13 +21,13 @@ namespace Battle
 				{
 						base.HandleAttach ();
 						PlayBuffKill();
-						memberInfo[MemberState.BETRAY]++;
+						memberInfo[BattleMemberPropertyType.BETRAY]++;
 				}
 				
 				protected override void HandleOver ()
 				{
 						base.HandleOver ();
-						memberInfo[MemberState.BETRAY]--;
+						memberInfo[BattleMemberPropertyType.BETRAY]--;
 				}
 		}
 }

@@ -43,20 +43,20 @@ namespace Battle{
 						for(int i=0;i<states.Count;i++){
 								switch(i){
 										case 0:
-												memberInfo[MemberState.DIZZY_MOVE]+=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_MOVE]+=1-states[i];
 												break;
 										case 1:
-												memberInfo[MemberState.DIZZY_WALK]+=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_TURN]+=1-states[i];
 												break;
 										case 2:
-												memberInfo[MemberState.DIZZY_ATTACK]+=1-states[i];
-												memberInfo[MemberState.DIZZY_ATTACK]+=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_ATTACK]+=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_AUTO_ATTACK]+=1-states[i];
 												break;
 										case 3:
-												memberInfo[MemberState.DIZZY_SKILL]+=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_ACTIVE_SKILL]+=1-states[i];
 												break;
 										case 4:
-							 	 	 	 	memberInfo[MemberState.DIZZY_BURST]+=1-states[i];
+							 	 	 	 	memberInfo[BattleMemberPropertyType.DISABLE_COMMAND]+=1-states[i];
 												break;
 								}
 						}
@@ -68,20 +68,20 @@ namespace Battle{
 						for(int i=0;i<states.Count;i++){
 								switch(i){
 										case 0:
-												memberInfo[MemberState.DIZZY_MOVE]-=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_MOVE]-=1-states[i];
 												break;
 										case 1:
-												memberInfo[MemberState.DIZZY_WALK]-=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_TURN]-=1-states[i];
 												break;
 										case 2:
-												memberInfo[MemberState.DIZZY_ATTACK]-=1-states[i];
-												memberInfo[MemberState.DIZZY_ATTACK]-=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_ATTACK]-=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_AUTO_ATTACK]-=1-states[i];
 												break;
 										case 3:
-												memberInfo[MemberState.DIZZY_SKILL]-=1-states[i];
+												memberInfo[BattleMemberPropertyType.DISABLE_ACTIVE_SKILL]-=1-states[i];
 												break;
 										case 4:
-							 	 	 	 memberInfo[MemberState.DIZZY_BURST]-=1-states[i];
+							 	 	 	 memberInfo[BattleMemberPropertyType.DISABLE_COMMAND]-=1-states[i];
 												break;
 								}
 						}

@@ -21,14 +21,14 @@ namespace Battle{
 						base.HandleAttach ();
 						switch(immuneRaw){
 								case 0:
-										memberInfo[MemberState.INVISIBLE]++;
-										memberInfo[MemberState.INVISIBLE]++;
+										memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]++;
+										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]++;
 										break;
 								case 1:
-								 		memberInfo[MemberState.INVISIBLE]++;
+								 		memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]++;
 								 		break;
 								case 2:
-										memberInfo[MemberState.INVISIBLE]++;
+										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]++;
 										break;
 						}
 				}
@@ -38,14 +38,14 @@ namespace Battle{
 						base.HandleOver ();
 						switch(immuneRaw){
 								case 0:
-										memberInfo[MemberState.INVISIBLE]--;
-										memberInfo[MemberState.INVISIBLE]--;
+										memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]--;
+										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]--;
 										break;
 								case 1:
-								 		memberInfo[MemberState.INVISIBLE]--;
+								 		memberInfo[BattleMemberPropertyType.IMMUNE_HAS_BODY]--;
 						 				break;
 								 case 2:
-										memberInfo[MemberState.INVISIBLE]--;
+										memberInfo[BattleMemberPropertyType.IMMUNE_BE_SKILL]--;
 										break;
 						}
 				}

@@ -19,9 +19,9 @@ namespace Battle{
 								base.HandleAttach ();
 								memberInfo.currentModelId=tranformId;
 								memberInfo.currentAIInfo=new StillAIInfo();
-				memberInfo[MemberState.DIZZY_ATTACK]++;
-				memberInfo[MemberState.DIZZY_ATTACK]++;
-				memberInfo[MemberState.DIZZY_SKILL]++;
+				memberInfo[BattleMemberPropertyType.DISABLE_ATTACK]++;
+				memberInfo[BattleMemberPropertyType.DISABLE_AUTO_ATTACK]++;
+				memberInfo[BattleMemberPropertyType.DISABLE_ACTIVE_SKILL]++;
 						}
 						
 						protected override void HandleOver ()
@@ -29,9 +29,9 @@ namespace Battle{
 								base.HandleOver ();
 								memberInfo.currentModelId=memberInfo.originModelId;
 								memberInfo.currentAIInfo=null;
-				memberInfo[MemberState.DIZZY_ATTACK]--;
-				memberInfo[MemberState.DIZZY_ATTACK]--;
-				memberInfo[MemberState.DIZZY_SKILL]--;
+				memberInfo[BattleMemberPropertyType.DISABLE_ATTACK]--;
+				memberInfo[BattleMemberPropertyType.DISABLE_AUTO_ATTACK]--;
+				memberInfo[BattleMemberPropertyType.DISABLE_ACTIVE_SKILL]--;
 						}
 		}
 }

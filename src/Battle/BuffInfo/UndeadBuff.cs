@@ -9,13 +9,13 @@ namespace Battle
 		protected override void HandleAttach ()
 		{
 			base.HandleAttach ();
-			memberInfo[MemberState.UNDEAD]++;
+			memberInfo[BattleMemberPropertyType.UNDEAD]++;
 		}
 		
 		protected override void HandleOver ()
 		{
 			base.HandleOver ();
-			memberInfo[MemberState.UNDEAD]--;
+			memberInfo[BattleMemberPropertyType.UNDEAD]--;
 		}
 	}
 }

@@ -252,11 +252,11 @@ namespace Battle
             }
             else {
                 info.moveState = MoveState.MOVING;
-                info[MemberState.DIZZY_ATTACK]++;
-                info[MemberState.DIZZY_SKILL]++;
-                info[MemberState.DIZZY_WALK]++;
+                info[MemberInfo.STATE_VIOLENCE]++;
+                info[MemberInfo.STATE_STIRFRY]++;
+                info[MemberInfo.STATE_STEERING]++;
             }
-            info[MemberState.DIZZY_BURST]++;
+            info[MemberInfo.STATE_TOUCHDOWN]++;
             stateOn = true;
         }
 
@@ -307,11 +307,11 @@ namespace Battle
                 }
                 else {
                     info.moveState = MoveState.STILL;
-                    info[MemberState.DIZZY_ATTACK]--;
-                    info[MemberState.DIZZY_SKILL]--;
-                    info[MemberState.DIZZY_WALK]--;
+                    info[MemberInfo.STATE_VIOLENCE]--;
+                    info[MemberInfo.STATE_STIRFRY]--;
+                    info[MemberInfo.STATE_STEERING]--;
                 }
-                info[MemberState.DIZZY_BURST]--;
+                info[MemberInfo.STATE_TOUCHDOWN]--;
             }
 
             if(this.interrupt != null)

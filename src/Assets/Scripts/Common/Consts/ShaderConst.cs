@@ -18,6 +18,8 @@ public class ShaderConst
     public const string GRAY_SCALE_UNLIT = "WarHero/Unlit/GrayScaleUnlit";
     public const string UNLIT_TRANSPRENT_TINT = "WarHero/Unlit (Transparent Tint)";
 
+    public const string PROPERTY_TINT_COLOR = "_Color";
+
     private static Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
 
     public static void Add(Shader shader)

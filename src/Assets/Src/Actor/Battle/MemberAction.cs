@@ -207,7 +207,7 @@ namespace Battle
                         playSpeed *= _info.moveSpeed / MemberInfo.MOVE_SPEED_NO_RATIO;
                         break;
                     default:
-                        if ((_currentActionInfo.detailType >= CharacterActionType.AT_SK))
+                        if (CharacterActionType.IS_AT_SK(_currentActionInfo.detailType))
                         {
                             playSpeed *= _info.attackSpeed / MemberInfo.ATTACK_SPEED_NO_RATIO;
                         }
@@ -252,7 +252,7 @@ namespace Battle
 
         private void UpdateAtskRotate(int count, float deltaTime)
         {
-            if ((_currentActionInfo.detailType >= CharacterActionType.AT_SK))
+            if (CharacterActionType.IS_AT_SK(_currentActionInfo.detailType))
             {
                 AtskActionInfo info = _currentActionInfo as AtskActionInfo;
                 if (info.rotateOver == false)

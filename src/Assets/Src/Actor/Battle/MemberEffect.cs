@@ -159,7 +159,7 @@ namespace Battle
                     case ShaderType.TINT:
                         foreach (Renderer renderer in _renderers)
                         {
-                            renderer.material.SetColor("_Color", ((shaderInfo as TintShaderInfo).color));
+                            renderer.material.SetColor(ShaderConst.PROPERTY_TINT_COLOR, ((shaderInfo as TintShaderInfo).color));
                         }
                         break;
                     case ShaderType.TINT_GREY:
@@ -171,13 +171,13 @@ namespace Battle
                     case ShaderType.TINT_ALPHA:
                         foreach (Renderer renderer in _renderers)
                         {
-                            renderer.material.SetColor("_Color", ((shaderInfo as TintAlphaShaderInfo).color));
+                            renderer.material.SetColor(ShaderConst.PROPERTY_TINT_COLOR, ((shaderInfo as TintAlphaShaderInfo).color));
                         }
                         break;
                     case ShaderType.UNLIT_TINT_ALPHA:
                         foreach (Renderer renderer in _renderers)
                         {
-                            renderer.material.SetColor("_Color", ((shaderInfo as UnlitTintAlphaShaderInfo).color));
+                            renderer.material.SetColor(ShaderConst.PROPERTY_TINT_COLOR, ((shaderInfo as UnlitTintAlphaShaderInfo).color));
                         }
                         break;
                 }
@@ -216,8 +216,8 @@ namespace Battle
                 return;
             }
 
-            _info[MemberState.DIZZY_ATTACK]++;
-            _info[MemberState.DIZZY_MOVE]++;
+            _info[MemberInfo.ACTION_LOCK]++;
+            _info[MemberInfo.EFFECT_ACTION_LOCK]++;
             DoConinousActionEffect(actionInfo);
         }
 
@@ -229,8 +229,8 @@ namespace Battle
                 return;
             }
 
-            _info[MemberState.DIZZY_ATTACK]++;
-            _info[MemberState.DIZZY_MOVE]++;
+            _info[MemberInfo.ACTION_LOCK]++;
+            _info[MemberInfo.EFFECT_ACTION_LOCK]++;
             DoConinousActionEffect(actionInfo);
         }
 
@@ -363,14 +363,14 @@ namespace Battle
                     _view.transform.position = _info.position = target;
                     info.InjectCondition(ActionCallBackConditionType.POSITION, true);
                     info.SetStateOver();
-                    _info[MemberState.DIZZY_ATTACK]--;
-                    _info[MemberState.DIZZY_MOVE]--;
+                    _info[MemberInfo.ACTION_LOCK]--;
+                    _info[MemberInfo.EFFECT_ACTION_LOCK]--;
                 }
             }
             else
             {
-                _info[MemberState.DIZZY_ATTACK]--;
-                _info[MemberState.DIZZY_MOVE]--;
+                _info[MemberInfo.ACTION_LOCK]--;
+                _info[MemberInfo.EFFECT_ACTION_LOCK]--;
             }
         }
 
@@ -386,14 +386,14 @@ namespace Battle
                     _info.lastBlinkRotation = _info.rotation;
                     info.InjectCondition(ActionCallBackConditionType.POSITION, true);
                     info.SetStateOver();
-                    _info[MemberState.DIZZY_ATTACK]--;
-                    _info[MemberState.DIZZY_MOVE]--;
+                    _info[MemberInfo.ACTION_LOCK]--;
+                    _info[MemberInfo.EFFECT_ACTION_LOCK]--;
                 }
             }
             else
             {
-                _info[MemberState.DIZZY_ATTACK]--;
-                _info[MemberState.DIZZY_MOVE]--;
+                _info[MemberInfo.ACTION_LOCK]--;
+                _info[MemberInfo.EFFECT_ACTION_LOCK]--;
             }
         }
     }

@@ -41,7 +41,7 @@ namespace Battle
 
 		public static Type GetCharacterActionType(int detailType)
 		{
-			if ((detailType >= CharacterActionType.AT_SK))
+			if (CharacterActionType.IS_AT_SK(detailType))
 			{
 				return typeof(AtskActionInfoRaw);
 			}

@@ -89,9 +89,9 @@ namespace Battle
 
             if (!_sharedBattleInfo.allReady)
             {
-                this[DIZZY_ATTACK]++;
-                this[DIZZY_SKILL]++;
-                this[DIZZY_BURST]++;
+                this[MEMBER_INFO.MALICIOUS]++;
+                this[MEMBER_INFO.ENCHANT]++;
+                this[MEMBER_INFO.FREEZE]++;
             }
 
             AddMemberInfoEvent();
@@ -122,9 +122,9 @@ namespace Battle
             if (_sharedBattleInfo.allReady)
             {
                 _sharedBattleInfo.RemoveEventListener("all_ready_change", AllReadyChangeHandler);
-                this[DIZZY_ATTACK]--;
-                this[DIZZY_SKILL]--;
-                this[DIZZY_BURST]--;
+                this[MEMBER_INFO.MALICIOUS]--;
+                this[MEMBER_INFO.ENCHANT]--;
+                this[MEMBER_INFO.FREEZE]--;
             }
         }
 
@@ -139,18 +139,18 @@ namespace Battle
                 // handle not self Body countermeasure
                 if (typeInfo.type != BattleMemberType.HERO)
                 {
-                    sesList.AddRange(skillInfo.FindAllEffect(SkillEffectType.CONDITION));
+                    sesList.AddRange(skillInfo.FindAllEffect(SKILL_EFFECT_TYPE.ENEMY_COUNTERMEASURE));
                 }
                 else
                 {
-                    sesList.AddRange(skillInfo.FindNotSelfEffect(SkillEffectType.CONDITION));
+                    sesList.AddRange(skillInfo.FindNotSelfEffect(SKILL_EFFECT_TYPE.ENEMY_COUNTERMEASURE));
                 }
 
                 // handle all target
-                sesList.AddRange(skillInfo.FindAllEffect(SkillEffectType.BUFF));
+                sesList.AddRange(skillInfo.FindAllEffect(SKILL_EFFECT_TYPE.TARGETS_COUNTERMEASURE));
 
                 // handle self
-                sesList.AddRange(skillInfo.FindSelfEffect(SkillEffectType.CONDITION, SkillEffectType.CHANGE_ATTRIBUTE));
+                sesList.AddRange(skillInfo.FindSelfEffect(SKILL_EFFECT_TYPE.SELF_COUNTERMEASURE, SKILL_EFFECT_TYPE.ENTER_ENCHANT));
 
                 foreach (SkillEffect effect in sesList)
                 {
@@ -163,7 +163,7 @@ namespace Battle
                 List<SkillEffect> sesList = new List<SkillEffect>();
 
                 // handle self
-                sesList.AddRange(skillInfo.FindSelfEffect(SkillEffectType.CONDITION));
+                sesList.AddRange(skillInfo.FindSelfEffect(SKILL_EFFECT_TYPE.SELF_COUNTERMEASURE));
 
                 foreach (SkillEffect effect in sesList)
                 {
@@ -192,18 +192,18 @@ namespace Battle
         public MemberSkillInfo skillInfo { get { return _skillInfo; } }
         public MemberBuffInfo buffInfo { get { return _buffInfo; } }
         public MemberNegativeInfo negativeInfo { get { return _negativeInfo; } }
-        public bool burstEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_SKILL] == 0; } }
-        public bool skillEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_BURST] == 0; } }
-        public bool attackEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_ATTACK] == 0; } }
-        public bool walkEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_WALK] == 0; } }
-        public bool moveEnable { get { return this[DIZZY_ALL] == 0 && this[DIZZY_MOVE] == 0; } }
-        public bool inflictPhysical { get { return this[INFLICT_ALL] == 0 && this[INFLICT_PHYSICAL] == 0; } }
-        public bool inflictMagic { get { return this[INFLICT_ALL] == 0 && this[INFLICT_MAGIC] == 0; } }
-        public bool inflictPhsycalDamage { get { return this[INFLICT_ALL] == 0 && this[INFLICT_PHYSICAL_DAMAGE] == 0; } }
-        public bool inflictMagicDamage { get { return this[INFLICT_ALL] == 0 && this[INFLICT_MAGIC_DAMAGE] == 0; } }
-        public bool useGravity { get { return this[ZERO_GRAVITY] == 0; } }
-        public bool visible { get { return this[INVISIBLE] == 0; } }
-        public bool animEnable { get { return this[PAUSE_ANIM] == 0; } }
+        public bool burstEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_INFO.FREEZE] == 0; } }
+        public bool skillEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_INFO.ENCHANT] == 0; } }
+        public bool attackEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_INFO.MALICIOUS] == 0; } }
+        public bool walkEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_STATE.ATTACK_FREEZE] == 0; } }
+        public bool moveEnable { get { return this[MEMBER_STATE.FREEZE] == 0 && this[MEMBER_STATE.MOVE_FREEZE] == 0; } }
+        public bool inflictPhysical { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.PHYSICAL_MUTE] == 0; } }
+        public bool inflictMagic { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.MAGIC_MUTE] == 0; } }
+        public bool inflictPhsycalDamage { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.PHYSICAL_DAMAGE_MUTE] == 0; } }
+        public bool inflictMagicDamage { get { return this[MEMBER_STATE.MUTE] == 0 && this[MEMBER_STATE.MAGIC_DAMAGE_MUTE] == 0; } }
+        public bool useGravity { get { return this[MEMBER_STATE.NO_GRAVITY] == 0; } }
+        public bool visible { get { return this[MEMBER_STATE.INVISIBLE] == 0; } }
+        public bool animEnable { get { return this[MEMBER_STATE.NO_ANIM] == 0; } }
         public bool betray { get { return this[BETRAY] > 0; } }
         public bool undead { get { return this[UNDEAD] > 0; } }
         public bool absorbDamage { get { return this[ABSORB_DAMAGE] > 0; } }
@@ -996,8 +996,8 @@ namespace Battle
             List<SkillNegativeInfo> sniList = negativeInfo.GetAll();
             for (int i = sniList.Count - 1; i >= 0; i--)
             {
-                if ((int)sniList[i].skillEffect.type == SkillEffectType.CHANGE_ATTRIBUTE
-                    || ((int)sniList[i].skillEffect.type == SkillEffectType.CONDITION && (sniList[i].skillEffect as SkillConditionEffect).conditionType == ConditionNegativeType.LIFE_LOWER)) continue;
+                if ((int)sniList[i].skillEffect.type == SKILL_EFFECT_TYPE.ENTER_ENCHANT
+                    || ((int)sniList[i].skillEffect.type == SKILL_EFFECT_TYPE.SELF_COUNTERMEASURE && (sniList[i].skillEffect as SkillConditionEffect).conditionType == ConditionNegativeType.LIFE_LOWER)) continue;
                 negativeInfo.Del(sniList[i]);
             }
             switch (typeInfo.type)
@@ -1009,17 +1009,17 @@ namespace Battle
                     }
                     else
                     {
-                        this[DIZZY_BURST]++;
-                        this[DIZZY_SKILL]++;
-                        this[DIZZY_ATTACK]++;
-                        this[DIZZY_WALK]++;
+                        this[MEMBER_INFO.FREEZE]++;
+                        this[MEMBER_INFO.ENCHANT]++;
+                        this[MEMBER_INFO.MALICIOUS]++;
+                        this[MEMBER_STATE.ATTACK_FREEZE]++;
                     }
                     break;
                 default:
-                    this[DIZZY_BURST]++;
-                    this[DIZZY_SKILL]++;
-                    this[DIZZY_ATTACK]++;
-                    this[DIZZY_WALK]++;
+                    this[MEMBER_INFO.FREEZE]++;
+                    this[MEMBER_INFO.ENCHANT]++;
+                    this[MEMBER_INFO.MALICIOUS]++;
+                    this[MEMBER_STATE.ATTACK_FREEZE]++;
                     break;
             }
             if (sharedBattleInfo.battleResult == 1 || sharedBattleInfo.battleLoseType == BattleLoseType.NONE || sharedBattleInfo.battleLoseType == BattleLoseType.NORMAL)

@@ -10,6 +10,12 @@ namespace Battle
 		public const int DIZZY_ATTACK = 3;			//眩晕-攻击
 		public const int DIZZY_SKILL = 4;			//眩晕-技能
 		public const int DIZZY_BURST = 5;			//眩晕-爆气
+		public const int ACTION_LOCK = 6;			//闪现-动作锁定
+		public const int EFFECT_ACTION_LOCK = 7;	//闪现-特效动作锁定
+		public const int STATE_VIOLENCE = 8;		//被动移动中(MemberPath)
+		public const int STATE_STIRFRY = 9;			//被动移动中(MemberPath)
+		public const int STATE_STEERING = 10;		//被动移动中(MemberPath)
+		public const int STATE_TOUCHDOWN = 11;		//路径移动中(MemberPath)
 
 		public const int INFLICT_ALL = 100;			//禁止-全部
 		public const int INFLICT_PHYSICAL = 101;	//禁止-物理技能
@@ -103,5 +109,44 @@ namespace Battle
 			}
 
 		}
+	}
+
+	// MemberInfo的状态名: 与MemberState同义的指向MemberState
+	public class MEMBER_STATE
+	{
+		public const int FREEZE = MemberState.DIZZY_ALL;
+		public const int ATTACK_FREEZE = MemberState.DIZZY_WALK;
+		public const int MOVE_FREEZE = MemberState.DIZZY_MOVE;
+		public const int MUTE = MemberState.INFLICT_ALL;
+		public const int PHYSICAL_MUTE = MemberState.INFLICT_PHYSICAL;
+		public const int MAGIC_MUTE = MemberState.INFLICT_MAGIC;
+		public const int PHYSICAL_DAMAGE_MUTE = MemberState.INFLICT_PHYSICAL_DAMAGE;
+		public const int MAGIC_DAMAGE_MUTE = MemberState.INFLICT_MAGIC_DAMAGE;
+		public const int NO_GRAVITY = MemberState.ZERO_GRAVITY;
+		public const int INVISIBLE = MemberState.INVISIBLE;
+		public const int NO_ANIM = MemberState.PAUSE_ANIM;
+	}
+
+	public class MEMBER_INFO
+	{
+		public const int FREEZE = MemberState.DIZZY_BURST;		//禁止爆气(burstEnable)
+		public const int ENCHANT = MemberState.DIZZY_SKILL;		//禁止技能(skillEnable)
+		public const int MALICIOUS = MemberState.DIZZY_ATTACK;	//禁止攻击(attackEnable)
+	}
+
+	// Buff改变的状态名
+	public class BattleMemberPropertyType
+	{
+		public const int DISABLE_MOVE = MemberState.DIZZY_MOVE;
+		public const int DISABLE_TURN = MemberState.DIZZY_WALK;
+		public const int DISABLE_ATTACK = MemberState.DIZZY_ATTACK;
+		public const int DISABLE_AUTO_ATTACK = 12;					//禁止-自动攻击
+		public const int DISABLE_ACTIVE_SKILL = MemberState.DIZZY_SKILL;
+		public const int DISABLE_COMMAND = MemberState.DIZZY_BURST;	//禁止-指令(爆气)
+		public const int IMMUNE_HAS_BODY = 204;						//霸体
+		public const int IMMUNE_BE_SKILL = MemberState.INFLICT_ALL;	//技免
+		public const int BETRAY = MemberState.BETRAY;
+		public const int UNDEAD = MemberState.UNDEAD;
+		public const int ABSORB_DAMAGE_ENABLE = MemberState.ABSORB_DAMAGE;
 	}
 }
