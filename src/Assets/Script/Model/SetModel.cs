@@ -3,7 +3,6 @@ using pb;
 
 public class SetModel : EventDispatcher, IModel
 {
-    public const string PREFS_BG_MUTE = "PLAYER_PREFS_BG_MUTE";
     public ViewInfo viewInfo = new ViewInfo();
   
     public SetModel()

@@ -65,9 +65,7 @@ public class SoundController : IDisposable, IController, IModelInjection, IManag
     public void InjectManager(IManager managerI)
     {
         manager = managerI as Manager;
-        SoundInfo sound = new SoundInfo(72003, true, SoundState.Play);
-        sound.mute = model.bgMute;
-        PlayBgMusic(sound);
+        PlayBgMusic(new SoundInfo(72003, true, SoundState.Play));
         manager.tickManager.AddTick(this);
     }
     private void SceneReadyChangeHandler(IEvent e)

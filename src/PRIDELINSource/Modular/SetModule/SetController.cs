@@ -27,11 +27,10 @@ public class SetController : IController, ISocketHandler
         this.model = modelI as SetModel;
     }
 
-    public int[] OtherModelId { get { return new int[] { 36 }; } }
+    public int[] OtherModelId { get { return new int[] { }; } }
 
     public void InjectOtherModels(List<IModel> modelsI)
     {
-        (modelsI[0] as SoundModel).bgMute = PlayerPrefs.GetString(SetModel.PREFS_BG_MUTE) == "True";
     }
 
     public void Dispose()

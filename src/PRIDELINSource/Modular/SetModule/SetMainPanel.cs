@@ -1,11 +1,9 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 public class SetMainPanel : PopContainer
 {
     UIButton[] btns;
     UILabel labLog;
-    SoundModel soundModel;
 
     void Awake()
     {
@@ -30,20 +28,5 @@ public class SetMainPanel : PopContainer
 
     void OnBtn(GameObject go)
     {
-        switch (go.name)
-        {
-            case "btnMusic":
-                soundModel.bgMute = !soundModel.bgMute;
-                PlayerPrefs.SetString(SetModel.PREFS_BG_MUTE, soundModel.bgMute.ToString());
-                break;
-        }
-        PlayerPrefs.Save();
-    }
-
-    public override int[] OtherModelId { get { return new int[] { 36 }; } }
-
-    public override void InjectOtherModels(List<Interface.Base.IModel> modelsI)
-    {
-        soundModel = modelsI[0] as SoundModel;
     }
 }
