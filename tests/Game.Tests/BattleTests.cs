@@ -22,7 +22,8 @@ public class BattleTests
 
     static readonly string[] States = { "CommonState.idle", "CommonState.walk", "CommonState.atsk100", "CommonState.beHit", "CommonState.dead", "CommonState.win" };
 
-    static Fight Play(int[] heroTemplates, int monsterGroup, float distance = 6f, Action<Fight> perFrame = null)
+    // actionSequence: the heroes learn every skill of their skill_list and loop over these skill types
+    static Fight Play(int[] heroTemplates, int monsterGroup, float distance = 6f, Action<Fight> perFrame = null, string actionSequence = null)
     {
         Environment.SetEnvironmentVariable("UNITY_ASSETS", Path.Combine(GameRun.Root, "assets"));
         var roots = new List<GameObject>();
@@ -56,8 +57,12 @@ public class BattleTests
             HeroTemplate template = manager.templateManager.GetTemplate<HeroTemplate>(templateId + "_1");
             var hero = new HeroInfo(heroes.Count + 1, template, 0L);
             string[,] skills = TemplateUtil.ParseFieldTo2DArray(template.skill_list);
-            string skillId = skills[0, 1];
-            hero.AddSkillInfo(manager.templateManager.GetTemplate<SkillDescript>(skillId), manager.templateManager.GetTemplate<SkillData>(skillId + "_1"), manager.templateManager.GetTemplate<SkillTemplate>(skillId));
+            if (actionSequence != null) template.action_sequence = actionSequence;
+            for (int i = 0; i < (actionSequence == null ? 1 : skills.GetLength(0)); i++)
+            {
+                string skillId = skills[i, 1];
+                hero.AddSkillInfo(manager.templateManager.GetTemplate<SkillDescript>(skillId), manager.templateManager.GetTemplate<SkillData>(skillId + "_1"), manager.templateManager.GetTemplate<SkillTemplate>(skillId));
+            }
             var attribute = new BattleAttribute(template.category);
             attribute.AddRawAttribute(template.attribute, true);
             hero.baseAttribute = attribute;
@@ -119,6 +124,73 @@ public class BattleTests
         Assert.Equal(0, plain.model.lastBattleResult);
         Assert.Equal(1, stunning.model.lastBattleResult);
         Assert.True(stunning.Attacks(8021) < plain.Attacks(8021));
+    }
+
+    // A buff of that effect on the member, cast by itself as a skill's add_buff would (a BuffTemplate of the test's own)
+    static void AddBuff(MemberInfo member, string effectType, string value, int time)
+    {
+        var template = new BuffTemplate { buff_id = 9001, buff_level = 1, buff_type = effectType, buff_effect_type = effectType, buff_time = BuffEffectTimeType.FIXED, buff_effect_time = time, buff_effect_value = value };
+        member.buffInfo.Add(new SkillBuffInfo(member, member, member.skillInfo.GetActiveSkill(0), new SkillBuffEffect { buffTemplate = template, buffPercent = 1 }));
+    }
+
+    // does that to the member once it has joined the battle
+    static Action<Fight> OnJoin(long id, Action<Fight, MemberInfo> act)
+    {
+        bool done = false;
+        return f =>
+        {
+            if (f.frames == 0) f.model.battleControllType = BattleControllType.AUTO;
+            if (!done && f.info.memberInfos.ContainsKey(id)) { done = true; act(f, f.info.memberInfos[id]); }
+        };
+    }
+
+    static int Casts(Fight fight, int skillId)
+    {
+        return fight.info.logs.OfType<SkillHitInfo>().Count(h => h.caster.id == 1 && h.skillInfo.templateId == skillId);
+    }
+
+    // Hero 31001, its fury full, loops its attack (1001) and skill 1013 and bursts (1012) in auto fight.
+    // A burst ban, as the demo puts on its enemies (DIZZY_BURST) or a dizzy buff's command slot, keeps the burst back but not the skill;
+    // the dizzy buff's skill slot keeps the skill back but not the burst.
+    [Fact]
+    public void ABurstBanBlocksTheBurstButNotTheSkills()
+    {
+        const string loop = "[{-1,1,0,2}]";
+        Fight free = Play(new[] { 31001 }, 802, 6f, OnJoin(1, (f, m) => m.fury = m.attribute.maxFury), loop);
+        Fight demoBan = Play(new[] { 31001 }, 802, 6f, OnJoin(1, (f, m) => { m.fury = m.attribute.maxFury; m[MemberInfo.DIZZY_BURST]++; }), loop);
+        Fight commandBan = Play(new[] { 31001 }, 802, 6f, OnJoin(1, (f, m) => { m.fury = m.attribute.maxFury; AddBuff(m, BuffEffectType.DIZZY, "[{1,1,1,1,0}]", 600000); }), loop);
+        Fight skillBan = Play(new[] { 31001 }, 802, 6f, OnJoin(1, (f, m) => { m.fury = m.attribute.maxFury; AddBuff(m, BuffEffectType.DIZZY, "[{1,1,1,0,1}]", 600000); }), loop);
+
+        Assert.True(Casts(free, 1012) > 0 && Casts(free, 1013) > 0, Casts(free, 1012) + " bursts, " + Casts(free, 1013) + " skills");
+        foreach (Fight banned in new[] { demoBan, commandBan })
+        {
+            Assert.Equal(0, Casts(banned, 1012));
+            Assert.True(Casts(banned, 1013) > 0);
+        }
+        Assert.True(Casts(skillBan, 1012) > 0);
+        Assert.Equal(0, Casts(skillBan, 1013));
+    }
+
+    // An immune buff (0: skill immunity and 霸体) leaves its member to be seen, while no hit hurts it; when it is over, the hits land.
+    [Fact]
+    public void AnImmuneBuffLeavesItsMemberVisibleAndUnhurt()
+    {
+        bool alwaysVisible = true;
+        int hitsWhileImmune = -1, immuneFrom = -1;
+        Action<Fight> immune = OnJoin(8021, (f, m) => { AddBuff(m, BuffEffectType.IMMUNE, "[{0}]", 10000); immuneFrom = f.frames; });
+        Fight fight = Play(new[] { 31001, 31002 }, 802, 6f, f =>
+        {
+            immune(f);
+            if (immuneFrom < 0) return;
+            alwaysVisible &= f.info.memberInfos[8021].visible;
+            if (f.info.memberInfos[8021].buffInfo.GetAllBuffs().Count > 0) hitsWhileImmune = f.info.logs.OfType<SkillHitInfo>().Count(h => h.target.id == 8021 && h.isHit && !h.isImmune);
+        });
+
+        Assert.True(alwaysVisible);
+        Assert.True(fight.frames > immuneFrom + 100);
+        Assert.Equal(0, hitsWhileImmune);
+        Assert.Contains(fight.hits, h => h.StartsWith("1>8021"));
+        Assert.Equal(1, fight.model.lastBattleResult);
     }
 
     [Fact]
