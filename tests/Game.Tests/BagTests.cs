@@ -22,7 +22,9 @@ public class BagTests
             "wait " + Item + "#4", "dump " + Bag + "mainPanel",
             "click " + Bag + "mainPanel/tabs/btnTab4", "frames 20", "click " + Item, "frames 20", "dump " + Bag + "infoPanel",
             "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 50", "dump " + Bag + "infoPanel/goodsNum",
-            "click " + Bag + "mainPanel/tabs/btnTab1", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/btnSell", "frames 20",
+            "click " + Bag + "mainPanel/tabs/btnTab1", "frames 20", "click " + Item, "frames 20",
+            "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 30", "dump " + Bag + "equipPanel", "click " + Bag + "equipPanel/btnClose", "frames 30",
+            "click " + Bag + "infoPanel/btnSell", "frames 20",
             "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01",
             "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSell", "frames 50", "dump UI Root/message",
             "click " + Bag + "mainPanel/tabs/btnTab5", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/gridBtn/btnUse",
@@ -32,6 +34,8 @@ public class BagTests
         Assert.Contains("goodsName \"金币袋\"", output);
         Assert.Contains("infoLab \"打开获得500金币\"", output);
         Assert.Contains("goodsNum \"拥有 [FF5200]2[-] 件\"", output);
+        // 详情 of an equipment: its name, count and icon
+        Assert.Matches("equipPanel\\s*btnClose\\s*goodsName \"铁剑\"\\s*goodsNum \"拥有 \\[FF5200\\]2\\[-\\] 件\"(\\n  .*)*\\n  Child\\n    goodsIcon\\n      icon", output);
         // three clicks on + stop at the two swords owned
         Assert.Contains("allPrice \"100\"", output);
         Assert.Contains("sellNum <2>", output);

@@ -52,4 +52,16 @@ public class HeroTests
         Assert.Contains("labMsg \"确定消耗[ff5400]10灵魂石[-]、[ff5400]1000金币[-]，将[25fb06]狂战士[-]升至[25fb06]2星[-]？\"", output);
         Assert.Contains("txt_strength_new \"3 [25fb06](力量+5.50)[-]\"", output);
     }
+
+    // A hero whose soul stones are enough is called from the list: the new-hero panel shows it, and it joins the list with the server's stars.
+    [Fact]
+    public void CalledHeroShowsTheNewHeroPanelAndJoinsTheList()
+    {
+        string output = BagTests.Play("tests/Game.Tests/scenarios/heroCall.json", "btn_hero", "wait " + Items + "HeroItem",
+            "click " + Items + "HeroItem", "wait UI Root/message/alert", "dump UI Root/message/alert", "click UI Root/message/alert/btnYes",
+            "wait " + View + "HeroNew", "frames 20", "dump " + View + "HeroNew", "click " + View + "HeroNew/bg", "frames 30", "dump " + Items.TrimEnd('/'));
+        Assert.Contains("labMsg \"你确定召唤[25fb06]游侠[-]吗？\"", output);
+        Assert.Contains("txt_name_1 \"游侠\"", output);
+        Assert.Matches("txt_name \"游侠\"\\s*icon\\s*txt_lv \"1\"\\s*star\\s*star_0\\s*star_1\\s*sp_quality", output);
+    }
 }

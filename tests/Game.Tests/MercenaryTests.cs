@@ -34,6 +34,7 @@ public class MercenaryTests
         Assert.Contains("gold \"+3000\"", output);
         Assert.Contains("xunzhang \"+20\"", output);
         Assert.Contains("txt_cost \"消耗：8\"", output);
+        Assert.Matches("item_1\\s*model\\s*btn_intro\\s*txt_name \"铜镖车\"[^#]*item_4\\s*model\\s*btn_intro\\s*txt_name \"钻石镖车\"", output);
         Assert.Contains("\"战队等级达到30开启\"", output);
         Assert.Contains("labMsg \"是否开始押运\"银镖车\"，押运时间40分钟？\"", output);
         Assert.Contains("txt_left \"39:5", output);

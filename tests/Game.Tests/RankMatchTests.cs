@@ -6,12 +6,12 @@ public class RankMatchTests
     const string W = "UI Root/ui_battle/ui/BattleView/winPanel";
 
     // From the castle NPC: the stage, score, times and my defence from the server; fighting with no times left asks to buy one,
-    // which the server grants; the rank list and a player's details; the defence set through the troop panel; a re-match rolls the names the server sent;
+    // which the server grants; the rank list (rank 4 by its sprite number) and a player's details; the defence set through the troop panel; a re-match rolls the names the server sent and stops on its rival, a second one on the next;
     // the fight against the server's defenders is played in the rank match scene up to the win panel with the server's points.
     [Fact]
     public void MatchBuyTimesAndRankList()
     {
-        string output = GameRun.Play("assets/scenarios/rankmatch.json", CastleTests.Start(
+        string output = GameRun.Play("tests/Game.Tests/scenarios/rankmatchRoll.json", CastleTests.Start(
             CastleTests.NpcButton("天梯", 25), "wait " + R + "/RankMatchMainPanel", "frames 100", "dump " + R + "/RankMatchMainPanel",
             "click " + R + "/RankMatchMainPanel/btn_fight", "wait UI Root/message/alert", "dump UI Root/message/alert",
             CastleTests.Msg("click UI Root/message/alert/btnYes"), "dump " + R + "/RankMatchMainPanel/txt_times",
@@ -20,7 +20,8 @@ public class RankMatchTests
             "click " + R + "/RankListPanel/btn_close", "click " + R + "/RankMatchMainPanel/btn_adjust", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel",
             CastleTests.Msg(CastleTests.TroopFight),
             "click " + R + "/RankMatchMainPanel/btn_roll", "frames 100",
-            "dump " + R + "/RankMatchMainPanel/scroll_name",
+            "dump " + R + "/RankMatchMainPanel/scroll_name", "frames 400", "dump UI Root/ui_battle",
+            "click " + R + "/RankMatchMainPanel/btn_roll", "frames 500", "dump " + R + "/RankMatchMainPanel/scroll_name",
             "click " + R + "/RankMatchMainPanel/btn_fight", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel", "frames 10",
             "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/btn_fight", "wait " + W + " 4000", "frames 100", "dump " + W));
         Assert.Contains("txt_score \"(1200)\"", output);
@@ -33,8 +34,14 @@ public class RankMatchTests
         Assert.Contains("txt_times \"今日剩余次数：1/6\"", output);
         Assert.Contains("txt_name \"king\"", output);
         Assert.Contains("txt_power \"总战力：99999\"", output);
+        Assert.Contains("txt_title \"天梯排行榜\"", output);
+        Assert.Matches("num\\s*NumberPrefab\\(Clone\\)\\s*txt_name \"fourth\"", output);
         Assert.Contains("\"上阵成功\"", output);
         Assert.Contains("i1 \"a\"", output);
+        // the roll stops on the server's rival: its one hero shown, the cover gone; a second roll shows the next rival
+        Assert.Matches("i0 \"rival2\"[^#]*hero_enemy\\s*hero_0\\s*hero_mine", output);
+        Assert.DoesNotContain("\n      tex\n    coverPanel", output);
+        Assert.Contains("i0 \"rival3\"", output);
         Assert.Contains("point \"积分：1200\"", output);
         Assert.Contains("addPoint \"+30\"", output);
     }
