@@ -42,7 +42,9 @@ public class InstanceTests
             "click UI Root/ui_battle/ui/BattleMainView/mainPanel/btnStop", "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time",
             "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time", "dump UI Root/ui_battle/ui/BattleView/stopPanel",
             "click UI Root/ui_battle/ui/BattleView/stopPanel/btnPlay",
-            "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 100", "dump UI Root/ui_battle/ui/BattleView/winPanel");
+            "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 100", "dump UI Root/ui_battle/ui/BattleView/winPanel",
+            "drag UI Root/ui_battle/ui/BattleView/winPanel/Scroll View/Grid/awardItem 0 0 0 0", "dump UI Root/message/goodsTips",
+            "release UI Root/ui_battle/ui/BattleView/winPanel/Scroll View/Grid/awardItem");
         Assert.Contains("star1", output);
         Assert.Contains("10103", output);
         Assert.Contains("txt_name \"第一章·鬼王洞\"", output);
@@ -54,6 +56,8 @@ public class InstanceTests
         Assert.Contains("gold \"+120\"", output);
         Assert.Contains("exp \"+80\"", output);
         Assert.Contains("exp \"+150\"", output);
+        // an award held down shows its tip
+        Assert.Matches("goodsTips\\s*goodsName \"初级经验药水\"\\s*infoLab \"英雄经验\\+60\"", output);
     }
 
     [Fact]
