@@ -52,11 +52,13 @@ public class BattleTests
         main.ConfigModel(fight.model, new SoundModel());
 
         var heroes = new List<BaseHeroInfo>();
+        var sequences = new List<(HeroTemplate, string)>(); // the templates are shared by the tests of this process: put back afterwards
         foreach (int templateId in heroTemplates)
         {
             HeroTemplate template = manager.templateManager.GetTemplate<HeroTemplate>(templateId + "_1");
             var hero = new HeroInfo(heroes.Count + 1, template, 0L);
             string[,] skills = TemplateUtil.ParseFieldTo2DArray(template.skill_list);
+            sequences.Add((template, template.action_sequence));
             if (actionSequence != null) template.action_sequence = actionSequence;
             for (int i = 0; i < (actionSequence == null ? 1 : skills.GetLength(0)); i++)
             {
@@ -97,6 +99,7 @@ public class BattleTests
         fight.hits = fight.info.logs.OfType<SkillHitInfo>().Select(h => h.caster.id + ">" + h.target.id + ":" + h.hitValue).ToList();
         manager.tickManager.RemoveTick(main);
         foreach (GameObject go in roots) UnityEngine.Object.DestroyImmediate(go);
+        foreach (var (template, sequence) in sequences) template.action_sequence = sequence;
         return fight;
     }
 
