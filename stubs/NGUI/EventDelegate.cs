@@ -1,4 +1,4 @@
-// Stand-in for NGUI EventDelegate (plain: a callback kept in a list and run on Execute).
+// Stand-in for NGUI EventDelegate (plain: a callback kept in a list and run on Execute, unless it is a destroyed MonoBehaviour's, as NGUI's target check does).
 using System.Collections.Generic;
 
 public class EventDelegate
@@ -11,7 +11,7 @@ public class EventDelegate
 
     public bool Execute()
     {
-        if (mCallback == null) return false;
+        if (mCallback == null || mCallback.Target is UnityEngine.MonoBehaviour target && target == null) return false;
         mCallback();
         return true;
     }

@@ -22,7 +22,8 @@ public class BagTests
             "wait " + Item + "#4", "dump " + Bag + "mainPanel",
             "click " + Bag + "mainPanel/tabs/btnTab4", "frames 20", "click " + Item, "frames 20", "dump " + Bag + "infoPanel",
             "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 50", "dump " + Bag + "infoPanel/goodsNum",
-            "click " + Bag + "mainPanel/tabs/btnTab1", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/btnSell", "frames 20",
+            "click " + Bag + "mainPanel/tabs/btnTab1", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 50",
+            "dump " + Bag + "equipPanel/heroItem", "click " + Bag + "equipPanel/btnClose", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/btnSell", "frames 20",
             "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01",
             "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSell", "frames 50", "dump UI Root/message",
             "click " + Bag + "mainPanel/tabs/btnTab5", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/gridBtn/btnUse",
@@ -30,6 +31,8 @@ public class BagTests
             "dump " + Bag + "hcPanel/downIconGrid");
         Assert.Matches("num \"4\"[^#]*#1[^#]*num \"3\"[^#]*#2[^#]*num \"2\"[^#]*#3[^#]*num \"3\"[^#]*#4[^#]*num \"5\"", output);
         Assert.Contains("goodsName \"金币袋\"", output);
+        // the sword's 详情: the heroes that wear it; its panel, closed, stays out of the later item updates
+        Assert.Contains("Label \"[ffffff]狂战士[-]\"", output);
         Assert.Contains("infoLab \"打开获得500金币\"", output);
         Assert.Contains("goodsNum \"拥有 [FF5200]2[-] 件\"", output);
         // three clicks on + stop at the two swords owned

@@ -67,4 +67,18 @@ public class BaseView : MonoBehaviour, IModelInjection, IDisposable
     {
         dispatcher = null;
     }
+
+    bool isQuit = false;
+    void OnDestroy()
+    {
+        if (Application.isPlaying && !isQuit)
+        {
+            Dispose();
+        }
+    }
+
+    void OnApplicationQuit()
+    {
+        isQuit = true;
+    }
 }

@@ -59,6 +59,13 @@ public class TimerUtils : ITick
     {
         foreach (TimerTask task in tasks.ToArray())
         {
+            UnityEngine.Object view = task.callBack.Target as UnityEngine.Object;
+            if (task.callBack.Target is UnityEngine.Object && view == null)
+            {
+                // 回调所属的界面已销毁：任务随之作废
+                tasks.Remove(task);
+                continue;
+            }
             task.time += deltaTime;
             if (task.time < task.delay || !tasks.Contains(task))
             {
