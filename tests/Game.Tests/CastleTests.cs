@@ -50,17 +50,19 @@ public class CastleTests
     }
 
     // A touch on the scene is cast from the main camera: on the floor (its point at 3 0 -4) the player (1001) walks there, stopping just short; on an NPC it walks there and opens its feature; on the other player (player_1002 at x -5)
-    // it opens the player info panel, whose compare button opens the compare panel filled from the server's two answers.
+    // it opens the player info panel, whose compare button opens the compare panel filled from the server's two answers (2 and 3 heroes).
     [Fact]
     public void TouchOpensNpcFeatureAndPlayerInfoAndCompare()
     {
         string view = "UI Root/ui_battle/ui/CastleView";
-        string output = GameRun.Play("assets/scenarios/castle.json", Start("wait 1001", "frames 20", "touch 45001(Clone)/floor/point", "frames 50", "where 1001", Msg("touch Npc_141"),
+        string output = GameRun.Play("tests/Game.Tests/scenarios/castle-heroes.json", Start("wait 1001", "frames 20", "touch 45001(Clone)/floor/point", "frames 50", "where 1001", Msg("touch Npc_141"),
             "touch player_1002", "wait " + view + "/PlayerInfoPanel", "frames 5", "click " + view + "/PlayerInfoPanel/btnCompare", "wait " + view + "/PlayerComparePanel", "frames 20", "dump " + view));
         Assert.Contains("1001 2.88 0 -3.84", output);
         Assert.Contains("\"战队等级达到20级开启\"", output);
         Assert.Contains("txt_player_name \"player2\"", output);
         Assert.Contains("fighting_capacity_txt \"4500\"", output);
+        Assert.Contains("grid_head\n        HeroCompareItem\n        HeroCompareItem#1\n        HeroCompareItem#2\n      rankGrid", output);
+        Assert.Contains("grid_head\n        HeroCompareItem\n        HeroCompareItem#1\n      rankGrid", output);
         Assert.DoesNotContain("not found", output);
     }
 }

@@ -6,6 +6,7 @@ public class HeroCompareItem : BaseView {
 
 	public void UpdateData(pb.map_hero_detail detail)
 	{
+		base.Start();
 		HeroTemplate t = model.GetHeroTemplate(detail.template_id, detail.star_lv);
 		HeroHelper.ShowHeroIcon(gameObject, t.icon, false, detail.quality_lv, detail.level, detail.star_lv);
 	}
