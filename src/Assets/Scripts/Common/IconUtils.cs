@@ -37,7 +37,7 @@ public class IconUtils
         if (template == null) { return; }
         LoadItemIcon(sprite, template.icon);
         LoadIcon(color, ResConst.COMMON_VIEW_ATLAS, ResConst.COMMON_NAME_DIC["color_" + template.quality]);
-        LoadIcon(type, ResConst.COMMON_VIEW_ATLAS, ResConst.COMMON_NAME_DIC["category_" + template.category]);
+        LoadIcon(type, ResConst.COMMON_VIEW_ATLAS, ResConst.COMMON_NAME_DIC["item_category_" + template.category]);
     }
 
     public static void DestroyIconResource(string atlasName)
