@@ -3,7 +3,7 @@ using Interface.Base;
 using UnityEngine;
 
 /// <summary>
-/// 场景点击：松开时从主相机射线检测NPC、玩家、箭头、地面，派发城堡的点击事件
+/// 场景点击：松开时（NGUI未接住这次触摸）从主相机射线检测NPC、玩家、箭头、地面，派发城堡的点击事件
 /// </summary>
 public class CastleTouchController : IController, IRenderTick
 {
@@ -12,7 +12,7 @@ public class CastleTouchController : IController, IRenderTick
 
     public int ModelId
     {
-        get { return 26; }
+        get { return (int)EnumModel.Id.castle; }
     }
 
     public void InjectModel(IModel modelI)
@@ -38,7 +38,7 @@ public class CastleTouchController : IController, IRenderTick
     public void Update(int count, float deltaTime)
     {
         Camera camera = Camera.main;
-        if (!Input.GetMouseButtonUp(0) || camera == null)
+        if (!Input.GetMouseButtonUp(0) || camera == null || UICamera.hoveredObject != null)
         {
             return;
         }

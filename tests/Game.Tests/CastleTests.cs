@@ -49,6 +49,16 @@ public class CastleTests
         Assert.DoesNotContain("not found", output);
     }
 
+    // A drag released on a panel over the castle is NGUI's: the player (1001, at 0 0 0) stays where it stands.
+    [Fact]
+    public void ADragOnAPanelDoesNotWalkThePlayer()
+    {
+        string list = "UI Root/ui_battle/ui/MainView/npcGuidePanel/npcBtnPanel/Scroll View";
+        string output = GameRun.Play("assets/scenarios/castle.json", Start("wait 1001", "frames 20",
+            "drag " + list + " 640 200 0 40", "release " + list, "frames 50", "where 1001"));
+        Assert.Contains("1001 0 0 0", output);
+    }
+
     // A touch on the scene is cast from the main camera: on the floor (its point at 3 0 -4) the player (1001) walks there, stopping just short; on an NPC it walks there and opens its feature; on the other player (player_1002 at x -5)
     // it opens the player info panel, whose compare button opens the compare panel filled from the server's two answers (2 and 3 heroes).
     [Fact]
