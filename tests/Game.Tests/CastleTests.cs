@@ -5,13 +5,12 @@ using Xunit;
 
 public class CastleTests
 {
-    const string Login = "UI Root/ui_battle/ui/LoginView/loginPanel";
+    const string Enter = "UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter";
 
-    // The start up to the main view in the castle, as a player logs in.
+    // The start up to the main view in the castle, as a player logs in (through the platform SDK).
     internal static string Start(params string[] then)
     {
-        return string.Join("\n", new[] { "frames 50", "click " + Login + "/btnRegister", "input " + Login + "/testPanel/name player1",
-            "click " + Login + "/testPanel/btn0", "frames 50", "click UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter", "frames 200" }.Concat(then));
+        return string.Join("\n", new[] { "wait " + Enter, "frames 50", "click " + Enter, "frames 200" }.Concat(then));
     }
 
     // The troop panel the battles are handed to: picks the first two heroes and fights.

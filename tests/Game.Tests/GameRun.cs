@@ -21,7 +21,10 @@ public static class GameRun
         return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "../.."));
     }
 
-    public static string Play(string scenarioFile, string commands, Action<string> setup = null)
+    // the platform SDK's sign-in answer (PLATFORM_SDK_ACCOUNT) the runs log in with; null: the player cancels it
+    public const string SdkAccount = "username=player1&suid=1&signStr=s&timestamp=0&targetServerId=1";
+
+    public static string Play(string scenarioFile, string commands, Action<string> setup = null, string sdkAccount = SdkAccount)
     {
         JsonObject scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(Root, scenarioFile))).AsObject();
         TcpListener server = Program.Listen(scenario, 0);
@@ -50,6 +53,8 @@ public static class GameRun
             start.Environment["UNITY_CDN"] = cdn;
             start.Environment["UNITY_PREFS"] = temp;
             start.Environment["UNITY_PERSISTENT"] = Path.Combine(temp, "persistent");
+            start.Environment.Remove("PLATFORM_SDK_ACCOUNT");
+            if (sdkAccount != null) start.Environment["PLATFORM_SDK_ACCOUNT"] = sdkAccount;
             using (Process player = Process.Start(start))
             {
                 var errors = new StringBuilder();

@@ -6,13 +6,10 @@ public class MainViewTests
     const string Line = Main + "MainPanel/LineSwitchPanel";
     const string Npc = Main + "npcGuidePanel/npcBtnPanel/Scroll View/Grid";
 
-    // Logs in as a player does (to the main view), then runs the commands.
+    // Logs in as a player does (the platform SDK's account, to the main view), then runs the commands.
     internal static string Play(string scenario, params string[] commands)
     {
-        const string login = "UI Root/ui_battle/ui/LoginView/";
-        return GameRun.Play(scenario, string.Join("\n", "wait " + login + "loginPanel/btnRegister", "click " + login + "loginPanel/btnRegister",
-            "input " + login + "loginPanel/testPanel/name player1", "click " + login + "loginPanel/testPanel/btn0", "frames 50",
-            "click " + login + "enterPanel/btnEnter", "wait " + Main + "MainPanel", "frames 50", string.Join("\n", commands)));
+        return GameRun.Play(scenario, TaskTests.Start(commands));
     }
 
     // The NPC buttons follow the level (open_lv) and the server's notices (times left, red badge); a menu button opens its module, the line switch names the line picked.

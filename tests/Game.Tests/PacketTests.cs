@@ -12,11 +12,7 @@ public class PacketTests
     [Fact]
     public void SentPacketsAreListedEditedAndSentAgain()
     {
-        const string login = "UI Root/ui_battle/ui/LoginView/";
-        string output = GameRun.Play("assets/scenario.json", string.Join("\n",
-            "wait " + login + "loginPanel/btnRegister", "click " + login + "loginPanel/btnRegister",
-            "input " + login + "loginPanel/testPanel/name player1", "click " + login + "loginPanel/testPanel/btn0", "frames 50",
-            "click " + login + "enterPanel/btnEnter", "wait UI Root/ui_battle/ui/MainView/MainPanel", "frames 50",
+        string output = GameRun.Play("assets/scenario.json", TaskTests.Start(
             "click UI Root/ui_battle/ui/MainView/MainPanel/TopLeft/resBar/gold/txt_gold", "frames 5",
             "click " + Ui + "FuncView/newCreat#20", "frames 5", "dump " + List + "New Game Object/page",
             "click " + List + "newCreat#4", "click " + Ui + "FuncView/newCreat#7", "frames 5", "click " + List + "newCreat#5",

@@ -6,13 +6,11 @@ public class TaskTests
     const string Buttons = "UI Root/ui_battle/ui/MainView/BtnPanel/BottomRight/";
     const string Task = "UI Root/ui_battle/ui/TaskView/";
 
-    // Logs in as a player does, waiting for each screen, then runs the commands on the main view.
+    // Logs in as a player does (the platform SDK signs in at the start), waiting for each screen, then runs the commands on the main view.
     internal static string Start(params string[] then)
     {
-        const string login = "UI Root/ui_battle/ui/LoginView/";
-        return string.Join("\n", new[] { "wait " + login + "loginPanel/btnRegister", "click " + login + "loginPanel/btnRegister",
-            "input " + login + "loginPanel/testPanel/name player1", "click " + login + "loginPanel/testPanel/btn0", "wait " + login + "enterPanel/btnEnter", "frames 50",
-            "click " + login + "enterPanel/btnEnter", "wait UI Root/ui_battle/ui/MainView/MainPanel", "frames 50" }.Concat(then));
+        const string enter = "UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter";
+        return string.Join("\n", new[] { "wait " + enter, "frames 50", "click " + enter, "wait UI Root/ui_battle/ui/MainView/MainPanel", "frames 50" }.Concat(then));
     }
 
     // The list from sc_14001 (a row without a template left out), the finish panel's rewards, the claim and the progress the server pushes back.

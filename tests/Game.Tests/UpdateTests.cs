@@ -13,7 +13,7 @@ public class UpdateTests
         string output = GameRun.Play("assets/scenario.json", string.Join("\n",
             "frames 20",
             "dump " + View,
-            "wait UI Root/ui_battle/ui/LoginView/loginPanel/btnRegister",
+            "wait UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter",
             "dump UI Root/ui_battle/ui"), cdn =>
         {
             string dir = Path.Combine(cdn, "cdn-res.example/res/android");

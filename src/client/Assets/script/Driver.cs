@@ -36,6 +36,8 @@ public class Driver : MonoBehaviour
 
     private void Boot()
     {
+        //平台SDK桥（登录、支付、日志）随启动常驻
+        gameObject.AddComponent<PlatformSdkManager>();
         TickManager tickManager = gameObject.AddComponent<TickManager>();
         tickManager.Init();
 
