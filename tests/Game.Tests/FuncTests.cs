@@ -1,3 +1,6 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
 using Xunit;
 
 public class FuncTests
@@ -23,5 +26,30 @@ public class FuncTests
         Assert.Contains("ChartsView\n  mainPanel", output);
         Assert.Contains("txt_lv \"9\"", output.Substring(up));
         Assert.Contains("btn_sign", output.Substring(up));
+    }
+
+    // 体力系统, 摇一摇, 守护永恒之井 and 发现地精商人 call their models' own methods and open their screens (the well's scenario, team level 25,
+    // with the shake's, shop's and energy's replies).
+    [Fact]
+    public void EntriesCallTheMethodsTheirModelsHave()
+    {
+        JsonNode scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/well.json")));
+        foreach (string module in new[] { "shake", "shop", "energy" })
+        {
+            foreach (var reply in JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/" + module + ".json")))["replies"].AsObject().ToList())
+            {
+                scenario["replies"][reply.Key] ??= reply.Value.DeepClone();
+            }
+        }
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, scenario.ToJsonString());
+        string output = GameRun.Play(file, TaskTests.Start("click " + Top + "/resBar/gold/txt_gold", "frames 5",
+            "click " + Func + "newCreat#3", "frames 30", "click " + Func + "newCreat#10", "frames 30",
+            "click " + Func + "newCreat#13", "frames 30", "click " + Func + "newCreat#15", "frames 30", "dump UI Root/ui_battle/ui", "dump UI Root/message"));
+        File.Delete(file);
+        Assert.Contains("\n  EnergyView\n    infoPanel\n", output);
+        Assert.Contains("\n  ShakeView\n    mainPanel\n", output);
+        Assert.Contains("\n  TheWellOfEtemityView\n    mainPanel\n", output);
+        Assert.Contains("\n  findPanel\n", output);
     }
 }
