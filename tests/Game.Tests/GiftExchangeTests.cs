@@ -14,7 +14,8 @@ public class GiftExchangeTests
             "click UI Root/ui_battle/nobattle/FuncView/newCreat#19", "wait " + Gift + "btnGet", "frames 10" }.Concat(then).ToArray()));
     }
 
-    // Opened from the function list (gold label of the main view): an empty code is refused, a code is exchanged and its award shown.
+    // Opened from the function list (gold label of the main view): an empty code is refused, a code is exchanged and its award shown
+    // (the gold by its icon, the potion by its template's name).
     [Fact]
     public void ACodeIsExchangedAndTheAwardShown()
     {
@@ -22,7 +23,7 @@ public class GiftExchangeTests
             "input " + Gift + "input VIP888", "click " + Gift + "btnGet", "wait UI Root/ui_battle/ui/AwardPanel/btnConfirm", "dump UI Root/ui_battle/ui/AwardPanel");
         Assert.Contains("textMsg \"请输入序列号\"", output);
         Assert.Contains("txtTitle \"兑换奖励\"", output);
-        Assert.Contains("1 x888\n93002 x2", output);
+        Assert.Contains("awardGrid\n    awardItem\n      goodsIcon\n        icon\n        color\n        type\n        ring\n      goodsName \"体力药水\"\n      goodsNum \"X2\"\n  awardGrid2\n    awardItem2\n      icon\n      goodsNum \"X888\"", output);
     }
 
     // The server's refusal (return 3: the code was used) shows the code's message for it, and no award.

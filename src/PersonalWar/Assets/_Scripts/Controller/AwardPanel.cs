@@ -8,7 +8,10 @@ public class AwardPanel : PopContainer
 
     private static AwardPanel inst;
     private UILabel txtTitle;
-    private UILabel txtItems;
+    private UIGrid awardGrid;
+    private UIGrid awardGrid2;
+    private TaskAwardItem awardItemTem;
+    private UIContainer awardItem2Tem;
     private AwardDelegate callBack;
 
     public static void ShowAward(string title, List<item_get> items, AwardDelegate callBack = null)
@@ -28,7 +31,10 @@ public class AwardPanel : PopContainer
     void Awake()
     {
         txtTitle = Find<UILabel>("txtTitle");
-        txtItems = Find<UILabel>("txtItems");
+        awardGrid = Find<UIGrid>("awardGrid");
+        awardGrid2 = Find<UIGrid>("awardGrid2");
+        awardItemTem = Find<TaskAwardItem>("awardItem");
+        awardItem2Tem = Find<UIContainer>("awardItem2");
         UIEventListener.Get(Find("btnConfirm")).onClick = OnClose;
     }
 
@@ -37,12 +43,28 @@ public class AwardPanel : PopContainer
         this.callBack = callBack;
         Show(true);
         txtTitle.text = title;
-        string str = string.Empty;
+        GameUITools.ClearChild(awardGrid.gameObject);
+        GameUITools.ClearChild(awardGrid2.gameObject);
+        //奖励：货币（id小于1000）显示图标，物品显示模板的名称和图标，同任务完成面板
         foreach (item_get item in items)
         {
-            str += item.template_id + " x" + item.amount + "\n";
+            int goodsId = (int)item.template_id;
+            if (goodsId < 1000)
+            {
+                UIContainer ic = GameUITools.AddNewChild<UIContainer>(awardGrid2.gameObject, awardItem2Tem.gameObject);
+                ic.Find<UISprite>("icon").spriteName = ResConst.COMMON_NAME_DIC["cost_" + goodsId];
+                ic.Find<UILabel>("goodsNum").text = "X" + item.amount;
+            }
+            else
+            {
+                TaskAwardItem ic = GameUITools.AddNewChild<TaskAwardItem>(awardGrid.gameObject, awardItemTem.gameObject);
+                ic.goodsId = goodsId;
+                ic.goodsNum = item.amount;
+                ic.UpdateShow();
+            }
         }
-        txtItems.text = str;
+        awardGrid.Reposition();
+        awardGrid2.Reposition();
     }
 
     protected override void OnClose(GameObject go = null)
