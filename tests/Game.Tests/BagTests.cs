@@ -32,6 +32,8 @@ public class BagTests
             "dump " + Bag + "hcPanel/downIconGrid");
         Assert.Matches("num \"4\"[^#]*#1[^#]*num \"3\"[^#]*#2[^#]*num \"2\"[^#]*#3[^#]*num \"3\"[^#]*#4[^#]*num \"5\"", output);
         Assert.Contains("goodsName \"金币袋\"", output);
+        // the sword's 详情: the heroes that wear it; its panel, closed, stays out of the later item updates
+        Assert.Contains("Label \"[ffffff]狂战士[-]\"", output);
         Assert.Contains("infoLab \"打开获得500金币\"", output);
         Assert.Contains("goodsNum \"拥有 [FF5200]2[-] 件\"", output);
         // 详情 of an equipment: its name, count and icon

@@ -5,13 +5,12 @@ using Xunit;
 
 public class CastleTests
 {
-    const string Login = "UI Root/ui_battle/ui/LoginView/loginPanel";
+    const string Enter = "UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter";
 
-    // The start up to the main view in the castle, as a player logs in.
+    // The start up to the main view in the castle, as a player logs in (through the platform SDK).
     internal static string Start(params string[] then)
     {
-        return string.Join("\n", new[] { "frames 50", "click " + Login + "/btnRegister", "input " + Login + "/testPanel/name player1",
-            "click " + Login + "/testPanel/btn0", "frames 50", "click UI Root/ui_battle/ui/LoginView/enterPanel/btnEnter", "frames 200" }.Concat(then));
+        return string.Join("\n", new[] { "wait " + Enter, "frames 50", "click " + Enter, "frames 200" }.Concat(then));
     }
 
     // The troop panel the battles are handed to: picks the first two heroes and fights.
@@ -49,18 +48,30 @@ public class CastleTests
         Assert.DoesNotContain("not found", output);
     }
 
+    // A drag released on a panel over the castle is NGUI's: the player (1001, at 0 0 0) stays where it stands.
+    [Fact]
+    public void ADragOnAPanelDoesNotWalkThePlayer()
+    {
+        string list = "UI Root/ui_battle/ui/MainView/npcGuidePanel/npcBtnPanel/Scroll View";
+        string output = GameRun.Play("assets/scenarios/castle.json", Start("wait 1001", "frames 20",
+            "drag " + list + " 640 200 0 40", "release " + list, "frames 50", "where 1001"));
+        Assert.Contains("1001 0 0 0", output);
+    }
+
     // A touch on the scene is cast from the main camera: on the floor (its point at 3 0 -4) the player (1001) walks there, stopping just short; on an NPC it walks there and opens its feature; on the other player (player_1002 at x -5)
-    // it opens the player info panel, whose compare button opens the compare panel filled from the server's two answers.
+    // it opens the player info panel, whose compare button opens the compare panel filled from the server's two answers (2 and 3 heroes).
     [Fact]
     public void TouchOpensNpcFeatureAndPlayerInfoAndCompare()
     {
         string view = "UI Root/ui_battle/ui/CastleView";
-        string output = GameRun.Play("assets/scenarios/castle.json", Start("wait 1001", "frames 20", "touch 45001(Clone)/floor/point", "frames 50", "where 1001", Msg("touch Npc_141"),
+        string output = GameRun.Play("tests/Game.Tests/scenarios/castle-heroes.json", Start("wait 1001", "frames 20", "touch 45001(Clone)/floor/point", "frames 50", "where 1001", Msg("touch Npc_141"),
             "touch player_1002", "wait " + view + "/PlayerInfoPanel", "frames 5", "click " + view + "/PlayerInfoPanel/btnCompare", "wait " + view + "/PlayerComparePanel", "frames 20", "dump " + view));
         Assert.Contains("1001 2.88 0 -3.84", output);
         Assert.Contains("\"战队等级达到20级开启\"", output);
         Assert.Contains("txt_player_name \"player2\"", output);
         Assert.Contains("fighting_capacity_txt \"4500\"", output);
+        Assert.Contains("grid_head\n        HeroCompareItem\n        HeroCompareItem#1\n        HeroCompareItem#2\n      rankGrid", output);
+        Assert.Contains("grid_head\n        HeroCompareItem\n        HeroCompareItem#1\n      rankGrid", output);
         Assert.DoesNotContain("not found", output);
     }
 }
