@@ -5,11 +5,11 @@ public class UIMoney : MonoBehaviour
 {
     public MoneyType.Type Money
     {
-        set { GetComponentInChildren<UISprite>().spriteName = ResConst.COMMON_NAME_DIC["cost_" + (int)value]; }
+        set { GetComponentInChildren<UISprite>(true).spriteName = ResConst.COMMON_NAME_DIC["cost_" + (int)value]; }
     }
 
     public int Number
     {
-        set { GetComponentInChildren<UILabel>().text = value.ToString(); }
+        set { GetComponentInChildren<UILabel>(true).text = value.ToString(); }
     }
 }
