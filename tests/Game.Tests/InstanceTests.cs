@@ -29,15 +29,16 @@ public class InstanceTests
         finally { File.Delete(file); }
     }
 
-    internal static JsonNode Scenario()
+    internal static JsonNode Scenario(string file = "assets/scenarios/instance.json")
     {
-        return JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/instance.json")));
+        return JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, file)));
     }
 
     [Fact]
     public void BlockEnteredPlaysItsBattleToTheWinPanel()
     {
-        string output = Run(Scenario(), "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 100",
+        // team level 36; the troop's first hero 31011 at level 35, star 2 and skill level 2, its second 31013
+        string output = Run(Scenario("tests/Game.Tests/scenarios/instance36.json"), "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 100",
             "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/heroPanel",
             "click UI Root/ui_battle/ui/BattleMainView/mainPanel/btnStop", "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time",
             "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time", "dump UI Root/ui_battle/ui/BattleView/stopPanel",
@@ -54,6 +55,7 @@ public class InstanceTests
         Assert.Contains("gold \"+120\"", output);
         Assert.Contains("exp \"+80\"", output);
         Assert.Contains("exp \"+150\"", output);
+        Assert.Matches("heroGrid\\s+heroItem\\s[^#]*lv \"35\"", output);
     }
 
     [Fact]
