@@ -14,8 +14,8 @@ public class MercenaryTests
     [Fact]
     public void RobSendAndLeave()
     {
-        string output = GameRun.Play("assets/scenarios/mercenary.json", CastleTests.Start(
-            CastleTests.NpcButton("圣殿佣兵", 25), "wait " + M + "/MainPanel", "frames 100", "dump " + M + "/MainPanel",
+        string output = GameRun.Play("tests/Game.Tests/scenarios/mercenary26.json", CastleTests.Start(
+            CastleTests.NpcButton("圣殿佣兵", 26), "wait " + M + "/MainPanel", "frames 100", "dump " + M + "/MainPanel",
             "click " + M + "/MainPanel/panel_top/tex_merc_ctn/btn_go", "wait " + M + "/TranPanel", "dump " + M + "/TranPanel",
             CastleTests.Msg("click " + M + "/TranPanel/item_3"),
             "click " + M + "/TranPanel/btn_go", "wait UI Root/message/alert", "dump UI Root/message/alert",
@@ -33,6 +33,9 @@ public class MercenaryTests
         Assert.Contains("txt_robTimes \"被掠夺次数：[ff5400]1/3\"", output);
         Assert.Contains("gold \"+3000\"", output);
         Assert.Contains("xunzhang \"+20\"", output);
+        // at team level 26, the car's defenders at skill level 2
+        Assert.Contains("teamName \"LV:26 player1\"", output);
+        Assert.Matches("heroGrid\\s+heroItem\\s[^#]*lv \"10\"", output);
         Assert.Contains("txt_cost \"消耗：8\"", output);
         Assert.Contains("\"战队等级达到30开启\"", output);
         Assert.Contains("labMsg \"是否开始押运\"银镖车\"，押运时间40分钟？\"", output);

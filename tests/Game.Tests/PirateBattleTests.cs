@@ -13,8 +13,8 @@ public class PirateBattleTests
     [Fact]
     public void IslandsRefreshGuardsAndLog()
     {
-        string output = GameRun.Play("assets/scenarios/pirate.json", CastleTests.Start(
-            CastleTests.NpcButton("血帆海盗战", 25), "wait " + P, "frames 100", "dump " + P,
+        string output = GameRun.Play("tests/Game.Tests/scenarios/pirate36.json", CastleTests.Start(
+            CastleTests.NpcButton("血帆海盗战", 36), "wait " + P, "frames 100", "dump " + P,
             CastleTests.Msg("click " + P + "/btnRefersh"),
             "click " + P + "/btnLog", "wait UI Root/ui_battle/ui/PirateBattleView/logPanel", "dump UI Root/ui_battle/ui/PirateBattleView/logPanel",
             "click UI Root/ui_battle/ui/PirateBattleView/logPanel/btnConfirm",
@@ -37,6 +37,9 @@ public class PirateBattleTests
         Assert.Contains("InstanceView\n  HeroTroopPanel", output);
         Assert.Contains("labMsg \"上阵英雄不满[ff0000]2[-]个，是否依然[ff5400]继续[-]？\"", output);
         Assert.Contains("  pirateValue\n", output);
+        // team level 36, the living hero at level 35
+        Assert.Contains("teamName \"LV:36 player1\"", output);
+        Assert.Matches("heroGrid\\s+heroItem\\s[^#]*lv \"35\"", output);
         Assert.Contains("labTagId \"目标：占领 [ff5400]3[-]/15\"", output);
     }
 

@@ -1,5 +1,3 @@
-using System.IO;
-using System.Text.Json.Nodes;
 using Xunit;
 
 public class TheWellOfEternityTests
@@ -32,28 +30,22 @@ public class TheWellOfEternityTests
         Assert.Contains("\"每日次数达上限\"", output);
     }
 
-    // The server lets the troop into the chosen floor (2): its scene (the template's map_id, keyed by type and level) with its three monster waves, fought to the win panel,
-    // the result reported to the server; the panel adds the server's common and boss awards of the same item together (92501: 2 + 1).
+    // At team level 36, with heroes 31011-31013 (one at level 35, star 2, skill level 2), the server lets the troop into the chosen floor (2): its scene
+    // (the template's map_id, keyed by type and level) with its three monster waves, fought to the win panel, the result reported to the server;
+    // the panel adds the server's common and boss awards of the same item together (92501: 2 + 1).
     [Fact]
     public void FloorEnteredIsFoughtToTheWinPanel()
     {
-        var s = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/well.json")));
-        s["replies"]["11202"][0]["msg"]["return"] = 1;
-        string file = Path.Combine(Path.GetTempPath(), "well-" + System.Guid.NewGuid() + ".json");
-        File.WriteAllText(file, s.ToJsonString());
-        try
-        {
-            string output = GameRun.Play(file, CastleTests.Start(CastleTests.NpcButton("永恒之井", 25), "wait " + W + "/mainPanel", "frames 100",
-                "click " + W + "/mainPanel/item1", "wait " + W + "/enterPanel", "frames 20", "click " + W + "/enterPanel/btn_fight",
-                "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel", "frames 20", "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/btn_fight",
-                "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 20", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/cardPanel",
-                "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 100", "dump UI Root/ui_battle/ui/BattleView/winPanel"));
-            Assert.Contains("bossItem", output);
-            Assert.Contains("gold \"+100\"", output);
-            Assert.Matches("awardItem\\s+num \"3\"", output);
-            Assert.Matches("awardItem#1\\s+num \"1\"", output);
-            Assert.DoesNotContain("not ", output);
-        }
-        finally { File.Delete(file); }
+        string output = GameRun.Play("tests/Game.Tests/scenarios/well36.json", CastleTests.Start(CastleTests.NpcButton("永恒之井", 36), "wait " + W + "/mainPanel", "frames 100",
+            "click " + W + "/mainPanel/item1", "wait " + W + "/enterPanel", "frames 20", "click " + W + "/enterPanel/btn_fight",
+            "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel", "frames 20", "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/btn_fight",
+            "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 20", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/cardPanel",
+            "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 100", "dump UI Root/ui_battle/ui/BattleView/winPanel"));
+        Assert.Contains("bossItem", output);
+        Assert.Contains("gold \"+100\"", output);
+        Assert.Matches("awardItem\\s+num \"3\"", output);
+        Assert.Matches("awardItem#1\\s+num \"1\"", output);
+        Assert.DoesNotContain("not ", output);
+        Assert.Matches("heroGrid\\s+heroItem\\s[^#]*lv \"35\"", output);
     }
 }
