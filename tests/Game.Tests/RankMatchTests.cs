@@ -7,12 +7,12 @@ public class RankMatchTests
 
     // From the castle NPC: the stage, score, times and my defence from the server; fighting with no times left asks to buy one,
     // which the server grants; the rank list and a player's details; the defence set through the troop panel; a re-match rolls the names the server sent;
-    // the fight against the server's defenders is played in the rank match scene up to the win panel with the server's points.
+    // the fight of heroes 31011-31013 against the server's defenders is played in the rank match scene up to the win panel with the server's points.
     [Fact]
     public void MatchBuyTimesAndRankList()
     {
-        string output = GameRun.Play("assets/scenarios/rankmatch.json", CastleTests.Start(
-            CastleTests.NpcButton("天梯", 25), "wait " + R + "/RankMatchMainPanel", "frames 100", "dump " + R + "/RankMatchMainPanel",
+        string output = GameRun.Play("tests/Game.Tests/scenarios/rankmatch3.json", CastleTests.Start(
+            CastleTests.NpcButton("天梯", 36), "wait " + R + "/RankMatchMainPanel", "frames 100", "dump " + R + "/RankMatchMainPanel",
             "click " + R + "/RankMatchMainPanel/btn_fight", "wait UI Root/message/alert", "dump UI Root/message/alert",
             CastleTests.Msg("click UI Root/message/alert/btnYes"), "dump " + R + "/RankMatchMainPanel/txt_times",
             "click " + R + "/RankMatchMainPanel/btn_rank", "wait " + R + "/RankListPanel",
@@ -23,11 +23,12 @@ public class RankMatchTests
             "dump " + R + "/RankMatchMainPanel/scroll_name",
             "click " + R + "/RankMatchMainPanel/btn_fight", "wait UI Root/ui_battle/ui/InstanceView/HeroTroopPanel", "frames 10",
             "click UI Root/ui_battle/ui/InstanceView/HeroTroopPanel/btn_fight", "wait " + W + " 4000", "frames 100", "dump " + W));
-        Assert.Contains("txt_score \"(1200)\"", output);
-        Assert.Contains("txt_nextScore \"(1400～1699)\"", output);
+        // stage 3: the next stage's score range from the rows of stages 4 and 5
+        Assert.Contains("txt_score \"(1500)\"", output);
+        Assert.Contains("txt_nextScore \"(1700～1999)\"", output);
         Assert.Contains("txt_times \"今日剩余次数：0/5\"", output);
         Assert.Contains("i0 \"rival1\"", output);
-        Assert.Contains("txt_power \"当前战力:256\"", output);
+        Assert.Contains("txt_power \"当前战力:883\"", output);
         Assert.Contains("labMsg \"是否花费[ff5400]10水晶[-]购买一次挑战次数？\"", output);
         Assert.Contains("\"购买成功\"", output);
         Assert.Contains("txt_times \"今日剩余次数：1/6\"", output);
@@ -35,7 +36,7 @@ public class RankMatchTests
         Assert.Contains("txt_power \"总战力：99999\"", output);
         Assert.Contains("\"上阵成功\"", output);
         Assert.Contains("i1 \"a\"", output);
-        Assert.Contains("point \"积分：1200\"", output);
+        Assert.Contains("point \"积分：1500\"", output);
         Assert.Contains("addPoint \"+30\"", output);
     }
 }
