@@ -9,13 +9,14 @@ public class GuardTests
         + "click UI Root/ui_battle/nobattle/FuncView/newCreat#9\nwait " + G + "/GuardDefenseCanvas/txt_guard\nframes 20";
 
     // Opened from the function list (the castle's dragon NPC opens nothing: MainView.OpenMainFeature has no case for it):
-    // guarding with the server's challengers and the dragon's time left; a blessing refused for want of scales; buying
+    // guarding with the server's challengers and the dragon's time left; a blessing refused for want of scales, the next one granted; buying
     // challenges after the confirm; the guard rank list in the rank match view.
     [Fact]
     public void GuardBlessBuyAndRank()
     {
-        string output = GameRun.Play("assets/scenarios/guard.json", CastleTests.Start(Open, "dump " + G,
+        string output = GameRun.Play("tests/Game.Tests/scenarios/guard26.json", CastleTests.Start(Open, "dump " + G,
             "click " + G + "/btnWish", "wait UI Root/message/alert", CastleTests.Msg("click UI Root/message/alert/btnYes"),
+            "click " + G + "/btnWish", "wait UI Root/message/alert", CastleTests.Msg("click UI Root/message/alert/btnYes"), "dump " + G + "/txtWish", "dump " + G + "/txt_wish_property",
             "click " + G + "/btnBuyChallengeCount", "wait UI Root/message/alert", "dump UI Root/message/alert",
             CastleTests.Msg("click UI Root/message/alert/btnYes"),
             "click " + G + "/btnRank", "wait UI Root/ui_battle/RankMatchView/RankListPanel", "dump UI Root/ui_battle/RankMatchView/RankListPanel"));
@@ -24,6 +25,9 @@ public class GuardTests
         Assert.Contains("num_fight \"22\"", output);
         Assert.Contains("txt_my_challenge \"50水晶购买10次挑战机会\"", output);
         Assert.Contains("\"龙鳞不够\"", output);
+        // the second blessing granted, its count and the bless buff's row of that level (team level 26)
+        Assert.Contains("txtWish \"龙族祝福+3\"", output);
+        Assert.Contains("txt_wish_property \"物理攻击力+30\"", output);
         Assert.Contains("labMsg \"是否花50水晶购买10次挑战机会?\"", output);
         Assert.Contains("\"购买成功\"", output);
         Assert.Contains("txt_title \"神龙守卫榜\"", output);
