@@ -57,4 +57,19 @@ public class ShopTests
         Assert.Contains("textMsg \"刷新次数达到上限\"", output);
         Assert.DoesNotContain("成功", output);
     }
+
+    // The black market (shop 1) from its castle NPC (option VIP_SHOP) at VIP 3: its goods cost gold; with none, the buy and the refresh
+    // are refused with the gold alert and nothing is sent.
+    [Fact]
+    public void BlackMarketFromItsNpcRefusesWhatGoldCannotPay()
+    {
+        string output = MainViewTests.Play("tests/Game.Tests/scenarios/shopVip3.json",
+            "click UI Root/message/coverPanel", "frames 50", CastleTests.NpcButton("黑市", 15), "wait " + Shop + "mainPanel", "frames 60",
+            "dump " + Shop + "mainPanel/Scroll View", "click " + Goods + "#1", "wait " + Shop + "infoPanel", "frames 10", "click " + Shop + "infoPanel/btnBuy",
+            "wait UI Root/message/alert", "dump UI Root/message/alert", "click UI Root/message/alert/btnNo", "frames 5",
+            "click " + Shop + "mainPanel/refresh/btnRefresh", "wait UI Root/message/alert", "click UI Root/message/alert/btnYes", "frames 20", "dump UI Root/message");
+        Assert.Contains("name \"秘银锭\"\n      num \"X2\"\n      price \"[ff0000]6000[-]\"", output);
+        Assert.Equal(2, output.Split("labMsg \"[ff0000]金币不够了！[-]").Length - 1);
+        Assert.DoesNotContain("成功", output);
+    }
 }
