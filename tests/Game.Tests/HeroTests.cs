@@ -22,27 +22,30 @@ public class HeroTests
         Assert.Matches("txt_name \"狂战士\"\\s*icon\\s*txt_lv \"10\"", list);
         Assert.Matches("txt_name \"火法师\"\\s*icon\\s*txt_lv \"8\"", list);
         Assert.Matches("txt_name \"游侠\"[^#]*stone\\s*txt \"12/10\"", list);
+        Assert.Matches("txt_name \"剑士\"[^#]*stone\\s*txt \"0/10\"", list); // a battle hero's soul stones, none owned
 
-        string output = BagTests.Play("assets/scenarios/hero.json", "btn_hero", "wait " + Items + "HeroItem",
+        string output = BagTests.Play("tests/Game.Tests/scenarios/hero36.json", "btn_hero", "wait " + Items + "HeroItem",
             "click " + ItemOf(list, "火法师"), "frames 20", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message",
             "click " + Info + "btn_close", "frames 20", "click " + ItemOf(list, "狂战士"), "frames 20", "dump " + View + "HeroInfoPanel",
             "click " + Info + "btn_exp", "frames 50", "click " + Bag + "mainPanel/main/Scroll View/Grid/goodsItem", "frames 20",
             "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 20", "click " + Bag + "usePanel/Scroll View/Grid/item", "frames 50",
-            "dump " + Bag + "usePanel/Scroll View/Grid/item", "dump " + Info + "txt_lv",
-            "click " + Info + "equip/equip_3", "frames 20", "dump " + Bag + "hcInfoPanel", "click " + Bag + "hcInfoPanel/btnEquip", "frames 50",
-            "dump " + Info + "equip", "click " + Info + "tab_2", "dump " + Skill, "click " + Skill + "/items/skill_1/btn_add1", "frames 30", "dump " + Skill,
+            "dump " + Bag + "usePanel/Scroll View/Grid/item", "dump " + Info + "txt_lv", "dump " + Info + "txt_power",
+            "click " + Info + "equip/equip_4", "frames 20", "dump " + Bag + "hcInfoPanel", "click " + Bag + "hcInfoPanel/btnEquip", "frames 50",
+            "dump " + Info + "equip", "dump " + Info + "txt_power", "click " + Info + "tab_2", "dump " + Skill, "click " + Skill + "/items/skill_1/btn_add1", "frames 30", "dump " + Skill,
             "drag " + Skill + "/items/skill_1/GameObject 0 0 0 0", "dump " + View + "SkillInfoPanel", "release " + Skill + "/items/skill_1/GameObject",
             "click " + Skill + "/items/skill_1/btn_add1", "dump UI Root/message",
             "click " + Info + "tab_0", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message/alert", "click UI Root/message/alert/btnYes", "frames 40",
             "dump " + View + "HeroEvolve");
         Assert.Contains("\"灵魂石不足\"", output);
-        Assert.Contains("txt_power \"73\"", output);
-        Assert.Contains("txt \"50/1000\"", output);
-        Assert.Matches("name \"狂战士\"\\s*expFull \"\"\\s*lv \"11\"", output);
-        Assert.Contains("txt_lv \"11\"", output);
-        Assert.Contains("goodsName \"布帽\"", output);
+        // at team level 36 the hero at level 35: its base attributes in its power, the exp of its level's row
+        Assert.Contains("txt_power \"326\"", output);
+        Assert.Contains("txt \"50/3500\"", output);
+        Assert.Matches("name \"狂战士\"\\s*expFull \"\"\\s*lv \"36\"", output);
+        Assert.Contains("txt_lv \"36\"\ntxt_power \"333\"", output);
+        Assert.Contains("goodsName \"护腕\"", output);
         Assert.Contains("tipLab \"[00ff00]装备后与该英雄绑定[-]\"", output);
-        Assert.Matches("equip_3\\s*icon\\s*icon_quality\\s*star", output);
+        Assert.Matches("equip_4\\s*icon\\s*icon_quality\\s*star", output);
+        Assert.Contains("txt_power \"373\"", output); // 护腕's magical defence
         Assert.Contains("txt_lock \"进阶到蓝色后解锁\"", output);
         Assert.Contains("txt_time \"技能点数：[25fb06]1[-](技能点已满)\"", output);
         Assert.Matches("狂战士技能一\"\\s*txt_skill_lv \"LV.1\"\\s*cost\\s*txt_cost \"100\"", output);
@@ -50,6 +53,6 @@ public class HeroTests
         Assert.Matches("txt_desc \"技能111\"\\s*txt_attribute \"造成60点伤害\"", output);
         Assert.Contains("\"技能点不足\"", output);
         Assert.Contains("labMsg \"确定消耗[ff5400]10灵魂石[-]、[ff5400]1000金币[-]，将[25fb06]狂战士[-]升至[25fb06]2星[-]？\"", output);
-        Assert.Contains("txt_strength_new \"3 [25fb06](力量+5.50)[-]\"", output);
+        Assert.Contains("txt_strength_new \"3 [25fb06](力量+18.00)[-]\"", output);
     }
 }
