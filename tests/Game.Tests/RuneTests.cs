@@ -30,6 +30,21 @@ public class RuneTests
         Assert.Contains("txtTotalProperty0 \"物理攻击力:[ff5400]+0[-]\"", output);
     }
 
+    // At team level 36 the socketed runes' attributes reach the heroes: the power of the level-35 hero grows by the attack rune
+    // the server lists socketed when the rune view asks again (physical attack +10: 0.6 a point).
+    [Fact]
+    public void SocketedRunesAddToTheHerosPower()
+    {
+        const string buttons = MainViewTests.Main + "BtnPanel/BottomRight/expand/", hero = "UI Root/ui_battle/ui/HeroView/";
+        string power = string.Join("\n", "click " + buttons + "btn_hero", "wait " + hero + "HeroMain/panel/ScrollView/itemContainer/HeroItem",
+            "click " + hero + "HeroMain/panel/ScrollView/itemContainer/HeroItem", "frames 20", "dump " + hero + "HeroInfoPanel/txt_power",
+            "click " + hero + "HeroInfoPanel/btn_close", "frames 10", "click " + hero + "HeroMain/panel/btnClose", "frames 10");
+        string output = MainViewTests.Play("tests/Game.Tests/scenarios/rune36.json", "click " + MainViewTests.Main + "BtnPanel/BottomRight/btn_expand", power,
+            "click " + buttons + "btn_rune", "wait " + Panel + "tableCarve/RuneTypeCellAttack/Tween/scrollView/gridSub/RuneItemCell", "frames 20",
+            "dump " + Panel + "txtTotalProperty0", "click " + Panel + "btnClose", "frames 20", power);
+        Assert.Contains("txt_power \"445\"\ntxtTotalProperty0 \"物理攻击力:[ff5400]+10[-]\"\ntxt_power \"451\"", output);
+    }
+
     [Fact]
     public void ARuneCanBeSocketedWhenOwnedUnsocketedOpenAndItsSlotFree()
     {
