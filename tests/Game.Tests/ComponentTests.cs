@@ -60,8 +60,8 @@ public class ComponentTests
             "click " + V + "HeroInfoPanel/tab_1", "dump " + V + "HeroInfoPanel/panel_detail");
         Assert.Contains("txt_intro \"剑士的介绍\"", output);
         Assert.Contains("txt_strengthGrow \"2.50\"", output);
-        Assert.Contains("txt_hp \"450\"", output);
-        Assert.Contains("txt_physical_attack \"31\"", output);
+        Assert.Contains("txt_hp \"828\"", output);
+        Assert.Contains("txt_physical_attack \"56 [25fb06]+20", output); // base and grown strength, and the sword's attack
         Assert.DoesNotContain("tp_dodge", output);
     }
 
