@@ -64,7 +64,7 @@ public class InstanceTests
         JsonNode scenario = Scenario();
         scenario["replies"]["13001"][0]["msg"]["hero_list"].AsArray().RemoveAt(0);
         scenario["replies"]["11004"][0]["msg"]["result"] = 0;
-        string output = Run(scenario, "wait UI Root/ui_battle/ui/BattleView/losePanel 4000", "dump UI Root/ui_battle/ui/BattleView/losePanel");
+        string output = Run(scenario, "wait UI Root/ui_battle/ui/BattleView/losePanel 4000", "frames 5", "dump UI Root/ui_battle/ui/BattleView/losePanel");
         Assert.Contains("losePanel", output);
         Assert.Contains("item7", output);
         Assert.DoesNotContain("winPanel", output);
