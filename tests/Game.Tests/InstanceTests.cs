@@ -29,15 +29,16 @@ public class InstanceTests
         finally { File.Delete(file); }
     }
 
-    internal static JsonNode Scenario()
+    internal static JsonNode Scenario(string file = "assets/scenarios/instance.json")
     {
-        return JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/instance.json")));
+        return JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, file)));
     }
 
     [Fact]
     public void BlockEnteredPlaysItsBattleToTheWinPanel()
     {
-        string output = Run(Scenario(), "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 100",
+        // team level 36; the troop's first hero 31011 at level 35, star 2 and skill level 2, its second 31013
+        string output = Run(Scenario("tests/Game.Tests/scenarios/instance36.json"), "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 100",
             "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/heroPanel",
             "click UI Root/ui_battle/ui/BattleMainView/mainPanel/btnStop", "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time",
             "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time", "dump UI Root/ui_battle/ui/BattleView/stopPanel",
@@ -58,6 +59,7 @@ public class InstanceTests
         Assert.Contains("exp \"+150\"", output);
         // an award held down shows its tip
         Assert.Matches("goodsTips\\s*goodsName \"初级经验药水\"\\s*infoLab \"英雄经验\\+60\"", output);
+        Assert.Matches("heroGrid\\s+heroItem\\s[^#]*lv \"35\"", output);
     }
 
     // The win's progress push (sc_11001) passes block 10102 with 3 stars: back from the win panel, the block panel shows them.
@@ -77,7 +79,7 @@ public class InstanceTests
         JsonNode scenario = Scenario();
         scenario["replies"]["13001"][0]["msg"]["hero_list"].AsArray().RemoveAt(0);
         scenario["replies"]["11004"][0]["msg"]["result"] = 0;
-        string output = Run(scenario, "wait UI Root/ui_battle/ui/BattleView/losePanel 4000", "dump UI Root/ui_battle/ui/BattleView/losePanel");
+        string output = Run(scenario, "wait UI Root/ui_battle/ui/BattleView/losePanel 4000", "frames 5", "dump UI Root/ui_battle/ui/BattleView/losePanel");
         Assert.Contains("losePanel", output);
         Assert.Contains("item7", output);
         Assert.DoesNotContain("winPanel", output);
