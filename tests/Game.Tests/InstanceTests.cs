@@ -79,9 +79,11 @@ public class InstanceTests
         JsonNode scenario = Scenario();
         scenario["replies"]["13001"][0]["msg"]["hero_list"].AsArray().RemoveAt(0);
         scenario["replies"]["11004"][0]["msg"]["result"] = 0;
+        scenario["replies"]["10002"][0]["msg"]["attrs"][0]["value"] = 30; // team level 30: the advice of its row, items 1 to 6
         string output = Run(scenario, "wait UI Root/ui_battle/ui/BattleView/losePanel 4000", "frames 5", "dump UI Root/ui_battle/ui/BattleView/losePanel");
         Assert.Contains("losePanel", output);
-        Assert.Contains("item7", output);
+        Assert.Contains("item6", output);
+        Assert.DoesNotContain("item7", output);
         Assert.DoesNotContain("winPanel", output);
     }
 
