@@ -39,10 +39,9 @@ public class InstanceTests
     {
         // team level 36; the troop's first hero 31011 at level 35, star 2 and skill level 2, its second 31013
         string output = Run(Scenario("tests/Game.Tests/scenarios/instance36.json"), "wait UI Root/ui_battle/ui/BattleMainView/mainPanel 300", "frames 100",
-            "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/heroPanel",
             "click UI Root/ui_battle/ui/BattleMainView/mainPanel/btnStop", "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time",
             "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/time", "dump UI Root/ui_battle/ui/BattleView/stopPanel",
-            "click UI Root/ui_battle/ui/BattleView/stopPanel/btnPlay",
+            "click UI Root/ui_battle/ui/BattleView/stopPanel/btnPlay", "frames 100", "dump UI Root/ui_battle/ui/BattleMainView/mainPanel/heroPanel",
             "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 100", "dump UI Root/ui_battle/ui/BattleView/winPanel",
             "drag UI Root/ui_battle/ui/BattleView/winPanel/Scroll View/Grid/awardItem 0 0 0 0", "dump UI Root/message/goodsTips",
             "release UI Root/ui_battle/ui/BattleView/winPanel/Scroll View/Grid/awardItem");
