@@ -11,6 +11,17 @@ public class InstanceTests
     // block 10102 entered, the troop picked (all heroes: fewer asks to confirm), the instance scene loaded and its battle played; the end shows the win or lose panel.
     internal static string Run(JsonNode scenario, params string[] then)
     {
+        return Island(scenario, new[] {
+            "click " + V + "/BlockPanel/dragContainer/itemContainer/BlockItem#1/house", "frames 10",
+            "dump " + V + "/InstancePanel/txt_name",
+            "click " + V + "/InstancePanel/btn_fight", "frames 10",
+            "click " + V + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem",
+            "click " + V + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem#1", "frames 5",
+            "click " + V + "/HeroTroopPanel/btn_fight" }.Concat(then).ToArray());
+    }
+
+    static string Island(JsonNode scenario, params string[] then)
+    {
         string file = Path.Combine(Path.GetTempPath(), "instance-" + System.Guid.NewGuid() + ".json");
         File.WriteAllText(file, scenario.ToJsonString());
         try
@@ -18,13 +29,7 @@ public class InstanceTests
             return GameRun.Play(file, CastleTests.Start(new[] {
                 CastleTests.NpcButton("远征", 12), "wait " + V + "/ChapterPanel",
                 "click 45001(Clone)/45002/land_1", "click 45001(Clone)/45002/land_1", "frames 10",
-                "dump " + V + "/BlockPanel/dragContainer",
-                "click " + V + "/BlockPanel/dragContainer/itemContainer/BlockItem#1/house", "frames 10",
-                "dump " + V + "/InstancePanel/txt_name",
-                "click " + V + "/InstancePanel/btn_fight", "frames 10",
-                "click " + V + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem",
-                "click " + V + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem#1", "frames 5",
-                "click " + V + "/HeroTroopPanel/btn_fight" }.Concat(then).ToArray()));
+                "dump " + V + "/BlockPanel/dragContainer" }.Concat(then).ToArray()));
         }
         finally { File.Delete(file); }
     }
@@ -59,6 +64,23 @@ public class InstanceTests
         // an award held down shows its tip
         Assert.Matches("goodsTips\\s*goodsName \"初级经验药水\"\\s*infoLab \"英雄经验\\+60\"", output);
         Assert.Matches("heroGrid\\s+heroItem\\s[^#]*lv \"35\"", output);
+    }
+
+    // A block passed with 3 stars can be swept: once with a ticket owned, the server's sweeps listed by battle; ten times waits for a VIP level.
+    [Fact]
+    public void AThreeStarBlockIsSweptWithTickets()
+    {
+        JsonNode scenario = Scenario();
+        scenario["replies"]["11001"][0]["msg"]["instance_list"][0]["evaluate"] = 3;
+        scenario["replies"]["12001"] = JsonNode.Parse("[{\"id\": 12001, \"msg\": {\"item_list\": [{\"item_id\": 1, \"template_id\": 55041, \"amount\": 2}]}}]");
+        scenario["replies"]["11013"] = JsonNode.Parse("[{\"id\": 11013, \"msg\": {\"ret\": 1, \"item_get\": [{\"item_get\": [{\"template_id\": 55001, \"num\": 2}]}, {\"item_get\": [{\"template_id\": 55001, \"num\": 1}]}]}}]");
+        string output = Island(scenario,
+            "click " + V + "/BlockPanel/dragContainer/itemContainer/BlockItem/house", "frames 10", "dump " + V + "/InstancePanel",
+            "click " + V + "/InstancePanel/panel_swap/btn_swap10", "frames 10", "dump UI Root/message",
+            "click " + V + "/InstancePanel/panel_swap/btn_swap1", "wait " + V + "/SwapPanel", "frames 20", "dump " + V + "/SwapPanel");
+        Assert.Contains("txt_count \"扫荡：2\"", output);
+        Assert.Matches("labMsg \"VIP等级达到\\d+级解锁该功能\"", output);
+        Assert.Matches("txt_title \"第1战\"[^#]*#1\\s*txt_title \"第2战\"", output);
     }
 
     // The win's progress push (sc_11001) passes block 10102 with 3 stars: back from the win panel, the block panel shows them.
