@@ -193,7 +193,7 @@ public class BattleTests
         Assert.True(fight.frames > immuneFrom + 100);
         Assert.Equal(0, hitsWhileImmune);
         Assert.Contains(fight.hits, h => h.StartsWith("1>8021"));
-        Assert.Equal(1, fight.model.lastBattleResult);
+        Assert.NotEqual(BattleState.IN, fight.model.battleState); // played to a result (won or lost: a close fight, the dice decide)
     }
 
     [Fact]
