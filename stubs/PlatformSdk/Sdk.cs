@@ -8,7 +8,10 @@ namespace PlatformSdk
     {
         public static readonly List<string> logs = new List<string>();
 
-        // PLATFORM_SDK_ACCOUNT="username=a&suid=1&signStr=s&timestamp=0&targetServerId=1"; unset = the player cancels
+        // the SDK is on this device when PLATFORM_SDK_ACCOUNT is given (empty: it refuses the sign-in)
+        public static bool Present => Environment.GetEnvironmentVariable("PLATFORM_SDK_ACCOUNT") != null;
+
+        // PLATFORM_SDK_ACCOUNT="username=a&suid=1&signStr=s&timestamp=0&targetServerId=1"; empty = the player cancels
         public static Dictionary<string, string> Authorize()
         {
             string setting = Environment.GetEnvironmentVariable("PLATFORM_SDK_ACCOUNT");

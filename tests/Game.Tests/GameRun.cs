@@ -21,7 +21,7 @@ public static class GameRun
         return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "../.."));
     }
 
-    // the platform SDK's sign-in answer (PLATFORM_SDK_ACCOUNT) the runs log in with; null: the player cancels it
+    // the platform SDK's sign-in answer (PLATFORM_SDK_ACCOUNT) the runs log in with; empty: the player cancels it; null: no SDK on the device
     public const string SdkAccount = "username=player1&suid=1&signStr=s&timestamp=0&targetServerId=1";
 
     public static string Play(string scenarioFile, string commands, Action<string> setup = null, string sdkAccount = SdkAccount)

@@ -36,8 +36,8 @@ public class Driver : MonoBehaviour
 
     private void Boot()
     {
-        //平台SDK桥（登录、支付、日志）随启动常驻
-        gameObject.AddComponent<PlatformSdkManager>();
+        //平台SDK桥（登录、支付、日志）在有平台SDK的设备上随启动常驻
+        if (PlatformSdk.Sdk.Present) gameObject.AddComponent<PlatformSdkManager>();
         TickManager tickManager = gameObject.AddComponent<TickManager>();
         tickManager.Init();
 
