@@ -94,6 +94,60 @@ public class InstanceTests
         Assert.Contains("BlockItem#1\n      house\n        star\n          star0\n          star1\n          star2\n", output);
     }
 
+    // Chapter 1's elite tab (elite opens once block 10101 is passed) and its first stage 110101, two of its three challenges left (elite36.json).
+    static string Elite(JsonNode scenario, params string[] then)
+    {
+        return Island(scenario, new[] { "dump " + V + "/BlockPanel", "click " + V + "/BlockPanel/tab_type1", "frames 10", "dump " + V + "/BlockPanel/dragContainer",
+            "click " + V + "/BlockPanel/dragContainer/itemContainer/BlockItem/house", "frames 10", "dump " + V + "/InstancePanel" }.Concat(then).ToArray());
+    }
+
+    // The block panel shows both tabs; the elite tab lists 110101 (passed) and 110102 (locked), 110101 its challenges left; sweeping them all (2) waits for a VIP level.
+    [Fact]
+    public void TheEliteTabShowsItsStagesAndTheirChallengesLeft()
+    {
+        string output = Elite(Scenario("tests/Game.Tests/scenarios/elite36.json"),
+            "click " + V + "/InstancePanel/panel_swap/btn_swap10", "frames 10", "dump UI Root/message");
+        Assert.Matches("tab_type0\\s+Sprite\\s+tab_type1", output);
+        Assert.Matches("BlockItem\\s+house\\s+star\\s+star0\\s+star1\\s+star2\\s+110102\\s+house", output);
+        Assert.Contains("txt_challenge \"今日剩余挑战次数：2/3\"", output);
+        Assert.DoesNotContain("btn_add\n", output);
+        Assert.Contains("Label \"扫荡2次\"", output);
+        Assert.Contains("labMsg \"VIP等级达到4级解锁该功能\"", output);
+    }
+
+    // An elite stage whose challenges are used up asks to reset for 20 crystal (VIP 2: one reset a day); confirmed, the server's answer gives the three back.
+    [Fact]
+    public void AnUsedUpEliteStageIsResetForCrystal()
+    {
+        JsonNode scenario = Scenario("tests/Game.Tests/scenarios/elite36.json");
+        scenario["replies"]["11001"][0]["msg"]["instance_list"][1]["challenge_time"] = 3;
+        string output = Elite(scenario, "click " + V + "/InstancePanel/txt_challenge/btn_add", "wait UI Root/message/alert", "dump UI Root/message/alert",
+            "click UI Root/message/alert/btnYes", "frames 30", "dump " + V + "/InstancePanel/txt_challenge");
+        Assert.Contains("labMsg \"今日已重置精英关卡0/1次，是否消耗20水晶重置当前关卡？ \"", output);
+        Assert.EndsWith("txt_challenge \"今日剩余挑战次数：3/3\"", output.Trim());
+    }
+
+    // At VIP 2's one reset a day, a second reset is refused with the VIP alert.
+    [Fact]
+    public void AnEliteResetBeyondTheVipLimitIsRefused()
+    {
+        JsonNode scenario = Scenario("tests/Game.Tests/scenarios/elite36.json");
+        scenario["replies"]["11001"][0]["msg"]["instance_list"][1]["challenge_time"] = 3;
+        scenario["replies"]["11001"][0]["msg"]["instance_list"][1]["reset_times"] = 1;
+        string output = Elite(scenario, "click " + V + "/InstancePanel/txt_challenge/btn_add", "frames 10", "dump UI Root/message/vipAlert");
+        Assert.Contains("labMsg \"今日重置精英关卡1/1次，提升VIP等级可获得更多次数。\"", output);
+    }
+
+    // The elite stage fought and won with its last challenge (the server's progress push before the result): the win panel has no 再来一次 (btnAgain).
+    [Fact]
+    public void AnEliteStageWonWithItsLastChallengeCannotBeFoughtAgain()
+    {
+        string output = Elite(Scenario("tests/Game.Tests/scenarios/elite36.json"), "click " + V + "/InstancePanel/btn_fight", "frames 10", CastleTests.TroopFight,
+            "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 10", "dump UI Root/ui_battle/ui/BattleView/winPanel");
+        Assert.Contains("winPanel\n  btnBack", output);
+        Assert.DoesNotContain("btnAgain", output);
+    }
+
     [Fact]
     public void AWeakerTroopLosesAndTheLosePanelGivesItsAdvice()
     {
