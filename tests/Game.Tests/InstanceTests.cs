@@ -66,7 +66,7 @@ public class InstanceTests
         Assert.Matches("heroGrid\\s+heroItem\\s[^#]*lv \"35\"", output);
     }
 
-    // A block passed with 3 stars can be swept: once with a ticket owned, the server's sweeps listed by battle; ten times waits for a VIP level.
+    // A block passed with 3 stars: its drop bar (an item held down shows its details); swept once with a ticket owned, the server's sweeps listed by battle with the block's gold; ten times waits for a VIP level.
     [Fact]
     public void AThreeStarBlockIsSweptWithTickets()
     {
@@ -76,11 +76,16 @@ public class InstanceTests
         scenario["replies"]["11013"] = JsonNode.Parse("[{\"id\": 11013, \"msg\": {\"ret\": 1, \"item_get\": [{\"item_get\": [{\"template_id\": 55001, \"num\": 2}]}, {\"item_get\": [{\"template_id\": 55001, \"num\": 1}]}]}}]");
         string output = Island(scenario,
             "click " + V + "/BlockPanel/dragContainer/itemContainer/BlockItem/house", "frames 10", "dump " + V + "/InstancePanel",
+            "drag " + V + "/InstancePanel/goodsBar/goods_1 0 0 0 0", "dump " + V + "/InstancePanel/goodsBar/goods_info", "release " + V + "/InstancePanel/goodsBar/goods_1",
             "click " + V + "/InstancePanel/panel_swap/btn_swap10", "frames 10", "dump UI Root/message",
             "click " + V + "/InstancePanel/panel_swap/btn_swap1", "wait " + V + "/SwapPanel", "frames 20", "dump " + V + "/SwapPanel");
         Assert.Contains("txt_count \"扫荡：2\"", output);
         Assert.Matches("labMsg \"VIP等级达到\\d+级解锁该功能\"", output);
         Assert.Matches("txt_title \"第1战\"[^#]*#1\\s*txt_title \"第2战\"", output);
+        // block 10101: five drops, the second its sword fragment; each sweep's gold from its common and boss drops (60 + 40)
+        Assert.Matches("goods_4\\s*sp_quality", output);
+        Assert.Matches("goods_info\\s*txt_goodsName \"铁剑碎片\"", output);
+        Assert.Contains("txt_gold \"金币: 100\"", output);
     }
 
     // The win's progress push (sc_11001) passes block 10102 with 3 stars: back from the win panel, the block panel shows them.
