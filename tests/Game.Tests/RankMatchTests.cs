@@ -27,6 +27,8 @@ public class RankMatchTests
         // stage 3: the next stage's score range from the rows of stages 4 and 5
         Assert.Contains("txt_score \"(1500)\"", output);
         Assert.Contains("txt_nextScore \"(1700～1999)\"", output);
+        // stage 3's daily award: the drop row of its bonus
+        Assert.Matches("txt_gold \"8000\"\\s*txt_crystal \"30\"\\s*txt_medal \"150\"", output);
         Assert.Contains("txt_times \"今日剩余次数：0/5\"", output);
         Assert.Contains("i0 \"rival1\"", output);
         Assert.Contains("txt_power \"当前战力:883\"", output);
