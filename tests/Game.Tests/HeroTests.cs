@@ -15,6 +15,7 @@ public class HeroTests
         return Items + Regex.Match(dump, @"(HeroItem(#\d+)?)\n\s*txt_name """ + name + "\"").Groups[1].Value;
     }
 
+    // The hero list, a hero levelled up with exp items, equipped (an equipment not owned shows where to get it), a skill upgraded and a star up asked.
     [Fact]
     public void HeroesListLevelUpWithExpItemsWearEquipmentUpgradeSkillsAndStarUp()
     {
@@ -31,7 +32,9 @@ public class HeroTests
             "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 20", "click " + Bag + "usePanel/Scroll View/Grid/item", "frames 50",
             "dump " + Bag + "usePanel/Scroll View/Grid/item", "dump " + Info + "txt_lv", "dump " + Info + "txt_power",
             "click " + Info + "equip/equip_4", "frames 20", "dump " + Bag + "hcInfoPanel", "click " + Bag + "hcInfoPanel/btnEquip", "frames 50",
-            "dump " + Info + "equip", "dump " + Info + "txt_power", "click " + Info + "tab_2", "dump " + Skill, "click " + Skill + "/items/skill_1/btn_add1", "frames 30", "dump " + Skill,
+            "dump " + Info + "equip", "dump " + Info + "txt_power",
+            "click " + Info + "equip/equip_2", "frames 20", "click " + Bag + "hcInfoPanel/btnHc", "frames 20", "dump " + Bag + "hcPanel/panel2",
+            "click " + Bag + "hcPanel/btnClose", "click " + Bag + "hcInfoPanel/btnClose", "frames 20", "click " + Info + "tab_2", "dump " + Skill, "click " + Skill + "/items/skill_1/btn_add1", "frames 30", "dump " + Skill,
             "drag " + Skill + "/items/skill_1/GameObject 0 0 0 0", "dump " + View + "SkillInfoPanel", "release " + Skill + "/items/skill_1/GameObject",
             "click " + Skill + "/items/skill_1/btn_add1", "dump UI Root/message",
             "click " + Info + "tab_0", "click " + Info + "panel_grow/btn_evolve", "dump UI Root/message/alert", "click UI Root/message/alert/btnYes", "frames 40",
@@ -46,6 +49,8 @@ public class HeroTests
         Assert.Contains("tipLab \"[00ff00]装备后与该英雄绑定[-]\"", output);
         Assert.Matches("equip_4\\s*icon\\s*icon_quality\\s*star", output);
         Assert.Contains("txt_power \"373\"", output); // 护腕's magical defence
+        // 获取途径 of the leather armour not owned: the block that drops it
+        Assert.Matches("panel2[^#]*fromItem\\s*txt_1 \"第1章\"\\s*txt_2 \"鬼村\"", output);
         Assert.Contains("txt_lock \"进阶到蓝色后解锁\"", output);
         Assert.Contains("txt_time \"技能点数：[25fb06]1[-](技能点已满)\"", output);
         Assert.Matches("狂战士技能一\"\\s*txt_skill_lv \"LV.1\"\\s*cost\\s*txt_cost \"100\"", output);
