@@ -15,6 +15,7 @@ public class BagTests
             "frames 60", string.Join("\n", commands));
     }
 
+    // The bag's items by tab: a gold bag used, the sword's details, two swords sold, the fragments compounded into one and where to get a fragment.
     [Fact]
     public void BagListsTheServersItemsAndUsesSellsAndCompoundsThem()
     {
@@ -29,7 +30,7 @@ public class BagTests
             "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSell", "frames 50", "dump UI Root/message",
             "click " + Bag + "mainPanel/tabs/btnTab5", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/gridBtn/btnUse",
             "frames 20", "dump " + Bag + "hcPanel/downIconGrid", "click " + Bag + "hcPanel/btnHc", "frames 50", "dump UI Root/message",
-            "dump " + Bag + "hcPanel/downIconGrid");
+            "dump " + Bag + "hcPanel/downIconGrid", "click " + Bag + "hcPanel/downIconGrid/downIcon", "frames 20", "dump " + Bag + "hcPanel/panel2");
         Assert.Matches("num \"4\"[^#]*#1[^#]*num \"3\"[^#]*#2[^#]*num \"2\"[^#]*#3[^#]*num \"3\"[^#]*#4[^#]*num \"5\"", output);
         Assert.Contains("goodsName \"金币袋\"", output);
         // the sword's 详情: the heroes that wear it; its panel, closed, stays out of the later item updates
@@ -45,6 +46,8 @@ public class BagTests
         Assert.Contains("Label \"3/3\"", output);
         Assert.Contains("\"合成结果:成功\"", output);
         Assert.Contains("Label \"0/3\"", output);
+        // the fragment, clicked under the sword's formula: where to get it, the block that drops it
+        Assert.Matches("panel2[^#]*fromItem\\s*txt_1 \"第1章\"\\s*txt_2 \"鬼村\"", output);
     }
 
     static BagModel Model(params item_info[] items)
