@@ -47,7 +47,7 @@ public class BagTests
         Assert.Contains("\"合成结果:成功\"", output);
         Assert.Contains("Label \"0/3\"", output);
         // the fragment, clicked under the sword's formula: where to get it, the block that drops it
-        Assert.Matches("panel2[^#]*fromItem\\s*txt_1 \"第1章\"\\s*txt_2 \"鬼村\"", output);
+        Assert.Matches("panel2[^#]*fromItem\\s*txt_1 \"第1章\"\\s*txt_2 \"鬼村\"\\s*icon\\s*fromItem#1\\s*txt_1 \"第1章    \\[ff0000\\]精英\\[-\\]    \\[ff0000\\]未开启\"\\s*txt_2 \"鬼村夜袭\"", output);
     }
 
     static BagModel Model(params item_info[] items)

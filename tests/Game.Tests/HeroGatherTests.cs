@@ -27,6 +27,8 @@ public class HeroGatherTests
         // its soul stone's blocks: 鬼门关 not open yet, 鬼村 (passed) opens the block panel marked on it
         Assert.Matches("item_0\\s*txt_1 \"第1章\"\\s*txt_2 \"鬼村\"\\s*icon\\s*item_1\\s*txt_1 \"第1章\"\\s*txt_2 \"鬼门关\"", output);
         Assert.Contains("textMsg \"副本未开启\"", output);
+        // and the elite block that drops it, not open yet
+        Assert.Matches("item_2\\s*txt_1 \"第1章    \\[ff0000\\]精英\\[-\\]    \\[ff0000\\]未开启\"\\s*txt_2 \"鬼王洞深处\"", output);
         Assert.Contains(Block + "/target 0 90 0", output);
         // the equipment of each quality, white to purple+3
         Assert.Matches("Equip_item#9\\s*equipLabel \"\\[ff00d8\\]紫色\\+3\\[-\\]\"\\s*equip_item_1", output);
