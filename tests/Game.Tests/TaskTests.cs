@@ -32,4 +32,16 @@ public class TaskTests
         Assert.Contains("Label \"招兵买马 [E5C37B]2/3[-]\"", output.Substring(claimed));
         Assert.Contains("txt_gold \"5500\"", output);
     }
+
+    // The instance task's 前往 walks to the 远征 NPC and opens its block panel; closed with its chapter, the NPC mask points at that NPC (its guide_finger_* row).
+    [Fact]
+    public void GoToLeadsToTheNpcAndItsMask()
+    {
+        const string instance = "UI Root/ui_battle/ui/InstanceView/";
+        string output = GameRun.Play("assets/scenarios/taskGoTo.json", CastleTests.Start("wait 1001",
+            "click " + Buttons + "btn_expand", "click " + Buttons + "expand/btn_task", "wait " + Task + "mainPanel/btnTo", "frames 10", "click " + Task + "mainPanel/btnTo",
+            "wait " + instance + "BlockPanel", "click " + instance + "BlockPanel/btn_close", "wait " + instance + "ChapterPanel", "click " + instance + "ChapterPanel/btn_close",
+            "wait UI Root/message/GuideView/GuideMaskPanel", "dump UI Root/message/GuideView"));
+        Assert.Contains("GuideMaskPanel\n    GuideFingerEffect", output);
+    }
 }
