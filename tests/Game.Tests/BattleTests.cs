@@ -242,20 +242,22 @@ public class BattleTests
     }
 
     // The first login (login_count 1) plays the demo battle from DemoBattleHeroTemplate rows: at its talk time 圣骑士 pauses the battle
-    // for the DemoTalk1 guide's talks, a click goes on; the battle ends and the castle follows.
+    // for the DemoTalk1 guide's talks, a click goes on; the ranger's cast time brings the CastDemoSpell tip over its skill glow, a click
+    // on it goes on; the battle ends and the castle follows.
     [Fact]
     public void FirstLoginPlaysTheDemoBattleThenEntersTheCastle()
     {
-        const string b = "UI Root/ui_battle/ui/BattleMainView/mainPanel/heroPanel", talk = "UI Root/ui_battle/ui/TalkView";
+        const string b = "UI Root/ui_battle/ui/BattleMainView/mainPanel/heroPanel", talk = "UI Root/ui_battle/ui/TalkView", tip = "UI Root/message/GuideView/GuideDescPanel";
         string output = GameRun.Play("assets/scenarios/demo.json", CastleTests.Start(
             "wait " + talk + " 1000", "dump " + b, "frames 60", "dump " + b, "dump " + talk, "click UI Root/ui_battle/ui/coverPanel", "frames 60",
-            "click UI Root/ui_battle/ui/coverPanel",
+            "click UI Root/ui_battle/ui/coverPanel", "wait " + tip + "/glow 1000", "frames 5", "dump " + tip, "click " + tip + "/glow",
             "wait UI Root/ui_battle/ui/MainView/MainPanel/TopLeft 3000", "dump UI Root/ui_battle/ui/MainView/MainPanel/TopLeft"));
         string[] battle = output.Split("heroPanel\n");
         Assert.Equal(2, battle[1].Split("lv \"10\"").Length - 1);
         Assert.Matches(@"hp \(0\.\d+\)", battle[1]);
         Assert.Equal(battle[1], battle[2].Substring(0, battle[2].IndexOf("TalkView")));
         Assert.Contains("talkLabel \"骷髅大军来袭，守住这里！\"\n  talkName \"狂战士\"", output);
+        Assert.Contains("dialogTxt \"大招准备好了，点这里释放\"\n      model\n  glow", output);
         Assert.Contains("txt_name \"player1\"", output);
     }
 }
