@@ -24,4 +24,14 @@ public class GuideTests
         Assert.Contains("taskName \"初战告捷\"", output);
         Assert.DoesNotContain("GuideDescPanel", steps[4].Substring(steps[4].IndexOf("message")));
     }
+
+    // Groups 1-3 done by the server's state, the team pushed from level 12 to 14: once the team's level-up panel is closed, the level-up guide of level 14 shows.
+    [Fact]
+    public void ATeamLevelPushShowsTheLevelUpGuide()
+    {
+        const string levelUp = "UI Root/message/BattleArmyLevelUpView/LevelUp";
+        string output = GameRun.Play("tests/Game.Tests/scenarios/guideLevelUp.json", TaskTests.Start("wait " + levelUp, "frames 10", "click " + levelUp,
+            "wait UI Root/message/GuideView/GuideLevelUpPanel", "frames 10", "dump UI Root/message/GuideView"));
+        Assert.Contains("rewardTxt \"战队升到14级，远征开放了\"", output);
+    }
 }
