@@ -34,4 +34,25 @@ public class GuideTests
             "wait UI Root/message/GuideView/GuideLevelUpPanel", "frames 10", "dump UI Root/message/GuideView"));
         Assert.Contains("rewardTxt \"战队升到14级，远征开放了\"", output);
     }
+
+    // Task 102 finished (state 1): its guide leads from the main view to the task panel and claims it from the guide's copy of btnGet.
+    [Fact]
+    public void AFinishedQuestLeadsToItsAward()
+    {
+        string output = GameRun.Play("tests/Game.Tests/scenarios/guideQuest.json", TaskTests.Start("wait " + Desc + "/btn_expand", "frames 10", "dump " + Desc,
+            "click " + Desc + "/btn_expand", "wait " + Desc + "/btn_task", "frames 10", "click " + Desc + "/btn_task", "wait " + Desc + "/btnGet", "frames 10",
+            "click " + Desc + "/btnGet", "frames 30", "dump UI Root/ui_battle/ui/TaskView/finishPanel/taskName"));
+        Assert.Contains("dialogTxt \"招兵买马完成了，去看看任务\"", output);
+        Assert.Contains("taskName \"招兵买马\"", output);
+    }
+
+    // Five 初级经验药水 in the bag: the item count's guide leads from the main view to the bag.
+    [Fact]
+    public void AnItemCountLeadsToTheBag()
+    {
+        string output = GameRun.Play("tests/Game.Tests/scenarios/guideItem.json", TaskTests.Start("wait " + Desc + "/btn_expand", "frames 10", "dump " + Desc,
+            "click " + Desc + "/btn_expand", "wait " + Desc + "/btn_bag", "frames 10", "click " + Desc + "/btn_bag", "wait UI Root/ui_battle/ui/BagView/mainPanel"));
+        Assert.Contains("dialogTxt \"经验药水攒够五瓶了，展开菜单\"", output);
+        Assert.DoesNotContain("not there", output);
+    }
 }
