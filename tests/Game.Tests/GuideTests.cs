@@ -55,4 +55,23 @@ public class GuideTests
         Assert.Contains("dialogTxt \"经验药水攒够五瓶了，展开菜单\"", output);
         Assert.DoesNotContain("not there", output);
     }
+
+    // Block 10104 (scene 41006, guide 39 not done: the first battle): the monster arrow (row 5301) masks the way to the boss; when the boss casts its burst,
+    // hero 31017's burst is filled and its tip (row 39, break_battle) pauses the battle on the hero's glow until the glow is clicked and the burst cast.
+    [Fact]
+    public void TheFirstBattleShowsTheMonsterArrowAndPausesForTheSpellTip()
+    {
+        const string main = "UI Root/ui_battle/ui/BattleMainView/mainPanel/";
+        string output = InstanceTests.RunBlock(InstanceTests.Scenario("tests/Game.Tests/scenarios/guideInstance.json"), "BlockItem",
+            "wait UI Root/message/GuideView/GuideMaskPanel 800", "dump UI Root/message",
+            "wait " + Desc + "/glow 2000", "frames 20", "dump " + Desc, "dump " + main + "time", "frames 100", "dump " + main + "time",
+            "click " + Desc + "/glow", "frames 100", "dump " + main + "time", "dump " + main + "heroPanel");
+        Assert.Contains("GuideMaskPanel\n      GuideFingerEffect", output);
+        Assert.Contains("dialogTxt \"鬼王在放大招，快点头像放出火枪手的大招\"", output);
+        var times = System.Text.RegularExpressions.Regex.Matches(output, "labTime \"([^\"]*)\"");
+        Assert.Equal(times[0].Groups[1].Value, times[1].Groups[1].Value);
+        Assert.NotEqual(times[1].Groups[1].Value, times[2].Groups[1].Value);
+        // the burst cast: 31017's fury spent
+        Assert.Matches("heroItem#1(\n .*)*\n +mp \\(0(\\.\\d+)?\\)", output);
+    }
 }

@@ -11,8 +11,14 @@ public class InstanceTests
     // block 10102 entered, the troop picked (all heroes: fewer asks to confirm), the instance scene loaded and its battle played; the end shows the win or lose panel.
     internal static string Run(JsonNode scenario, params string[] then)
     {
+        return RunBlock(scenario, "BlockItem#1", then);
+    }
+
+    // The same with another block of the island entered.
+    internal static string RunBlock(JsonNode scenario, string block, params string[] then)
+    {
         return Island(scenario, new[] {
-            "click " + V + "/BlockPanel/dragContainer/itemContainer/BlockItem#1/house", "frames 10",
+            "click " + V + "/BlockPanel/dragContainer/itemContainer/" + block + "/house", "frames 10",
             "dump " + V + "/InstancePanel/txt_name",
             "click " + V + "/InstancePanel/btn_fight", "frames 10",
             "click " + V + "/HeroTroopPanel/Scroll View/grid_all/HeroTroopItem",
