@@ -1,3 +1,4 @@
+using System.Text.Json.Nodes;
 using Xunit;
 
 public class GuideTests
@@ -73,5 +74,33 @@ public class GuideTests
         Assert.NotEqual(times[1].Groups[1].Value, times[2].Groups[1].Value);
         // the burst cast: 31017's fury spent
         Assert.Matches("heroItem#1(\n .*)*\n +mp \\(0(\\.\\d+)?\\)", output);
+    }
+
+    // Chapter 1 through 10104 passed and elite 110104 passed: on the block panel the chapter's guide points at the elite tab, then the difficulty's at the first elite block.
+    [Fact]
+    public void APassedChapterLeadsToTheEliteTab()
+    {
+        JsonNode scenario = InstanceTests.Scenario("tests/Game.Tests/scenarios/guideInstance.json");
+        foreach (int id in new[] { 10104, 110104 })
+        {
+            scenario["replies"]["11001"][0]["msg"]["instance_list"].AsArray().Add(JsonNode.Parse("{\"instance_id\": " + id + ", \"evaluate\": 2, \"challenge_time\": 1}"));
+        }
+        string output = InstanceTests.Island(scenario, "wait " + Desc + "/tab_type1", "frames 10", "dump " + Desc,
+            "click " + Desc + "/tab_type1", "wait " + Desc + "/house", "frames 10", "dump " + Desc);
+        Assert.Contains("dialogTxt \"鬼王殿打下来了，去精英关卡看看\"", output);
+        Assert.Contains("dialogTxt \"精英关卡打过一次了，再来挑战吧\"", output);
+        Assert.DoesNotContain("not there", output);
+    }
+
+    // Level 15, hero 31011 without equipment and its six pieces in the bag: the NPC guide masks the pirate captain, the hero item's guide leads to
+    // the hero panel, where the full equipment's guide points at 31011.
+    [Fact]
+    public void EquipmentInTheBagLeadsToTheHero()
+    {
+        string output = GameRun.Play("tests/Game.Tests/scenarios/guideHero.json", TaskTests.Start("wait " + Desc + "/btn_expand", "frames 10", "dump UI Root/message",
+            "click " + Desc + "/btn_expand", "wait " + Desc + "/btn_hero", "frames 10", "click " + Desc + "/btn_hero", "wait " + Desc + "/HeroItem", "frames 10", "dump " + Desc));
+        Assert.Contains("GuideMaskPanel\n      GuideFingerEffect", output);
+        Assert.Contains("dialogTxt \"背包里有狂战士能穿的铁剑\"", output);
+        Assert.Matches("dialogTxt \"狂战士的装备凑齐了，快去穿上\"[^#]*HeroItem\\s+txt_name \"狂战士\"", output);
     }
 }

@@ -26,7 +26,7 @@ public class InstanceTests
             "click " + V + "/HeroTroopPanel/btn_fight" }.Concat(then).ToArray());
     }
 
-    static string Island(JsonNode scenario, params string[] then)
+    internal static string Island(JsonNode scenario, params string[] then)
     {
         string file = Path.Combine(Path.GetTempPath(), "instance-" + System.Guid.NewGuid() + ".json");
         File.WriteAllText(file, scenario.ToJsonString());
