@@ -271,7 +271,7 @@ public class BattleWinPanel : PopContainer,IGuideView
                 drop_info s = diList.Find(delegate(drop_info i) { return i.template_id == di.template_id; });
                 if (s == null)
                 {
-                    diList.Add(di);
+                    diList.Add(new drop_info { template_id = di.template_id, num = di.num });
                 }
                 else
                 {
@@ -284,7 +284,7 @@ public class BattleWinPanel : PopContainer,IGuideView
                 drop_info s = diList.Find(delegate(drop_info i) { return i.template_id == di.template_id; });
                 if (s == null)
                 {
-                    diList.Add(di);
+                    diList.Add(new drop_info { template_id = di.template_id, num = di.num });
                 }
                 else
                 {
@@ -367,7 +367,7 @@ public class BattleWinPanel : PopContainer,IGuideView
                 drop_info s = diList.Find(delegate(drop_info i) { return i.template_id == di.template_id; });
                 if (s == null)
                 {
-                    diList.Add(di);
+                    diList.Add(new drop_info { template_id = di.template_id, num = di.num });
                 }
                 else
                 {
@@ -380,7 +380,7 @@ public class BattleWinPanel : PopContainer,IGuideView
                 drop_info s = diList.Find(delegate(drop_info i) { return i.template_id == di.template_id; });
                 if (s == null)
                 {
-                    diList.Add(di);
+                    diList.Add(new drop_info { template_id = di.template_id, num = di.num });
                 }
                 else
                 {
