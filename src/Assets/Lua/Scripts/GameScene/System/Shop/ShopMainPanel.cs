@@ -88,6 +88,12 @@ public class ShopMainPanel : PopContainer {
                 if (currCostType == 7) {
                     isEnough = userModel.myUserInfo.pirateGold >= cost;
                 }
+                if (currCostType == 10) {
+                    isEnough = userModel.myUserInfo.dragonGold >= cost;
+                }
+                if (currCostType == 11) {
+                    isEnough = userModel.myUserInfo.honourMedal >= cost;
+                }
                 if (isEnough) {
                     model.RequiredRefresh(model.shopType);
                 } else {
