@@ -81,6 +81,7 @@ public class SignController : System.IDisposable, IController, ISocketHandler, I
             case SocketConst.SIGN_MAIN:
                 pb.sc_12101 info = proto as pb.sc_12101;
                 if (openReward == 1) {
+                    openReward = 0;
                     if (info.is_today_sign == 0) {
                         model.updateInfo(info.signed_times, info.is_today_sign);
                         model.RequireGoodsAdd();
