@@ -32,6 +32,8 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
 
     //我方全部上阵英雄
     private CharacterCtrl playerLeader;
+    //怪物第一个上阵英雄
+    private CharacterCtrl enemyLeader;
 
     //怪物全部上阵英雄信息
     private List<HeroInfo> enemyInfos = new List<HeroInfo>();
@@ -639,9 +641,7 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
                 //保存第一个主角角色
                 if (idx == 0)
                 {
-                    playerLeader = charControl;
-                    // Camera Can Move
-                    CameraHelper.inst.SetupMove(go.transform);
+                    enemyLeader = charControl;
                 }
 
                 AttachShadow(go, DemoConst.DEMO_SHADOW_EFFECT_ID);
