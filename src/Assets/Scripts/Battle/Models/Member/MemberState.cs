@@ -93,7 +93,7 @@ namespace Battle
 			case MemberState.DIZZY_ALL:
 				DispatchEvent(new MemberInfoEvent("burst_enable_change", null));
 				break;
-			case MemberState.DIZZY_SKILL:
+			case MemberState.DIZZY_BURST:
 				DispatchEvent(new MemberInfoEvent("burst_enable_change", null));
 				break;
 			case MemberState.INVISIBLE:
