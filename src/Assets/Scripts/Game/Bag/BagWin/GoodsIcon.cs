@@ -78,4 +78,13 @@ public class GoodsIcon : UIContainer
         model.AddEventListener("bagGoodsUpdateList", UpdateShow);
         UpdateShow();
     }
+
+    public override void Dispose()
+    {
+        if (model != null)
+        {
+            model.RemoveEventListener("bagGoodsUpdateList", UpdateShow);
+        }
+        base.Dispose();
+    }
 }
