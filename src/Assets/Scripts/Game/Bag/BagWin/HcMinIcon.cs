@@ -72,4 +72,13 @@ public class HcMinIcon : UIContainer
         model.AddEventListener("bagGoodsUpdateList", UpdateShow);
         UpdateShow();
     }
+
+    public override void Dispose()
+    {
+        if (model != null)
+        {
+            model.RemoveEventListener("bagGoodsUpdateList", UpdateShow);
+        }
+        base.Dispose();
+    }
 }
