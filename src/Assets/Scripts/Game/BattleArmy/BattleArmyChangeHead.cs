@@ -101,6 +101,10 @@ public class BattleArmyChangeHead : PopContainer
 
     public override void Dispose()
     {
+        if (heroModel != null)
+        {
+            heroModel.RemoveEventListener("evnetAddHeroInfo", UpdateShow);
+        }
         if (uiGrid != null)
         {
             GameUITools.ClearChild(uiGrid.gameObject);
