@@ -382,7 +382,7 @@ public class GameUITools
         {
             return null;
         }
-        bool isActive = tag.activeInHierarchy;
+        bool isActive = tag.activeSelf;
         tag.SetActive(true);
         GameObject go = NGUITools.AddChild(parent, tag);
         go.name = tag.name;
