@@ -132,6 +132,8 @@ public class SignRewardPanel : PopContainer
 
         if (!signModel.item_vip_get)
         {
+            IconOrigin.gameObject.SetActive(true);
+            txtOrigin.gameObject.SetActive(true);
             if (!signModel.item_double)
             {
                 IconVip.gameObject.SetActive(false);
@@ -144,6 +146,9 @@ public class SignRewardPanel : PopContainer
             }
             else
             {
+                IconVip.gameObject.SetActive(true);
+                add.gameObject.SetActive(true);
+                txtVip.gameObject.SetActive(true);
                 txtOrigin.text = "X" + itemNum;
                 txtVip.text = "X" + itemNum;
             }
