@@ -203,6 +203,7 @@ public class StoryController : BaseListenController, IStoryStage
         foreach (KeyValuePair<string, GameObject> kv in hideActors)
         {
             kv.Value.SetActive(true);
+            kv.Value.GetComponent<CharacterContainer>().enabled = true;
         }
 
         hideActors.Clear();
@@ -488,6 +489,7 @@ public class StoryController : BaseListenController, IStoryStage
             }
             else
             {
+                effect.name = effectId.ToString();
                 model.storyEffects[id.Value] = effect;
             }
         });
@@ -546,8 +548,16 @@ public class StoryController : BaseListenController, IStoryStage
         {
             case 2: //monster
                 GameObject[] monsters = GetMonsters(index);
+                if (monsters == null)
+                {
+                    break;
+                }
                 foreach (GameObject monster in monsters)
                 {
+                    if (monster == null)
+                    {
+                        continue;
+                    }
                     if (!hideActors.ContainsKey(monster.name))
                     {
                         hideActors.Add(monster.name, monster);
@@ -585,6 +595,10 @@ public class StoryController : BaseListenController, IStoryStage
         {
             case 2: //monster
                 string[] monsters = GetMonsterIds(index);
+                if (monsters == null)
+                {
+                    break;
+                }
                 foreach (var monster in monsters)
                 {
                     GameObject go;
