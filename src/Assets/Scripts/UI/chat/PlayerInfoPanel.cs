@@ -137,7 +137,7 @@ public class PlayerInfoPanel : PopContainer {
 	//额外模块
 	public override int[] OtherModelId{
 		get{
-			return new int[]{COMPARE_PLAYER_MIN_LEVEL,(int)EnumModel.Id.user,(int)EnumModel.Id.chat};
+			return new int[]{(int)EnumModel.Id.hero,(int)EnumModel.Id.user,(int)EnumModel.Id.chat};
 		}
 	}
 	
