@@ -147,6 +147,10 @@ public class LoginController : IDisposable, IController, ISocketHandler, IModelI
             {
                 model.currZone = minZone;
             }
+            else
+            {
+                model.currZone = zone;
+            }
             loginView.loginEnterPanel.ShowEnterServer();
         }
         if (type == "authorizeError" || type == "authorizeCancel" || type == "authorizeSsjjsyException")
