@@ -239,6 +239,11 @@ namespace Battle
             if (_effectInfos.ContainsKey(actionInfo.detailType))
             {
                 _effectInfos[actionInfo.detailType].SetStateOver();
+                if (actionInfo.detailType == CharacterEffectActionType.BLINK || actionInfo.detailType == CharacterEffectActionType.BLINK_BACK)
+                {
+                    _info[MemberInfo.ACTION_LOCK]--;
+                    _info[MemberInfo.EFFECT_ACTION_LOCK]--;
+                }
             }
 
             _effectInfos[actionInfo.detailType] = actionInfo;
