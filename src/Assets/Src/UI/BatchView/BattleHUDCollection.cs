@@ -67,7 +67,7 @@ public class BattleHUDCollection : MonoBehaviour
 
     public void Add(string type, string val)
     {
-        if (config.ContainsKey(type))
+        if (config.ContainsKey(type) && config[type] != null)
         {
             if (hudTab.ContainsKey(type))
             {
