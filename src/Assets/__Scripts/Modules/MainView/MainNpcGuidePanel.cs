@@ -275,6 +275,10 @@ public class MainNpcGuidePanel : PopContainer
             }
         }
 
+        if (currNpcTemplate == null)
+        {
+            return;
+        }
         ShowModel(currNpcTemplate.model);
         labTalk.text = currNpcTemplate.guide_text;
     }
