@@ -198,7 +198,7 @@ public class EnchantHeroPanel : PopContainer, IGuideView
 			int placeId = HeroConst.EQUIP_PLACE[i];
 			int qualityReq = int.Parse(heroEquipList[i, 1]);
 			HeroEquipInfo heroEquipInfo = heroInfo.GetEquipInfo(placeId);
-			if (heroEquipInfo == null)
+			if (heroEquipInfo == null || heroEquipInfo.itemTemplate == null)
 				continue;
 			if (heroEquipInfo.itemTemplate.quality < 2)
 				continue;
