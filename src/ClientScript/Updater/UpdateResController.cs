@@ -317,6 +317,7 @@ public class UpdateResController : IUpdateInfo
 		if (!int.TryParse(strVerOL, out versionOnline))
 		{
 			DebugUtil.LogError("Parse Version Failed!");
+			UpdateEnd(-1, "Parse Version Failed!");
 			yield break;
 		}
 		if (versionOnline <= versionLocal)
@@ -346,6 +347,8 @@ public class UpdateResController : IUpdateInfo
 				if (!string.IsNullOrEmpty(wwwPkgData.error))
 				{
 					Debug.LogError("update: " + updateUrl + "   err:" + wwwPkgData.error);
+					curWWW = null;
+					UpdateEnd(-1, "Path >> " + updateUrl + " error : " + wwwPkgData.error);
 					yield break;
 				}
 				SavePkg(wwwPkgData.bytes);
@@ -369,6 +372,12 @@ public class UpdateResController : IUpdateInfo
 					int size = reader.ReadInt32();
 					string key = reader.ReadString();
 					byte[] content = reader.ReadBytes(size);
+					string root = Path.GetFullPath(PathFilter.inst.devicePath + "/prefabs/");
+					if (!Path.GetFullPath(root + key).StartsWith(root))
+					{
+						DebugUtil.LogError("Invalid package entry: " + key);
+						continue;
+					}
 					string path = Path.GetDirectoryName(PathFilter.inst.devicePath + "/prefabs/" + key);
 					if (!Directory.Exists(path))
 					{
