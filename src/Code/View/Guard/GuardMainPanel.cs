@@ -441,7 +441,7 @@ public class GuardMainPanel : PopContainer
         {
             DragonCallNpcTemplate dcTmpt = GetDragonCallNpcTemplate();
 
-            model.blessInfo.buff_id = dcTmpt.bless_buff;
+            if (dcTmpt != null) model.blessInfo.buff_id = dcTmpt.bless_buff;
             BuffTemplate buffTmpt = TemplateProxy.GetTemplate<BuffTemplate>(model.blessInfo.buff_id + "_" + model.blessInfo.overlyings);
             if (buffTmpt != null)
             {
