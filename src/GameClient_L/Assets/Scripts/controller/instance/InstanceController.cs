@@ -159,7 +159,7 @@ public class InstanceController : System.IDisposable, Interface.Base.IController
 
                         if (template == null)
                         {
-                            break;
+                            continue;
                         }
                         
                         InstanceInfo instance = model.GetInstanceInfo(info.instance_id);
