@@ -74,7 +74,7 @@ public class HeroSkillInfoPanel:PopContainer
         for (int i = 0; i < body.Count; i++)
         {
             string[] expr = TemplateUtil.ParseFieldToArray(body[i]);
-            string expression = skillInfoStr(expr, skillInfo).ToString();
+            string expression = Convert.ToString(skillInfoStr(expr, skillInfo));
             effect = effect.Replace(body[i], expression);
         }
         return effect;
