@@ -83,7 +83,7 @@ public class BagSellPanel : PopContainer
             return;
         }
         sellNum = parsedNum;
-        sellNumLab.value = sellNum + "";
+        UpdateSellNum();
     }
 
     private void UpdateSellNum()
