@@ -1536,6 +1536,7 @@ public class CastleSceneController : IController, IModelInjection, IManagerInjec
         if (walkController != null && walkController.player != null && walkController.player.user.head_id != myUserInfo.headId)
         {
             RecycleMainPlayer(character);
+            character = null;
             walkController.player.user.head_id = myUserInfo.headId;
             walkController.player.currentPosition = walkController.gameObject.transform.position;
             SpawnMainPlayer(walkController.player);
