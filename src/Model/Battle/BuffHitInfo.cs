@@ -68,7 +68,7 @@ namespace Battle
                 {
                     case SkillEffectType.DAMAGE:
                         float damageValue = hitRawValue;
-                        float increaseValue = target.attribute.TakeIncrease(hitValue, true);
+                        float increaseValue = target.attribute.TakeIncrease(hitRawValue, true);
                         if (increaseValue > 0)
                         {
                             damageValue += increaseValue;
@@ -78,7 +78,7 @@ namespace Battle
                         {
                             _increaseDamage = false;
                         }
-                        float reduceValue = target.attribute.TakeReduce(hitType, hitValue, true);
+                        float reduceValue = target.attribute.TakeReduce(hitType, hitRawValue, true);
                         if (reduceValue > 0)
                         {
                             damageValue -= reduceValue;
