@@ -77,7 +77,7 @@ namespace Battle {
             }
         }
 
-        public LogType logType {
+        public override LogType logType {
             get {
                 return LogType.RESTORE_HP;
             }
