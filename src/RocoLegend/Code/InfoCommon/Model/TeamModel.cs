@@ -103,7 +103,17 @@ public class FollowRoute : BetterList<WayPoint>
 			FindSlowestObserver();
 		}
 
+		if (!observerDic.ContainsKey(slowestObserver))
+		{
+			return;
+		}
+
 		int currIndex = observerDic[slowestObserver].currentIndex;
+
+		for (int i = 0; i < currIndex && size > 0; i++)
+		{
+			RemoveAt(0);
+		}
 
 		foreach (long id in observerDic.Keys)
 		{
