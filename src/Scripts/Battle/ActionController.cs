@@ -148,6 +148,11 @@ namespace Battle
 			this._waitings.Clear();
 			this._shiftWaitings.Clear();
 			this._maintains.Clear();
+			if(this._action != null)
+			{
+				this._action.StopAll();
+				this._action = null;
+			}
 		}
 	}
 }
