@@ -77,6 +77,10 @@ namespace Battle
 		
 		public void ReplaceNextCallBackInfo(ActionCallBackInfo callBackInfo)
 		{
+			if(this._callBackInfos == null)
+			{
+				this._callBackInfos = new List<ActionCallBackInfo>();
+			}
 			for(int i = this._callBackInfos.Count - 1; i >= 0; i--)
 			{
 				if(this._callBackInfos[i].callBackType == 1)
