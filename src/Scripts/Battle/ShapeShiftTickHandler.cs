@@ -10,7 +10,7 @@ namespace Battle
         {
             get
             {
-                return AIHandlerType.SUMMON_TICK;
+                return AIHandlerType.SHAPE_SHIFT;
             }
         }
     }
