@@ -309,9 +309,7 @@ public class GuardSceneController : IDisposable, Interface.Base.IController, Int
             ch.Character = go;
             if (idx == 0)
             {
-                playerLeader = ch;
-
-                Singleton<CameraHelper>.inst.SetupMove(go.transform);
+                enemyLeaderCtrl = ch;
             }
 
             AttachShadow(go, 11018);
