@@ -239,7 +239,7 @@ public class BagModel : EventDispatcher, Interface.Base.IModel
 			}
 
 			int haveNum = needComposeDic[tempId];
-			needComposeDic[tempId] = needComposeDic[tempId] - haveNum;
+			needComposeDic[tempId] = needComposeDic[tempId] - (haveNum < needNum ? haveNum : needNum);
 
 			if(haveNum < needNum && !IsCanCompose(tempId, needNum-haveNum, false))
 			{
