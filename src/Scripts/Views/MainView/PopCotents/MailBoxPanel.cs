@@ -80,6 +80,10 @@ public class MailBoxPanel : PopContainer
 
     public override void Dispose()
     {
+        if (model != null)
+        {
+            model.RemoveEventListener(MailModel.UPDATE_MAILS, UpdateMails);
+        }
         if (mails != null)
         {
             ClearMails();
