@@ -222,7 +222,7 @@ public class MailDetailPanel : PopContainer
             return;
         }
         long uid = (long)obj.eventData;
-        if (uid != mailData.uid)
+        if (mailData == null || uid != mailData.uid)
         {
             return;
         }
@@ -236,7 +236,7 @@ public class MailDetailPanel : PopContainer
             return;
         }
         long uid = (long) obj.eventData;
-        if (uid != mailData.uid)
+        if (mailData == null || uid != mailData.uid)
         {
             return;
         }
