@@ -569,7 +569,7 @@ public class BattleMainPanel : PopContainer, IGuideView{
                 bool isGet = false;
                 Func<GameObject, UIEventListener.VoidDelegate> onClickDropGoods = (target) => {
                     return delegate(GameObject obj) {
-                        if (isGet) {
+                        if (isGet || dropCharactors == null || !dropCharactors.Contains(charactor)) {
                             return;
                         }
                         isGet = true;
@@ -582,6 +582,9 @@ public class BattleMainPanel : PopContainer, IGuideView{
                     };
                 };
                 TimerUtils.ins.AddTask(0.8f, delegate() {
+                    if (dropCharactors == null || !dropCharactors.Contains(charactor)) {
+                        return;
+                    }
                     charactorAnimator.CrossFade("CommonState.atsk101", 0.0f, 0, 0f);
                     GameObject attachPrefab = charactor.GetComponentsInChildren<SkinnedMeshRenderer>()[0].gameObject;
                     SphereCollider sphereCollider = attachPrefab.AddComponent<SphereCollider>();
