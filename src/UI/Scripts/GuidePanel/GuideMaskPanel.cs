@@ -34,7 +34,7 @@ public class GuideMaskPanel : PopContainer
 
     void Update()
     {
-        if (this.isShowing)
+        if (this.isShowing && targetList.Count > 0)
         {
             Vector3 targetPos = targetList[0].transform.position;
             Vector3 wpos = Camera.main.WorldToScreenPoint(targetPos);
@@ -183,6 +183,8 @@ public class GuideMaskPanel : PopContainer
 
 	public void UpdateFinger()
 	{
+		if (targetList.Count == 0)
+			return;
         fingerEffectPlay.PlayEffect(EFFECT_FINGER, new Vector3(0,0, POS_EFFECT_FINGER), null);
         GameUITools.ToTop(this.gameObject, fingerEffectPlay.gameObject, true);
 		Vector3 targetPos = targetList[0].transform.position;
