@@ -289,6 +289,8 @@ namespace Utils
                         {
                             partStream = bodymem;
                         }
+                        try
+                        {
                         partStream.Position = 0;
                         string classname = "pb.sc_" + pkgId;
                         Type t = Assembly.GetCallingAssembly().GetType(classname);
@@ -304,7 +306,7 @@ namespace Utils
                             PackageIn input = new PackageIn();
                             input.cmd = pkgId;
                             input.data = retObj;
-                            this.mHandleQueue.Enqueue(input);
+                            lock (this.mHandleQueue) { this.mHandleQueue.Enqueue(input); }
                         }
                         else
                         {
@@ -312,6 +314,11 @@ namespace Utils
                         }
                         bodymem.Close();
                         partStream.Close();
+                        }
+                        catch (Exception e)
+                        {
+                            DebugUtil.Log(e.ToString());
+                        }
                     }
                     total -= 2 + packlen;
 
@@ -359,7 +366,8 @@ namespace Utils
             }
             if (!timeout && mIsActive && mHandleQueue.Count > 0)
             {
-                PackageIn input = mHandleQueue.Dequeue();
+                PackageIn input;
+                lock (this.mHandleQueue) { input = mHandleQueue.Dequeue(); }
                 int cmd = input.cmd;
                 object data = input.data;
                 if (callBacks.ContainsKey(cmd))
