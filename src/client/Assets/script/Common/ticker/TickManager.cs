@@ -81,7 +81,7 @@ namespace Utils
             deltaTime = Time.deltaTime;
             count = (int)(deltaTime / Time.fixedDeltaTime);
 
-            foreach (IRenderTick tick in renderTickList)
+            foreach (IRenderTick tick in renderTickList.ToArray())
             {
                 tick.Update(count, deltaTime);
             }
