@@ -31,6 +31,7 @@ public class RuneCompoundCanvas : PopContainer
 
     private bool initFlag;
     private bool updateFlag;
+    private bool compoundPending;
     public float POS_EFFECT_COMPOUND = 1.8f;
     public float compoundEffectTime = 1.1f;
 
@@ -116,6 +117,11 @@ public class RuneCompoundCanvas : PopContainer
     }
     private void OnBtnCompound(GameObject go)
     {
+        if (compoundPending)
+        {
+            return;
+        }
+
         if (info == null)
         {
             GameUITools.ShowMsg("请先放入符文");
@@ -139,6 +145,7 @@ public class RuneCompoundCanvas : PopContainer
 
         compoundEffectPlay.gameObject.SetActive(true);
         compoundEffectPlay.PlayEffect(EFFECT_COMPOUND, new Vector3(0, 0, POS_EFFECT_COMPOUND), null);
+        compoundPending = true;
         TimerUtils.ins.AddTask(compoundEffectTime, Compound);
     }
 
@@ -150,6 +157,7 @@ public class RuneCompoundCanvas : PopContainer
 
     private void Compound()
     {
+        compoundPending = false;
         compoundEffectPlay.DestroyEffect();
         compoundEffectPlay.gameObject.SetActive(false);
         dispatcher.DispatchEvent(new CustomEvent("EVENT_ON_CLICK_COMPOUND",nextTemplate.rune_id));
