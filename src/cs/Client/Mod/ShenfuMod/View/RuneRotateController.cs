@@ -72,6 +72,10 @@ public class RuneRotateController : MonoBehaviour
 
     public void HandleMouseUp()
     {
+        if (dragging)
+        {
+            AdjustAngle(Mathf.Abs(axisX) > Mathf.Abs(axisY) ? -GetDir(axisX) : GetDir(axisY));
+        }
         dragging = false;
     }
 
