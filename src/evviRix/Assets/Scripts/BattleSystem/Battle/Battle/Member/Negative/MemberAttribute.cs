@@ -139,9 +139,11 @@ namespace Battle
 
 			memberAttribute.CaculateSecondPercentAttr();
 
+			long prevMaxHp = maxHp;
+
 			Set( memberAttribute );
 
-			hp = (long)( hp * maxHp / _baseAttribute.hp );
+			if ( prevMaxHp > 0 ) hp = (long)( (double)hp * maxHp / prevMaxHp );
 		}
 
 		public void AddGrowAttribute( string raw, int level )
