@@ -433,7 +433,12 @@ namespace Battle
 					SkillHitInfo info = e.eventData as SkillHitInfo;
 					if( info != null && info.skillEffectType == 1 && ConditionRetrive( condition.extra ) )
 					{
-						TriggerAI( handler , info.caster );
+						MemberAI ai = TriggerAI( handler , info.caster );
+						if( ai != null )
+						{
+							ai.Play();
+							_list.Add( ai );
+						}
 					}
 				};
 
