@@ -230,12 +230,13 @@ namespace Utils
 
                 if (!string.IsNullOrEmpty(w.error))
                 {
-                    preloadQueue.Dequeue();
+                    LoadTask failedTask = preloadQueue.Dequeue();
                     DebugUtil.LogError(fixPath + ": " + w.error);
                     if (preloadQueue.Count > 0)
                     {
                         CheckCacheAndLoad();
                     }
+                    NotifyLoadFailed(failedTask);
                     yield break;
                 }
 
@@ -325,6 +326,25 @@ namespace Utils
             if (preloadQueue.Count > 0)
             {
                 CheckCacheAndLoad();
+            }
+        }
+
+        private void NotifyLoadFailed(LoadTask task)
+        {
+            switch (task.type)
+            {
+                case SourceType.GameObject:
+                    if (task.gameObjectCallBack != null) task.gameObjectCallBack(null);
+                    break;
+                case SourceType.Scene:
+                    if (task.sceneCallBack != null) task.sceneCallBack(null);
+                    break;
+                case SourceType.Dependencies:
+                    if (task.textCallBack != null) task.textCallBack(new string[0]);
+                    break;
+                default:
+                    if (task.objectCallBack != null) task.objectCallBack(null);
+                    break;
             }
         }
 
@@ -475,7 +495,7 @@ namespace Utils
 
             LoadCompleteDepObject(sceneKeyHead, id.ToString(), delegate (GameObject go)
             {
-                DebugUtil.Log("LoadCompleteDepObject " + go.name);
+                DebugUtil.Log("LoadCompleteDepObject " + (go ? go.name : "null"));
                 if (go && go.transform && go.transform.FindChild("static"))
                 {
                     Transform trans = go.transform.FindChild("static");
@@ -619,7 +639,7 @@ namespace Utils
                 LoadTask mainObjTask = null;
                 GameObjectLoadHandler handler = delegate (GameObject go)
                 {
-                    go.SetActive(true);
+                    if (go) go.SetActive(true);
                    //清理通过dep载入的捆绑
                     DestroySceneObject = () =>
                     {
