@@ -27,7 +27,8 @@ public class BagTests
             "click " + Bag + "infoPanel/gridBtn/btnUse", "frames 30", "dump " + Bag + "equipPanel", "click " + Bag + "equipPanel/btnClose", "frames 30",
             "click " + Bag + "infoPanel/btnSell", "frames 20",
             "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01", "click " + Bag + "sellPanel/btnAdd_01",
-            "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSell", "frames 50", "dump UI Root/message",
+            "dump " + Bag + "sellPanel", "click " + Bag + "sellPanel/btnSub_01", "input " + Bag + "sellPanel/sellNum 9", "dump " + Bag + "sellPanel",
+            "click " + Bag + "sellPanel/btnSell", "frames 50", "dump UI Root/message",
             "click " + Bag + "mainPanel/tabs/btnTab5", "frames 20", "click " + Item, "frames 20", "click " + Bag + "infoPanel/gridBtn/btnUse",
             "frames 20", "dump " + Bag + "hcPanel/downIconGrid", "click " + Bag + "hcPanel/btnHc", "frames 50", "dump UI Root/message",
             "dump " + Bag + "hcPanel/downIconGrid", "click " + Bag + "hcPanel/downIconGrid/downIcon", "frames 20", "dump " + Bag + "hcPanel/panel2");
@@ -39,8 +40,9 @@ public class BagTests
         Assert.Contains("goodsNum \"拥有 [FF5200]2[-] 件\"", output);
         // 详情 of an equipment: its name, count and icon
         Assert.Matches("equipPanel\\s*btnClose\\s*goodsName \"铁剑\"\\s*goodsNum \"拥有 \\[FF5200\\]2\\[-\\] 件\"(\\n  .*)*\\n  Child\\n    goodsIcon\\n      icon", output);
-        // three clicks on + stop at the two swords owned
-        Assert.Contains("allPrice \"100\"", output);
+        // three clicks on + stop at the two swords owned, and so does a typed 9
+        Assert.Equal(2, output.Split("allPrice \"100\"").Length - 1);
+        Assert.DoesNotContain("sellNum <9>", output);
         Assert.Contains("sellNum <2>", output);
         Assert.Contains("\"[ffd619]获得100金币[-]\"", output);
         Assert.Contains("Label \"3/3\"", output);
@@ -62,6 +64,7 @@ public class BagTests
         {
             { "3", new ItemCompoundTemplate { template_id = 3, required_items = "[{2,2}]" } },
             { "2", new ItemCompoundTemplate { template_id = 2, required_items = "[{1,3}]" } },
+            { "4", new ItemCompoundTemplate { template_id = 4, required_items = "[{2,1},{1,2}]" } },
         };
         model.UpdateGoods(new List<item_info>(items));
         return model;
@@ -74,6 +77,9 @@ public class BagTests
         Assert.True(Model(new item_info { item_id = 1, template_id = 2, amount = 1 }, new item_info { item_id = 2, template_id = 1, amount = 3 }).IsCanCompose(3));
         Assert.False(Model(new item_info { item_id = 1, template_id = 2, amount = 1 }, new item_info { item_id = 2, template_id = 1, amount = 2 }).IsCanCompose(3));
         Assert.False(Model().IsCanCompose(1));
+        // five of item 1: three make the missing item 2, the two left are the formula's own two
+        Assert.True(Model(new item_info { item_id = 1, template_id = 1, amount = 5 }).IsCanCompose(4));
+        Assert.False(Model(new item_info { item_id = 1, template_id = 1, amount = 4 }).IsCanCompose(4));
     }
 
     [Fact]

@@ -94,12 +94,12 @@ public class InstanceTests
         Assert.Contains("txt_gold \"金币: 100\"", output);
     }
 
-    // The win's progress push (sc_11001) passes block 10102 with 3 stars: back from the win panel, the block panel shows them.
+    // The win's progress push (sc_11001) passes block 10102 with 3 stars, after an id that has no template: back from the win panel, the block panel shows them.
     [Fact]
     public void AWonBlockShowsItsStarsBackOnTheBlockPanel()
     {
         JsonNode scenario = Scenario();
-        scenario["replies"]["11004"].AsArray().Add(JsonNode.Parse("{\"id\": 11001, \"msg\": {\"instance_list\": [{\"instance_id\": 10102, \"evaluate\": 3, \"challenge_time\": 1}]}}"));
+        scenario["replies"]["11004"].AsArray().Add(JsonNode.Parse("{\"id\": 11001, \"msg\": {\"instance_list\": [{\"instance_id\": 99999, \"evaluate\": 1}, {\"instance_id\": 10102, \"evaluate\": 3, \"challenge_time\": 1}]}}"));
         string output = Run(scenario, "wait UI Root/ui_battle/ui/BattleView/winPanel 4000", "frames 100",
             "click UI Root/ui_battle/ui/BattleView/winPanel/btnBack", "wait " + V + "/BlockPanel 1000", "frames 20", "dump " + V + "/BlockPanel/dragContainer");
         Assert.Contains("BlockItem#1\n      house\n        star\n          star0\n          star1\n          star2\n", output);

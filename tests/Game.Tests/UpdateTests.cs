@@ -33,13 +33,17 @@ public class UpdateTests
         Assert.DoesNotContain("UpdateView", output.Substring(output.LastIndexOf("labTalk")));
     }
 
-    // A CDN version file that can't be read: the update fails with the code's alert and the game does not start.
+    // A CDN version file that can't be read, or that holds no number: the update fails with the code's alert and the game does not start.
     [Fact]
     public void UnreadableVersionFileAlertsAndStops()
     {
         string output = GameRun.Play("assets/scenario.json", "frames 30\ndump UI Root/ui_battle/ui",
             cdn => File.Delete(Path.Combine(cdn, "cdn-res.example/res/android/ver_out.txt")));
         Assert.Contains("lAlter \"更新失败，请稍后重试: Path >> http://cdn-res.example/res/android/ver_out.txt error : Couldn't open file", output);
+        Assert.DoesNotContain("LoginView", output);
+        output = GameRun.Play("assets/scenario.json", "frames 30\ndump UI Root/ui_battle/ui",
+            cdn => File.WriteAllText(Path.Combine(cdn, "cdn-res.example/res/android/ver_out.txt"), "v2"));
+        Assert.Contains("lAlter \"更新失败，请稍后重试: Parse Version Failed!\"", output);
         Assert.DoesNotContain("LoginView", output);
     }
 }
