@@ -265,7 +265,7 @@ public partial class BattleController : IDisposable, IController, IModelInjectio
 	{
 		get
 		{
-			return 8;
+			return (int)EnumModel.Id.battle;
 		}
 	}
 
@@ -273,7 +273,7 @@ public partial class BattleController : IDisposable, IController, IModelInjectio
 	{
 		get
 		{
-			return new int[]{17, 4, 36};
+			return new int[]{(int)EnumModel.Id.instance, (int)EnumModel.Id.scene, (int)EnumModel.Id.sound};
 		}
 	}
 

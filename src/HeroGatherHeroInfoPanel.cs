@@ -487,7 +487,7 @@ public class HeroGatherHeroInfoPanel : PopContainer
 
     public override int ModelId
     {
-        get { return 12; }
+        get { return (int)EnumModel.Id.heroGather; }
     }
 
     public override void InjectModel(Interface.Base.IModel modelI)
@@ -499,7 +499,7 @@ public class HeroGatherHeroInfoPanel : PopContainer
     {
         get
         {
-            return new int[] { 10 };
+            return new int[] { (int)EnumModel.Id.hero };
         }
     }
 

@@ -231,7 +231,7 @@ public class HeroGatherMainPanel : PopContainer
     }
     public override int ModelId
     {
-        get { return 12; }
+        get { return (int)EnumModel.Id.heroGather; }
     }
 
     public override void InjectModel(Interface.Base.IModel modelI)
@@ -240,7 +240,7 @@ public class HeroGatherMainPanel : PopContainer
     }
     public override int[] OtherModelId
     {
-        get { return new int[] { 10, 5 }; }
+        get { return new int[] { (int)EnumModel.Id.hero, (int)EnumModel.Id.bag }; }
     }
 
     public override void InjectOtherModels(List<Interface.Base.IModel> modelsI)

@@ -58,11 +58,11 @@ public class MercenaryMainPanel : PopContainer, IGuideView
         {
             int[] result = new int[]
             {
-                22,
-                17,
-                10,
-                33,
-                16
+                (int)EnumModel.Id.mercenary,
+                (int)EnumModel.Id.instance,
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.guide,
+                (int)EnumModel.Id.user
             };
             return result;
         }

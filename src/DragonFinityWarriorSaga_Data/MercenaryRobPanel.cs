@@ -139,9 +139,9 @@ public class MercenaryRobPanel : PopContainer, IGuideView
         {
             int[] result = new int[]
             {
-                10,
-                33,
-                22
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.guide,
+                (int)EnumModel.Id.mercenary
             };
             return result;
         }

@@ -302,11 +302,11 @@ public class MercenaryTranPanel : PopContainer, IGuideView
         {
             int[] result = new int[]
             {
-                22,
-                16,
-                10,
-                17,
-                33
+                (int)EnumModel.Id.mercenary,
+                (int)EnumModel.Id.user,
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.instance,
+                (int)EnumModel.Id.guide
             };
             return result;
         }

@@ -570,25 +570,25 @@ public class CastleSceneController : IController, IModelInjection, IManagerInjec
 
     public int ModelId
     {
-        get { return 26; }
+        get { return (int)EnumModel.Id.castle; }
     }
 
     public int[] OtherModelId
     {
         get
         {
-            return new int[] {6,
-                               9,
-                               8,
-                               10,
-                               4,
-                               19,
-                               7,
-                               17,
-                               16,
-                               11,
-                               33,
-                               37
+            return new int[] {(int)EnumModel.Id.joys,
+                               (int)EnumModel.Id.team,
+                               (int)EnumModel.Id.battle,
+                               (int)EnumModel.Id.hero,
+                               (int)EnumModel.Id.scene,
+                               (int)EnumModel.Id.pirateBattle,
+                               (int)EnumModel.Id.mainview,
+                               (int)EnumModel.Id.instance,
+                               (int)EnumModel.Id.user,
+                               (int)EnumModel.Id.battleArmy,
+                               (int)EnumModel.Id.guide,
+                               (int)EnumModel.Id.guard
                               };
         }
     }

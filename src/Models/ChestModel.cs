@@ -51,7 +51,7 @@ public class ChestModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 27; }
+        get { return (int)EnumModel.Id.chest; }
     }
     #endregion
 

@@ -30,7 +30,7 @@ public class DemoModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 42; }
+        get { return (int)EnumModel.Id.demo; }
     }
 
     #endregion

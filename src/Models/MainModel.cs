@@ -16,7 +16,7 @@ public class MainModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 1; }
+        get { return (int)EnumModel.Id.main; }
     }
 
     #endregion

@@ -182,7 +182,7 @@ public class RockerView : PopContainer
     {
         get
         {
-            return 6;
+            return (int)EnumModel.Id.joys;
         }
     }
 

@@ -14,7 +14,7 @@ public class JoystController : System.IDisposable, IController, IModelInjection,
     {
         get
         {
-            return 6;
+            return (int)EnumModel.Id.joys;
         }
     }
 

@@ -125,7 +125,7 @@ public class EquipBar : BaseView
 
     public override int ModelId
     {
-        get { return 10; }
+        get { return (int)EnumModel.Id.hero; }
     }
 
     public override void InjectModel(Interface.Base.IModel modelI)
@@ -135,7 +135,7 @@ public class EquipBar : BaseView
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 5 }; }
+        get { return new int[] { (int)EnumModel.Id.bag }; }
     }
 
     public override void InjectOtherModels(List<Interface.Base.IModel> modelsI)

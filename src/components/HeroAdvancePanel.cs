@@ -83,7 +83,7 @@ public class HeroAdvancePanel : PopContainer, IGuideView
         get
         {
             return new int[] {
-                33
+                (int)EnumModel.Id.guide
             };
         }
     }

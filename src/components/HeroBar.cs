@@ -46,7 +46,7 @@ public class HeroBar : BaseView
 
     public override int ModelId
     {
-        get { return 10; }
+        get { return (int)EnumModel.Id.hero; }
     }
 
     public override void InjectModel(Interface.Base.IModel modelI)

@@ -84,12 +84,12 @@ public class BattleArmyLevelUp : PopContainer {
 		items[1].oldValue.text = (myUserInfo.energy - t.award_vigour) + "";
 
 	}
-	public override int ModelId{get{return 11;}}
+	public override int ModelId{get{return (int)EnumModel.Id.battleArmy;}}
 	public override void InjectModel (Interface.Base.IModel modelI)
 	{
 		this.model = modelI as BattleArmyModel;
 	}
-	public override int[] OtherModelId {get { return new int[]{16, 33};}}
+	public override int[] OtherModelId {get { return new int[]{(int)EnumModel.Id.user, (int)EnumModel.Id.guide};}}
 	/*
  * 战队模块，用户模型
  * */

@@ -24,7 +24,7 @@ public class BattleArmyLevelUpItem : UIContainer
 	}
 
 
-	public override int ModelId { get { return 11; } }
+	public override int ModelId { get { return (int)EnumModel.Id.battleArmy; } }
 
 	/*
      * 战队模块，用户模型

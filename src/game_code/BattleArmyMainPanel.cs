@@ -250,7 +250,7 @@ public class BattleArmyMainPanel : PopContainer {
 	}
 
 	
-    public override int ModelId { get { return 11; } }
+    public override int ModelId { get { return (int)EnumModel.Id.battleArmy; } }
 
     /*
      * 战队模块，用户模型
@@ -260,7 +260,7 @@ public class BattleArmyMainPanel : PopContainer {
 		this.model = modelI as BattleArmyModel;
     }
 
-	public override int[] OtherModelId {get { return new int[]{16, 10, 12, 43, 38};}}
+	public override int[] OtherModelId {get { return new int[]{(int)EnumModel.Id.user, (int)EnumModel.Id.hero, (int)EnumModel.Id.heroGather, (int)EnumModel.Id.giftExchange, (int)EnumModel.Id.set};}}
 	/*
 	 * 战队模块，用户模型
 	 * */

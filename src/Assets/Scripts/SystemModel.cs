@@ -17,7 +17,7 @@ public class SystemModel : EventDispatcher, IModel
     private int currHour = -1;
     public int Id
     {
-        get { return 15; }
+        get { return (int)EnumModel.Id.system; }
     }
 
     public void CloseLogoView()

@@ -152,7 +152,7 @@ public class HeroGainWay : PopContainer, IGuideView
     {
         get
         {
-            return new int[] { 5, 17, 33, 10 };
+            return new int[] { (int)EnumModel.Id.bag, (int)EnumModel.Id.instance, (int)EnumModel.Id.guide, (int)EnumModel.Id.hero };
         }
     }
 

@@ -13,7 +13,7 @@ public class HeroSkillInfoPanel:PopContainer
 	HeroModel heroModel;
 	public override int ModelId {
 		get {
-			return 10;
+			return (int)EnumModel.Id.hero;
 		}
 	}
 

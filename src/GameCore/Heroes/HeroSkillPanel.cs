@@ -140,7 +140,7 @@ public class HeroSkillPanel:BaseView
 	
 	public override int ModelId {
 		get {
-			return 10;
+			return (int)EnumModel.Id.hero;
 		}
 	}
 
@@ -152,7 +152,7 @@ public class HeroSkillPanel:BaseView
 	UserModel userModel;
 	public override int[] OtherModelId {
 		get {
-			return new int[]{15,16};
+			return new int[]{(int)EnumModel.Id.system,(int)EnumModel.Id.user};
 		}
 	}
 

@@ -51,7 +51,7 @@ public class GuideController : System.IDisposable, IController, ISocketHandler, 
 	{
 		get
 		{
-			return 33;
+			return (int)EnumModel.Id.guide;
 		}
 	}
 
@@ -380,18 +380,18 @@ public class GuideController : System.IDisposable, IController, ISocketHandler, 
 		{
 			return new int[]
 			{
-				16,
-				4,
-				5,
-				10,
-				8,
-				32,
-				26,
-				17,
-				18,
-				11,
-				39,
-				7
+				(int)EnumModel.Id.user,
+				(int)EnumModel.Id.scene,
+				(int)EnumModel.Id.bag,
+				(int)EnumModel.Id.hero,
+				(int)EnumModel.Id.battle,
+				(int)EnumModel.Id.chat,
+				(int)EnumModel.Id.castle,
+				(int)EnumModel.Id.instance,
+				(int)EnumModel.Id.task,
+				(int)EnumModel.Id.battleArmy,
+				(int)EnumModel.Id.story,
+				(int)EnumModel.Id.mainview
 			};
 		}
 	}

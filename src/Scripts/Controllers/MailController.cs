@@ -63,12 +63,12 @@ public class MailController : BaseSocketHandler, IController
 
     public int ModelId
     {
-        get { return 21; }
+        get { return (int)EnumModel.Id.mail; }
     }
 
     public int[] OtherModelId
     {
-        get { return new int[] { 7 }; }
+        get { return new int[] { (int)EnumModel.Id.mainview }; }
     }
 
     public override void Dispose()

@@ -17,7 +17,7 @@ public class GiftExchangeController : IController, ISocketHandler
 	public int ModelId {
 		get
 		{
-			return 43;
+			return (int)EnumModel.Id.giftExchange;
 		}
 	}
 

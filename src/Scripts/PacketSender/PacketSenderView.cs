@@ -78,7 +78,7 @@ public class PacketListPanel:PopContainer
         get
         {
             return new int[]{
-                33, 39, 42
+                (int)EnumModel.Id.guide, (int)EnumModel.Id.story, (int)EnumModel.Id.demo
             };
         }
 
@@ -399,7 +399,7 @@ public class PacketSenderView : PopContainer
         {
             return new int[]
             {
-                13
+                (int)EnumModel.Id.func
             };
         }
 

@@ -216,7 +216,7 @@ public class BattleMainPanel : PopContainer, IGuideView{
 
     /**************************************/
     public override int ModelId {
-        get { return 8; }
+        get { return (int)EnumModel.Id.battle; }
     }
     public override void InjectModel(IModel modelI) {
         this.model = modelI as BattleModel;
@@ -232,7 +232,7 @@ public class BattleMainPanel : PopContainer, IGuideView{
     }
 
     public override int[] OtherModelId {
-        get { return new int[] { 10, 17, 33 }; }
+        get { return new int[] { (int)EnumModel.Id.hero, (int)EnumModel.Id.instance, (int)EnumModel.Id.guide }; }
     }
     public override void InjectOtherModels(List<IModel> modelsI) {
         this.heroModel = modelsI[0] as HeroModel;

@@ -38,7 +38,7 @@ public class InstancePanel : PopContainer, IGuideView
 	{
 		get
 		{
-			return 17;
+			return (int)EnumModel.Id.instance;
 		}
 	}
 
@@ -51,7 +51,7 @@ public class InstancePanel : PopContainer, IGuideView
 	{
 		get
 		{
-			return new int[] { 10, 33, 5 };
+			return new int[] { (int)EnumModel.Id.hero, (int)EnumModel.Id.guide, (int)EnumModel.Id.bag };
 		}
 	}
 

@@ -22,7 +22,7 @@ public class SceneModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 4; }
+        get { return (int)EnumModel.Id.scene; }
     }
 
     public bool AddPlayerInfo(HeroInfo info)

@@ -11,7 +11,7 @@ public class SetModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 38; }
+        get { return (int)EnumModel.Id.set; }
     }
     public void OpenMainPanel()
     {

@@ -21,7 +21,7 @@ public class ShakeModel : EventDispatcher, IModel
 	}
 	public int Id
 	{
-		get { return 24; }     	
+		get { return (int)EnumModel.Id.shake; }     	
 	}
 
 	public ShakeCostTemplate GetShakeCostTemplate(int times)

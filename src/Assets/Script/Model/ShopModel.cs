@@ -40,7 +40,7 @@ public class ShopModel : EventDispatcher, IModel
 	public int refreshTimeHs;
 	public int Id
 	{
-		get { return 29; }     	
+		get { return (int)EnumModel.Id.shop; }     	
 	}
 
 	public ShopTemplate GetShopTemplate(int id)

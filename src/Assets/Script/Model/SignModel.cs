@@ -111,7 +111,7 @@ public class SignModel : EventDispatcher, IModel
 	}
 	public int Id
 	{
-		get { return 30; }     	
+		get { return (int)EnumModel.Id.sign; }     	
 	}
 
 	public SignItemTemplate GetItemTemplate(int id)

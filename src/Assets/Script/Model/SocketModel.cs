@@ -14,7 +14,7 @@ public class SocketModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 44; }
+        get { return (int)EnumModel.Id.socket; }
     }
 
     public bool IsActive

@@ -216,6 +216,6 @@ public class SoundModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 36; }
+        get { return (int)EnumModel.Id.sound; }
     }
 }

@@ -26,7 +26,7 @@ public class CastleController : IDisposable,IController,ISocketHandler,IModelInj
     /// </summary>
     public int ModelId
     {
-        get { return 26; }
+        get { return (int)EnumModel.Id.castle; }
     }
 
     /// <summary>
@@ -121,7 +121,7 @@ public class CastleController : IDisposable,IController,ISocketHandler,IModelInj
     /// </summary>
     public int[] OtherModelId
     {
-        get { return new int[] { 3, 16, 29, 4, 17 }; }
+        get { return new int[] { (int)EnumModel.Id.login, (int)EnumModel.Id.user, (int)EnumModel.Id.shop, (int)EnumModel.Id.scene, (int)EnumModel.Id.instance }; }
     }
 
     /// <summary>

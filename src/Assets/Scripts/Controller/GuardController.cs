@@ -42,7 +42,7 @@ public class GuardController : IDisposable, IController, ISocketHandler, IModelI
 	};
 	
 	public int ModelId {
-		get{ return 37; }
+		get{ return (int)EnumModel.Id.guard; }
 	}
 	
 	public void InjectModel(IModel modelI)
@@ -81,7 +81,7 @@ public class GuardController : IDisposable, IController, ISocketHandler, IModelI
 	}
 	
 	public int[] OtherModelId {
-		get{ return new int[]{16, 4, 5, 10, 17, 15, 8, 28, 26}; }
+		get{ return new int[]{(int)EnumModel.Id.user, (int)EnumModel.Id.scene, (int)EnumModel.Id.bag, (int)EnumModel.Id.hero, (int)EnumModel.Id.instance, (int)EnumModel.Id.system, (int)EnumModel.Id.battle, (int)EnumModel.Id.rankMatch, (int)EnumModel.Id.castle}; }
 	}
 	
 	public void InjectOtherModels(List<IModel> modelsI)

@@ -10,7 +10,7 @@ public class MainViewModel : EventDispatcher,IModel {
     public const string EVENT_NPC_CHANGE = "eventNpcChange";
 
     public int Id {
-        get { return 7; }
+        get { return (int)EnumModel.Id.mainview; }
     }
 
     private bool _isOpen = false;

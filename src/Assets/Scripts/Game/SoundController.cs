@@ -46,7 +46,7 @@ public class SoundController : IDisposable, IController, IModelInjection, IManag
     {
         get 
         {
-            return 36;
+            return (int)EnumModel.Id.sound;
         }
     }
 
@@ -54,7 +54,7 @@ public class SoundController : IDisposable, IController, IModelInjection, IManag
     {
         get
         {
-            return new int[] {4, 8, 3};
+            return new int[] {(int)EnumModel.Id.scene, (int)EnumModel.Id.battle, (int)EnumModel.Id.login};
         }
     }
 

@@ -51,7 +51,7 @@ public partial class TalkViewController : IDisposable, IController, IModelInject
     }
 
     public int ModelId {
-        get { return 45; }
+        get { return (int)EnumModel.Id.talkview; }
     }
 
     public int[] OtherModelId {

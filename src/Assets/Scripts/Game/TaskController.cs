@@ -15,7 +15,7 @@ public class TaskController : IDisposable, IController, ISocketHandler, IModelIn
     private TaskView taskView;
 
     public int ModelId {
-        get { return 18; }
+        get { return (int)EnumModel.Id.task; }
     }
 
     public void InjectModel(IModel modelI) {
@@ -24,7 +24,7 @@ public class TaskController : IDisposable, IController, ISocketHandler, IModelIn
 
     public int[] OtherModelId {
         get {
-            return new int[] {3, 15, 7};
+            return new int[] {(int)EnumModel.Id.login, (int)EnumModel.Id.system, (int)EnumModel.Id.mainview};
         }
     }
 

@@ -55,7 +55,7 @@ public class GiftExchangeMainPanel : PopContainer
 	public override int ModelId {
 		get
 		{
-			return 43;
+			return (int)EnumModel.Id.giftExchange;
 		}
 	}
 

@@ -225,7 +225,7 @@ public class GuardMainPanel : PopContainer
     {
         get
         {
-            return 37;
+            return (int)EnumModel.Id.guard;
         }
     }
 
@@ -238,12 +238,12 @@ public class GuardMainPanel : PopContainer
     {
         get
         {
-            return new int[] { 33,
-                                16,
-                                17,
-                                15,
-                                21,
-                                10
+            return new int[] { (int)EnumModel.Id.guide,
+                                (int)EnumModel.Id.user,
+                                (int)EnumModel.Id.instance,
+                                (int)EnumModel.Id.system,
+                                (int)EnumModel.Id.mail,
+                                (int)EnumModel.Id.hero
 };
         }
     }

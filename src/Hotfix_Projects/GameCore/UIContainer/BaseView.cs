@@ -13,7 +13,7 @@ public class BaseView : MonoBehaviour, IModelInjection, IDisposable
 
     public virtual int ModelId
     {
-        get { return 0; }
+        get { return (int)EnumModel.Id.none; }
     }
 
     public virtual void InjectModel(IModel modelI)

@@ -20,7 +20,7 @@ public class SetController : IController, ISocketHandler
 
     #region IController
 
-    public int ModelId { get { return 38; } }
+    public int ModelId { get { return (int)EnumModel.Id.set; } }
 
     public void InjectModel(IModel modelI)
     {

@@ -45,7 +45,7 @@ public class ShakeAward3Panel :  PopContainer
     }
 
     #region IModuleView
-    public override int ModelId { get { return 24; } }
+    public override int ModelId { get { return (int)EnumModel.Id.shake; } }
 
     public override void InjectModel(IModel modelI)
     {
@@ -79,7 +79,7 @@ public class ShakeAward3Panel :  PopContainer
         }
     }
     #region IModuleView implementation
-    public override int[] OtherModelId { get { return new int[] { 16 }; } }
+    public override int[] OtherModelId { get { return new int[] { (int)EnumModel.Id.user }; } }
 
     public override void InjectOtherModels(List<IModel> modelsI)
     {

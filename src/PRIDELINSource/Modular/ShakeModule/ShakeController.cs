@@ -13,14 +13,14 @@ public class ShakeController : IController, ISocketHandler
 
     #region IController
 
-    public int ModelId { get { return 24; } }
+    public int ModelId { get { return (int)EnumModel.Id.shake; } }
 
     public void InjectModel(IModel modelI)
     {
         this.model = modelI as ShakeModel;
     }
 
-    public int[] OtherModelId { get { return new int[] { 3, 15 }; } }
+    public int[] OtherModelId { get { return new int[] { (int)EnumModel.Id.login, (int)EnumModel.Id.system }; } }
 
     public void InjectOtherModels(List<IModel> modelsI)
     {

@@ -185,7 +185,7 @@ public class ShakeMainPanel : PopContainer
     }
 
     #region IModuleView
-    public override int ModelId { get { return 24; } }
+    public override int ModelId { get { return (int)EnumModel.Id.shake; } }
 
     public override void InjectModel(IModel modelI)
     {
@@ -194,7 +194,7 @@ public class ShakeMainPanel : PopContainer
     #endregion
 
     #region IModuleView implementation
-    public override int[] OtherModelId { get { return new int[] { 16 }; } }
+    public override int[] OtherModelId { get { return new int[] { (int)EnumModel.Id.user }; } }
 
     public override void InjectOtherModels(List<IModel> modelsI)
     {

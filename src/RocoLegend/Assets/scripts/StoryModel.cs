@@ -21,7 +21,7 @@ public class StoryModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 39; }
+        get { return (int)EnumModel.Id.story; }
     }
 
     public void InitData(Dictionary<string, object> map)

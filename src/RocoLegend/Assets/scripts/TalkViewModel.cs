@@ -11,7 +11,7 @@ public class TalkViewModel : EventDispatcher, IModel
     {
         get
         {
-            return 45;
+            return (int)EnumModel.Id.talkview;
         }
     }
 

@@ -31,7 +31,7 @@ public class TeamModel : EventDispatcher, IModel
 
 	public int Id
 	{
-		get { return 9; }
+		get { return (int)EnumModel.Id.team; }
 	}
 
 	/// <summary>

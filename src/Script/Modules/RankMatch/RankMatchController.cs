@@ -70,7 +70,7 @@ public class RankMatchController : IDisposable, IController, ISocketHandler, IMo
 
 	public int ModelId
 	{
-		get { return 28; }
+		get { return (int)EnumModel.Id.rankMatch; }
 	}
 
 	public int[] OtherModelId
@@ -78,14 +78,14 @@ public class RankMatchController : IDisposable, IController, ISocketHandler, IMo
 		get
 		{
 			return new int[]{
-                10,
-                15,
-                4,
-                7,
-                8,
-                17,
-                16,
-                26,
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.system,
+                (int)EnumModel.Id.scene,
+                (int)EnumModel.Id.mainview,
+                (int)EnumModel.Id.battle,
+                (int)EnumModel.Id.instance,
+                (int)EnumModel.Id.user,
+                (int)EnumModel.Id.castle,
             };
 		}
 	}

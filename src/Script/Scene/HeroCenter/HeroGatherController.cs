@@ -92,7 +92,7 @@ public class HeroGatherController : IController, ISocketHandler, IModelInjection
     #region IController的实现
     public int ModelId
     {
-        get { return 12; }
+        get { return (int)EnumModel.Id.heroGather; }
     }
 
     public void InjectModel(IModel modelI)

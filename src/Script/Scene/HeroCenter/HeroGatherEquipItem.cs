@@ -57,7 +57,7 @@ public class HeroGatherEquipItem : UIContainer
 
     public override int ModelId
     {
-        get { return 12; }
+        get { return (int)EnumModel.Id.heroGather; }
     }
     public override void InjectModel(IModel modelI)
     {
@@ -69,8 +69,8 @@ public class HeroGatherEquipItem : UIContainer
         get
         {
             return new int[]{
-                10,
-                5,
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.bag,
             };
         }
     }

@@ -64,7 +64,7 @@ public class HeroGatherHead : UIContainer
 
     public override int ModelId
     {
-        get { return 12; }
+        get { return (int)EnumModel.Id.heroGather; }
     }
     public override void InjectModel(IModel modelI)
     {

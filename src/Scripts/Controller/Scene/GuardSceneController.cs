@@ -43,7 +43,7 @@ public class GuardSceneController : IDisposable, Interface.Base.IController, Int
     {
         get
         {
-            return 37;
+            return (int)EnumModel.Id.guard;
         }
     }
 
@@ -58,16 +58,16 @@ public class GuardSceneController : IDisposable, Interface.Base.IController, Int
         {
             return new int[]
             {
-                16,
-                4,
-                5,
-                10,
-                17,
-                15,
-                8,
-                28,
-                26,
-                9,
+                (int)EnumModel.Id.user,
+                (int)EnumModel.Id.scene,
+                (int)EnumModel.Id.bag,
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.instance,
+                (int)EnumModel.Id.system,
+                (int)EnumModel.Id.battle,
+                (int)EnumModel.Id.rankMatch,
+                (int)EnumModel.Id.castle,
+                (int)EnumModel.Id.team,
             };
         }
     }

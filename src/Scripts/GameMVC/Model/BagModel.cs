@@ -31,7 +31,7 @@ public class BagModel : EventDispatcher, Interface.Base.IModel
 
 	public int Id
 	{
-		get{ return 5; }
+		get{ return (int)EnumModel.Id.bag; }
 	}
 
 	public static ItemTemplate GetItemTemplate(int id)

@@ -17,7 +17,7 @@ public class BattleArmyModel : EventDispatcher, Interface.Base.IModel
     {
         get
         {
-            return 11;
+            return (int)EnumModel.Id.battleArmy;
 
         }
     }

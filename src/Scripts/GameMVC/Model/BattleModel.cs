@@ -183,7 +183,7 @@ public class BattleModel : EventDispatcher, Interface.Base.IModel
 
 	public int Id
 	{
-		get{ return 8; }
+		get{ return (int)EnumModel.Id.battle; }
 	}
 
 	public BattleInfo battleInfo

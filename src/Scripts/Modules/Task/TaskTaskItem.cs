@@ -31,7 +31,7 @@ public class TaskTaskItem : UIContainer {
 	}
 	
 	public override int[] OtherModelId {
-		get { return new int[]{ 16, 15 }; }
+		get { return new int[]{ (int)EnumModel.Id.user, (int)EnumModel.Id.system }; }
 	}
 	
 	public override void InjectOtherModels (List<Interface.Base.IModel> modelsI) {}

@@ -57,7 +57,7 @@ public class PirateBattleTopPanel : UIContainer
     {
         get
         {
-            return 16;
+            return (int)EnumModel.Id.user;
         }
     }
 
@@ -107,7 +107,7 @@ public class PirateBattleTopPanel : UIContainer
     {
         get
         {
-            return new int[] {14, 24};
+            return new int[] {(int)EnumModel.Id.energy, (int)EnumModel.Id.shake};
         }
     }
 

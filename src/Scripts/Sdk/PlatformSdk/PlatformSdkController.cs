@@ -22,7 +22,7 @@ public class PlatformSdkController : IController, ISocketHandler
     {
         get
         {
-            return 35;
+            return (int)EnumModel.Id.platformSdk;
         }
     }
 

@@ -12,7 +12,7 @@ public class ChartsController : IController, ISocketHandler {
 
 	public int ModelId {
 		get {
-			return 41;
+			return (int)EnumModel.Id.charts;
 		}
 	}
 

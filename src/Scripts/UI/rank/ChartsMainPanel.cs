@@ -20,7 +20,7 @@ public class ChartsMainPanel : PopContainer {
 
 	public override int ModelId {
 		get {
-			return 41;
+			return (int)EnumModel.Id.charts;
 		}
 	}
 

@@ -52,7 +52,7 @@ public class GuideMaskPanel : PopContainer
     {
         get
         {
-            return 33;
+            return (int)EnumModel.Id.guide;
         }
     }
 
@@ -66,8 +66,8 @@ public class GuideMaskPanel : PopContainer
         get
         {
             return new int[] { 
-                8,
-                26
+                (int)EnumModel.Id.battle,
+                (int)EnumModel.Id.castle
             };
         }
     }

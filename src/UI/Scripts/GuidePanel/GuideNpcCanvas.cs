@@ -59,7 +59,7 @@ public class GuideNpcCanvas : PopContainer
     {
         get
         {
-            return 33;
+            return (int)EnumModel.Id.guide;
         }
     }
 
@@ -73,8 +73,8 @@ public class GuideNpcCanvas : PopContainer
         get
         {
             return new int[] { 
-                10,
-                42
+                (int)EnumModel.Id.hero,
+                (int)EnumModel.Id.demo
             };
         }
     }

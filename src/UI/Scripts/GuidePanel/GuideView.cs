@@ -34,7 +34,7 @@ public class GuideView : PopContainer
     {
         get
         {
-            return 33;
+            return (int)EnumModel.Id.guide;
         }
     }
 

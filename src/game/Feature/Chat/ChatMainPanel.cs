@@ -365,7 +365,7 @@ public class ChatMainPanel : PopContainer
 
 	public override int[] OtherModelId
 	{
-		get { return new int[] { 32, 33 }; }
+		get { return new int[] { (int)EnumModel.Id.chat, (int)EnumModel.Id.guide }; }
 	}
 
 	public override void Dispose()

@@ -68,14 +68,14 @@ public class ChestController : BaseSocketHandler, IDisposable, IController, IMod
     {
         get
         {
-            return 27;
+            return (int)EnumModel.Id.chest;
         }
     }
     public int[] OtherModelId
     {
         get
         {
-            return new int[] { 24, 26, 15, 7 };
+            return new int[] { (int)EnumModel.Id.shake, (int)EnumModel.Id.castle, (int)EnumModel.Id.system, (int)EnumModel.Id.mainview };
         }
     }
 

@@ -79,7 +79,7 @@ public class ShopFindPanel : PopContainer
 
     public override int ModelId
     {
-        get { return 29; }
+        get { return (int)EnumModel.Id.shop; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -89,7 +89,7 @@ public class ShopFindPanel : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 10, 33, 26 }; }
+        get { return new int[] { (int)EnumModel.Id.hero, (int)EnumModel.Id.guide, (int)EnumModel.Id.castle }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

@@ -58,7 +58,7 @@ public class ShopGoodsItem : UIContainer
 
     public override int ModelId
     {
-        get { return 29; }
+        get { return (int)EnumModel.Id.shop; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -68,7 +68,7 @@ public class ShopGoodsItem : UIContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 5, 16 }; }
+        get { return new int[] { (int)EnumModel.Id.bag, (int)EnumModel.Id.user }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

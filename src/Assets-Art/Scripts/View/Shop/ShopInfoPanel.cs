@@ -109,7 +109,7 @@ public class ShopInfoPanel : PopContainer
 
     public override int ModelId
     {
-        get { return 29; }
+        get { return (int)EnumModel.Id.shop; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -119,7 +119,7 @@ public class ShopInfoPanel : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 5, 16, 24, 34 }; }
+        get { return new int[] { (int)EnumModel.Id.bag, (int)EnumModel.Id.user, (int)EnumModel.Id.shake, (int)EnumModel.Id.rune }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

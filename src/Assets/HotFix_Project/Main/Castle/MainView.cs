@@ -530,7 +530,7 @@ class MainView : PopContainer, IGuideView
     {
         get
         {
-            return 7;
+            return (int)EnumModel.Id.mainview;
         }
     }
 

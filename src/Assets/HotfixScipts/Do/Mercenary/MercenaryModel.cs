@@ -33,7 +33,7 @@ public class MercenaryModel : EventDispatcher,IModel
 	private MercenaryConst.ViewPart _curPart;
 
 	public int Id {
-		get{ return 22;}
+		get{ return (int)EnumModel.Id.mercenary;}
 	}
 
 	public bool tranFlag {

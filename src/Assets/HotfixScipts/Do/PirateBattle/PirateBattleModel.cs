@@ -38,7 +38,7 @@ public class PirateBattleModel : EventDispatcher,IModel {
 	public bool isCanBattle;
 
 	public int Id {
-		get{ return 19;}
+		get{ return (int)EnumModel.Id.pirateBattle;}
 	}
 	
 	public BoatTreasureTemplate GetBoatTreasureTemplate (int id)

@@ -28,7 +28,7 @@ public class RuneModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 34; }
+        get { return (int)EnumModel.Id.rune; }
     }
 
     public void OpenRunePanel()

@@ -98,7 +98,7 @@ public class RankMatchModel : EventDispatcher, IModel
 	}
 
     public int Id {
-        get { return 28; }
+        get { return (int)EnumModel.Id.rankMatch; }
     }
 
     public PVPRankTemplate GetPVPRankTemplate(int phase)

@@ -46,7 +46,7 @@ public class BattleAwardGoodsIcon : UIContainer
 
     public override int ModelId {
         get {
-            return 5;
+            return (int)EnumModel.Id.bag;
         }
     }
 

@@ -54,7 +54,7 @@ public class BattleBossPanel : PopContainer
 
     public override int ModelId {
         get {
-            return 8;
+            return (int)EnumModel.Id.battle;
         }
     }
 
@@ -65,7 +65,7 @@ public class BattleBossPanel : PopContainer
 
     public override int[] OtherModelId {
         get {
-            return new int[]{36};
+            return new int[]{(int)EnumModel.Id.sound};
         }
     }
 

@@ -60,7 +60,7 @@ public class BattleCardItem : UIContainer
 
     public override int ModelId {
         get {
-            return 8;
+            return (int)EnumModel.Id.battle;
         }
     }
 
@@ -71,7 +71,7 @@ public class BattleCardItem : UIContainer
 
     public override int[] OtherModelId {
         get {
-            return new int[]{10, 17};
+            return new int[]{(int)EnumModel.Id.hero, (int)EnumModel.Id.instance};
         }
     }
 

@@ -5,7 +5,7 @@ using Interface.Base;
 
 public class InstanceModel : EventDispatcher, IModel
 {
-    public int Id { get { return 17; } }
+    public int Id { get { return (int)EnumModel.Id.instance; } }
     private TemplateManager _templateManager;
     public TemplateManager templateManager
     {

@@ -7,7 +7,7 @@ public class JoysModel : EventDispatcher, IModel
     public const string EVENT_GB_Move = "eventGbMove";
     public const string EVENT_GB_StopMove = "eventGbStopMove";
 
-    public int Id { get { return 6; } }
+    public int Id { get { return (int)EnumModel.Id.joys; } }
 
     public ViewInfo viewInfo = new ViewInfo();
 

@@ -32,7 +32,7 @@ public class LoginModel : EventDispatcher, IModel
     public static string EVENT_ROLELOGIN_STATE = "eventRoleLoginState";
     public static string EVENT_LOAD_SERVER_LIST = "EVENT_LOAD_SERVER_LIST";
     
-    public int Id { get { return 3; } }
+    public int Id { get { return (int)EnumModel.Id.login; } }
 
     //登陆
     public int currServerId = 1;

@@ -17,7 +17,7 @@ public class MailModel : EventDispatcher, IModel
     public static String REQUEST_SYNC = "sync";
     public static String REMOVE_MAIL = "remove_mail";
 
-    public int Id { get { return 21; } }
+    public int Id { get { return (int)EnumModel.Id.mail; } }
 
     public Dictionary<long, MailData> mails = new Dictionary<long, MailData>();
 

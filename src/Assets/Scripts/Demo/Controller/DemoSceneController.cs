@@ -81,12 +81,12 @@ public class DemoSceneController : IController, IModelInjection, IManagerInjecti
     public int[] OtherModelId
     {
         get { return new int[] { 
-			(int)EnumModel.Id.scene,   //4
-			(int)EnumModel.Id.guide,   //33
-			(int)EnumModel.Id.hero,    //10
-            (int)EnumModel.Id.team,    //9
-            (int)EnumModel.Id.battle,  //8
-			(int)EnumModel.Id.instance,//17
+			(int)EnumModel.Id.scene,   //(int)EnumModel.Id.scene
+			(int)EnumModel.Id.guide,   //(int)EnumModel.Id.guide
+			(int)EnumModel.Id.hero,    //(int)EnumModel.Id.hero
+            (int)EnumModel.Id.team,    //(int)EnumModel.Id.team
+            (int)EnumModel.Id.battle,  //(int)EnumModel.Id.battle
+			(int)EnumModel.Id.instance,//(int)EnumModel.Id.instance
             (int)EnumModel.Id.mainview,
             (int)EnumModel.Id.login
 		}; }

@@ -2,7 +2,7 @@ using Interface.Base;
 public class PlatformSdkModel : EventDispatcher,IModel{
     public int Id
     {
-		get{ return 35;}
+		get{ return (int)EnumModel.Id.platformSdk;}
 	}
 	
 	public ViewInfo viewInfo = new ViewInfo();

@@ -10,7 +10,7 @@ public class ReconnectModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 31; }
+        get { return (int)EnumModel.Id.reconnect; }
     }
 
     public void OpenReconnectWaitPanel()

@@ -111,7 +111,7 @@ public class TaskFinishPanel : PopContainer, IGuideView {
     }
 
     public override int ModelId {
-        get { return 18; }
+        get { return (int)EnumModel.Id.task; }
     }
 
     public override void InjectModel(IModel modelI) {
@@ -120,7 +120,7 @@ public class TaskFinishPanel : PopContainer, IGuideView {
     }
 
     public override int[] OtherModelId {
-        get { return new int[] { 33 }; }
+        get { return new int[] { (int)EnumModel.Id.guide }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI) {

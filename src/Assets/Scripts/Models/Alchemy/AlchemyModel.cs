@@ -75,7 +75,7 @@ public class AlchemyModel : EventDispatcher, IModel
 	{
 	  	get
 		{
-			return 20;
+			return (int)EnumModel.Id.alchemy;
 		}
 
 	}

@@ -490,7 +490,7 @@ public class MercenaryController : IDisposable, IController, ISocketHandler, IMo
 	{
 		get
 		{
-			return 22;
+			return (int)EnumModel.Id.mercenary;
 		}
 	}
 	
@@ -498,7 +498,7 @@ public class MercenaryController : IDisposable, IController, ISocketHandler, IMo
 	{
 		get
 		{
-			return new int[] { 4, 7, 15, 17, 10, 8, 16, 14, 33 };
+			return new int[] { (int)EnumModel.Id.scene, (int)EnumModel.Id.mainview, (int)EnumModel.Id.system, (int)EnumModel.Id.instance, (int)EnumModel.Id.hero, (int)EnumModel.Id.battle, (int)EnumModel.Id.user, (int)EnumModel.Id.energy, (int)EnumModel.Id.guide };
 		}
 	}
 	

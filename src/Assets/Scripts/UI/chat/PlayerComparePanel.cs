@@ -54,7 +54,7 @@ public class PlayerComparePanel : PopContainer {
 
 	public override int ModelId {
 		get {
-			return 26;
+			return (int)EnumModel.Id.castle;
 		}
 	}
 	

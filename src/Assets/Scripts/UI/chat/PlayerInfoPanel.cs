@@ -125,7 +125,7 @@ public class PlayerInfoPanel : PopContainer {
 
 	public override int ModelId {
 		get {
-			return 26;
+			return (int)EnumModel.Id.castle;
 		}
 	}
 		

@@ -333,7 +333,7 @@ public class HeroMain : PopContainer, IGuideView
 
 	public override int ModelId
 	{
-		get { return 10; }
+		get { return (int)EnumModel.Id.hero; }
 	}
 	
 	public override void InjectModel(Interface.Base.IModel modelI)
@@ -346,7 +346,7 @@ public class HeroMain : PopContainer, IGuideView
 		get 
 		{
 			return new int[]{
-				12, 33, 5, 26
+				(int)EnumModel.Id.heroGather, (int)EnumModel.Id.guide, (int)EnumModel.Id.bag, (int)EnumModel.Id.castle
 			};
 		}
 	}

@@ -25,7 +25,7 @@ public class HeroNewPanel : PopContainer
 	
 	public override int ModelId {
 		get {
-			return 10;
+			return (int)EnumModel.Id.hero;
 		}
 	}
 	public override void InjectModel (Interface.Base.IModel modelI)
@@ -35,7 +35,7 @@ public class HeroNewPanel : PopContainer
 	public override int[] OtherModelId {
 		get {
 			return new int[] {
-				33
+				(int)EnumModel.Id.guide
 			};
 		}
 	}

@@ -161,7 +161,7 @@ public class RankItem : BaseView {
     }
 
 	public override int[] OtherModelId {
-		get {return new int[] {10, 16};}
+		get {return new int[] {(int)EnumModel.Id.hero, (int)EnumModel.Id.user};}
 	}
 	public override void InjectOtherModels (List<Interface.Base.IModel> modelsI)
 	{

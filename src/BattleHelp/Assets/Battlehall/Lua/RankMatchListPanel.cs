@@ -155,7 +155,7 @@ public class RankListPanel : PopContainer {
 	{}
 
 	public override int[] OtherModelId {
-		get {return new int[] {28, 16};}
+		get {return new int[] {(int)EnumModel.Id.rankMatch, (int)EnumModel.Id.user};}
 	}
 	public override void InjectOtherModels (List<Interface.Base.IModel> modelsI)
 	{

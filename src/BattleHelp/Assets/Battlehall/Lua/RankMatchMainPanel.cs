@@ -394,7 +394,7 @@ public class RankMatchMainPanel : PopContainer, IGuideView {
 	private void Start ()
 	{}
 	public override int[] OtherModelId {
-		get {return new int[] {28, 16, 10, 5, 33, 11};}
+		get {return new int[] {(int)EnumModel.Id.rankMatch, (int)EnumModel.Id.user, (int)EnumModel.Id.hero, (int)EnumModel.Id.bag, (int)EnumModel.Id.guide, (int)EnumModel.Id.battleArmy};}
 	}
 	public override void InjectOtherModels (List<Interface.Base.IModel> modelsI)
 	{

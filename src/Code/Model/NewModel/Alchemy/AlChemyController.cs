@@ -19,7 +19,7 @@ public class AlChemyController : BaseSocketHandler, IController
 
     public int ModelId
     {
-        get { return 20; }
+        get { return (int)EnumModel.Id.alchemy; }
     }
 
     public void InjectModel(IModel modelI)
@@ -33,7 +33,7 @@ public class AlChemyController : BaseSocketHandler, IController
 
     public int[] OtherModelId
     {
-        get { return new int[] { 7 }; }
+        get { return new int[] { (int)EnumModel.Id.mainview }; }
     }
 
     public void InjectOtherModels(List<IModel> modelsI)

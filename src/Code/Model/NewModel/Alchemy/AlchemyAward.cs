@@ -18,7 +18,7 @@ public class AlchemyAward : AwardListView
 
     public override int ModelId
     {
-        get { return 20; }
+        get { return (int)EnumModel.Id.alchemy; }
     }
 
     public override void InjectModel(IModel modelI)

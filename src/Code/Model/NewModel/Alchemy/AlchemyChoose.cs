@@ -267,7 +267,7 @@ public class AlchemyChoose : PopContainer, IGuideView
     /* ================================================ view end */
     public override int ModelId
     {
-        get { return 20; }
+        get { return (int)EnumModel.Id.alchemy; }
     }
     public override void InjectModel(IModel modelI)
     {
@@ -286,7 +286,7 @@ public class AlchemyChoose : PopContainer, IGuideView
         }
     }
 
-    public override int[] OtherModelId { get { return new int[] { 11, 16, 33 }; } }
+    public override int[] OtherModelId { get { return new int[] { (int)EnumModel.Id.battleArmy, (int)EnumModel.Id.user, (int)EnumModel.Id.guide }; } }
 
     public override void InjectOtherModels(List<IModel> modelsI)
     {

@@ -44,7 +44,7 @@ public class AlchemyView : PopContainer
 
     public override int ModelId
     {
-        get { return 20; }
+        get { return (int)EnumModel.Id.alchemy; }
     }
 
     public override void InjectModel(IModel modelI)

@@ -29,7 +29,7 @@ public class AlchemyWorking : PopContainer
 
     public override int ModelId
     {
-        get { return 20; }
+        get { return (int)EnumModel.Id.alchemy; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -38,7 +38,7 @@ public class AlchemyWorking : PopContainer
         model.AddEventListener(AlchemyModel.RESET_AWARD_TIME, ResetAwardTime);
     }
 
-    public override int[] OtherModelId { get { return new int[] { 15 }; } }
+    public override int[] OtherModelId { get { return new int[] { (int)EnumModel.Id.system }; } }
 
     public override void InjectOtherModels(List<IModel> modelsI)
     {

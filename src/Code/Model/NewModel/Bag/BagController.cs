@@ -18,7 +18,7 @@ public class BagController : IDisposable, IController, ISocketHandler, IModelInj
 
     public int ModelId
     {
-        get { return 5; }
+        get { return (int)EnumModel.Id.bag; }
     }
 
     public void InjectModel(IModel modelI)
@@ -26,7 +26,7 @@ public class BagController : IDisposable, IController, ISocketHandler, IModelInj
         model = modelI as BagModel;
     }
 
-    public int[] OtherModelId { get { return new int[] { 3, 16, 24, 18 }; } }
+    public int[] OtherModelId { get { return new int[] { (int)EnumModel.Id.login, (int)EnumModel.Id.user, (int)EnumModel.Id.shake, (int)EnumModel.Id.task }; } }
 
     public void InjectOtherModels(List<IModel> modelsI)
     {

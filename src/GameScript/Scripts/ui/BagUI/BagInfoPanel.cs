@@ -250,7 +250,7 @@ public class BagInfoPanel : PopContainer, IGuideView
 
     public override int ModelId
     {
-        get { return 5; }
+        get { return (int)EnumModel.Id.bag; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -262,7 +262,7 @@ public class BagInfoPanel : PopContainer, IGuideView
 
     public override int[] OtherModelId
     {
-        get { return new[] { 10, 33 }; }
+        get { return new[] { (int)EnumModel.Id.hero, (int)EnumModel.Id.guide }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

@@ -104,7 +104,7 @@ public class BagMainPanel : PopContainer, IGuideView
 
     public override int ModelId
     {
-        get { return 5; }
+        get { return (int)EnumModel.Id.bag; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -117,7 +117,7 @@ public class BagMainPanel : PopContainer, IGuideView
 
     public override int[] OtherModelId
     {
-        get { return new[] { 33 }; }
+        get { return new[] { (int)EnumModel.Id.guide }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

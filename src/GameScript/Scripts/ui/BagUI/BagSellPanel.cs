@@ -140,7 +140,7 @@ public class BagSellPanel : PopContainer
 
     public override int ModelId
     {
-        get { return 5; }
+        get { return (int)EnumModel.Id.bag; }
     }
 
     public override void InjectModel(IModel modelI)

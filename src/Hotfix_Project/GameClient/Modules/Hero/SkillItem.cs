@@ -199,7 +199,7 @@ public class SkillItem : BaseView
     public override int ModelId
     {
         get {
-            return 10;
+            return (int)EnumModel.Id.hero;
         }
     }
 
@@ -212,7 +212,7 @@ public class SkillItem : BaseView
     {
         get
         {
-            return new int[]{ 16, 33};
+            return new int[]{ (int)EnumModel.Id.user, (int)EnumModel.Id.guide};
         }
     }
 

@@ -358,7 +358,7 @@ public class TheWellOfEtemityEnterPanel : PopContainer
     {
         get
         {
-            return 25;
+            return (int)EnumModel.Id.the_well_of_etemity;
         }
     }
 
@@ -371,7 +371,7 @@ public class TheWellOfEtemityEnterPanel : PopContainer
     {
         get
         {
-            return new int[] { 16, 10, 17 };
+            return new int[] { (int)EnumModel.Id.user, (int)EnumModel.Id.hero, (int)EnumModel.Id.instance };
         }
     }
 

@@ -114,7 +114,7 @@ public class TheWellOfEtemityMainPanel : PopContainer, IGuideView
     {
         get
         {
-            return 25;
+            return (int)EnumModel.Id.the_well_of_etemity;
         }
     }
 
@@ -132,7 +132,7 @@ public class TheWellOfEtemityMainPanel : PopContainer, IGuideView
     {
         get
         {
-            return new int[] { 15, 33 };
+            return new int[] { (int)EnumModel.Id.system, (int)EnumModel.Id.guide };
         }
     }
 

@@ -60,7 +60,7 @@ public class TaskModel : EventDispatcher, IModel
     {
         get
         {
-            return 18;
+            return (int)EnumModel.Id.task;
         }
     }
 

@@ -362,7 +362,7 @@ public class UserModel : EventDispatcher, IModel
 
 	public int Id
 	{
-		get { return 16; }
+		get { return (int)EnumModel.Id.user; }
 	}
 	#endregion
 

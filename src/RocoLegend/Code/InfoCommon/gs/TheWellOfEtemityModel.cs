@@ -45,7 +45,7 @@ public class TheWellOfEtemityModel : EventDispatcher, IModel
     {
         get
         {
-            return 25;
+            return (int)EnumModel.Id.the_well_of_etemity;
         }
     }
 

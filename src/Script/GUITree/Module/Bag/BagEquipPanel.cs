@@ -151,7 +151,7 @@ public class BagEquipPanel : PopContainer
     {
         get
         {
-            return 5;
+            return (int)EnumModel.Id.bag;
         }
 
     }
@@ -166,7 +166,7 @@ public class BagEquipPanel : PopContainer
     {
         get
         {
-            return new int[] { 10 };
+            return new int[] { (int)EnumModel.Id.hero };
         }
     }
 

@@ -47,7 +47,7 @@ public class BagGoodsIcon : UIContainer
     {
         get
         {
-            return 5;
+            return (int)EnumModel.Id.bag;
         }
 
     }

@@ -148,7 +148,7 @@ public class BagHcInfoPanel : PopContainer, IGuideView
     {
         get
         {
-            return 5;
+            return (int)EnumModel.Id.bag;
         }
 
     }
@@ -163,7 +163,7 @@ public class BagHcInfoPanel : PopContainer, IGuideView
     {
         get
         {
-            return new int[] { 33 };
+            return new int[] { (int)EnumModel.Id.guide };
         }
     }
 

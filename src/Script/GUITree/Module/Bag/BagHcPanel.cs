@@ -302,7 +302,7 @@ public class BagHcPanel : PopContainer
     {
         get
         {
-            return 5;
+            return (int)EnumModel.Id.bag;
         }
 
     }
@@ -320,7 +320,7 @@ public class BagHcPanel : PopContainer
     {
         get
         {
-            return new int[] { 17 };
+            return new int[] { (int)EnumModel.Id.instance };
         }
     }
 

@@ -40,7 +40,7 @@ public class MailBoxPanel : PopContainer
 
     public override int ModelId
     {
-        get { return 21; }
+        get { return (int)EnumModel.Id.mail; }
     }
 
     public override void InjectModel(IModel modelI)

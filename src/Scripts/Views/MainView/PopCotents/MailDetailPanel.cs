@@ -180,7 +180,7 @@ public class MailDetailPanel : PopContainer
 
     public override int ModelId
     {
-        get { return 21; }
+        get { return (int)EnumModel.Id.mail; }
     }
 
     public override void InjectModel(IModel modelI)

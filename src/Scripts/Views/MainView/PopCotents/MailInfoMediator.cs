@@ -154,7 +154,7 @@ internal class MailInfoView : PopContainer
 
     public override int ModelId
     {
-        get { return 21; }
+        get { return (int)EnumModel.Id.mail; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -164,7 +164,7 @@ internal class MailInfoView : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] {15}; }
+        get { return new int[] {(int)EnumModel.Id.system}; }
     }
 
     public override void InjectOtherModels(System.Collections.Generic.List<IModel> modelsI)

@@ -148,7 +148,7 @@ public class BattleLosePanel : PopContainer
         base.Start();
     }
 
-    public override int ModelId { get { return 8; } }
+    public override int ModelId { get { return (int)EnumModel.Id.battle; } }
 
     public override void InjectModel(IModel modelI)
     {
@@ -157,7 +157,7 @@ public class BattleLosePanel : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 17, 10, 16, 23, 34, 36 }; }
+        get { return new int[] { (int)EnumModel.Id.instance, (int)EnumModel.Id.hero, (int)EnumModel.Id.user, (int)EnumModel.Id.enchant, (int)EnumModel.Id.rune, (int)EnumModel.Id.sound }; }
     }
 
     public override void InjectOtherModels(System.Collections.Generic.List<IModel> modelsI)

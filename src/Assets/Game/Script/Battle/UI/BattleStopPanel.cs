@@ -81,7 +81,7 @@ public class BattleStopPanel : PopContainer {
 
     public override int ModelId
     {
-        get { return 8; }
+        get { return (int)EnumModel.Id.battle; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -94,7 +94,7 @@ public class BattleStopPanel : PopContainer {
     {
         get
         {
-            return new int[] { 36, 33, 17 };
+            return new int[] { (int)EnumModel.Id.sound, (int)EnumModel.Id.guide, (int)EnumModel.Id.instance };
         }
     }
 

@@ -139,7 +139,7 @@ public class BattleWinHeroItem : UIContainer
 
     public override int ModelId
     {
-        get { return 8; }
+        get { return (int)EnumModel.Id.battle; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -151,7 +151,7 @@ public class BattleWinHeroItem : UIContainer
     {
         get
         {
-            return new int[] { 10 };
+            return new int[] { (int)EnumModel.Id.hero };
         }
     }
 

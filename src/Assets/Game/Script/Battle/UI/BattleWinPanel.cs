@@ -556,7 +556,7 @@ public class BattleWinPanel : PopContainer,IGuideView
     #region PopContainer
     public override int ModelId
     {
-        get { return 8; }
+        get { return (int)EnumModel.Id.battle; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -569,9 +569,9 @@ public class BattleWinPanel : PopContainer,IGuideView
         get
         {
             return new int[] { 
-                17, 10, 16, 11,
-                22, 8, 28, 33,
-            36};
+                (int)EnumModel.Id.instance, (int)EnumModel.Id.hero, (int)EnumModel.Id.user, (int)EnumModel.Id.battleArmy,
+                (int)EnumModel.Id.mercenary, (int)EnumModel.Id.battle, (int)EnumModel.Id.rankMatch, (int)EnumModel.Id.guide,
+            (int)EnumModel.Id.sound};
         }
     }
 

@@ -58,7 +58,7 @@ public class CastleModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 26; }
+        get { return (int)EnumModel.Id.castle; }
     }
 
     public TemplateManager templateManager

@@ -12,7 +12,7 @@ public class ChartsModel : EventDispatcher, IModel
     }
     public int Id
     {
-        get { return 41; }
+        get { return (int)EnumModel.Id.charts; }
     }
 
     public void OpenMainPanel()

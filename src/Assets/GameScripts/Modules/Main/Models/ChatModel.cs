@@ -72,7 +72,7 @@ public class ChatModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 32; }
+        get { return (int)EnumModel.Id.chat; }
     }
 
     public void CloseView()

@@ -28,7 +28,7 @@ public class EnchantModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 23; }
+        get { return (int)EnumModel.Id.enchant; }
     }
 
     public void OpenEnchantHeroPanel()

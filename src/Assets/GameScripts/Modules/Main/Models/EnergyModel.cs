@@ -32,7 +32,7 @@ public class EnergyModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 14; }
+        get { return (int)EnumModel.Id.energy; }
     }
 
     public void OpenInfoPanel(Vector3 panelPosition)

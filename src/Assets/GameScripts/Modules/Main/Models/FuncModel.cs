@@ -17,7 +17,7 @@ public class FuncModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 13; }
+        get { return (int)EnumModel.Id.func; }
     }
 
     public void OpenView()

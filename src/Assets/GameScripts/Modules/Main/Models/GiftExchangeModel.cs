@@ -14,7 +14,7 @@ public class GiftExchangeModel : EventDispatcher, IModel
     }
     public int Id
     {
-        get { return 43; }
+        get { return (int)EnumModel.Id.giftExchange; }
     }
 
     public void OpenMainPanel()

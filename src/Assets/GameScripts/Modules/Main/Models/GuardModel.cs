@@ -51,7 +51,7 @@ public class GuardModel : EventDispatcher, IModel
 
     public int Id
     {
-        get { return 37; }
+        get { return (int)EnumModel.Id.guard; }
     }
 
     /// <summary>

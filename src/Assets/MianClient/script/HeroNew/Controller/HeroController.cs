@@ -23,7 +23,7 @@ public class HeroController : System.IDisposable, IController, ISocketHandler, I
 
     public int ModelId
     {
-        get { return 10; }
+        get { return (int)EnumModel.Id.hero; }
     }
 
     public int[] OtherModelId
@@ -31,7 +31,7 @@ public class HeroController : System.IDisposable, IController, ISocketHandler, I
         get
         {
             return new int[]
-                   {7, 3, 16, 5, 4, 33, 27, 24};
+                   {(int)EnumModel.Id.mainview, (int)EnumModel.Id.login, (int)EnumModel.Id.user, (int)EnumModel.Id.bag, (int)EnumModel.Id.scene, (int)EnumModel.Id.guide, (int)EnumModel.Id.chest, (int)EnumModel.Id.shake};
         }
     }
 

@@ -105,7 +105,7 @@ public class BlockItem : BaseView {
 
     public override int ModelId {
         get {
-            return 17;
+            return (int)EnumModel.Id.instance;
         }
     }
 

@@ -40,7 +40,7 @@ public class BlockPanel : PopContainer, IGuideView {
 
     public override int ModelId {
         get {
-            return 17;
+            return (int)EnumModel.Id.instance;
         }
     }
 
@@ -50,7 +50,7 @@ public class BlockPanel : PopContainer, IGuideView {
 
     public override int[] OtherModelId {
         get {
-            return new int[] { 33, 16 };
+            return new int[] { (int)EnumModel.Id.guide, (int)EnumModel.Id.user };
         }
     }
 

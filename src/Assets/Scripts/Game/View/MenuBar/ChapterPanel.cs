@@ -32,7 +32,7 @@ public class ChapterPanel : PopContainer, IGuideView {
 
     public override int ModelId {
         get {
-            return 17;
+            return (int)EnumModel.Id.instance;
         }
     }
 
@@ -208,7 +208,7 @@ public class ChapterPanel : PopContainer, IGuideView {
 
     public override int[] OtherModelId {
         get {
-            return new int[] {26, 33};
+            return new int[] {(int)EnumModel.Id.castle, (int)EnumModel.Id.guide};
         }
     }
 

@@ -95,7 +95,7 @@ public class HeroItem : BaseView
 	{
 		get 
 		{
-			return new int[] {5,10};
+			return new int[] {(int)EnumModel.Id.bag,(int)EnumModel.Id.hero};
 		}
 	}
 	

@@ -195,7 +195,7 @@ public class HeroItemCalled : HeroItem
 	{
 		get 
 		{
-			return 10;
+			return (int)EnumModel.Id.hero;
 		}
 	}
 	public override void InjectModel (IModel modelI)

@@ -47,7 +47,7 @@ public class ShopController : IController, ISocketHandler, IRenderTick
 
     public int ModelId
     {
-        get { return 29; }
+        get { return (int)EnumModel.Id.shop; }
     }
 
     public void InjectModel(IModel modelI)
@@ -58,7 +58,7 @@ public class ShopController : IController, ISocketHandler, IRenderTick
     public int[] OtherModelId
     {
         get {
-           return new int[] { 15, 24, 16, 3, 26, 8 };
+           return new int[] { (int)EnumModel.Id.system, (int)EnumModel.Id.shake, (int)EnumModel.Id.user, (int)EnumModel.Id.login, (int)EnumModel.Id.castle, (int)EnumModel.Id.battle };
         }
     }
 

@@ -59,7 +59,7 @@ public class GuideDescPanel : PopContainer
     //--------------------------------------------MVC方法----------------------------------------
     public override int ModelId
     {
-        get { return 33; }
+        get { return (int)EnumModel.Id.guide; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -69,7 +69,7 @@ public class GuideDescPanel : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 8, 45, 10 }; }
+        get { return new int[] { (int)EnumModel.Id.battle, (int)EnumModel.Id.talkview, (int)EnumModel.Id.hero }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

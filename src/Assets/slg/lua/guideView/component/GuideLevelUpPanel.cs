@@ -67,7 +67,7 @@ public class GuideLevelUpPanel : PopContainer
     //--------------------------------------------MVC方法----------------------------------------
     public override int ModelId
     {
-        get { return 33; }
+        get { return (int)EnumModel.Id.guide; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -77,7 +77,7 @@ public class GuideLevelUpPanel : PopContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 5, 10 }; }
+        get { return new int[] { (int)EnumModel.Id.bag, (int)EnumModel.Id.hero }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

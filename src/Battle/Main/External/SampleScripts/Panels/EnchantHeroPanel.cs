@@ -72,7 +72,7 @@ public class EnchantHeroPanel : PopContainer, IGuideView
 	{
 		get
 		{
-			return 23;
+			return (int)EnumModel.Id.enchant;
 		}
 	}
 	
@@ -87,8 +87,8 @@ public class EnchantHeroPanel : PopContainer, IGuideView
 		{
 			return new int[]
 			{
-				10,
-				33
+				(int)EnumModel.Id.hero,
+				(int)EnumModel.Id.guide
 			};
 		}
 	}

@@ -37,7 +37,7 @@ public class GuideModel : EventDispatcher ,IModel
 
 	public int Id
 	{
-		get{return 33;}
+		get{return (int)EnumModel.Id.guide;}
 	}
 
 	public void CreateGuideSceneCamera()

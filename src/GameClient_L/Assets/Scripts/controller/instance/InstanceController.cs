@@ -93,13 +93,13 @@ public class InstanceController : System.IDisposable, Interface.Base.IController
         }
     }
 
-    public int ModelId { get { return 17; } }
+    public int ModelId { get { return (int)EnumModel.Id.instance; } }
 
 	public int[] OtherModelId
     {
         get
         {
-            return new int[] { 7, 3, 10, 19, 22, 28, 25, 8, 16, 5, 4, 14 };
+            return new int[] { (int)EnumModel.Id.mainview, (int)EnumModel.Id.login, (int)EnumModel.Id.hero, (int)EnumModel.Id.pirateBattle, (int)EnumModel.Id.mercenary, (int)EnumModel.Id.rankMatch, (int)EnumModel.Id.the_well_of_etemity, (int)EnumModel.Id.battle, (int)EnumModel.Id.user, (int)EnumModel.Id.bag, (int)EnumModel.Id.scene, (int)EnumModel.Id.energy };
         }
     }
 

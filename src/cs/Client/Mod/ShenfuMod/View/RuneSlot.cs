@@ -54,7 +54,7 @@ public class RuneSlot : PopContainer
     {
         get
         {
-            return 34;
+            return (int)EnumModel.Id.rune;
         }
     }
 

@@ -47,7 +47,7 @@ public class RuneTypeCell : PopContainer
     {
         get
         {
-            return 34;
+            return (int)EnumModel.Id.rune;
         }
     }
 
@@ -60,7 +60,7 @@ public class RuneTypeCell : PopContainer
     {
         get
         {
-            return new int[] { 16 };
+            return new int[] { (int)EnumModel.Id.user };
         }
     }
 

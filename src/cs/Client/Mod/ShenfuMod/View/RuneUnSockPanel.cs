@@ -68,7 +68,7 @@ public class RuneUnSockPanel : PopContainer
     {
         get
         {
-            return 34;
+            return (int)EnumModel.Id.rune;
         }
     }
 
@@ -82,7 +82,7 @@ public class RuneUnSockPanel : PopContainer
     {
         get
         {
-            return new int[] { 5 };
+            return new int[] { (int)EnumModel.Id.bag };
         }
     }
 

@@ -169,7 +169,7 @@ public class HeroTroopPanel : PopContainer, IGuideView
     {
         get
         {
-            return 10;
+            return (int)EnumModel.Id.hero;
         }
     }
 
@@ -183,7 +183,7 @@ public class HeroTroopPanel : PopContainer, IGuideView
     {
         get
         {
-            return new int[] { 17, 15, 33, 37 };
+            return new int[] { (int)EnumModel.Id.instance, (int)EnumModel.Id.system, (int)EnumModel.Id.guide, (int)EnumModel.Id.guard };
         }
     }
 

@@ -410,7 +410,7 @@ public class PirateBattleMainPanel : PopContainer, IGuideView {
     {
         get
         {
-            return 19;
+            return (int)EnumModel.Id.pirateBattle;
         }
     }
     public override void InjectModel(IModel modelI)
@@ -422,13 +422,13 @@ public class PirateBattleMainPanel : PopContainer, IGuideView {
         get
         {
             return new int[] {
-                17
-                ,16
-                ,10
-                ,4
-                ,29
-                 ,33
-                 ,7
+                (int)EnumModel.Id.instance
+                ,(int)EnumModel.Id.user
+                ,(int)EnumModel.Id.hero
+                ,(int)EnumModel.Id.scene
+                ,(int)EnumModel.Id.shop
+                 ,(int)EnumModel.Id.guide
+                 ,(int)EnumModel.Id.mainview
             };
         }
     }

@@ -72,7 +72,7 @@ public class ChestAwardPanel : PopContainer, IGuideView
     {
         get
         {
-            return 27;
+            return (int)EnumModel.Id.chest;
         }
     }
 
@@ -85,7 +85,7 @@ public class ChestAwardPanel : PopContainer, IGuideView
     {
         get
         {
-            return new int[] { 16, 33, 15, 10 };
+            return new int[] { (int)EnumModel.Id.user, (int)EnumModel.Id.guide, (int)EnumModel.Id.system, (int)EnumModel.Id.hero };
         }
     }
     public override void InjectOtherModels(List<Interface.Base.IModel> modelsI)

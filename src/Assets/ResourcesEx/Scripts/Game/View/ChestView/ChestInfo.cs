@@ -46,7 +46,7 @@ public class ChestInfo : PopContainer
     {
         get
         {
-            return 27;
+            return (int)EnumModel.Id.chest;
         }
     }
 
@@ -78,7 +78,7 @@ public class ChestInfo : PopContainer
     {
         get
         {
-            return new int[] { 15, 16 };
+            return new int[] { (int)EnumModel.Id.system, (int)EnumModel.Id.user };
         }
     }
     public override void InjectOtherModels(System.Collections.Generic.List<Interface.Base.IModel> modelsI)

@@ -66,7 +66,7 @@ public class ChestMainPanel : PopContainer,IGuideView
     {
         get
         {
-            return 27;
+            return (int)EnumModel.Id.chest;
         }
     }
 
@@ -79,7 +79,7 @@ public class ChestMainPanel : PopContainer,IGuideView
     {
         get
         {
-            return new int[] { 33, 11, 16 };
+            return new int[] { (int)EnumModel.Id.guide, (int)EnumModel.Id.battleArmy, (int)EnumModel.Id.user };
         }
     }
     public override void InjectOtherModels(System.Collections.Generic.List<Interface.Base.IModel> modelsI)

@@ -67,7 +67,7 @@ public class TWOESceneController : IDisposable, IController, IModelInjection, IM
     {
         get
         {
-			return 25;
+			return (int)EnumModel.Id.the_well_of_etemity;
         }
     }
 
@@ -77,11 +77,11 @@ public class TWOESceneController : IDisposable, IController, IModelInjection, IM
 		{
 			return new int[]
 			{
-                4,
-				10,
-				9,
-				8,
-				17,
+                (int)EnumModel.Id.scene,
+				(int)EnumModel.Id.hero,
+				(int)EnumModel.Id.team,
+				(int)EnumModel.Id.battle,
+				(int)EnumModel.Id.instance,
 			};
 		}
 	}

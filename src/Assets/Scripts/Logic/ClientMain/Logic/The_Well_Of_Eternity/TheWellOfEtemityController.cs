@@ -286,7 +286,7 @@ public class TheWellOfEtemityController : BaseSocketHandler, IDisposable, IContr
     {
         get
         {
-			return 25;
+			return (int)EnumModel.Id.the_well_of_etemity;
         }
     }
 
@@ -296,13 +296,13 @@ public class TheWellOfEtemityController : BaseSocketHandler, IDisposable, IContr
 		{
 			return new int[]
 			{
-				4,
-				10,
-				17,
-				8,
-                7,
-                16,
-                14, //EnergyModel
+				(int)EnumModel.Id.scene,
+				(int)EnumModel.Id.hero,
+				(int)EnumModel.Id.instance,
+				(int)EnumModel.Id.battle,
+                (int)EnumModel.Id.mainview,
+                (int)EnumModel.Id.user,
+                (int)EnumModel.Id.energy, //EnergyModel
 			};
 		}
 	}

@@ -598,7 +598,7 @@ public class HeroInfoPanel : PopContainer, IGuideView
 	{
 		get
 		{
-			return 10;
+			return (int)EnumModel.Id.hero;
 		}
 	}
 
@@ -610,7 +610,7 @@ public class HeroInfoPanel : PopContainer, IGuideView
 	public override int[] OtherModelId
 	{
 		get{
-            return new int[] { 5, 33, 12 };
+            return new int[] { (int)EnumModel.Id.bag, (int)EnumModel.Id.guide, (int)EnumModel.Id.heroGather };
 		}
 	}
 

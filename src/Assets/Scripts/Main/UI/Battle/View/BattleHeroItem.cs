@@ -63,7 +63,7 @@ public class BattleHeroItem : UIContainer
 
     public override int ModelId
     {
-        get { return 8; }
+        get { return (int)EnumModel.Id.battle; }
     }
 
     public override void InjectModel(Interface.Base.IModel modelI)
@@ -73,7 +73,7 @@ public class BattleHeroItem : UIContainer
 
     public override int[] OtherModelId
     {
-        get { return new int[] { 10 }; }
+        get { return new int[] { (int)EnumModel.Id.hero }; }
     }
 
     public override void InjectOtherModels(System.Collections.Generic.List<Interface.Base.IModel> modelsI)

@@ -116,7 +116,7 @@ public class BagUseItem : UIContainer
 
     public override int ModelId
     {
-        get { return 5; }
+        get { return (int)EnumModel.Id.bag; }
     }
 
     public override void InjectModel(IModel modelI)
@@ -126,7 +126,7 @@ public class BagUseItem : UIContainer
 
     public override int[] OtherModelId
     {
-        get { return new[]{ 10, 16, 11 }; }
+        get { return new[]{ (int)EnumModel.Id.hero, (int)EnumModel.Id.user, (int)EnumModel.Id.battleArmy }; }
     }
 
     public override void InjectOtherModels(List<IModel> modelsI)

@@ -18,7 +18,7 @@ public class RuneController : Interface.Base.IController, ISocketHandler, IModel
 
     public int ModelId
     {
-        get { return 34; }
+        get { return (int)EnumModel.Id.rune; }
     }
 
     public void InjectModel(IModel modelI)
@@ -108,7 +108,7 @@ public class RuneController : Interface.Base.IController, ISocketHandler, IModel
 
     public int[] OtherModelId
     {
-        get { return new int[] { 5, 16, 10 }; }
+        get { return new int[] { (int)EnumModel.Id.bag, (int)EnumModel.Id.user, (int)EnumModel.Id.hero }; }
     }
 
     public void InjectOtherModels(List<IModel> modelsI)

@@ -28,7 +28,7 @@ public class ReconnectController : IController, ISocketHandler, IModelInjection,
 
     public int ModelId
     {
-        get { return 31; }
+        get { return (int)EnumModel.Id.reconnect; }
     }
 
     public void InjectModel(IModel modelI)
@@ -54,7 +54,7 @@ public class ReconnectController : IController, ISocketHandler, IModelInjection,
 
     public int[] OtherModelId
     {
-        get { return new int[] { 3 }; }
+        get { return new int[] { (int)EnumModel.Id.login }; }
     }
 
     public void InjectOtherModels(List<IModel> modelsI)

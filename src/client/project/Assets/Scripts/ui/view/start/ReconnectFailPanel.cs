@@ -17,7 +17,7 @@ public class ReconnectFailPanel : PopContainer
     {
         get
         {
-            return 31;
+            return (int)EnumModel.Id.reconnect;
         }
     }
     private void Awake()

@@ -56,7 +56,7 @@ public class RuneCompoundCanvas : PopContainer
         get
         {
             return new int[]{
-                24};
+                (int)EnumModel.Id.shake};
         }
     }
     public override void InjectOtherModels(List<IModel> modelsI)
