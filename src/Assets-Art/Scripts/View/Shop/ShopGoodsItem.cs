@@ -95,23 +95,23 @@ public class ShopGoodsItem : UIContainer
 
         isEnough = false;
         int cost = shopItemTemplate.cost_num * int.Parse(TemplateUtil.ParseFieldTo2DList(shopItemTemplate.item_list)[0][1]);
-        if (shopItemTemplate.cost_type == 1)
+        if (shopItemTemplate.cost_type == UserConst.GOLD)
         {
             isEnough = userModel.myUserInfo.gold >= cost;
         }
-        if (shopItemTemplate.cost_type == 2)
+        if (shopItemTemplate.cost_type == UserConst.CRYSTAL)
         {
             isEnough = userModel.myUserInfo.crystal >= cost;
         }
-        if (shopItemTemplate.cost_type == 7)
+        if (shopItemTemplate.cost_type == UserConst.PIRATE_GOLD)
         {
             isEnough = userModel.myUserInfo.pirateGold >= cost;
         }
-        if (shopItemTemplate.cost_type == 10)
+        if (shopItemTemplate.cost_type == UserConst.DRAGON_GOLD)
         {
             isEnough = userModel.myUserInfo.dragonGold >= cost;
         }
-        if (shopItemTemplate.cost_type == 11)
+        if (shopItemTemplate.cost_type == UserConst.HONOUR_MEDAL)
         {
             isEnough = userModel.myUserInfo.honourMedal >= cost;
         }

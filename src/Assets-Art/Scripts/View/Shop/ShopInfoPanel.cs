@@ -56,7 +56,7 @@ public class ShopInfoPanel : PopContainer
         }
         else
         {
-            if (currCostType == 1)
+            if (currCostType == UserConst.GOLD)
             {
                 AlertContainer.ShowAlert("[ff0000]金币不够了！[-]\n立即使用[25fb06]摇一摇[-]获得[25fb06]海量金币[-]？", () =>
                 {
@@ -64,22 +64,22 @@ public class ShopInfoPanel : PopContainer
                     shakeModel.OpenMainPanel(true);
                 });
             }
-            if (currCostType == 2)
+            if (currCostType == UserConst.CRYSTAL)
             {
                 AlertContainer.ShowAlert("[ff5400]水晶不够了[-]，此时不充更待何时？", () =>
                 {
                     PlatformSdkManager.OpenPayView(0);
                 });
             }
-            if (currCostType == 7)
+            if (currCostType == UserConst.PIRATE_GOLD)
             {
                 GameUITools.ShowMsg("噬魂币不足");
             }
-            if (currCostType == 10)
+            if (currCostType == UserConst.DRAGON_GOLD)
             {
                 GameUITools.ShowMsg("龙魂币不足");
             }
-            if (currCostType == 11)
+            if (currCostType == UserConst.HONOUR_MEDAL)
             {
                 GameUITools.ShowMsg("荣誉勋章不足");
             }
@@ -169,23 +169,23 @@ public class ShopInfoPanel : PopContainer
         isEnough = false;
         currCostType = shopItemTemplate.cost_type;
         int cost = shopItemTemplate.cost_num * int.Parse(TemplateUtil.ParseFieldTo2DList(shopItemTemplate.item_list)[0][1]);
-        if (currCostType == 1)
+        if (currCostType == UserConst.GOLD)
         {
             isEnough = userModel.myUserInfo.gold >= cost;
         }
-        if (currCostType == 2)
+        if (currCostType == UserConst.CRYSTAL)
         {
             isEnough = userModel.myUserInfo.crystal >= cost;
         }
-        if (currCostType == 7)
+        if (currCostType == UserConst.PIRATE_GOLD)
         {
             isEnough = userModel.myUserInfo.pirateGold >= cost;
         }
-        if (currCostType == 10)
+        if (currCostType == UserConst.DRAGON_GOLD)
         {
             isEnough = userModel.myUserInfo.dragonGold >= cost;
         }
-        if (currCostType == 11)
+        if (currCostType == UserConst.HONOUR_MEDAL)
         {
             isEnough = userModel.myUserInfo.honourMedal >= cost;
         }

@@ -67,11 +67,11 @@ public class ShopMainPanel : PopContainer {
             return;
         }
         Dictionary<int, string> costTypeDic = new Dictionary<int, string>();
-        costTypeDic[1] = "金币";
-        costTypeDic[2] = "水晶";
-        costTypeDic[7] = "噬魂币";
-        costTypeDic[10] = "龙魂币";
-        costTypeDic[11] = "荣誉勋章";
+        costTypeDic[UserConst.GOLD] = "金币";
+        costTypeDic[UserConst.CRYSTAL] = "水晶";
+        costTypeDic[UserConst.PIRATE_GOLD] = "噬魂币";
+        costTypeDic[UserConst.DRAGON_GOLD] = "龙魂币";
+        costTypeDic[UserConst.HONOUR_MEDAL] = "荣誉勋章";
         string costTypeStr = costTypeDic[shopRefreshTemplate.cost_type];
         int cost = shopRefreshTemplate.cost_num;
         int currCostType = shopRefreshTemplate.cost_type;
@@ -79,43 +79,43 @@ public class ShopMainPanel : PopContainer {
         AlertContainer.ShowAlert(msg,
             delegate() {
                 bool isEnough = false;
-                if (currCostType == 1) {
+                if (currCostType == UserConst.GOLD) {
                     isEnough = userModel.myUserInfo.gold >= cost;
                 }
-                if (currCostType == 2) {
+                if (currCostType == UserConst.CRYSTAL) {
                     isEnough = userModel.myUserInfo.crystal >= cost;
                 }
-                if (currCostType == 7) {
+                if (currCostType == UserConst.PIRATE_GOLD) {
                     isEnough = userModel.myUserInfo.pirateGold >= cost;
                 }
-                if (currCostType == 10) {
+                if (currCostType == UserConst.DRAGON_GOLD) {
                     isEnough = userModel.myUserInfo.dragonGold >= cost;
                 }
-                if (currCostType == 11) {
+                if (currCostType == UserConst.HONOUR_MEDAL) {
                     isEnough = userModel.myUserInfo.honourMedal >= cost;
                 }
                 if (isEnough) {
                     model.RequiredRefresh(model.shopType);
                 } else {
-                    if (currCostType == 1) {
+                    if (currCostType == UserConst.GOLD) {
                         AlertContainer.ShowAlert("[ff0000]金币不够了！[-]\n立即使用[25fb06]摇一摇[-]获得[25fb06]海量金币[-]？",
                             delegate() { //金币不够，跳转
                                 shakeModel.OpenMainPanel(true);
                             }, null, true);
                     }
-                    if (currCostType == 2) {
+                    if (currCostType == UserConst.CRYSTAL) {
                         AlertContainer.ShowAlert("[ff5400]水晶不够了[-]，此时不充更待何时？",
                             delegate() { //水晶不够，跳转
                                 PlatformSdkManager.OpenPayView(0);
                             }, null, true);
                     }
-                    if (currCostType == 7) {
+                    if (currCostType == UserConst.PIRATE_GOLD) {
                         GameUITools.ShowMsg("噬魂币不足");
                     }
-                    if (currCostType == 10) {
+                    if (currCostType == UserConst.DRAGON_GOLD) {
                         GameUITools.ShowMsg("龙魂币不足");
                     }
-                    if (currCostType == 11) {
+                    if (currCostType == UserConst.HONOUR_MEDAL) {
                         GameUITools.ShowMsg("荣誉勋章不足");
                     }
                 }
