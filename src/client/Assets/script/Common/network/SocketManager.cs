@@ -291,29 +291,29 @@ namespace Utils
                         }
                         try
                         {
-                        partStream.Position = 0;
-                        string classname = "pb.sc_" + pkgId;
-                        Type t = Assembly.GetCallingAssembly().GetType(classname);
-                        if (t != null)
-                        {
-                            MethodInfo method = typeof(ProtoBuf.Serializer).GetMethod("Deserialize", new Type[] { typeof(Stream) });
-                            MethodInfo generic = method.MakeGenericMethod(new Type[] { t });
-                            object retObj = generic.Invoke(null, new object[] { partStream });
-                            if (!NetworkMessageFilter.isFilter(pkgId))
+                            partStream.Position = 0;
+                            string classname = "pb.sc_" + pkgId;
+                            Type t = Assembly.GetCallingAssembly().GetType(classname);
+                            if (t != null)
                             {
-                                DebugUtil.Log("receive pkg " + retObj.ToString());
+                                MethodInfo method = typeof(ProtoBuf.Serializer).GetMethod("Deserialize", new Type[] { typeof(Stream) });
+                                MethodInfo generic = method.MakeGenericMethod(new Type[] { t });
+                                object retObj = generic.Invoke(null, new object[] { partStream });
+                                if (!NetworkMessageFilter.isFilter(pkgId))
+                                {
+                                    DebugUtil.Log("receive pkg " + retObj.ToString());
+                                }
+                                PackageIn input = new PackageIn();
+                                input.cmd = pkgId;
+                                input.data = retObj;
+                                lock (this.mHandleQueue) { this.mHandleQueue.Enqueue(input); }
                             }
-                            PackageIn input = new PackageIn();
-                            input.cmd = pkgId;
-                            input.data = retObj;
-                            lock (this.mHandleQueue) { this.mHandleQueue.Enqueue(input); }
-                        }
-                        else
-                        {
-                            DebugUtil.Log(classname + " can't find !");
-                        }
-                        bodymem.Close();
-                        partStream.Close();
+                            else
+                            {
+                                DebugUtil.Log(classname + " can't find !");
+                            }
+                            bodymem.Close();
+                            partStream.Close();
                         }
                         catch (Exception e)
                         {
