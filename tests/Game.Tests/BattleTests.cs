@@ -129,14 +129,15 @@ public class BattleTests
         Assert.True(stunning.Attacks(8021) < plain.Attacks(8021));
     }
 
-    // Two 术士 lay their skill's dizzy buff (2001) on the boss: it carries no more of it at once than BuffOverlap's limit (2).
+    // Two 术士 lay their skill's dizzy buff (2001, level 1) on the boss: it carries no more of it at once than BuffOverlap's limit (2), found by id and by id and level.
     [Fact]
     public void ABuffStacksUpToItsOverlapLimit()
     {
-        int stacked = 0;
-        Play(new[] { 31003, 31003 }, 802, 6f, f => { if (f.info.memberInfos.ContainsKey(8021)) stacked = Math.Max(stacked, f.info.memberInfos[8021].buffInfo.GetBuffsById(2001).Count); });
+        int stacked = 0, atLevel = 0;
+        Play(new[] { 31003, 31003 }, 802, 6f, f => { if (f.info.memberInfos.ContainsKey(8021)) { stacked = Math.Max(stacked, f.info.memberInfos[8021].buffInfo.GetBuffsById(2001).Count); atLevel = Math.Max(atLevel, f.info.memberInfos[8021].buffInfo.GetBuffsById(2001, 1).Count); } });
 
         Assert.Equal(2, stacked);
+        Assert.Equal(2, atLevel);
     }
 
     // A buff of that effect on the member, cast by itself as a skill's add_buff would (a BuffTemplate of the test's own)

@@ -105,7 +105,7 @@ namespace Battle
         {
             return _buffList.FindAll((SkillBuffInfo buffInfo) =>
             {
-                return buffInfo.buffTemplate.buff_id == buffId && (buffLv == 0 || buffInfo.buffTemplate.buff_id == buffLv);
+                return buffInfo.buffTemplate.buff_id == buffId && (buffLv == 0 || buffInfo.buffTemplate.buff_level == buffLv);
             });
         }
 
