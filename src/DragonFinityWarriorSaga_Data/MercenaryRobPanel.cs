@@ -121,6 +121,10 @@ public class MercenaryRobPanel : PopContainer, IGuideView
             }
             HeroHelper.ShowHero(heroBar, 5, list);
         }
+        else
+        {
+            HeroHelper.ShowHero(heroBar, 5, new List<BaseHeroInfo>());
+        }
         Show(true);
     }
 

@@ -45,18 +45,25 @@ public class MercenaryTests
         Assert.Contains("Label \"圣殿佣兵\"", output);
     }
 
-    // At VIP 0 the VIP row allows no robbery: the rob is refused before the server is asked.
+    // At VIP 0 the VIP row allows no robbery: the rob is refused before the server is asked (here on a car without defenders, looked at after one with them).
     [Fact]
     public void RobAtVipZeroIsRefused()
     {
         JsonNode scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/mercenary.json")));
         scenario["replies"]["10002"][0]["msg"]["attrs"].AsArray().RemoveAt(5);
+        scenario["replies"]["16206"][0]["msg"]["car_list"][1].AsObject().Remove("defend_info");
+        JsonNode second = scenario["replies"]["16203"].DeepClone();
+        second[0]["msg"]["user_id"] = 2002;
+        scenario["later"] = new JsonObject { ["16203"] = second };
         string file = Path.GetTempFileName();
         File.WriteAllText(file, scenario.ToJsonString());
         string output = GameRun.Play(file, CastleTests.Start(CastleTests.NpcButton("圣殿佣兵", 25), "wait " + M + "/MainPanel", "frames 100",
-            "dump " + M + "/MainPanel/bottom", "click 2001", "wait " + M + "/RobPanel", CastleTests.Msg("click " + M + "/RobPanel/btn_rob")));
+            "dump " + M + "/MainPanel/bottom", "click 2001", "wait " + M + "/RobPanel", "frames 30", "click " + M + "/RobPanel/btn_cancel", "frames 30",
+            "click 2002", "wait " + M + "/RobPanel", "frames 30", "dump " + M + "/RobPanel", CastleTests.Msg("click " + M + "/RobPanel/btn_rob")));
         File.Delete(file);
         Assert.Contains("剩余掠夺次数[ff5400]0[-]/0\"", output);
         Assert.Contains("\"本日剩余掠夺次数0次\"", output);
+        // the second car's panel (no defenders) shows none of the first car's
+        Assert.Matches("txt_name \"player3\"[^#]*\n  hero\n[^ ]", output);
     }
 }
