@@ -467,7 +467,7 @@ public class CastleSceneController : IController, IModelInjection, IManagerInjec
         int maxDis = 100;
         if (controller && !IsMainPlayer(controller.player.userId))
         {
-            controller.player.currentPosition = controller.gameObject.transform.position;
+            controller.player.currentPosition = CastleConst.PositionToVector(currentChange.current);
             if (DistHelper.Distance(controller.player.currentPosition,
                                     controller.gameObject.transform.position) >= maxDis)
             {

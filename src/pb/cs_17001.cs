@@ -113,6 +113,14 @@ namespace pb
 			get { return _user_id; }
 			set { _user_id = value; }
 		}
+		private pb.position _current = null;
+		[ProtoMember(2, IsRequired = false, Name=@"current", DataFormat = DataFormat.Default)]
+		[DefaultValue(null)]
+		public pb.position current
+		{
+			get { return _current; }
+			set { _current = value; }
+		}
 		private IExtension extensionObject;
 		
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

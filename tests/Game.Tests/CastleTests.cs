@@ -36,15 +36,22 @@ public class CastleTests
     }
 
     // The castle scene spawns the NPCs and the server's player list (the user and one other), walks the player to the NPC chosen in the guide panel and opens its feature,
-    // which checks the team level (12 here; the pirate battle opens at 20).
+    // which checks the team level (12 here; the pirate battle opens at 20). The server answers the walk's positions with the other player's (1002, shown at x -5)
+    // far off (x 200): it walks to its terminal (none given: 0 0 0), stopping just short.
     [Fact]
     public void NpcGuideWalksToTheNpcAndOpensItsFeature()
     {
-        string output = GameRun.Play("assets/scenarios/castle.json", Start(
+        JsonNode scenario = JsonNode.Parse(File.ReadAllText(Path.Combine(GameRun.Root, "assets/scenarios/castle.json")));
+        scenario["replies"]["17005"] = JsonNode.Parse("[{\"id\": 17005, \"msg\": {\"user_id\": 1002, \"current\": {\"x\": 2000000, \"y\": 0, \"z\": 0}}}]");
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, scenario.ToJsonString());
+        string output = GameRun.Play(file, Start(
             "dump UI Root/ui_battle/ui/MainView/npcGuidePanel",
-            Msg(NpcButton("血帆海盗战", 12)), "dump Npc_141", "dump player_1002"));
+            Msg(NpcButton("血帆海盗战", 12)), "dump Npc_141", "dump player_1002", "where player_1002"));
+        File.Delete(file);
         Assert.Contains("Label \"血帆海盗战\"", output);
         Assert.Contains("\"战队等级达到20级开启\"", output);
+        Assert.Contains("player_1002 -0.2 0 0", output);
         Assert.DoesNotContain("not found", output);
     }
 
